@@ -1,0 +1,856 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+
+namespace Big_and_useful_program_Windows_6
+{
+    public partial class Form1 : Form
+    {
+        public static partial class BSA_parameters
+        {
+            internal enum Date_type
+            {
+                long_data, short_data, RK16, strange
+            }
+            internal partial struct Declination_diapason_and_bands
+            {
+                internal enum Band_set_variants
+                {
+                    numbers, nearest, next, location, distance, none
+                }
+                /// <summary>
+                /// Parses the band-set instruction held between start_index and end_index
+                /// (inclusive, order-insensitive) for either the general or the additional set. On
+                /// success it stores the chosen variant, band count, distance in arcseconds and,
+                /// for explicit numbers, the band list into the matching general_ or add_ fields.
+                /// Every failure sets input_is_correct to false and explains itself in log; most
+                /// failures return before any field is stored.
+                /// </summary>
+                private void Variant_choise(List<string> input_string_collection, Source.General_or_add_band_set general_or_add_band_set,
+                                            int start_index, int end_index, out bool input_is_correct, out List<string> log)
+                {
+                    input_is_correct = true;
+                    log = new List<string>();
+                    string varname1;
+                    Band_set_variants choosed_variant = Band_set_variants.none;
+                    int band_quantity = 0;
+                    double distance_sec = 0;
+                        // Keywords are matched anywhere in a line, not only at its start, so
+                        // "dist_nearest: 3" is also counted by the "nearest" pattern and adds to
+                        // columns1; only whole-number values are recognized.
+                        Regex regex1 = new Regex(@"nearest\s*:\s*\d+");
+                        List<string> columns1 = new List<string>();
+                        Regex regex2 = new Regex(@"distance\s*:\s*\d+");
+                        List<string> columns2 = new List<string>();
+                        Regex regex3 = new Regex(@"dist_nearest\s*:\s*\d+");
+                        List<string> columns3 = new List<string>();
+                        Regex regex4 = new Regex(@"location\s*:\s*\d+");
+                        List<string> columns4 = new List<string>();
+                        Regex regex5 = new Regex(@"next\s*:\s*\d+");
+                        List<string> columns5 = new List<string>();
+                        Regex regex6 = new Regex(@"modul\s*:\s*\d+");
+                        List<string> columns6 = new List<string>();
+                        Regex regex7 = new Regex(@"beam\s*:\s*\d+");
+                        List<string> columns7 = new List<string>();
+                        // Accepts "all" or a comma list of numbers and dash ranges, e.g.
+                        // "general_band_set_sum_as_set: 1-3, 5".
+                        Regex regex8 = new Regex(@"general_band_set_sum_as_set\s*:\s*(all|(\s*\d+\s*(-\s*\d+)*,*)+)");
+                        List<string> columns8 = new List<string>();
+                    List<BSA3_band> result = new List<BSA3_band>();
+                    string bset_description = " основного ";
+                    if (general_or_add_band_set ==
+                        Form1.Source.General_or_add_band_set.add_band_set) bset_description = " дополнительного ";
+                    // Six bands per beam by default; long data uses band_quantity_in_long_data
+                    // instead. Band number bcount_from_band_set + 1 stands for the whole set of
+                    // bands of a beam.
+                    int bcount_from_band_set = 6;
+                    if (BSA_parameters.choosed_data_type == Date_type.long_data)
+                        bcount_from_band_set = band_quantity_in_long_data;
+                    if (input_string_collection == null || input_string_collection.Count == 0)
+                    {
+                        input_is_correct = false;
+                        log.Add("Конструктору передана пустая или неинициализированная коллекция строк.");
+                    }
+                    else if (start_index >= input_string_collection.Count || end_index >= input_string_collection.Count)
+                    {
+                        input_is_correct = false;
+                        log.Add("Границы, в которых предлагается искать предписание для" + bset_description +
+                                " луча, выходят за рамки исходной коллекции.");
+                        varname1 = "вероятно, возникли проблемы с поиском кодового слова ";
+                        if (general_or_add_band_set ==
+                            Form1.Source.General_or_add_band_set.general_band_set) varname1 += "general_band_set";
+                        else varname1 += "add_band_set";
+                        log.Add(varname1);
+                    }
+                    else
+                    {
+                        int temp_buf;
+                        // Swapping lets callers pass the bounds in either order.
+                        if (start_index > end_index)
+                        {
+                            temp_buf = start_index;
+                            start_index = end_index;
+                            end_index = temp_buf;
+                        }
+                        for (int i = start_index; i <= end_index; i++)
+                        {
+                            string str = input_string_collection[i];
+                            if (str == null) continue;
+                            str = str.TrimStart();
+                            // Lines beginning with '!' after leading blanks are comments and
+                            // contribute no keywords.
+                            if (str == "" || str[0] == '!')
+                            {
+                                continue;
+                            }
+                            MatchCollection matches = regex1.Matches(str);
+                            foreach (Match match in matches)
+                            {
+                                columns1.Add(match.ToString());
+                            }
+                            matches = regex2.Matches(str);
+                            foreach (Match match in matches)
+                            {
+                                columns2.Add(match.ToString());
+                            }
+                            matches = regex3.Matches(str);
+                            foreach (Match match in matches)
+                            {
+                                columns3.Add(match.ToString());
+                            }
+                            matches = regex4.Matches(str);
+                            foreach (Match match in matches)
+                            {
+                                columns4.Add(match.ToString());
+                            }
+                            matches = regex5.Matches(str);
+                            foreach (Match match in matches)
+                            {
+                                columns5.Add(match.ToString());
+                            }
+                            matches = regex6.Matches(str);
+                            foreach (Match match in matches)
+                            {
+                                columns6.Add(match.ToString());
+                            }
+                            matches = regex7.Matches(str);
+                            foreach (Match match in matches)
+                            {
+                                columns7.Add(match.ToString());
+                            }
+                            matches = regex8.Matches(str);
+                            foreach (Match match in matches)
+                            {
+                                columns8.Add(match.ToString());
+                            }
+                        }
+                        // 'next' means bands not already in the general set, so it only makes
+                        // sense for the additional set and is rejected for the general one.
+                        if (general_or_add_band_set ==
+                            Form1.Source.General_or_add_band_set.general_band_set && columns5.Count > 0)
+                        {
+                            input_is_correct = false;
+                            log.Add("В предписании для основного набора полос присутствуют следующие строки:");
+                            log.AddRange(columns5);
+                            log.Add("Предписание для основного набора полос" +
+                                    " не может содержать команды 'next', она предназначена для дополнительного.");
+                            return;
+                        }
+                        // Counts distinct instruction kinds: distance and dist_nearest together
+                        // form one kind (hence Max), and modul/beam/band lines together form one.
+                        // Exactly one kind is allowed; e.g. two "nearest" lines also give 2 and
+                        // are rejected.
+                        int regex_exemplare_in_band_set_variants = columns1.Count + columns5.Count + columns4.Count +
+                                                            Math.Max(columns3.Count, columns2.Count);
+                        if (columns6.Count > 0 || columns7.Count > 0 || columns8.Count > 0)
+                            regex_exemplare_in_band_set_variants += 1;
+                        if (regex_exemplare_in_band_set_variants == 0)
+                        {
+                            input_is_correct = false;
+                            log.Add("В файле не найдено предписания для " + bset_description + " набора полос.");
+                            if (general_or_add_band_set == Source.General_or_add_band_set.general_band_set)
+                            {
+                                log.Add("Оно должно распологаться после строки с кодовым словом 'general_band_set',");
+                                log.Add("но до строки с кодовым словом 'add_band_set'");
+                            }
+                            else log.Add("Оно должно распологаться после строки с кодовым словом 'add_band_set'");
+                            log.Add("и не начинаться с восклицательного знака, который маркирует комментарий");
+                        }
+                        else if (regex_exemplare_in_band_set_variants > 1)
+                        {
+                            input_is_correct = false;
+                            log.Add("В предписании для " + bset_description + " набора полос найдены следующие строки:");
+                            log.AddRange(columns1);
+                            log.AddRange(columns3);
+                            log.AddRange(columns2);
+                            log.AddRange(columns4);
+                            log.AddRange(columns5);
+                            log.AddRange(columns6);
+                            log.AddRange(columns7);
+                            log.AddRange(columns8);
+                            log.Add("Предписание не может содержать несколько разнородных команд.");
+                            log.Add("Выберите один способ в соответствии с описанным в файле синтаксисом");
+                            return;
+                        }
+                        else if (columns3.Count > 0 && columns2.Count == 0)
+                        {
+                            input_is_correct = false;
+                            log.Add("В предписании для " + bset_description +
+                                    " набора полос найдено количество полос, ближайших начиная с заданного расстояния:");
+                            log.AddRange(columns3);
+                            log.Add("Однако не найдено самого расстояния.");
+                            log.Add("Задайте расстояние в угловых минутах, например 'distance: 10'");
+                            log.Add("Расстояние должно быть целым числом.");
+                            return;
+                        }
+                        else if (columns3.Count == 0 && columns2.Count > 0)
+                        {
+                            input_is_correct = false;
+                            log.Add("В предписании для " + bset_description +
+                                    " набора полос найдено расстояние, начиная с которого, нужно вырезать несколько ближайших полос:");
+                            log.AddRange(columns2);
+                            log.Add("Однако не найдено количество полос.");
+                            log.Add("Задайте количество полос, например 'dist_nearest: 3'");
+                            return;
+                        }
+                        else
+                        {
+                            // Explicit numbering needs at least one modul, one band list per beam,
+                            // and at least one beam per modul.
+                            if (columns6.Count > 0 || columns7.Count > 0 || columns8.Count > 0)
+                            {
+                                if (columns6.Count == 0)
+                                {
+                                    input_is_correct = false;
+                                    log.Add("В предписании для " + bset_description +
+                                            " набора полос найдены следущие строки, описывающие номера лучей или полос:");
+                                    log.AddRange(columns7);
+                                    log.AddRange(columns8);
+                                    log.Add("Однако не найдено ни одной строки, задающей номер молуля.");
+                                    log.Add("Введите строку, задающую номер модуля, например 'modul: 1'");
+                                    return;
+                                }
+                                if (columns7.Count != columns8.Count)
+                                {
+                                    input_is_correct = false;
+                                    log.Add("В предписании для " + bset_description +
+                                            " набора полос найдены следущие строки, описывающие номера лучей:");
+                                    log.AddRange(columns7);
+                                    log.Add("и следущие строки, описывающие номера полос:");
+                                    log.AddRange(columns8);
+                                    log.Add(
+                                        "Количество команд 'beam:' и  'general_band_set_sum_as_set:' должно совпадать,");
+                                    log.Add(" т.к. номера полос задаются по одному разу на луч.");
+                                    return;
+                                }
+                                if (columns6.Count > columns7.Count)
+                                {
+                                    input_is_correct = false;
+                                    log.Add("В предписании для " + bset_description +
+                                            " набора полос найдены следущие строки, описывающие номера модулей:");
+                                    log.AddRange(columns6);
+                                    log.Add("и следущие строки, описывающие номера лучей:");
+                                    log.AddRange(columns7);
+                                    log.Add(
+                                        "Для каждого указанного модуля должен быть указан хотя бы один луч.");
+                                    return;
+                                }
+                            }
+                            // The description header is added before the value checks, so a failed
+                            // check can still leave it in inscription.
+                            inscription.Add("Предписание для" + bset_description + "набора полос:");
+                            Regex regex9 = new Regex(@"\d+");
+                            if (columns1.Count > 0)
+                            {
+                                choosed_variant = Band_set_variants.nearest;
+                                Match m = regex9.Match(columns1[0]);
+                                band_quantity = int.Parse(m.ToString());
+                                // The upper bound is all bands of 8 beams; with 6 bands per beam,
+                                // 1–48 is accepted.
+                                if (band_quantity == 0 || band_quantity > (double)bcount_from_band_set * 8)
+                                {
+                                    input_is_correct = false;
+                                    log.Add("В предписании для " + bset_description +
+                                            " набора полос присутствует строка");
+                                    log.Add(m.ToString());
+                                    log.Add($"Источник не может быть вырезан из {band_quantity} ближайших полос.");
+                                    return;
+                                }
+                                inscription.Add($"Считать {band_quantity} ближайших к источнику попарно различных полос.");
+                            }
+                            else if (columns5.Count > 0)
+                            {
+                                choosed_variant = Band_set_variants.next;
+                                Match m = regex9.Match(columns5[0]);
+                                band_quantity = int.Parse(m.ToString());
+                                if (band_quantity == 0 || band_quantity > (double)bcount_from_band_set * 8)
+                                {
+                                    input_is_correct = false;
+                                    log.Add("В предписании для " + bset_description +
+                                            " набора полос присутствует строка");
+                                    log.Add(m.ToString());
+                                    log.Add($"Источник не может быть вырезан из {band_quantity} полос.");
+                                    return;
+                                }
+                                inscription.Add($"Считать {band_quantity}попарно различных полос, ближайших к источнику среди тех, что не вошли в основной набор.");
+                            }
+                            else if (columns2.Count > 0)
+                            {
+                                    choosed_variant = Band_set_variants.distance;
+                                    Match m = regex9.Match(columns2[0]);
+                                    distance_sec = int.Parse(m.ToString());
+                                    // Distances are entered in whole arcminutes and must be 1–600
+                                    // (up to 10°).
+                                    if (distance_sec == 0 || distance_sec > 600)
+                                    {
+                                        input_is_correct = false;
+                                        log.Add("В предписании для " + bset_description +
+                                                " набора полос присутствует строка");
+                                        log.Add(m.ToString());
+                                        log.Add($"Минимальное расстояние не может быть равно {distance_sec} угловых минут.");
+                                        return;
+                                    }
+                                    m = regex9.Match(columns3[0]);
+                                    band_quantity = int.Parse(m.ToString());
+                                    if (band_quantity == 0 || band_quantity > (double)bcount_from_band_set * 8)
+                                    {
+                                        input_is_correct = false;
+                                        log.Add("В предписании для " + bset_description +
+                                                " набора полос присутствует строка");
+                                        log.Add(m.ToString());
+                                        log.Add($"Источник не может быть вырезан из {band_quantity} полос.");
+                                        return;
+                                    }
+                                    inscription.Add($"Считать {band_quantity}попарно различных полос, ближайших к источнику среди тех, что находятся от него на расстоянии не менее {distance_sec} угловых минут.");
+                                    // Stored in arcseconds: e.g. 10 arcminutes become 600.
+                                    distance_sec*=60.0;
+                                }
+                                else if (columns4.Count > 0)
+                                {
+                                    choosed_variant = Band_set_variants.location;
+                                    Match m = regex9.Match(columns4[0]);
+                                    distance_sec = int.Parse(m.ToString());
+                                    if (distance_sec == 0 || distance_sec > 600)
+                                    {
+                                        input_is_correct = false;
+                                        log.Add("В предписании для " + bset_description +
+                                                " набора полос присутствует строка");
+                                        log.Add(m.ToString());
+                                        log.Add($"Расстояние не может быть равно {distance_sec} угловых минут, это слишком много.");
+                                        return;
+                                    }
+                                    inscription.Add($"Считать все полосы, находящиеся не дальше {distance_sec} угловых минут от источника.");
+                                    distance_sec *= 60.0;
+                                }
+                            else
+                            {
+                                // Both ends of the declination range must map to the same
+                                // registrator. When the lookup fails the sign of the declination
+                                // picks it instead: positive gives 1, zero or negative gives 2.
+                                int registrator_number = Registrator_number(delta_begin_sec, out input_is_correct, out string information);
+                                if (!input_is_correct)
+                                    if (delta_begin_sec > 0) registrator_number = 1;
+                                    else registrator_number = 2;
+                                int registrator_number2 = Registrator_number(delta_end_sec, out input_is_correct, out information);
+                                if (!input_is_correct)
+                                    if (delta_end_sec > 0) registrator_number2 = 1;
+                                    else registrator_number2 = 2;
+                                // An explicit module/beam/band list belongs to a single
+                                // registrator, so a range spanning two cannot use it.
+                                if (registrator_number != registrator_number2)
+                                {
+                                    varname1 = "Ближайшие регистраторы для склонений " +
+                                               Form1.Astrometry.Coordinate_for_print(delta_begin_sec);
+                                    varname1 += " и " + Form1.Astrometry.Coordinate_for_print(delta_end_sec) +
+                                                " имеют разные номера.";
+                                    log.Add(varname1);
+                                    log.Add("Такой широкий диапазон склонений нельзя вырезать по одному и тому же явно заданному номеру луча.");
+                                    log.Add("Ограничьте этот диапазон, а для всех остальных склонений задайте другие способы вырезания.");
+                                    return;
+                                }
+                                // Joins the whole block so modul/beam/band ordering can be checked
+                                // across line breaks; comment lines are not skipped here.
+                                string integrated_string = "";
+                                for (int i = start_index; i <= end_index; i++)
+                                    integrated_string = integrated_string + " " + input_string_collection[i];
+                                char[] ddd = { ':', ' ' };
+                                string[] columns = integrated_string.Split(ddd, StringSplitOptions.RemoveEmptyEntries);
+                                foreach (string irow in columns)
+                                {
+                                    string str = irow;
+                                    // Words before the first "modul" are scanned for beam or band
+                                    // keywords; the suffix test also catches keywords glued to
+                                    // preceding text.
+                                    if (str.Length > 4 && str.Substring(str.Length - 5) == "modul") break;
+                                    if (str.Length > 3 && str.Substring(str.Length - 4) == "beam")
+                                    {
+                                        input_is_correct = false;
+                                        log.Add("В предписании для " + bset_description +
+                                                " набора полос слово 'beam'");
+                                        log.Add("встречается раньше строки");
+                                        log.Add(columns6[0]);
+                                        log.Add("Луч не может быть задан раньше модуля.");
+                                        return;
+                                    }
+                                    if (str.Length > 26 && str.Substring(str.Length - 27) ==
+                                        "general_band_set_sum_as_set")
+                                    {
+                                        input_is_correct = false;
+                                        log.Add("В предписании для " + bset_description +
+                                                " набора полос слово 'general_band_set_sum_as_set'");
+                                        log.Add("встречается раньше строки");
+                                        log.Add(columns6[0]);
+                                        log.Add("Полосы не могут быть заданы раньше модуля.");
+                                        return;
+                                    }
+                                }
+                                string[] regex6_separated_rows =
+                                    Servis.Split_from_regex_without_empty_strings(regex6, integrated_string);
+                                int index_shift = 0;
+                                // index_shift is 1 when the split yields a leading piece before
+                                // the first "modul"; that piece is skipped, and i - index_shift
+                                // maps each later piece to its modul match in columns6.
+                                if (integrated_string.Substring(columns6[0].Length) != columns6[0]) index_shift++;
+                                for (int i = index_shift; i < regex6_separated_rows.Length; i++)
+                                {
+                                    string irow = regex6_separated_rows[i];
+                                    columns = irow.Split(ddd, StringSplitOptions.RemoveEmptyEntries);
+                                    foreach (string irow1 in columns)
+                                    {
+                                        string str = irow1;
+                                        if (str.Length > 3 && str.Substring(str.Length - 4) == "beam") break;
+                                        if (str.Length > 26 && str.Substring(str.Length - 27) ==
+                                            "general_band_set_sum_as_set")
+                                        {
+                                            input_is_correct = false;
+                                            log.Add("В строке");
+                                            log.Add(str);
+                                            log.Add(
+                                                "слово 'general_band_set_sum_as_set' встречается раньше описания луча");
+                                            log.Add("Полосы не могут быть заданы раньше луча.");
+                                            return;
+                                        }
+                                    }
+                                    if (!regex7.IsMatch(irow))
+                                    {
+                                        input_is_correct = false;
+                                        log.Add("В строке");
+                                        log.Add(columns6[i - index_shift] + irow);
+                                        log.Add("Не найдено описание луча.");
+                                        log.Add("Задайте описание луча, например 'beam: 1'.");
+                                        return;
+                                    }
+
+                                    Match m = regex9.Match(columns6[i - index_shift]);
+                                    int modul_number = int.Parse(m.ToString());
+                                    // Modules are numbered 1–6.
+                                    if (modul_number == 0 || modul_number > 6)
+                                    {
+                                        input_is_correct = false;
+                                        log.Add("Найдена строка");
+                                        log.Add(columns6[i - index_shift]);
+                                        log.Add($"Модуль должен иметь номер от 1 до {6}");
+                                        return;
+                                    }
+                                    MatchCollection matches = regex7.Matches(irow);
+                                    List<string> beam_columns = new List<string>(matches.Count);
+                                    foreach (Match match in matches)
+                                    {
+                                        beam_columns.Add(match.ToString());
+                                    }
+
+                                    string[] regex_7_beam_separated_rows =
+                                        Servis.Split_from_regex_without_empty_strings(regex7, irow);
+                                    int index_shift1 = 0;
+                                    // Same shift idea as for modules: a leading piece before the
+                                    // first "beam" in this row is skipped so j - index_shift1
+                                    // indexes the matching beam.
+                                    if (irow.Substring(columns7[0].Length) != columns7[0]) index_shift1++;
+                                    for (int j = index_shift1;
+                                         j < regex_7_beam_separated_rows.Length;
+                                         j++)
+                                    {
+                                        m = regex9.Match(
+                                            beam_columns[j - index_shift1]);
+                                        int beam_number = int.Parse(m.ToString());
+                                        // Beams are numbered 1–8.
+                                        if (beam_number == 0 || beam_number > 8)
+                                        {
+                                            input_is_correct = false;
+                                            log.Add("Найдена строка");
+                                            log.Add(columns7[j - index_shift1]);
+                                            log.Add($"Луч должен иметь номер от 1 до {8}");
+                                            return;
+                                        }
+
+                                        string str = regex_7_beam_separated_rows[j];
+                                        matches = regex8.Matches(str);
+                                        if (matches.Count == 0)
+                                        {
+                                            input_is_correct = false;
+                                            log.Add("В строке");
+                                            log.Add(beam_columns[j - index_shift1] + str);
+                                            log.Add("Не найдено описание полос.");
+                                            return;
+                                        }
+                                        List<string> columns_8 = new List<string>();
+                                        foreach (Match match in matches)
+                                        {
+                                            columns_8.Add(match.ToString());
+                                        }
+                                        // Each beam takes exactly one band list; a second one in
+                                        // the same piece is an error.
+                                        if (matches.Count > 1)
+                                        {
+                                            input_is_correct = false;
+                                            log.Add("В строке");
+                                            log.Add(beam_columns[j - index_shift1] + str);
+                                            log.Add("Найдено более одного описания полос:");
+                                            log.AddRange(columns_8);
+                                            return;
+                                        }
+
+                                        List<int> number_of_band_from_str = new List<int>();
+                                        char[] band_separators = { ':', ',' };
+                                        // Splitting on ':' and ',' leaves the keyword at index 0;
+                                        // items from index 1 are plain numbers or "a-b" ranges.
+                                        string[] strcolumns = columns_8[0].Split(band_separators);
+                                        Regex general_band_set_exemplare_all = new Regex("all");
+                                        if (general_band_set_exemplare_all.IsMatch(strcolumns[1]))
+                                        {
+                                            number_of_band_from_str = new List<int>();
+                                            number_of_band_from_str.Add(bcount_from_band_set + 1);
+                                        }
+                                        else
+                                        {
+                                            List<string> dashed_band_collection = new List<string>();
+                                            bool all_bands_chosen = false;
+                                            for (int k = 1; k < strcolumns.Length; k++)
+                                            {
+                                                // Items that do not parse as one integer are assumed
+                                                // to be ranges and handled after all single numbers.
+                                                try
+                                                {
+                                                    int band_number = int.Parse(strcolumns[k]);
+                                                    if (band_number < 1 || band_number > bcount_from_band_set + 1)
+                                                    {
+                                                        input_is_correct = false;
+                                                        log.Add("В строке");
+                                                        log.Add(irow);
+                                                        log.Add($"Найден номер полосы, равный {band_number}");
+                                                        log.Add(
+                                                            $"номер полосы должен иметь значение от 1 до {bcount_from_band_set + 1}");
+                                                        return;
+                                                    }
+
+                                                    // Naming the whole-set number anywhere collapses the
+                                                    // list to that single entry and ignores the rest.
+                                                    if (band_number == bcount_from_band_set + 1)
+                                                    {
+                                                        number_of_band_from_str = new List<int>();
+                                                        number_of_band_from_str.Add(bcount_from_band_set + 1);
+                                                        all_bands_chosen = true;
+                                                        break;
+                                                    }
+                                                    // Duplicates are dropped, so "2,2,2" yields one
+                                                    // band.
+                                                    if (!number_of_band_from_str.Contains(band_number))
+                                                        number_of_band_from_str.Add(band_number);
+                                                }
+                                                catch
+                                                {
+                                                    dashed_band_collection.Add(strcolumns[k]);
+                                                }
+                                            }
+
+                                            if (!all_bands_chosen)
+                                            foreach (string str1 in dashed_band_collection)
+                                            {
+                                                strcolumns = str1.Split(new char[] { '-' });
+                                                int band_ot = 0;
+                                                int band_do = 0;
+                                                try
+                                                {
+                                                    band_ot = int.Parse(strcolumns[0]);
+                                                    band_do = int.Parse(strcolumns[1]);
+                                                }
+                                                catch
+                                                {
+                                                    input_is_correct = false;
+                                                    log.Add("По каким-то причинам строка ");
+                                                    log.Add(str1);
+                                                    log.Add("была воспринята как диапазон номеров полос, но ее не удается прочитать таким образом.");
+                                                    return;
+                                                }
+                                                if (band_ot < 1 || band_ot > bcount_from_band_set + 1 ||
+                                                    band_do < 1 || band_do > bcount_from_band_set + 1)
+                                                {
+                                                    input_is_correct = false;
+                                                    log.Add("В строке");
+                                                    log.Add(irow);
+                                                    log.Add("Найден диапазон полос " + str1);
+                                                    log.Add(
+                                                        $"номер полосы должен иметь значение от 1 до {bcount_from_band_set + 1}");
+                                                    return;
+                                                }
+                                                if (band_ot == bcount_from_band_set + 1 ||
+                                                    band_do == bcount_from_band_set + 1)
+                                                {
+                                                    number_of_band_from_str = new List<int>();
+                                                    number_of_band_from_str.Add(bcount_from_band_set + 1);
+                                                    break;
+                                                }
+
+                                                // Ranges may be written backwards; "5-2" gives bands
+                                                // 2 to 5.
+                                                if (band_ot > band_do)
+                                                {
+                                                    temp_buf = band_ot;
+                                                    band_ot = band_do;
+                                                    band_do = temp_buf;
+                                                }
+
+                                                for (int k = band_ot; k <= band_do; k++)
+                                                    if (!number_of_band_from_str.Contains(k))
+                                                        number_of_band_from_str.Add(k);
+                                                // Listing every band of the beam (e.g. 1-6 with six
+                                                // bands) is replaced by the single whole-set number,
+                                                // just like "all".
+                                                if (number_of_band_from_str.Count == bcount_from_band_set)
+                                                {
+                                                    number_of_band_from_str = new List<int>();
+                                                    number_of_band_from_str.Add(bcount_from_band_set + 1);
+                                                    break;
+                                                }
+                                            }
+                                        }
+                                        foreach (int band_number in number_of_band_from_str)
+                                        {
+                                            int i1 = band_number;
+                                            // Registrator, module, beam and band are combined into
+                                            // a BSA3_band; the first failure stops parsing and
+                                            // logs the four numbers.
+                                            result.Add(BSA3_band_return(registrator_number, modul_number, beam_number, i1,
+                                                                out input_is_correct, out information));
+                                            if (!input_is_correct)
+                                            {
+                                                log.Add("При попытке сформировать следующую полосу:");
+                                                log.Add($"Регистратор: {registrator_number}, модуль: {modul_number}, луч: {beam_number}, полоса: {i1}");
+                                                log.Add("Возникли проблемы:");
+                                                log.Add(information);
+                                                return;
+                                            }
+                                        }
+                                    }
+                                }
+                                choosed_variant = Band_set_variants.numbers;
+                            }
+                            if (general_or_add_band_set == Form1.Source.General_or_add_band_set.general_band_set)
+                            {
+                                general_band_set_variant = choosed_variant;
+                                // An empty result keeps the previously stored list, so non-numeric
+                                // variants do not clear an existing band list.
+                                if (result.Count > 0)
+                                {
+                                    general_band_set = new List<BSA3_band>();
+                                    general_band_set.AddRange(result);
+                                }
+
+                                band_quantity_general_band_set = band_quantity;
+                                distance_general_band_set_sec = distance_sec;
+                            }
+                            else
+                            {
+                                add_band_set_variant = choosed_variant;
+                                if (result.Count > 0)
+                                {
+                                    add_band_set = new List<BSA3_band>();
+                                    add_band_set.AddRange(result);
+                                }
+
+                                band_quantity_add_band_set = band_quantity;
+                                distance_add_band_set_sec = distance_sec;
+                            }
+                        }
+                    }
+                }
+
+                internal Band_set_variants General_band_set_variant
+                {
+                    get { return general_band_set_variant; }
+                }
+                internal int Band_quantity_general_band_set
+                {
+                    get { return band_quantity_general_band_set; }
+                }
+                internal double Distance_general_band_set_sec
+                {
+                    get { return distance_general_band_set_sec; }
+                }
+                /// <summary>
+                /// Returns a new list so callers cannot alter the stored set; the BSA3_band items
+                /// themselves are not duplicated.
+                /// </summary>
+                internal List<BSA3_band> General_band_set_clone
+                {
+                    get
+                    {
+                        List<BSA3_band> result = new List<BSA3_band>();
+                        result.AddRange(general_band_set);
+                        return result;
+                    }
+                }
+                internal Band_set_variants Add_band_set_variant
+                {
+                    get { return add_band_set_variant; }
+                }
+                internal int Band_quantity_add_band_set
+                {
+                    get { return band_quantity_add_band_set; }
+                }
+                internal double Distance_add_band_set_sec
+                {
+                    get { return distance_add_band_set_sec; }
+                }
+                internal List<BSA3_band> Add_band_set_clone
+                {
+                    get
+                    {
+                        List<BSA3_band> result = new List<BSA3_band>();
+                        result.AddRange(add_band_set);
+                        return result;
+                    }
+                }
+                /// <summary>
+                /// Returns a copy of the human-readable description lines built while parsing.
+                /// </summary>
+                internal List<string> Inscription_clone
+                {
+                    get
+                    {
+                        List<string> result = new List<string>(inscription.Count);
+                        result.AddRange(inscription);
+                        return result;
+                    }
+                }
+            }
+        }
+        internal static partial class Astrometry
+        {
+            // внесение поправки в среднесолнечное время
+            // для пересчета Гринвичского времени в Пущинское.
+            internal const int addition_to_UT_hour = 4;
+            // долгота высокочастотного антенного комплекса в Пущино, измеренная в градусах
+            internal const double Pushchino_longitude_degree = 37.6325;
+            // количество звездных секунд в 1 солнечной секунде
+            internal const double star_second_quantity_in_1_solar_second = 1.0027379;
+            // одна астрономическая единица, в метрах
+            internal const double AU_meter = 1.496E11;
+            // переход к экваториальной системе координат для заданного момента наблюдения, без учета параллакса
+            internal static void Precess(double alpha_in_sec, double delta_in_sec,
+                                         int year_in, int year_out,
+                                         out double alpha_out_sec, out double delta_out_sec,
+                                         out bool input_is_correct, out string mistake_information)
+            {
+                input_is_correct = true;
+                mistake_information = "";
+                alpha_out_sec = 0;
+                delta_out_sec = 0;
+                // Both years are limited to 1900–2100; outside that range the linear yearly rates
+                // are not applied at all and the call reports failure with all outputs left at
+                // zero.
+                if (year_in < 1900 || year_in > 2100)
+                {
+                    input_is_correct = false;
+                    mistake_information = "В качестве входного года предложен " + year_in +
+                                          "-й год. Проверьте корректность введенных данных";
+                    return;
+                }
+                if (year_out < 1900 || year_out > 2100)
+                {
+                    input_is_correct = false;
+                    mistake_information = "В качестве выходного года предложен " + year_out +
+                                          "-й год. Проверьте корректность введенных данных";
+                    return;
+                }
+                // The small negative tolerance lets values like -0.00001 from earlier rounding
+                // through instead of rejecting them as negative.
+                if (alpha_in_sec < -0.0001)
+                {
+                    input_is_correct = false;
+                    mistake_information = "На вход подано отрицательное значение прямого восхождения, равное " +
+                                          alpha_in_sec + " секунд";
+                    return;
+                }
+                // 86401 and 324001 below allow one second of slack above 24h and 90° (324000″)
+                // respectively.
+                if (alpha_in_sec > 86401)
+                {
+                    input_is_correct = false;
+                    mistake_information = "На вход подано значение прямого восхождения, равное " + alpha_in_sec +
+                                          " секунд, что превышает количество секунд в 24 h";
+                    return;
+                }
+                if (Math.Abs(delta_in_sec) > 324001)
+                {
+                    input_is_correct = false;
+                    mistake_information = "На вход подано значение склонения, равное " + delta_in_sec +
+                                          " секунд, что превышает по модулю количество секунд в 90 градусах";
+                    return;
+                }
+                // Equal epochs return the input unchanged, skipping the conversion round trip and
+                // its rounding.
+                if (year_in == year_out)
+                {
+                    alpha_out_sec = alpha_in_sec;
+                    delta_out_sec = delta_in_sec;
+                    return;
+                }
+                // общая прецессия в год, в угловых секундах
+                double general_precession = 46.10;
+                // прецессия, проистекающая из-за наклона оси Земли, в год, в угловых секундах
+                double precession_due_inclination = 20.0;
+                // Converts the yearly rates from arcseconds to radians; 4.8481368E-6 is pi/648000,
+                // so 46.10″ becomes about 2.235E-4 rad per year.
+                precession_due_inclination *= 4.8481368E-6;
+                general_precession *= 4.8481368E-6;
+                // Right ascension arrives in seconds of time; one time second is 15 arcseconds, so
+                // 3600 s (1h) gives 54000″, about 0.2618 rad.
+                double alpha_in_rad = alpha_in_sec * 15.0 * 4.8481368E-6;
+                double delta_in_rad = delta_in_sec * 4.8481368E-6;
+                double alpha_out_rad = 0;
+                double delta_out_rad = 0;
+                double difference = year_out - year_in;
+                double alpha_medium = alpha_in_rad;
+                double delta_medium = delta_in_rad;
+                //  2 итерации учитывают возможное изменение alpha и delta 
+                // при переносе из старой эпохи в новую
+                for (int i = 0; i < 2; i++)
+                {
+                    // Each pass evaluates sin/tan at the midpoint of the old and new positions
+                    // rather than at the start, which makes the step a second-order estimate; near
+                    // the pole tan(delta) grows without bound, so the alpha shift does too.
+                    alpha_out_rad = alpha_in_rad +
+                                    (general_precession + precession_due_inclination *
+                                     Math.Sin(alpha_medium) * Math.Tan(delta_medium)) * difference;
+                    delta_out_rad = delta_in_rad +
+                                    precession_due_inclination * Math.Cos(alpha_medium) * difference;
+                    // The second pass uses these midpoints; a single pass would use only the input
+                    // position.
+                    alpha_medium = (alpha_out_rad + alpha_in_rad) / 2;
+                    delta_medium = (delta_out_rad + delta_in_rad) / 2;
+                }
+                // 7.2722052E-5 is 15 × 4.8481368E-6, the radians in one second of time, turning
+                // the result back into time seconds.
+                alpha_out_sec = alpha_out_rad / 7.2722052E-5;
+                delta_out_sec = delta_out_rad / 4.8481368E-6;
+                // Wraps right ascension into one day of 86400 s; the 0.1 s slack keeps values that
+                // just touch 0 or 24h from being shifted by a full day. Only one wrap is applied,
+                // which covers the small yearly shifts allowed by the 1900–2100 year limits.
+                if (alpha_out_sec < -0.1) alpha_out_sec = 86400 + alpha_out_sec;
+                if (alpha_out_sec > 86400.1) alpha_out_sec = alpha_out_sec - 86400;
+            }
+        }
+    }
+}

@@ -1,0 +1,381 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+
+namespace Big_and_useful_program_Windows_6
+{
+    public partial class Form1
+    {
+        /// <summary>
+        /// A scintillating radio source found in one day's record. The nested class builds its
+        /// catalogue entry.
+        /// </summary>
+        public class Scintillating_source : Source
+        {
+            /// <summary>
+            /// Built once by the constructor. Every property is read-only, and the log is exposed
+            /// only as a copy.
+            /// </summary>
+            internal class Scintillating_source_for_catalogue
+            {
+                /// <summary>
+                /// Длина зоны в которой считается, что уровень шума постоянен
+                /// </summary>
+                const double lenght_of_zone_which_use_same_sigma_noise_value_sec = 1800;
+                /// <summary>
+                /// Длина примыкающих зон в которых для расчетов используется тащ же уровень шума что и в соответствующей основной зоне
+                /// </summary>
+                const double lehght_of_adjacent_zone_overlaping_sec = 300;
+                /// <summary>
+                /// Результирующий коэффициент бегущего среднего снижения частоты при первом и втором усреднении спектрограммы
+                /// </summary>
+                const int coefficient_of_final_averaging_by_VS_SA_sec = 21;
+                /// <summary>
+                /// Диапазон превышения точки кульмпинации источника над серединной зоны, при котором я ее считаю считанной,  сек
+                /// </summary>
+                const double max_acceptable_source_lenght_exceeding_sec = 30;
+
+                const int y_screen = 500;
+
+                //собственные атрибуты
+                /// <summary>
+                /// Имя источника в каталоге
+                /// </summary>
+                string name_B1950;
+                /// <summary>
+                /// Координата А источника в эпохе наблюдения и в системе времени, с
+                /// </summary>
+                double a_from_observation_sec;
+                /// <summary>
+                /// Координата D источника в эпохе наблюдения и в системе времени, с
+                /// </summary>
+                double d_from_observation_sec;
+                /// <summary>
+                /// Номер луча, в котором наблюдался источник
+                /// </summary>
+                int beam_number;
+                /// <summary>
+                /// Точка кульминации источника в единицах точек после первого и второго бегущих средних
+                /// </summary>
+                double culmination_point_in_R;
+                /// <summary>
+                /// Момент кульминации в исходной записи с точностью до отсчета
+                /// </summary>
+                int culmination_point_in_initial_record;
+                /// <summary>
+                /// Номер зоны в которой найден источник
+                /// </summary>
+                int zone_number;
+                /// <summary>
+                /// Уровень источника в единицах sigma 
+                /// </summary>
+                double R_norm_on_noise_sigma;
+                /// <summary>
+                /// Строка в формате Macomb Catalogue_1996
+                /// </summary>
+                string catalogue_string;
+
+                internal bool Source_is_sucesfully_formed
+                {
+                    get
+                    {
+                        return source_is_sucesfully_formed;
+                    }
+                }
+                /// <summary>
+                /// Starts true. Each failed check below sets it to false and also raises the
+                /// problem flag.
+                /// </summary>
+                private bool source_is_sucesfully_formed = true;
+                internal bool There_are_problems_with_source
+                {
+                    get
+                    {
+                        return there_are_problems_with_source;
+                    }
+                }
+                /// <summary>
+                /// May come in already true from the caller. Later code only ever sets it to true.
+                /// </summary>
+                private bool there_are_problems_with_source = false;
+                internal string Name_B1950
+                {
+                    get
+                    {
+                        return name_B1950;
+                    }
+                }
+                internal double A_from_observation_sec
+                {
+                    get
+                    {
+                        return a_from_observation_sec;
+                    }
+                }
+                internal double D_from_observation_sec
+                {
+                    get
+                    {
+                        return d_from_observation_sec;
+                    }
+                }
+                internal int Beam_number
+                {
+                    get
+                    {
+                        return beam_number;
+                    }
+                }
+                internal double Culmination_point_in_R
+                {
+                    get
+                    {
+                        return culmination_point_in_R;
+                    }
+                }
+                internal int Culmination_point_in_initial_record
+                {
+                    get
+                    {
+                        return culmination_point_in_initial_record;
+                    }
+                }
+                internal int Zone_number
+                {
+                    get
+                    {
+                        return zone_number;
+                    }
+                }
+                internal double R_Norm_on_noise_sigma
+                {
+                    get
+                    {
+                        return R_norm_on_noise_sigma;
+                    }
+                }
+                internal string Catalogue_string
+                {
+                    get
+                    {
+                        return catalogue_string;
+                    }
+                }
+                List<string> log = new List<string>();
+                /// <summary>
+                /// Returns a new array each time, so callers cannot change the internal log.
+                /// </summary>
+                internal string[] Log_clone
+                {
+                    get
+                    {
+                        return log.ToArray();
+                    }
+                }
+
+                /// <summary>
+                /// The checks run in a fixed order: day read, beam, zone, point, level. The first
+                /// failure stops the computation, so coordinates, name and catalogue string stay
+                /// null or zero.
+                /// </summary>
+                private Scintillating_source_for_catalogue(Current_day current_day, int beam_number_in, double culmination_point_in_R_in, int zone_number_in, double R_norm_on_noise_sigma_in, bool there_are_problems_with_source_in, List<String> input_log)
+                {
+                    //входные параметры
+                    this.beam_number = beam_number_in;//номер луча, имя источника, яркость и флаг проблемы по нему 
+                    // The point is measured in averaged points inside its zone, not from the start
+                    // of the record.
+                    this.culmination_point_in_R = culmination_point_in_R_in;//и дни наблюдений
+                    this.zone_number = zone_number_in;
+                    this.R_norm_on_noise_sigma = R_norm_on_noise_sigma_in;
+                    // Copied before the checks. A failing check can only turn it on.
+                    this.there_are_problems_with_source = there_are_problems_with_source_in;
+                    //пробежка по параметрам - проверка на их корректность
+                    #region проверяющая пробежка
+                    if (current_day.Day_is_successfully_read == false)
+                    {
+                        this.source_is_sucesfully_formed = false;
+                        this.there_are_problems_with_source = true;
+                        // Day, month and year go into the log so the failed day can be identified.
+                        // Then the day's own read log is appended.
+                        log.Add("Попытка сформировать источник из дня наблюдений " + current_day.Day + " " + current_day.Month + " " + current_day.Year);
+                        log.Add("Этот день не считан.");
+                        log.Add("Причины: ");
+                        foreach (String line in current_day.Log_clone) log.Add(line);
+                    }
+                    else
+                    {
+                        // Beams are valid from 1 to 16. The number is then used directly as the
+                        // index into real_beam_declinations.
+                        if ((beam_number <= 0) || (beam_number > 16))
+                        {
+                            this.source_is_sucesfully_formed = false;
+                            this.there_are_problems_with_source = true;
+                            log.Add("Попытка обратиться к лучу номер " + beam_number + ". Лучи нумеруются от 1 до " + 16);
+                        }
+                        #region
+                        else
+                        {
+                            // A non-positive zone is logged, but this check does not end the run.
+                            // The upper-bound check and the later ones still follow.
+                            if (zone_number <= 0)
+                            {
+                                this.source_is_sucesfully_formed = false;
+                                this.there_are_problems_with_source = true;
+                                log.Add("Попытка обратиться к зоне номер " + zone_number + ". Зоны нумеруются от 1.");
+                            }
+                            //количество точек после первого сглаживания 
+                            double number_of_points_in_record_moved_average = current_day.Real_point_quantity_in_file * Hz_for_spectrum_moving_averaging;
+                            //количество зон по lenght_of_zone_which_use_same_sigma_noise_value_sec
+                            double zone_count_in_record_T_length = number_of_points_in_record_moved_average / lenght_of_zone_which_use_same_sigma_noise_value_sec;
+                            // Zone count: the nominal count of 1800 s zones, plus the 300 s
+                            // overlaps on both sides of all but two zones, plus a third, rounded
+                            // up. For 10 nominal zones: 10 + 8·2·300/1800 + 1/3 = 10 + 2.667 +
+                            // 0.333 = 13.
+                            int zone_count_in_record = (int)Math.Ceiling(zone_count_in_record_T_length + (zone_count_in_record_T_length - 2) * 2 * lehght_of_adjacent_zone_overlaping_sec / lenght_of_zone_which_use_same_sigma_noise_value_sec + 1D / 3D);
+                            // Zone numbers above the computed count cannot be placed in this
+                            // record.
+                            if (zone_number > zone_count_in_record)
+                            {
+                                this.source_is_sucesfully_formed = false;
+                                this.there_are_problems_with_source = true;
+                                log.Add("Попытка обратиться к зоне номер " + zone_number);
+                                log.Add("При заданной длине зоны " + max_acceptable_source_lenght_exceeding_sec.ToString("f2") + " мин. с перекрытием на " + 5d.ToString("f2") + " мин и реальной длине записи " + (current_day.Real_point_quantity_in_file * Hz_for_spectrum_moving_averaging / 3600).ToString("f2") + "ч. количество зон составляет " + zone_count_in_record);
+                            }
+                            else
+                            {
+                                // Negative points are rejected. Zero is allowed.
+                                if (culmination_point_in_R < 0)
+                                {
+                                    this.source_is_sucesfully_formed = false;
+                                    this.there_are_problems_with_source = true;
+                                    log.Add("Попытка обратиться к точке зоны номер " + culmination_point_in_R);
+                                }
+                                else
+                                {
+                                    //инверсия отклонения в градусы
+                                    double declination_deg = current_day.real_beam_declinations[beam_number];
+                                    // Math.Cos, used below, takes this value in radians.
+                                    double declination_sec = declination_deg * 3600d * Math.PI / 180d;
+                                    //длина зоны
+                                    int zone_length = (int)Math.Round(1500d * Math.Cos(declination_sec) / (coefficient_of_final_averaging_by_VS_SA_sec));//делим, ибо так выражения упрощаются
+                                    // The point may equal the zone length. Only larger values are
+                                    // rejected.
+                                    if (culmination_point_in_R > zone_length)
+                                    {
+                                        this.source_is_sucesfully_formed = false;
+                                        this.there_are_problems_with_source = true;
+                                        log.Add("Попытка обратиться к точке зоны номер " + culmination_point_in_R + " при длине зоны в " + zone_length + " точек");
+                                    }
+                                    else
+                                    {
+                                        //Проверка на корректность R
+                                        if (R_norm_on_noise_sigma <= 0)
+                                        {
+                                            this.source_is_sucesfully_formed = false;
+                                            this.there_are_problems_with_source = true;
+                                            log.Add("Заявленный уровень R источника в нормировании на сигма составляет " + R_norm_on_noise_sigma);
+                                            log.Add("Значение должно быть положительным");
+                                        }
+                                        #region непосредственный расчет ИСТ-а
+                                        else
+                                        {
+                                            // Absolute position in the averaged record: whole
+                                            // preceding zones plus the point inside this zone.
+                                            // Zone 3, length 71, point 10 gives 2·71 + 10 = 152.
+                                            double x_in_R = (zone_number - 1) * zone_length + culmination_point_in_R;
+                                            //переход к количеству точек в исходном файле
+                                            double x_in_initial_file = x_in_R * coefficient_of_final_averaging_by_VS_SA_sec + (zone_number - 1) * coefficient_of_final_averaging_by_VS_SA_sec / 2;
+                                            //пересчет в секунды
+                                            this.culmination_point_in_initial_record = (int)(x_in_initial_file / ((Hz_for_spectrum_moving_averaging)*Math.Cos(declination_sec)));
+
+                                            #region расчет и пересчет 
+                                            // This call writes source_is_sucesfully_formed through
+                                            // its out parameter. Its result replaces the value set
+                                            // so far, and the next check reads it.
+                                            Astrometry.Coordinates_from_apparent_culmination_moment(this.culmination_point_in_initial_record, Hz_for_spectrum_moving_averaging, current_day.Year, Settings.coordinate_year, declination_deg, current_day.Begin_in_star_time_sec, out a_from_observation_sec, out d_from_observation_sec, out this.source_is_sucesfully_formed, out string compute_and_reduce_local_log);
+                                            if (!source_is_sucesfully_formed)
+                                            {
+                                                there_are_problems_with_source = true;
+                                                log.Add("При попытке рассчитать координаты по точке кульминации в исходном файле " + culmination_point_in_initial_record + " произошла ошибка: ");
+                                                log.Add(compute_and_reduce_local_log);
+                                            }
+                                            else
+                                            {
+                                                //зануление трех координат для свойства name_B1950
+                                                Astrometry.Coordinate_reduction(a_from_observation_sec, out double hrs, out double min, out double sec);
+                                                // The name starts with "B" and the two-digit hours
+                                                // and minutes of A. The "+" sign is fixed.
+                                                this.name_B1950 = "B" + ((int)hrs).ToString("d2") + ((int)min).ToString("d2") + "+";
+                                                //заносим в каталог
+                                                this.catalogue_string = ((int)hrs).ToString("d2") + " " + ((int)min).ToString("d2") + " " + ((int)sec).ToString("d2") + "   ";
+
+                                                //зануление трех координат для каталога
+                                                Astrometry.Coordinate_reduction(1 * d_from_observation_sec, out hrs, out min, out sec);
+                                                // The name gets the whole degrees of D, then one
+                                                // digit of tenths of a degree, from minutes/6. 47
+                                                // minutes gives 7, and 59 gives 9.
+                                                this.name_B1950 += ((int)hrs).ToString("d2") + ((int)Math.Floor(min / 6)).ToString("d1");//делим чтобы по десятым (из шести) погоды сделать
+
+                                                // The catalogue string is rebuilt with the name in
+                                                // front. The name is complete only now, after the D
+                                                // digits were appended.
+                                                this.catalogue_string = Name_B1950 + "   " + catalogue_string + ((int)hrs).ToString("d2") + " " + ((int)min).ToString("d2") + " " + ((int)sec).ToString("d2") + "   ";
+                                                //заносим номер луча 
+                                                this.catalogue_string += beam_number.ToString("d2") + "                 ";
+                                                //CULM YN
+                                                int symbols_in_this_parameter = (int)Math.Ceiling(Math.Log10(zone_length));
+                                                this.catalogue_string += ((int)Math.Round(culmination_point_in_R)).ToString("d" + symbols_in_this_parameter) + "                       ";
+                                                //NO
+                                                symbols_in_this_parameter = (int)Math.Ceiling(Math.Log10(zone_count_in_record));
+                                                this.catalogue_string += zone_number.ToString("d" + symbols_in_this_parameter) + "                 ";
+                                                //TC
+                                                symbols_in_this_parameter = (int)Math.Ceiling(Math.Log10(864000));//примерная длин максимальной записи
+                                                this.catalogue_string += culmination_point_in_initial_record.ToString("d" + symbols_in_this_parameter) + "                               ";
+                                                //уровень
+                                                this.catalogue_string += R_norm_on_noise_sigma.ToString("f3");
+
+                                                // The incoming log is copied only when the caller,
+                                                // or the coordinate step, marked the source as
+                                                // problematic.
+                                                if (there_are_problems_with_source)
+                                                {
+                                                    #region добавление проблемных логов по дню в лог источника
+                                                    //прибавляем лог считки дня
+                                                    try
+                                                    {
+                                                        // Any exception while copying input_log, including a
+                                                        // null list, is swallowed. The source still counts
+                                                        // as formed.
+                                                        foreach (string s in input_log) log.Add(s);
+                                                    }
+                                                    catch { };
+                                                    #endregion
+                                                }
+                                            }
+                                            #endregion
+
+                                        }
+                                        #endregion
+                                    }
+                                }
+                            }
+
+                        }
+                        #endregion
+                    }
+                    #endregion
+                }
+                /// <summary>
+                /// Converts a y value to a screen y by subtracting it from 500. 0 maps to 500, and
+                /// 500 maps to 0.
+                /// </summary>
+                static private int Y_for_imaging(int my_y)
+                {
+                    return y_screen - my_y;
+                    //до этого обьекта мы инвертируем
+                }
+            }
+        }
+    }
+}
