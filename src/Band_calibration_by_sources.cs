@@ -241,7 +241,7 @@ namespace Big_and_useful_program_Windows_6
                 for (int k = 0; k < sources.Count; k++)
                 { 
                     System.Collections.Generic.List<BSA_parameters.BSA3_band> band_list = new System.Collections.Generic.List<BSA_parameters.BSA3_band>(); band_list.Add(band);
-                    System.Collections.Generic.List<int> lag_bands_list = null;
+                    System.Collections.Generic.List<BSA_parameters.BSA3_band> lag_bands_list = null;
                     // Right ascension and declination are turned into seconds. The minutes are
                     // multiplied by step_d_sec, so this matches the usual h*3600 + m*60 + s only
                     // when step_d_sec is 60.

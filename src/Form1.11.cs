@@ -143,7 +143,7 @@ namespace Big_and_useful_program_Windows_6
             /// Its value of 60 is also used as seconds per minute when turning a culmination time
             /// into a point number.
             /// </summary>
-            internal const double lenght_reserve_for_final_cutting_sec = 60;
+            internal const double lenght_reserve_for_final_cutting_sec = 60;       // Запас для усреднения в кульминации при вырезании сигнала
             internal const double multiplier_for_lenght_reserve_for_svertka = 2.5;
             internal const double max_differ_within_a_from_observ_and_cat_sec = 30;
             private const double max_differ_within_a_from_observ_in_general_and_add_beam_sec = 30;
@@ -166,7 +166,7 @@ namespace Big_and_useful_program_Windows_6
             /// file has been read successfully.
             /// </summary>
             internal readonly BSA_parameters.Date_type date_type;
-            protected internal readonly double sec_in_one_point;
+            protected internal readonly double sec_in_one_point;                        // Секунд в одной точке записи (тип записи source_is_cutted_from_general_band_set=true)
             internal readonly DateTime observation_datetime_msk;
             internal readonly String general_file_name;
             internal readonly String general_file_way;
@@ -180,7 +180,7 @@ namespace Big_and_useful_program_Windows_6
             protected List<string> log = new List<string>();            //лог событий экземпляра класса
 
 
-            protected double[] initial_signal_in_general_band_set = null;
+            protected double[] initial_signal_in_general_band_set;                      // Вырезанный из записи сигнал дипазона
             protected double[] initial_signal_in_add_band_set = null;
 
             protected int general_beam_number_BSA2;
@@ -200,6 +200,7 @@ namespace Big_and_useful_program_Windows_6
 
 
             //номер момента 0 для полной записи/вырезанной записи в general и add полосах
+            // Моменты на входном массиве (тип записи source_is_cutted_from_general_band_set=false):
             protected int culmination_moment_number_in_full_record;
             protected int culmination_moment_number_from_a;
 

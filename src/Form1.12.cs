@@ -12,42 +12,6 @@ namespace Big_and_useful_program_Windows_6
         public partial class Source
         {
 
-            internal const double max_distance_from_nearest_beam_that_source_might_be_obderved_sec = 3600;
-            internal const double lenght_source_coefficient_sec = 425;
-            internal const double lenght_reserve_for_final_cutting_sec = 60;       // Запас для усреднения в кульминации при вырезании сигнала
-
-            internal readonly BSA_parameters.Date_type date_type;
-
-
-            protected internal readonly double sec_in_one_point;                        // Секунд в одной точке записи (тип записи source_is_cutted_from_general_band_set=true)
-
-            protected double[] initial_signal_in_general_band_set;                      // Вырезанный из записи сигнал дипазона
-
-            // Моменты на входном массиве (тип записи source_is_cutted_from_general_band_set=false):
-            protected int culmination_moment_number_in_full_record;
-            protected int culmination_moment_number_from_a;
-            protected int culmination_number_in_cutting_record;
-            protected int left_zero_number_in_cutting_record;
-            protected int right_zero_number_in_cutting_record;
-
-            protected double d_from_catalogues_sec;
-            private readonly double delta_current_year_sec;
-
-            protected internal readonly int purely_source_lenght_point;
-
-            internal readonly Coordinates_from_catalogue_or_observation coordinates_from_catalogue_or_observation;
-
-            protected bool source_is_cutted_from_general_band_set;
-            protected bool source_is_cutted_from_add_band_set;
-
-
-            protected internal readonly bool svertka_was_applied;
-            protected internal readonly bool median_filter_was_applied;
-
-            protected bool there_are_problems_in_general_band_set;
-            protected bool there_are_problems_in_add_band_set;
-
-            protected List<string> log = new List<string>();
 
 
 

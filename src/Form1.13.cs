@@ -48,7 +48,7 @@ namespace Big_and_useful_program_Windows_6
                 {
                     there_are_problems = true;
                     log.Add($"Нельзя передавать 'суммарную' (т.е. {BSA_parameters.band_quantity_in_one_beam + 1}-ю " +
-                        $"для коротких данных и {BSA_parameters.band_quantity_in_full_beam + 1}-ю для длинных) полосу. " +
+                        $"для коротких данных и {BSA_parameters.band_quantity_in_long_data + 1}-ю для длинных) полосу. " +
                         $"Вызывайте метод отдельно для каждой полосы.");
                 }
                 else if (band.modul_number == 0)
@@ -523,7 +523,7 @@ namespace Big_and_useful_program_Windows_6
                 {
                     input_is_correct = false;
                     log.Add($"Нельзя откалибровать 'суммарную' (т.е. {BSA_parameters.band_quantity_in_one_beam + 1}-ю для коротких данных и " +
-                        $"{(BSA_parameters.band_quantity_in_full_beam + 1)}-ю для длинных) полосу. " +
+                        $"{(BSA_parameters.band_quantity_in_long_data + 1)}-ю для длинных) полосу. " +
                         $"Вызывайте метод отдельно для каждой полосы.");
                 }
                 else if (band.modul_number == 0)

@@ -207,6 +207,13 @@ namespace Big_and_useful_program_Windows_6
                     }
                 }
 
+                // PLACEHOLDER-BEGIN
+                internal Bitmap Draw_Source_Picture(Picture_height_regime picture_height_regime, Source.General_or_add_band_set general_or_add_band_set, string name,
+                    bool marking, bool spectrum, bool break_frequency, bool marking_spectrum_fragment, string way_to_theoretical_spectr_file, double? multiplicator,
+                    DateTime date, Scintillating_source source, double? interval_for_averaging_sec, Scint_index_in_picture scint_index_in_picture,
+                    out bool there_are_problems, out List<string> log) { throw new NotImplementedException(); }
+                // PLACEHOLDER-END
+
                 internal static double source_part_in_total_picture_height = 0.5;
 
                 internal enum Picture_height_regime

@@ -2005,5 +2005,10 @@ namespace Big_and_useful_program_Windows_6
             if (technik_log.Count > 0) final_message = "Программа выполнена, но с некоторыми данными возникли проблемы. Для более подробной информации смотрите лог.";
             MessageBox.Show(final_message);
         }
+
+        // PLACEHOLDER-BEGIN
+        private List<Source.Source_workpiece> Workpiece_collection_from_string_array(string[] source_lines) { throw new NotImplementedException(); }
+        private void Rectangle_Search(List<DateTime> dates, bool only_not_standart, out bool there_are_problems, out List<string> log) { throw new NotImplementedException(); }
+        // PLACEHOLDER-END
     }
 }

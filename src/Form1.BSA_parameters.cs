@@ -698,6 +698,18 @@ namespace Big_and_useful_program_Windows_6
                 }
                 return ways;
             }
+
+            // PLACEHOLDER-BEGIN
+            internal static void Nearest_bands(Declination_diapason_and_bands.Band_set_variants band_set_variant, double delta_sec, ref int band_quantity,
+                out List<BSA3_band> nearest_band_set, int? band_number, double? distance_sec, out double distance_to_nearest_band_sec, out BSA3_band next_beam_band,
+                out bool input_is_correct, out string mistake_information) { throw new NotImplementedException(); }
+            internal static void Nearest_bands_had_this_number(double delta_sec, int band_number, out BSA3_band band, out bool input_is_correct, out string mistake_information) { throw new NotImplementedException(); }
+            internal static void Nearest_beam_BSA2(double delta_sec, out int general_beam, out int additional_beam, out double distance_to_general_beam_sec, out double distance_to_additional_beam_sec, out bool input_is_correct, out string mistake_information) { throw new NotImplementedException(); }
+            internal static int Registrator_number(double delta_sec, out bool input_is_correct, out string mistake_information) { throw new NotImplementedException(); }
+            internal static string Way_from_standart_way(string standart_way, double? delta_sec, DateTime date, out bool input_is_correct, out string mistake_information) { throw new NotImplementedException(); }
+            internal static Declination_diapason_and_bands[] Declination_and_bands_file_reading(out bool input_is_correct, out List<string> log) { throw new NotImplementedException(); }
+            private static void From_i(int index, out int registrator_number, out int modul_number, out int beam_number, out int band_number) { throw new NotImplementedException(); }
+            // PLACEHOLDER-END
         }
     }
 }

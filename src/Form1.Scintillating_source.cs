@@ -11,22 +11,43 @@ namespace Big_and_useful_program_Windows_6
         /// A scintillating radio source found in one day's record. The nested class builds its
         /// catalogue entry.
         /// </summary>
-        public class Scintillating_source : Source
+        public partial class Scintillating_source : Source
         {
             /// <summary>
+            /// здесь представлен класс, который соответствует одному источнику, 
+            /// описанному в виде строки из каталога
             /// Built once by the constructor. Every property is read-only, and the log is exposed
             /// only as a copy.
             /// </summary>
-            internal class Scintillating_source_for_catalogue
+            internal partial class Scintillating_source_for_catalogue
             {
                 /// <summary>
+                /// Filter and averaging settings, with time-based values given in seconds.
+                /// </summary>
+                const double difference_filter_step_by_VS_SA_sec = 1.5;
+                const double averaging_step_by_VS_SA_sec = 0.5;
+                const int quantity_point_in_median_filter_window_by_VS_SA = 3;
+                const double step_for_median_filter_window_creating_by_VS_SA_sec = 10;
+                /// <summary>
+                /// The sigma noise estimate is scaled by this coefficient when sigma was counted
+                /// before filtering.
+                /// </summary>
+                const double coefficient_near_filtered_sigma_noise_in_case_sigma_count_before_filtration = 2.88;
+                /// <summary>
                 /// Длина зоны в которой считается, что уровень шума постоянен
+                /// длина зоны, в которой параметры шума считаются идентичными для даной длины волны
+                /// нужно для того, чтобы выделить зоны, относительно малых длинн волн.
+                /// Установлено значение в полчаса. Зона для данного луча по склоению будет составлять
+                /// 17 градусов. Принимая, что минимальное склонение в 10 градусов 21 минут,
+                /// имеем минимальную длину волны, относящеюся к одному шуму 1.55 метра 
                 /// </summary>
                 const double lenght_of_zone_which_use_same_sigma_noise_value_sec = 1800;
                 /// <summary>
                 /// Длина примыкающих зон в которых для расчетов используется тащ же уровень шума что и в соответствующей основной зоне
+                /// Adjacent constant-noise zones overlap by this many seconds.
                 /// </summary>
                 const double lehght_of_adjacent_zone_overlaping_sec = 300;
+                const double coefficient_within_sigma_and_R0 = 0.5;
                 /// <summary>
                 /// Результирующий коэффициент бегущего среднего снижения частоты при первом и втором усреднении спектрограммы
                 /// </summary>
@@ -36,19 +57,24 @@ namespace Big_and_useful_program_Windows_6
                 /// </summary>
                 const double max_acceptable_source_lenght_exceeding_sec = 30;
 
+                const int x_screen = 1625;
                 const int y_screen = 500;
 
                 //собственные атрибуты
                 /// <summary>
                 /// Имя источника в каталоге
+                /// название по каталогу B1950
                 /// </summary>
                 string name_B1950;
                 /// <summary>
                 /// Координата А источника в эпохе наблюдения и в системе времени, с
+                /// прямое восхождение в секундах
                 /// </summary>
                 double a_from_observation_sec;
                 /// <summary>
                 /// Координата D источника в эпохе наблюдения и в системе времени, с
+                /// склонение секакдах вида 90'30\30 - здесь только секунды 
+                /// от начала градуса
                 /// </summary>
                 double d_from_observation_sec;
                 /// <summary>
@@ -375,6 +401,12 @@ namespace Big_and_useful_program_Windows_6
                     return y_screen - my_y;
                     //до этого обьекта мы инвертируем
                 }
+
+                // PLACEHOLDER-BEGIN
+                internal static void Search_of_sources_by_VS_and_SA_method(Mode_of_sigma_count mode_of_sigma_count, bool pictures_are_needed, Current_day day,
+                    int first_beam, int last_beam, out Scintillating_source_for_catalogue[] catalogue_structure, out string[] catalogue_lines,
+                    out List<double[]>[] found_arrays, out bool mistakes_exist, out List<string> log) { throw new NotImplementedException(); }
+                // PLACEHOLDER-END
             }
         }
     }
