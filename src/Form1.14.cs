@@ -518,11 +518,11 @@ namespace Big_and_useful_program_Windows_6
             /// <summary>
             /// Число точек усредненного спектра мощности, число точек будет задаваться пользователем
             /// </summary>
-            internal readonly int point_quantity_in_power_spectrum;
+            internal readonly int point_quantity_in_power_spectrum = point_quantity_in_power_spectrum_standart;
             /// <summary>
             /// Число точек усредняемого куска сигнала спектра мощности для его усреднения
             /// </summary>
-            private readonly int point_quantity_for_averaging_power_spectrum;
+            private readonly int point_quantity_for_averaging_power_spectrum = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s / (2 * point_quantity_in_power_spectrum_standart);
             /// <summary>
             /// Ширина полосы в точках графика для усреданения спектра мощности для каждой точки
             /// </summary>

@@ -957,6 +957,7 @@ namespace Big_and_useful_program_Windows_6
                 }
                 Regex Calibration_sources_print_checkBox_regex = new Regex("Calibration_sources_print_checkBox");
                 if (Calibration_sources_print_checkBox_regex.IsMatch(setting[i]))
+                if (new Regex("Calibration_sources_print_checkBox").IsMatch(setting[i]))
                 {
                     if (num_yes.IsMatch(setting[i]))
                         Calibration_sources_print_checkBox.Checked = true;
@@ -981,6 +982,7 @@ namespace Big_and_useful_program_Windows_6
             // Restores the saved state first. The checks below only fill in a group that the file
             // left with no button checked.
             Setting_load();
+            Theoretical_spectra_list_filling();
 
 
 
@@ -1038,6 +1040,51 @@ namespace Big_and_useful_program_Windows_6
 
             // Set last, only once the file has been read and all defaults above are in place.
             Settings.general_form_is_loaded = true;
+        }
+
+        //выбор папки с теоретическими спектрами: в ней лежат папки n=... (угловой размер) и theta=... (индекс турбулентности)
+        private void Theoretical_spectra_button_Click(object sender, EventArgs e)
+        {
+            FolderBrowserDialog folder_dialog = new FolderBrowserDialog();
+            folder_dialog.Description = "Выберите папку с теоретическими спектрами";
+            folder_dialog.SelectedPath = Settings.way_to_theoretical_spectra_directory;
+            if (folder_dialog.ShowDialog() != DialogResult.OK) return;
+            Settings.way_to_theoretical_spectra_directory = folder_dialog.SelectedPath;
+            Theoretical_spectra_list_filling();
+        }
+
+        private void Angle_size_radioButton_CheckedChanged(object sender, EventArgs e)
+        {
+            Theoretical_spectra_list_filling();
+        }
+
+        //в список попадают значения параметра из имен папок n=... или theta=..., как их ищет SizeSource_from_power_spectrum
+        private void Theoretical_spectra_list_filling()
+        {
+            Angle_size_or_turbulence_parameter_listBox.Items.Clear();
+            if (!Directory.Exists(Settings.way_to_theoretical_spectra_directory)) return;
+            string Name_of_catalogue = "theta=";
+            if (Angle_size_radioButton.Checked) Name_of_catalogue = "n=";
+            foreach (DirectoryInfo directory in new DirectoryInfo(Settings.way_to_theoretical_spectra_directory).GetDirectories(Name_of_catalogue + "*"))
+                Angle_size_or_turbulence_parameter_listBox.Items.Add(directory.Name.Substring(Name_of_catalogue.Length));
+            if (Angle_size_or_turbulence_parameter_listBox.Items.Count > 0) Angle_size_or_turbulence_parameter_listBox.SelectedIndex = 0;
+        }
+
+        private void Any_theoretical_spectr_button_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog file_dialog = new OpenFileDialog();
+            file_dialog.Title = "Выберите файл теоретического спектра";
+            if (file_dialog.ShowDialog() != DialogResult.OK) return;
+            Settings.way_to_curved_theoretical_spectr_file = file_dialog.FileName;
+        }
+
+        private void Way_to_result_directory_button_Click(object sender, EventArgs e)
+        {
+            FolderBrowserDialog folder_dialog = new FolderBrowserDialog();
+            folder_dialog.Description = "Выберите папку для результатов";
+            if (folder_dialog.ShowDialog() != DialogResult.OK) return;
+            Settings.way_to_result_directory = folder_dialog.SelectedPath;
+            Settings.Setting_change(new string[,] { { "way_to_result_directory", Settings.way_to_result_directory } });
         }
 
     }

@@ -12,14 +12,14 @@ namespace Big_and_useful_program_Windows_6
 {
     public partial class Form1 : Form
     {
-        private void Velosity_map(out bool there_are_problems)
+        private void Velosity_map(out bool there_are_problems, out List<string> log)
         {
             List<string> changes = new List<string>();
             changes.Add("После исправления кода результаты отличаются для:");
             changes.Add("");
 
             there_are_problems = false;
-            List<string> log = new List<string>();
+            log = new List<string>();
             bool bsa_OK;
             string bsa_message;
             // The declination reader is chosen by data type. Its result is checked only after the

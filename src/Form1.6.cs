@@ -32,6 +32,9 @@ namespace Big_and_useful_program_Windows_6
             if (Short_data_radiobutton.Checked) setting_mass[0, 1] = "short_data";
             else if (Long_data_radioButton.Checked) setting_mass[0, 1] = "long_data";
             else setting_mass[0, 1] = "RK16";
+            if (Short_data_radiobutton.Checked) BSA_parameters.choosed_data_type = BSA_parameters.Date_type.short_data;
+            else if (Long_data_radioButton.Checked) BSA_parameters.choosed_data_type = BSA_parameters.Date_type.long_data;
+            else BSA_parameters.choosed_data_type = BSA_parameters.Date_type.RK16;
             setting_mass[1, 0] = "Regime_groupBox";
             if (Cutting_and_processing_sourse_radioButton.Checked) setting_mass[1, 1] = "Cutting_and_processing_sourse";
             else if (CME_tracing_radioButton.Checked) setting_mass[1, 1] = "CME_tracing";
@@ -1763,6 +1766,18 @@ namespace Big_and_useful_program_Windows_6
             // CME tracing uses sun_background, which was loaded above for this mode.
             if (CME_tracing_radioButton.Checked)
                 if (Paraneter_count_checkBox.Checked) Scint_indexes_for_ejection_tracing_3(sun_background, out lol, out technik_log);
+
+            //карта скоростей СМЕ по событиям из папки События
+            if (CME_velocity_radioButton.Checked)
+            {
+                Velosity_map(out there_are_problems, out technik_log_2);
+                if (there_are_problems)
+                {
+                    technik_log.Add("При построении карты скоростей возникли проблемы:");
+                    technik_log.AddRange(technik_log_2);
+                    technik_log.Add("");
+                }
+            }
 
             //прочие вычисления
             if (Others_radioButton.Checked)
