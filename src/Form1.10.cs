@@ -783,7 +783,7 @@ namespace Big_and_useful_program_Windows_6
 					shifted_signal[i] = corrected_zoomed_signal[i] - minimum_signal + 1e-7;
 				List<Scintillating_source> alglib_models = new List<Scintillating_source>();
 				// Example: at 0.0999424 s per point, 6 s rounds to 60 points; a run longer than
-				// that counts as a source candidate.
+				// that is not a step.
 				int minimum_time = (int)Math.Round(6d / sec_in_one_point);//максимальное время просвечивания источника в наблюдениях
 				for (int i = 1; i < shifted_signal.Length; i++)
 				{
@@ -796,7 +796,7 @@ namespace Big_and_useful_program_Windows_6
 					double b = shifted_signal[i];//все точки неполностью засвеченного поля, не-100, в отличие от 0.2
 					int time = i;
 					List<double> presence_of_signal = new List<double>();
-					bool correct_source = false;
+					bool correct_source = true;
 					// The run continues while points stay over 100 times the last pre-ignition
 					// level a; reaching the end of the signal also stops it.
 					while (shifted_signal[time] / a > 100)//источник есть
@@ -804,7 +804,7 @@ namespace Big_and_useful_program_Windows_6
 						presence_of_signal.Add(shifted_signal[time]);
 						if (presence_of_signal.Count > minimum_time)
 						{
-							correct_source = true;
+							correct_source = false;
 							break;//источник просуществует долго
 						}
 						time++;//источник просуществует пока

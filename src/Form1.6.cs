@@ -2008,7 +2008,6 @@ namespace Big_and_useful_program_Windows_6
 
         // PLACEHOLDER-BEGIN
         private List<Source.Source_workpiece> Workpiece_collection_from_string_array(string[] source_lines) { throw new NotImplementedException(); }
-        private void Rectangle_Search(List<DateTime> dates, bool only_not_standart, out bool there_are_problems, out List<string> log) { throw new NotImplementedException(); }
         // PLACEHOLDER-END
     }
 }

@@ -342,5 +342,211 @@ namespace Big_and_useful_program_Windows_6
 
 /////////////////////////////////// КОНЕЦ КАЛИБРОВКИ ИСТОЧНИКА   
 
+//////////////////////////////////// ПОИСК СТУПЕНЕК И ЗАПОЛНЕНИЕ ФАЙЛА Rectangles.txt
+
+        /// <summary>
+        /// Ищет ступеньки в часовых файлах наблюдений за даты dates (без дат - во всех выбранных файлах
+        /// или во всех файлах по шаблону пути) и записывает их в файл Rectangles.txt рядом с программой.
+        /// Строка файла: номера часов из имен файлов через запятую, двоеточие, номер центральной точки
+        /// ступеньки в файле, например "1,5,9:3093". Строки, начинающиеся с '!', - комментарии.
+        /// </summary>
+        void Rectangle_Search(List<DateTime> dates, bool only_not_standart, out bool there_are_problems, out List<string> log)
+        { there_are_problems = false;
+          log = new List<string>();
+
+          bool successfully;
+          string mistake;
+
+          // отбираем файлы, в которых будем искать ступеньки: по шаблону пути или выбранные вручную
+          List<string> file_ways = new List<string>();
+          if (Settings.standart_way_is_used == true)
+           { List<string> directory_ways = new List<string>();
+             if (dates.Count == 0)
+              { directory_ways = BSA_parameters.All_exist_ways_from_standart_way(Settings.standart_way, out successfully, out mistake);
+                if (successfully == false)
+                 { there_are_problems = true;
+                   log.Add("При попытке найти на Вашем компьютере все файлы, подходящие под шаблон пути " + Settings.standart_way + ", произошла ошибка:");
+                   log.Add(mistake);
+                   return;
+                 }
+              }
+             foreach (DateTime date in dates)
+              { string directory_way = BSA_parameters.Way_from_standart_way(Settings.standart_way, null, date, out successfully, out mistake);
+                if (successfully == false)
+                 { there_are_problems = true;
+                   log.Add("Не удалось сформировать путь по шаблону " + Settings.standart_way + " на " + date.ToLongDateString() + ":");
+                   log.Add(mistake);
+                   log.Add("");
+                   continue;
+                 }
+                // A date whose folder is missing is reported below together with the dates that
+                // have no hourly files.
+                if (Directory.Exists(directory_way) == true && directory_ways.Contains(directory_way) == false) directory_ways.Add(directory_way);
+              }
+             foreach (string directory_way in directory_ways)
+               foreach (FileInfo directory_file in new DirectoryInfo(directory_way).GetFiles()) file_ways.Add(directory_file.FullName);
+           }
+          else
+           { if (Settings.way_to_initial_file_mass == null)
+              { there_are_problems = true;
+                log.Add("Не выбрано ни одного файла наблюдений. Выберите файлы на вкладке 'Вырезание источника'.");
+                return;
+              }
+             file_ways.AddRange(Settings.way_to_initial_file_mass);
+           }
+
+          // Only hourly files are searched. With dates, a file belongs to the date written at the
+          // start of its name (ddmmyy), as the cutting finds files for a date.
+          List<string> hour_file_ways = new List<string>();
+          foreach (string file_way in file_ways)
+           { if (Current_hour.Format_identifity(file_way) == Current_hour.File_name_type.none) continue;
+             if (dates.Count == 0) { hour_file_ways.Add(file_way); continue; }
+             string file_name = new FileInfo(file_way).Name;
+             foreach (DateTime date in dates)
+               if (file_name.Substring(0, 6) == date.Day.ToString("d2") + date.Month.ToString("d2") + (date.Year - 2000).ToString("d2"))
+                { hour_file_ways.Add(file_way); break; }
+           }
+          foreach (DateTime date in dates)
+           { string date_in_name = date.Day.ToString("d2") + date.Month.ToString("d2") + (date.Year - 2000).ToString("d2");
+             bool date_has_files = false;
+             foreach (string file_way in hour_file_ways)
+               if (new FileInfo(file_way).Name.Substring(0, 6) == date_in_name) date_has_files = true;
+             if (date_has_files == false)
+              { there_are_problems = true;
+                log.Add("Не найдено ни одного часового файла наблюдений за " + date.ToLongDateString() + ".");
+                log.Add("");
+              }
+           }
+          if (hour_file_ways.Count == 0)
+           { there_are_problems = true;
+             log.Add("Не найдено ни одного часового файла наблюдений, в котором можно искать ступеньки. Файл Rectangles.txt не изменен.");
+             return;
+           }
+
+          int[] standart_hours = BSA_parameters.Standart_file_name_hours_contained_rectangle();
+
+          // Each step is kept as the hour from its file name and its centre point in the file.
+          List<int> rectangle_hours = new List<int>();
+          List<int> rectangle_centers = new List<int>();
+          bool any_file_was_read = false;
+          int found_rectangle_quantity = 0;
+
+          foreach (string file_way in hour_file_ways)
+           { Current_hour current_hour = new Current_hour(file_way);
+             if (current_hour.input_is_correct == false)
+              { there_are_problems = true;
+                log.Add("Файл " + file_way + " не прочитан по следующей причине:");
+                log.AddRange(current_hour.Log_clone());
+                log.Add("Произведен переход к следующему файлу.");
+                log.Add("");
+                continue;
+              }
+             any_file_was_read = true;
+             if (current_hour.there_are_problems == true)
+              { there_are_problems = true;
+                log.Add("При чтении файла " + file_way + " возникли проблемы:");
+                log.AddRange(current_hour.Log_clone());
+                log.Add("");
+              }
+
+             // The step is searched in the whole hour, in the summary band (the one after the
+             // declared bands) of the first beam of the first module.
+             List<Scintillating_source> found_rectangles = current_hour.Rectangle_search(null, null, 1, 1, current_hour.band_quantity + 1, out successfully, out mistake);
+             if (successfully == false)
+              { there_are_problems = true;
+                log.Add("При попытке найти ступеньки в файле " + file_way + " произошла ошибка:");
+                log.Add(mistake);
+                log.Add("");
+                continue;
+              }
+
+             int hour = int.Parse(current_hour.name.Split('_')[1]);
+             int standart_center = BSA_parameters.standart_rectangle_center_short_date;
+             if (current_hour.date_type == BSA_parameters.Date_type.long_data) standart_center = BSA_parameters.standart_rectangle_center_long_date;
+
+             foreach (Scintillating_source rectangle in found_rectangles)
+              { found_rectangle_quantity++;
+                int center = rectangle.Culmination_number_in_full_record;
+
+                // A step is standard when it lies in a standard hour no further than the visual
+                // error from the standard centre.
+                bool rectangle_is_standart = false;
+                foreach (int standart_hour in standart_hours)
+                  if (hour == standart_hour && Math.Abs(center - standart_center) * current_hour.sec_in_one_point <= BSA_parameters.visual_error_sec) rectangle_is_standart = true;
+                if (only_not_standart == true && rectangle_is_standart == true) continue;
+
+                if (Rectangle_drowing_checkBox.Checked == true)
+                 { bool drowing_has_problems;
+                   List<string> drowing_log;
+                   Rectangle_drowing(rectangle, Settings.way_to_result_directory + "\\Rectangles", out drowing_has_problems, out drowing_log);
+                   if (drowing_has_problems == true)
+                    { there_are_problems = true;
+                      log.AddRange(drowing_log);
+                      log.Add("");
+                    }
+                 }
+
+                // The same step found on other dates in the file of the same hour is written once.
+                bool rectangle_is_kept = false;
+                for (int i = 0; i < rectangle_hours.Count; i++)
+                  if (rectangle_hours[i] == hour && Math.Abs(rectangle_centers[i] - center) * current_hour.sec_in_one_point <= BSA_parameters.visual_error_sec) rectangle_is_kept = true;
+                if (rectangle_is_kept == false)
+                 { rectangle_hours.Add(hour);
+                   rectangle_centers.Add(center);
+                 }
+              }
+           }
+
+          // Nothing read means nothing is known, and the old Rectangles.txt stays as it was.
+          if (any_file_was_read == false)
+           { there_are_problems = true;
+             log.Add("Не прочитано ни одного файла наблюдений. Файл Rectangles.txt не изменен.");
+             return;
+           }
+          if (found_rectangle_quantity == 0)
+           { there_are_problems = true;
+             log.Add("Ни в одном из прочитанных файлов не найдено ни одной ступеньки.");
+           }
+
+          List<string> lines = new List<string>();
+          lines.Add("! Ступеньки, найденные в файлах наблюдений.");
+          lines.Add("! Формат строки: номера часов из имен файлов через запятую, двоеточие, номер центральной точки ступеньки в файле.");
+          if (only_not_standart == true)
+            lines.Add("! Стандартные ступеньки (часы " + string.Join(",", standart_hours) + ", центр " + BSA_parameters.standart_rectangle_center_short_date + " для коротких данных и " + BSA_parameters.standart_rectangle_center_long_date + " для длинных) не записаны.");
+
+          // Steps with the same centre share one line. Lines go in order of their first hour, and
+          // the hours within a line ascend.
+          bool[] rectangle_is_written = new bool[rectangle_hours.Count];
+          for (int hour = 0; hour < 24; hour++)
+            for (int i = 0; i < rectangle_hours.Count; i++)
+             { if (rectangle_hours[i] != hour || rectangle_is_written[i] == true) continue;
+               string line = "";
+               for (int line_hour = hour; line_hour < 24; line_hour++)
+                 for (int j = 0; j < rectangle_hours.Count; j++)
+                   if (rectangle_is_written[j] == false && rectangle_hours[j] == line_hour && rectangle_centers[j] == rectangle_centers[i])
+                    { if (line != "") line += ",";
+                      line += line_hour;
+                      rectangle_is_written[j] = true;
+                    }
+               lines.Add(line + ":" + rectangle_centers[i]);
+             }
+
+          string way_to_rectangles = Settings.way_to_exe_file_directory + "\\Rectangles.txt";
+          StreamWriter fout = null;
+          try
+           { fout = new StreamWriter(way_to_rectangles); }
+          catch
+           { there_are_problems = true;
+             log.Add("Произошла ошибка при попытке обратиться по пути");
+             log.Add(way_to_rectangles);
+             log.Add("Проверьте корректность пути, а также не занят ли файл другим процессом.");
+             return;
+           }
+          foreach (string line in lines) fout.WriteLine(line);
+          fout.Close();
+        }
+
+//////////////////////////////////// КОНЕЦ ПОИСКА СТУПЕНЕК
+
     }
 }
