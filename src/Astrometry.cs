@@ -55,9 +55,8 @@ public partial class Form1 : System.Windows.Forms.Form
                         out nearestBands, null, null,
                         out distance_to_nearest_band, out next_beam_nearest_band,
                         out input_is_correct, out mistake_information);
-                // Taking element 0 needs at least one band in the list. That element is treated as
-                // the nearest band.
-                nearest_band = nearestBands[0];
+                // Element 0 is the nearest band; the list is empty when the search has failed.
+                if (input_is_correct) nearest_band = nearestBands[0];
                 // next_band is the first listed band strictly farther than the nearest one. If
                 // none is farther, next_band stays an empty band and distance_to_next_band keeps
                 // the last distance computed.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using System.Windows.Forms;
@@ -113,6 +114,13 @@ namespace Big_and_useful_program_Windows_6
                 int index = (registrator_number - 1) * modul_quantity_in_one_registrator * beam_quantity_in_one_modul * band_quantity_in_one_beam + (modul_number - 1) * beam_quantity_in_one_modul * band_quantity_in_one_beam + (beam_number - 1) * band_quantity_in_one_beam + band_number - 1;// номер индекса, по которому можно обратиться к массиву полос (scale)
                 return index;
             }
+            private static void From_i (int index, out int registrator_number, out int modul_number, out int beam_number, out int band_number)// обратный к BSA3_band_index: по индексу (с 0) восстанавливаются номера регистратора, модуля, луча и полосы (с 1)
+            {
+                band_number = index % band_quantity_in_one_beam + 1;
+                beam_number = index / band_quantity_in_one_beam % beam_quantity_in_one_modul + 1;
+                modul_number = index / (band_quantity_in_one_beam * beam_quantity_in_one_modul) % modul_quantity_in_one_registrator + 1;
+                registrator_number = index / (band_quantity_in_one_beam * beam_quantity_in_one_modul * modul_quantity_in_one_registrator) + 1;
+            }
 
             internal static double[] Ideal_beam_declinations_BSA2 // склонения (в угловых секундах, конечно) каждого луча БСА2. Чтение из файла ideal_beam_declinations_BSA2.txt
             {
@@ -214,6 +222,48 @@ namespace Big_and_useful_program_Windows_6
                         input_is_correct = false;
                         mistake_information = "Склонению луча номер " + i + " не присвоено значение. Это может привести к ошибкам";
                     }
+                }
+            }
+            /// <summary>
+            /// The general beam is the BSA2 beam nearest to delta_sec and the additional beam the
+            /// next nearest one; both distances are in arc seconds. A declination farther than
+            /// Source.max_distance_from_nearest_beam_that_source_might_be_obderved_sec from every
+            /// beam is refused, and so is a table with a beam left unread.
+            /// </summary>
+            internal static void Nearest_beam_BSA2(double delta_sec, out int general_beam, out int additional_beam, out double distance_to_general_beam_sec, out double distance_to_additional_beam_sec, out bool input_is_correct, out string mistake_information)// ближайший к склонению луч БСА2 (основной) и следующий за ним по близости (дополнительный)
+            {
+                input_is_correct = true;
+                mistake_information = "";
+                general_beam = 0;
+                additional_beam = 0;
+                distance_to_general_beam_sec = 0;
+                distance_to_additional_beam_sec = 0;
+                for (int i = 1; i <= beam_quantity_RK16; i++)
+                {
+                    if (ideal_beam_declinations_BSA2[i] < -500000)// затычка из Reading_of_beam_declinations_BSA2: луч не был считан
+                    {
+                        input_is_correct = false;
+                        mistake_information = "Склонение луча БСА2 номер " + i + " не считано из файла ideal_beam_declinations_BSA2.txt";
+                        return;
+                    }
+                    double distance_sec = Math.Abs(ideal_beam_declinations_BSA2[i] - delta_sec);
+                    if (general_beam == 0 || distance_sec < distance_to_general_beam_sec)
+                    {
+                        additional_beam = general_beam;// прежний ближайший становится вторым
+                        distance_to_additional_beam_sec = distance_to_general_beam_sec;
+                        general_beam = i;
+                        distance_to_general_beam_sec = distance_sec;
+                    }
+                    else if (additional_beam == 0 || distance_sec < distance_to_additional_beam_sec)
+                    {
+                        additional_beam = i;
+                        distance_to_additional_beam_sec = distance_sec;
+                    }
+                }
+                if (distance_to_general_beam_sec > Source.max_distance_from_nearest_beam_that_source_might_be_obderved_sec)
+                {
+                    input_is_correct = false;
+                    mistake_information = "Склонение " + Astrometry.Coordinate_for_print(delta_sec) + " отстоит от ближайшего луча БСА2 (номер " + general_beam + ") на " + Astrometry.Coordinate_for_print(distance_to_general_beam_sec) + ", т.е. больше чем на " + Astrometry.Coordinate_for_print(Source.max_distance_from_nearest_beam_that_source_might_be_obderved_sec) + ". Источник с таким склонением не наблюдается";
                 }
             }
             internal static void Reading_of_beam_declinations_BSA3 (out bool input_is_correct, out string mistake_information)// метод считывает склонения центров лучей БСА 3 из файла, лежащего в одной папке с этим exe файлом
@@ -345,12 +395,12 @@ namespace Big_and_useful_program_Windows_6
                         bands_sorted_by_order[next_band.index] = next_band;
                     }
                 }
-                // Any slot left with an empty inscription means the file missed a band. Reading
+                // Any slot left with an empty (by default null) inscription means the file missed a band. Reading
                 // stops at the first gap, and From_i turns the index back into numbers for the
                 // message.
                 for (int i = 0; i < bands_sorted_by_order.Length; i++)
                 {
-                    if (bands_sorted_by_order[i].inscription == "")
+                    if (string.IsNullOrEmpty(bands_sorted_by_order[i].inscription))
                     {
                         input_is_correct = false;
                         int current_band_number;
@@ -366,6 +416,178 @@ namespace Big_and_useful_program_Windows_6
                 double[] ideal_declinations = new double[bands_sorted_by_declination.Length];
                 for (int i = 0; i < bands_sorted_by_declination.Length; i++) ideal_declinations[i] = bands_sorted_by_declination[i].ideal_declination;
                 Array.Sort(ideal_declinations, bands_sorted_by_declination);// сортировка
+            }
+            /// <summary>
+            /// Bands of BSA3 by their distance from delta_sec (arc seconds), for the variants of
+            /// Declination_diapason_and_bands: nearest - band_quantity nearest bands; next - the same
+            /// counted from the begin_band_number-th nearest (from 1); distance - band_quantity
+            /// nearest among those not nearer than distance_sec; location - all bands not farther
+            /// than distance_sec, and band_quantity becomes their number. For the first three the
+            /// bands are pairwise different: a band closer than max_distance_for_band_confluence_sec
+            /// to one already counted is skipped, and band_quantity becomes the number found. The
+            /// set goes from the nearest band on; distance_to_nearest_band_sec is the distance to
+            /// its first band and next_beam_band the nearest band of any other beam than that one.
+            /// A declination farther than Source.max_distance_from_nearest_beam_that_source_might_be_obderved_sec
+            /// from every band is refused.
+            /// </summary>
+            internal static void Nearest_bands(Declination_diapason_and_bands.Band_set_variants band_set_variant, double delta_sec, ref int band_quantity,
+                out List<BSA3_band> nearest_band_set, int? begin_band_number, double? distance_sec, out double distance_to_nearest_band_sec, out BSA3_band next_beam_band,
+                out bool input_is_correct, out string mistake_information)
+            {
+                input_is_correct = true;
+                mistake_information = "";
+                nearest_band_set = new List<BSA3_band> { };
+                distance_to_nearest_band_sec = 0;
+                next_beam_band = new BSA3_band();
+
+                if (band_set_variant != Declination_diapason_and_bands.Band_set_variants.nearest && band_set_variant != Declination_diapason_and_bands.Band_set_variants.next &&
+                    band_set_variant != Declination_diapason_and_bands.Band_set_variants.distance && band_set_variant != Declination_diapason_and_bands.Band_set_variants.location)
+                {
+                    input_is_correct = false;
+                    mistake_information = "Способ выбора полос '" + band_set_variant + "' не предполагает поиска ближайших полос.";
+                    return;
+                }
+                if (band_set_variant != Declination_diapason_and_bands.Band_set_variants.location && band_quantity < 1)
+                {
+                    input_is_correct = false;
+                    mistake_information = "Нельзя выбрать " + band_quantity + " полос.";
+                    return;
+                }
+                if ((band_set_variant == Declination_diapason_and_bands.Band_set_variants.distance || band_set_variant == Declination_diapason_and_bands.Band_set_variants.location) && distance_sec == null)
+                {
+                    input_is_correct = false;
+                    mistake_information = "Для выбора полос способом '" + band_set_variant + "' не задано расстояние.";
+                    return;
+                }
+                if (bands_sorted_by_declination == null)
+                {
+                    input_is_correct = false;
+                    mistake_information = "Склонения полос БСА3 еще не считаны.";
+                    return;
+                }
+
+                // все полосы в порядке удаления от delta_sec: от места delta_sec в упорядоченном по склонению массиве идем в обе стороны
+                List<BSA3_band> bands_by_distance = new List<BSA3_band>(bands_sorted_by_declination.Length);
+                int right = 0;
+                while (right < bands_sorted_by_declination.Length && bands_sorted_by_declination[right].ideal_declination < delta_sec) right++;
+                int left = right - 1;
+                while (left >= 0 || right < bands_sorted_by_declination.Length)
+                {
+                    if (right >= bands_sorted_by_declination.Length ||
+                        (left >= 0 && delta_sec - bands_sorted_by_declination[left].ideal_declination <= bands_sorted_by_declination[right].ideal_declination - delta_sec))
+                        bands_by_distance.Add(bands_sorted_by_declination[left--]);
+                    else
+                        bands_by_distance.Add(bands_sorted_by_declination[right++]);
+                }
+
+                double distance_to_nearest_of_all_sec = Math.Abs(bands_by_distance[0].ideal_declination - delta_sec);
+                if (distance_to_nearest_of_all_sec > Source.max_distance_from_nearest_beam_that_source_might_be_obderved_sec)
+                {
+                    input_is_correct = false;
+                    mistake_information = "Склонение " + Astrometry.Coordinate_for_print(delta_sec) + " отстоит от ближайшей полосы БСА3 на " + Astrometry.Coordinate_for_print(distance_to_nearest_of_all_sec) +
+                        ", т.е. больше чем на " + Astrometry.Coordinate_for_print(Source.max_distance_from_nearest_beam_that_source_might_be_obderved_sec) + ". Источник с таким склонением не наблюдается";
+                    return;
+                }
+
+                if (band_set_variant == Declination_diapason_and_bands.Band_set_variants.location)
+                {
+                    foreach (BSA3_band band in bands_by_distance)
+                    {
+                        if (Math.Abs(band.ideal_declination - delta_sec) > (double)distance_sec) break;
+                        nearest_band_set.Add(band);
+                    }
+                }
+                else
+                {
+                    int begin = 1;// с какой по счету (с единицы) из попарно различных ближайших полос начинается набор
+                    if (begin_band_number != null) begin = (int)begin_band_number;
+                    List<double> counted_declinations = new List<double> { };// склонения уже сосчитанных полос
+                    foreach (BSA3_band band in bands_by_distance)
+                    {
+                        if (band_set_variant == Declination_diapason_and_bands.Band_set_variants.distance && Math.Abs(band.ideal_declination - delta_sec) < (double)distance_sec) continue;
+                        bool confluent = false;// полоса приходит туда же, куда уже сосчитанная
+                        foreach (double counted_declination in counted_declinations)
+                            if (Math.Abs(band.ideal_declination - counted_declination) < max_distance_for_band_confluence_sec) confluent = true;
+                        if (confluent) continue;
+                        counted_declinations.Add(band.ideal_declination);
+                        if (counted_declinations.Count < begin) continue;
+                        nearest_band_set.Add(band);
+                        if (nearest_band_set.Count == band_quantity) break;
+                    }
+                }
+
+                if (nearest_band_set.Count == 0)
+                {
+                    input_is_correct = false;
+                    mistake_information = "Для склонения " + Astrometry.Coordinate_for_print(delta_sec) + " не найдено ни одной полосы, отвечающей условию '" + band_set_variant + "'";
+                    if (distance_sec != null) mistake_information += " с расстоянием " + Astrometry.Coordinate_for_print((double)distance_sec);
+                    if (begin_band_number != null) mistake_information += " начиная с " + begin_band_number + "-й полосы";
+                    return;
+                }
+                band_quantity = nearest_band_set.Count;
+                distance_to_nearest_band_sec = Math.Abs(nearest_band_set[0].ideal_declination - delta_sec);
+
+                foreach (BSA3_band band in bands_by_distance)
+                    if (band.registrator_number != nearest_band_set[0].registrator_number || band.modul_number != nearest_band_set[0].modul_number || band.beam_number != nearest_band_set[0].beam_number)
+                    {
+                        next_beam_band = band;
+                        break;
+                    }
+            }
+            /// <summary>
+            /// The band with number band_number in its beam that lies nearest to delta_sec (arc
+            /// seconds). Far declinations are refused as in Nearest_bands.
+            /// </summary>
+            internal static void Nearest_bands_had_this_number(double delta_sec, int band_number, out BSA3_band band, out bool input_is_correct, out string mistake_information)// ближайшая к склонению полоса, имеющая в своем луче номер band_number
+            {
+                input_is_correct = true;
+                mistake_information = "";
+                band = new BSA3_band();
+                if (bands_sorted_by_declination == null)
+                {
+                    input_is_correct = false;
+                    mistake_information = "Склонения полос БСА3 еще не считаны.";
+                    return;
+                }
+                if (band_number < 1 || band_number > band_quantity_in_one_beam)
+                {
+                    input_is_correct = false;
+                    mistake_information = "Номер полосы должен лежать в диапазоне от 1 до " + band_quantity_in_one_beam + ", а не равняться " + band_number;
+                    return;
+                }
+                double distance_sec = 0;
+                foreach (BSA3_band current_band in bands_sorted_by_declination)
+                {
+                    if (current_band.band_number != band_number) continue;
+                    double current_distance_sec = Math.Abs(current_band.ideal_declination - delta_sec);
+                    if (band.band_number == 0 || current_distance_sec < distance_sec)// band_number == 0 - полоса еще не выбрана
+                    {
+                        band = current_band;
+                        distance_sec = current_distance_sec;
+                    }
+                }
+                if (distance_sec > Source.max_distance_from_nearest_beam_that_source_might_be_obderved_sec)
+                {
+                    input_is_correct = false;
+                    mistake_information = "Склонение " + Astrometry.Coordinate_for_print(delta_sec) + " отстоит от ближайшей полосы номер " + band_number + " на " + Astrometry.Coordinate_for_print(distance_sec) +
+                        ", т.е. больше чем на " + Astrometry.Coordinate_for_print(Source.max_distance_from_nearest_beam_that_source_might_be_obderved_sec) + ". Источник с таким склонением не наблюдается";
+                    band = new BSA3_band();
+                }
+            }
+            /// <summary>
+            /// The registrator whose band lies nearest to delta_sec (arc seconds); it names the
+            /// hourly files (_N1_, _N2_) and fills *registrator of the path template.
+            /// </summary>
+            internal static int Registrator_number(double delta_sec, out bool input_is_correct, out string mistake_information)// номер регистратора БСА3, полоса которого ближе всех к склонению
+            {
+                int band_quantity = 1;
+                List<BSA3_band> nearest_band_set;
+                double distance_to_nearest_band_sec;
+                BSA3_band next_beam_band;
+                Nearest_bands(Declination_diapason_and_bands.Band_set_variants.nearest, delta_sec, ref band_quantity, out nearest_band_set, null, null,
+                    out distance_to_nearest_band_sec, out next_beam_band, out input_is_correct, out mistake_information);
+                if (!input_is_correct) return 0;
+                return nearest_band_set[0].registrator_number;
             }
         }// конец класса BSA_parameters
     }// конец формы Form1

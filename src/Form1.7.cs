@@ -36,10 +36,10 @@ namespace Big_and_useful_program_Windows_6
                     Band_set_variants choosed_variant = Band_set_variants.none;
                     int band_quantity = 0;
                     double distance_sec = 0;
-                        // Keywords are matched anywhere in a line, not only at its start, so
-                        // "dist_nearest: 3" is also counted by the "nearest" pattern and adds to
-                        // columns1; only whole-number values are recognized.
-                        Regex regex1 = new Regex(@"nearest\s*:\s*\d+");
+                        // Keywords are matched anywhere in a line, not only at its start; the
+                        // word boundary keeps "dist_nearest: 3" out of the "nearest" pattern. Only
+                        // whole-number values are recognized.
+                        Regex regex1 = new Regex(@"\bnearest\s*:\s*\d+");
                         List<string> columns1 = new List<string>();
                         Regex regex2 = new Regex(@"distance\s*:\s*\d+");
                         List<string> columns2 = new List<string>();

@@ -350,7 +350,7 @@ namespace Big_and_useful_program_Windows_6
                     return;
                 }
 
-                if (Settings.band_choice_regime == Settings.Band_choice_regime.nearest ||
+                if (Settings.band_choice_regime == Settings.Band_choice_regime.all ||
                 Settings.band_choice_regime == Settings.Band_choice_regime.number)
                 {
                     BSA3_band next_band;
@@ -378,7 +378,7 @@ namespace Big_and_useful_program_Windows_6
                     int band_number = 0;
 
                     // In the ordinary mode there are 7 bands per beam; with long_data there are
-                    // 33. In "nearest" mode the highest band number is used.
+                    // 33. In "all" mode the highest band number is used.
                     int max_band_number = 7;//обычный режим.
                     if (choosed_data_type == BSA_parameters.Date_type.long_data)
                         max_band_number = 33;//полный режим 
@@ -422,7 +422,7 @@ namespace Big_and_useful_program_Windows_6
                     //если не добавляем на луч
                     if (Settings.add_beam_cutting_regime == Settings.Add_beam_cutting_regimes.never) { return; }
 
-                    // In "nearest" mode the additional beam is the next_band reported by the first
+                    // In "all" mode the additional beam is the next_band reported by the first
                     // search. In "number" mode a second search with start band 2 replaces it.
                     BSA3_band not_nearest = next_band;
 
@@ -445,8 +445,8 @@ namespace Big_and_useful_program_Windows_6
                     }
 
 
-                    // In "nearest" mode not_nearest.ideal_declination is whatever Nearest_bands
-                    // returned as next_band.
+                    // In "all" mode not_nearest is the nearest band of another beam, which
+                    // Nearest_bands returned as next_band.
                     double distance_to_ideal_declination = Math.Abs(delta_sec - not_nearest.ideal_declination);
                     // In by_distance mode, the additional beam is dropped when the source lies
                     // farther than min_distanse_to_add_beam_sec from it.
@@ -575,6 +575,73 @@ namespace Big_and_useful_program_Windows_6
                 }
             }
 
+            /// <summary>
+            /// Reads the band-choice file declination_and_bands from the program folder. A line
+            /// "declination: begin end" (degrees, fraction after '.' or ',') opens a declination
+            /// range; the lines after it up to the next such line are its instruction, parsed by
+            /// Declination_diapason_and_bands (general_band_set ... add_band_set ...). Lines
+            /// starting with '!' are comments, and lines before the first range are not read.
+            /// </summary>
+            internal static Declination_diapason_and_bands[] Declination_and_bands_file_reading(out bool input_is_correct, out List<string> log)
+            {
+                input_is_correct = true;
+                log = new List<string> { };
+                List<Declination_diapason_and_bands> result = new List<Declination_diapason_and_bands> { };
+
+                string way = Settings.way_to_exe_file_directory + "\\declination_and_bands";
+                string[] file_lines;
+                string mistake_information;
+                Servis.Reading_of_files(way, out file_lines, out input_is_correct, out mistake_information);
+                if (!input_is_correct)
+                {
+                    log.Add(mistake_information);
+                    return result.ToArray();
+                }
+
+                Regex is_declination_diapason = new Regex(@"declination\s*:\s*(-?\d+(?:[.,]\d+)?)\s+(-?\d+(?:[.,]\d+)?)");
+                // номера строк, с которых начинаются диапазоны склонений
+                List<int> diapason_begin_lines = new List<int> { };
+                for (int i = 0; i < file_lines.Length; i++)
+                {
+                    string str = file_lines[i].TrimStart();
+                    if (str == "" || str[0] == '!') continue;
+                    if (is_declination_diapason.IsMatch(str)) diapason_begin_lines.Add(i);
+                }
+                if (diapason_begin_lines.Count == 0)
+                {
+                    input_is_correct = false;
+                    log.Add("В файле " + way + " не найдено ни одной строки, задающей диапазон склонений в градусах, например 'declination: -9 15,5'");
+                    return result.ToArray();
+                }
+
+                for (int k = 0; k < diapason_begin_lines.Count; k++)
+                {
+                    string diapason_line = file_lines[diapason_begin_lines[k]];
+                    Match match = is_declination_diapason.Match(diapason_line);
+                    int delta_begin_sec = (int)Math.Round(3600 * double.Parse(match.Groups[1].Value.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture));
+                    int delta_end_sec = (int)Math.Round(3600 * double.Parse(match.Groups[2].Value.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture));
+
+                    // предписание диапазона - строки до следующей строки 'declination:'
+                    int end_line = file_lines.Length;
+                    if (k + 1 < diapason_begin_lines.Count) end_line = diapason_begin_lines[k + 1];
+                    List<string> instruction = new List<string> { };
+                    for (int i = diapason_begin_lines[k] + 1; i < end_line; i++) instruction.Add(file_lines[i]);
+
+                    List<string> diapason_log;
+                    Declination_diapason_and_bands diapason = new Declination_diapason_and_bands(delta_begin_sec, delta_end_sec, instruction, out input_is_correct, out diapason_log);
+                    // Equal ends leave the flag true with only a log line, and no instruction is read then.
+                    if (!input_is_correct || diapason.General_band_set_variant == Declination_diapason_and_bands.Band_set_variants.none)
+                    {
+                        input_is_correct = false;
+                        log.Add("Ошибка в предписании для диапазона склонений, заданного строкой " + diapason_line.Trim() + ":");
+                        log.AddRange(diapason_log);
+                        return result.ToArray();
+                    }
+                    result.Add(diapason);
+                }
+                return result.ToArray();
+            }
+
             //в каждом фрагменте первое вхождение разделителя заменяется по очереди на каждое из значений
             internal static List<string> Fragments(List<string> fragments, string separator, string[] values)
             {
@@ -699,17 +766,41 @@ namespace Big_and_useful_program_Windows_6
                 return ways;
             }
 
-            // PLACEHOLDER-BEGIN
-            internal static void Nearest_bands(Declination_diapason_and_bands.Band_set_variants band_set_variant, double delta_sec, ref int band_quantity,
-                out List<BSA3_band> nearest_band_set, int? band_number, double? distance_sec, out double distance_to_nearest_band_sec, out BSA3_band next_beam_band,
-                out bool input_is_correct, out string mistake_information) { throw new NotImplementedException(); }
-            internal static void Nearest_bands_had_this_number(double delta_sec, int band_number, out BSA3_band band, out bool input_is_correct, out string mistake_information) { throw new NotImplementedException(); }
-            internal static void Nearest_beam_BSA2(double delta_sec, out int general_beam, out int additional_beam, out double distance_to_general_beam_sec, out double distance_to_additional_beam_sec, out bool input_is_correct, out string mistake_information) { throw new NotImplementedException(); }
-            internal static int Registrator_number(double delta_sec, out bool input_is_correct, out string mistake_information) { throw new NotImplementedException(); }
-            internal static string Way_from_standart_way(string standart_way, double? delta_sec, DateTime date, out bool input_is_correct, out string mistake_information) { throw new NotImplementedException(); }
-            internal static Declination_diapason_and_bands[] Declination_and_bands_file_reading(out bool input_is_correct, out List<string> log) { throw new NotImplementedException(); }
-            private static void From_i(int index, out int registrator_number, out int modul_number, out int beam_number, out int band_number) { throw new NotImplementedException(); }
-            // PLACEHOLDER-END
+            //путь к папке с записями за дату date: в шаблоне standart_way заполняются *year, *month, *registrator, *dd, *mm
+            internal static string Way_from_standart_way(string standart_way, double? delta_sec, DateTime date, out bool input_is_correct, out string mistake_information)
+            {
+                input_is_correct = true;
+                mistake_information = "";
+                if (standart_way == null || standart_way == "")
+                {
+                    input_is_correct = false;
+                    mistake_information = "Шаблон пути не задан.";
+                    return "";
+                }
+
+                // Templates are filled in the order Subway expands them; *month goes before *mm.
+                string way = standart_way.Replace("*year", date.Year.ToString());
+                way = way.Replace("*month", Astrometry.Months[date.Month]);
+                if (way.Contains("*registrator"))
+                {
+                    // Without a declination (RK16 records) there is no registrator to put in.
+                    if (delta_sec == null)
+                    {
+                        input_is_correct = false;
+                        mistake_information = "Шаблон " + standart_way + " содержит *registrator, но склонение не задано, и номер регистратора определить нельзя.";
+                    }
+                    else
+                    {
+                        string registrator_mistake;
+                        int registrator_number = Registrator_number((double)delta_sec, out input_is_correct, out registrator_mistake);
+                        if (input_is_correct) way = way.Replace("*registrator", registrator_number.ToString());
+                        else mistake_information = "Не удалось определить номер регистратора: " + registrator_mistake;
+                    }
+                }
+                way = way.Replace("*dd", date.Day.ToString("d2"));
+                way = way.Replace("*mm", date.Month.ToString("d2"));
+                return way;
+            }
         }
     }
 }
