@@ -413,6 +413,7 @@ namespace Big_and_useful_program_Windows_6
             this.Way_to_result_directory_button.TabIndex = 3;
             this.Way_to_result_directory_button.Text = "Папка для результатов";
             this.Way_to_result_directory_button.UseVisualStyleBackColor = true;
+            this.Way_to_result_directory_button.Click += new System.EventHandler(this.Way_to_result_directory_button_Click);
             // 
             // Setting_reset_button
             // 
@@ -1113,6 +1114,7 @@ namespace Big_and_useful_program_Windows_6
             this.Angle_size_radioButton.TabStop = true;
             this.Angle_size_radioButton.Text = "Угловой размер";
             this.Angle_size_radioButton.UseVisualStyleBackColor = true;
+            this.Angle_size_radioButton.CheckedChanged += new System.EventHandler(this.Angle_size_radioButton_CheckedChanged);
             // 
             // Turbulence_index_radioButton
             // 
@@ -1142,6 +1144,7 @@ namespace Big_and_useful_program_Windows_6
             this.Theoretical_spectra_button.TabIndex = 3;
             this.Theoretical_spectra_button.Text = "Папка с теоретическими спектрами";
             this.Theoretical_spectra_button.UseVisualStyleBackColor = true;
+            this.Theoretical_spectra_button.Click += new System.EventHandler(this.Theoretical_spectra_button_Click);
             // 
             // Angle_size_or_turbulence_label
             // 
@@ -2142,6 +2145,7 @@ namespace Big_and_useful_program_Windows_6
             this.Any_theoretical_spectr_button.TabIndex = 2;
             this.Any_theoretical_spectr_button.Text = "Выбрать файл со спектром";
             this.Any_theoretical_spectr_button.UseVisualStyleBackColor = true;
+            this.Any_theoretical_spectr_button.Click += new System.EventHandler(this.Any_theoretical_spectr_button_Click);
             // 
             // None_theoretical_spectr_radioButton
             // 

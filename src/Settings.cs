@@ -50,7 +50,7 @@ namespace Big_and_useful_program_Windows_6
         internal static Add_beam_cutting_regimes add_beam_cutting_regime = Add_beam_cutting_regimes.never;
         internal static double min_distanse_to_add_beam_sec = 600;
         internal static bool median_filter_is_needed = false;
-        internal enum Band_choice_regime { all, number, by_file, nearest }
+        internal enum Band_choice_regime { all, number, by_file }
         //Для условия гибкости программы записал все словесно: программа может осуществлять вычисления по 1) всем диапазонам группы 2) одному-единственному 3) отдельному перечню диапазонов
         internal static Band_choice_regime band_choice_regime = Band_choice_regime.all;
         internal static int chosen_band_number;
