@@ -525,11 +525,9 @@ namespace Big_and_useful_program_Windows_6
                 initial_signal_in_general_band_set = new double[invalid_source_points_at_left_side + purely_source_lenght_point + invalid_source_points_at_right_side];
 
                 // Copies from reserve_is_for_cutting_at_right_side, i.e. the excess left margin
-                // beyond 60 s, so the cut keeps at most 60 s before the left zero. The copied
-                // length is purely_source_lenght_point + right margin, one left-margin width
-                // shorter than the target array, so the last invalid_source_points_at_left_side
-                // slots of the target stay zero.
-                Array.Copy(input_array, reserve_is_for_cutting_at_right_side, initial_signal_in_general_band_set, 0, purely_source_lenght_point + invalid_source_points_at_right_side);
+                // beyond 60 s, so the cut keeps at most 60 s before the left zero, and fills the
+                // target (left margin, source and right margin) as far as the record reaches.
+                Array.Copy(input_array, reserve_is_for_cutting_at_right_side, initial_signal_in_general_band_set, 0, Math.Min(initial_signal_in_general_band_set.Length, input_array.Length - reserve_is_for_cutting_at_right_side));
 
                 // Recomputes the left margin as it really lies in the cut: the left zero minus the
                 // points skipped at the start. Example at 0.1 s per point: left zero 900, skipped

@@ -207,12 +207,318 @@ namespace Big_and_useful_program_Windows_6
                     }
                 }
 
-                // PLACEHOLDER-BEGIN
+                /// <summary>
+                /// Draws the picture of a source on a white X_Screen + 100 by Y_Screen + 50 bitmap:
+                /// the signal of the chosen band set in the left half, and when asked the power
+                /// spectrum in the right half. A bitmap is always returned, even when the source was
+                /// not cut; every problem goes to the log and sets there_are_problems.
+                /// </summary>
                 internal Bitmap Draw_Source_Picture(Picture_height_regime picture_height_regime, Source.General_or_add_band_set general_or_add_band_set, string name,
                     bool marking, bool spectrum, bool break_frequency, bool marking_spectrum_fragment, string way_to_theoretical_spectr_file, double? multiplicator,
                     DateTime date, Scintillating_source source, double? interval_for_averaging_sec, Scint_index_in_picture scint_index_in_picture,
-                    out bool there_are_problems, out List<string> log) { throw new NotImplementedException(); }
-                // PLACEHOLDER-END
+                    out bool there_are_problems, out List<string> log)
+                {
+                    // Рисует источник: слева сигнал, справа (если нужно) спектр мощности.
+                    there_are_problems = false;
+                    log = new List<string>();
+                    bool completed;
+                    string mistake_information = "";
+                    List<string> method_log;
+
+                    Bitmap bmp = new Bitmap(X_Screen + 100, Y_Screen + 50, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                    Graphics g = Graphics.FromImage(bmp);
+                    Pen p = new Pen(Color.Black);
+                    g.FillRectangle(Brushes.White, 0, 0, X_Screen + 100, Y_Screen + 50);
+
+                    bool general = general_or_add_band_set == Source.General_or_add_band_set.general_band_set;
+                    string band_set_inscription = general ? source.General_band_set_inscription : source.Add_band_set_inscription;
+                    g.DrawString(name + "   " + Servis.Date_for_print(date) + "   " + band_set_inscription, boldTimesFont15, Brushes.Black, 150, 3);
+
+                    // Сигнал, нули и кульминация выбранного набора полос.
+                    double[] signal;
+                    int left_zero, right_zero, culmination;
+                    bool source_is_cutted;
+                    if (general)
+                    {
+                        source_is_cutted = source.source_is_cutted_from_general_band_set;
+                        signal = source.initial_signal_in_general_band_set;
+                        left_zero = source.Left_zero_number_in_cutting_record;
+                        right_zero = source.Right_zero_number_in_cutting_record;
+                        culmination = source.Culmination_number_in_cutting_record;
+                    }
+                    else
+                    {
+                        source_is_cutted = source.source_is_cutted_from_add_band_set;
+                        signal = source.initial_signal_in_add_band_set;
+                        left_zero = source.Left_zero_number_in_cutting_record_in_add_band_set;
+                        right_zero = source.Right_zero_number_in_cutting_record_in_add_band_set;
+                        culmination = source.Culmination_number_in_cutting_record_in_add_band_set;
+                    }
+                    if (!source_is_cutted || signal == null || signal.Length == 0)
+                    {
+                        there_are_problems = true;
+                        if (general) log.Add("Источник не вырезан из основного набора полос, рисовать нечего.");
+                        else log.Add("Источник не вырезан из дополнительного набора полос, рисовать нечего.");
+                        log.AddRange(source.Log_clone);
+                        g.Dispose();
+                        return bmp;
+                    }
+
+                    // Усреднение сигнала. The step is the interval in points, for example 1 s at
+                    // 0.1 s per point gives 10 points; a failure leaves the raw signal.
+                    double[] signal_for_drawing = signal;
+                    if (interval_for_averaging_sec.HasValue)
+                    {
+                        int step_in_point = (int)Math.Round(interval_for_averaging_sec.Value / source.sec_in_one_point);
+                        double[] averaged_signal = Data_processing.Averaging(signal, step_in_point, out completed, out mistake_information);
+                        if (completed) signal_for_drawing = averaged_signal;
+                        else
+                        {
+                            there_are_problems = true;
+                            log.Add("Не удалось усреднить сигнал по " + interval_for_averaging_sec.Value + " с:");
+                            log.Add(mistake_information);
+                            log.Add("Нарисован неусредненный сигнал.");
+                        }
+                    }
+
+                    // Высота картинки. from_signal spans the whole range of the drawn signal.
+                    // from_source puts the mean level at culmination (zero level + flux) at
+                    // source_part_in_total_picture_height of the height above the lowest point, and
+                    // cuts what rises higher at the top edge. For example, a part of 1/2 gives a
+                    // picture twice as high as the source.
+                    double max = signal_for_drawing.Max();
+                    double min = signal_for_drawing.Min();
+                    if (picture_height_regime == Picture_height_regime.from_source)
+                    {
+                        source.Count_flux_ADC_and_sigma(general_or_add_band_set, out completed, out method_log);
+                        if (!completed)
+                        {
+                            there_are_problems = true;
+                            log.Add("Не удалось вычислить поток источника, поэтому высота картинки задана по всему сигналу:");
+                            log.AddRange(method_log);
+                        }
+                        else if (!(source_part_in_total_picture_height > 0))
+                        {
+                            there_are_problems = true;
+                            log.Add("Доля источника в высоте картинки равна " + source_part_in_total_picture_height + ", а должна быть положительной.");
+                            log.Add("Высота картинки задана по всему сигналу.");
+                        }
+                        else
+                        {
+                            double source_top = general ? source.Flux_ADC_in_general_band_set.Value + source.Zero_level_value_in_source_max_ADC_in_general_band_set.Value
+                                                        : source.Flux_ADC_in_add_band_set.Value + source.Zero_level_value_in_source_max_ADC_in_add_band_set.Value;
+                            if (source_top <= min)
+                            {
+                                there_are_problems = true;
+                                log.Add("Уровень сигнала в кульминации (" + source_top.ToString("f2") + ") не выше минимума сигнала (" + min.ToString("f2") + ").");
+                                log.Add("Высота картинки задана по всему сигналу.");
+                            }
+                            else
+                            {
+                                max = min + (source_top - min) / source_part_in_total_picture_height;
+                                double top = max;
+                                signal_for_drawing = signal_for_drawing.Select(value => Math.Min(value, top)).ToArray();
+                            }
+                        }
+                    }
+                    // A flat signal would give a zero divisor in Draw_Sourse; it is drawn across the
+                    // middle.
+                    if (max == min) { max += 0.5; min -= 0.5; }
+
+                    // Индекс мерцаний, который пишется на картинке. Each Count_ method returns a
+                    // result already counted without recounting it.
+                    string scint_index_inscription = "";
+                    if (scint_index_in_picture != Scint_index_in_picture.none)
+                    {
+                        double scint_index = 0;
+                        string kind_of_index = "";
+                        method_log = new List<string>();
+                        completed = false;
+                        if (scint_index_in_picture == Scint_index_in_picture.classic)
+                        {
+                            kind_of_index = "классический";
+                            source.Count_classic_scint_index(general_or_add_band_set, out completed, out method_log);
+                            scint_index = general ? source.classic_scint_index_in_general_band_set : source.classic_scint_index_in_add_band_set;
+                        }
+                        else if (scint_index_in_picture == Scint_index_in_picture.from_partial_fragment)
+                        {
+                            kind_of_index = "по частичным фрагментам";
+                            source.Count_scint_index_from_partial_fragment(general_or_add_band_set, out completed, out method_log);
+                            // An earlier failed attempt returns completed as true, so the flag decides.
+                            completed = completed && (general ? source.partial_scint_index_in_general_band_set_is_sucessfully_counted : source.partial_scint_index_in_add_band_set_is_sucessfully_counted) == true;
+                            scint_index = general ? source.scint_index_from_partial_fragment_in_general_band_set : source.scint_index_from_partial_fragment_in_add_band_set;
+                        }
+                        else if (scint_index_in_picture == Scint_index_in_picture.from_power_spectrum)
+                        {
+                            kind_of_index = "по спектру мощности";
+                            source.Count_scint_index_from_spectrum(general_or_add_band_set, out completed, out method_log);
+                            scint_index = general ? source.scint_index_from_power_spectrum_in_general_band_set : source.scint_index_from_power_spectrum_in_add_band_set;
+                        }
+                        if (completed) scint_index_inscription = "Индекс мерцаний (" + kind_of_index + "): " + scint_index.ToString("f3");
+                        else
+                        {
+                            there_are_problems = true;
+                            log.Add("Не удалось вычислить индекс мерцаний (" + kind_of_index + "), на картинке его нет:");
+                            log.AddRange(method_log);
+                        }
+                    }
+
+                    AxisSource(bmp, g, p, boldTimesFont10, X_Screen, Y_Screen, signal, source.sec_in_one_point);
+                    Draw_Sourse(bmp, g, p, boldTimesFont15, X_Screen, Y_Screen, max, min, signal_for_drawing, scint_index_inscription, "");
+
+                    // Разметка: нули (синие) и кульминация (зеленая). A point of the cut signal lies
+                    // at the same share of the half width as in Draw_Sourse, also after averaging.
+                    if (marking)
+                    {
+                        Pen zero_pen = new Pen(Color.Blue, 2) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dash };
+                        Pen culmination_pen = new Pen(Color.Green, 2) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dash };
+                        int[] marks = { left_zero, right_zero, culmination };
+                        for (int i = 0; i < marks.Length; i++)
+                        {
+                            if (marks[i] < 0 || marks[i] >= signal.Length) continue;
+                            float x = (float)(25 + (double)marks[i] * (X_Screen / 2) / signal.Length);
+                            g.DrawLine(i < 2 ? zero_pen : culmination_pen, x, 25, x, Y_Screen + 25);
+                        }
+                    }
+
+                    if (spectrum)
+                    {
+                        bool? spectrum_is_counted = general ? source.power_spectrum_in_general_band_set_is_sucessfully_counted : source.power_spectrum_in_add_band_set_is_sucessfully_counted;
+                        if (spectrum_is_counted == null)
+                        {
+                            source.PowerSpectrum(general_or_add_band_set, out completed, out mistake_information);
+                            spectrum_is_counted = general ? source.power_spectrum_in_general_band_set_is_sucessfully_counted : source.power_spectrum_in_add_band_set_is_sucessfully_counted;
+                        }
+                        else if (spectrum_is_counted == false) mistake_information = "Попытка вычисления уже предпринималась ранее и закончилась неудачей.";
+
+                        if (spectrum_is_counted != true)
+                        {
+                            there_are_problems = true;
+                            log.Add("Не удалось вычислить спектр мощности, он не нарисован:");
+                            log.Add(mistake_information);
+                        }
+                        else
+                        {
+                            double[] power_spectrum = general ? source.power_spectrum_in_general_band_set : source.power_spectrum_in_add_band_set;
+
+                            // Теоретический спектр, умноженный поточечно на множитель (без множителя
+                            // рисуется как есть). It must have as many points as the power spectrum.
+                            double[] theoretical_spectr = null;
+                            string theoretical_spectr_inscription = "";
+                            if (!string.IsNullOrEmpty(way_to_theoretical_spectr_file))
+                            {
+                                double[] theoretical_spectr_from_file = Theoretical_spectra_reading(way_to_theoretical_spectr_file, out completed, out mistake_information);
+                                if (!completed)
+                                {
+                                    there_are_problems = true;
+                                    log.Add("Теоретический спектр не нарисован:");
+                                    log.Add(mistake_information);
+                                }
+                                else if (theoretical_spectr_from_file.Length != power_spectrum.Length)
+                                {
+                                    there_are_problems = true;
+                                    log.Add("В теоретическом спектре из файла " + way_to_theoretical_spectr_file + " " + theoretical_spectr_from_file.Length
+                                        + " точек, а в спектре мощности источника " + power_spectrum.Length + " точек. Теоретический спектр не нарисован.");
+                                }
+                                else if (multiplicator.HasValue && !(multiplicator.Value > 0))
+                                {
+                                    there_are_problems = true;
+                                    log.Add("Множитель для теоретического спектра равен " + multiplicator.Value + ", а должен быть положительным. Теоретический спектр не нарисован.");
+                                }
+                                else
+                                {
+                                    double factor = multiplicator ?? 1;
+                                    theoretical_spectr = theoretical_spectr_from_file.Select(value => value * factor).ToArray();
+                                    theoretical_spectr_inscription = way_to_theoretical_spectr_file.Split('\\', '/').Last();
+                                }
+                            }
+
+                            double spectr_max = power_spectrum.Max(), spectr_min = power_spectrum.Min();
+                            if (theoretical_spectr != null)
+                            {
+                                spectr_max = Math.Max(spectr_max, theoretical_spectr.Max());
+                                spectr_min = Math.Min(spectr_min, theoretical_spectr.Min());
+                            }
+                            double degree_spectr_max = 0, degree_spectr_min = 0;
+                            DegreeMaxAndMin(spectr_max, spectr_min, ref degree_spectr_max, ref degree_spectr_min);
+
+                            AxisSpectr(bmp, g, p, boldTimesFont10, X_Screen, Y_Screen, source.Hz_in_spectrum, power_spectrum.Length, degree_spectr_max, degree_spectr_min);
+                            DrawSpectrs(bmp, g, p, power_spectrum, degree_spectr_min, degree_spectr_max, theoretical_spectr, theoretical_spectr_inscription, out completed, out mistake_information);
+                            if (!completed)
+                            {
+                                there_are_problems = true;
+                                log.Add(mistake_information);
+                            }
+
+                            // Spectrum point i (frequency (i+1) * Hz_in_spectrum / point_quantity_in_power_spectrum)
+                            // lies at log10(i+1) on the same scale as in DrawSpectrs.
+                            double x_per_decade = (X_Screen / 2) / Math.Log10(power_spectrum.Length);
+                            double Hz_in_one_point = source.Hz_in_spectrum / source.point_quantity_in_power_spectrum;
+                            Rectangle spectrum_area = new Rectangle(X_Screen / 2 + 50, 25, X_Screen / 2 + 25, Y_Screen);
+
+                            // Разметка фрагментов спектра, по которым строятся плато (оранжевые точки)
+                            // и наклон (пурпурные), и хвоста, по которому считается шум (серые).
+                            if (marking_spectrum_fragment)
+                            {
+                                int last_point = general ? source.last_point_of_signal_in_power_spectra_in_general_band_set : source.last_point_of_signal_in_power_spectra_in_add_band_set;
+                                int plato_begin = source.ionosphere_point_quantity_in_power_spectrum;
+                                int plato_end = plato_begin + source.point_quantity_for_average_signal_power_density;
+                                int slope_begin = plato_end + source.point_quantity_in_intermediate_zone;
+                                int noise_begin = power_spectrum.Length - source.point_quantity_for_average_noise_power_density;
+                                Pen fragment_pen = new Pen(Color.Gray) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dash };
+                                for (int i = 0; i < power_spectrum.Length; i++)
+                                {
+                                    Brush brush = null;
+                                    if (i >= plato_begin && i < plato_end) brush = Brushes.Orange;
+                                    else if (i >= slope_begin && i < last_point) brush = Brushes.Magenta;
+                                    else if (i >= noise_begin) brush = Brushes.Gray;
+                                    if (brush == null) continue;
+                                    float x = (float)(Math.Log10(i + 1) * x_per_decade + X_Screen / 2 + 75);
+                                    float y = (float)(Y_Screen + 25 - (Math.Log10(power_spectrum[i]) - degree_spectr_min) * Y_Screen / (degree_spectr_max - degree_spectr_min));
+                                    g.FillEllipse(brush, x - 3, y - 3, 6, 6);
+                                    // The first point of each fragment gets a dashed vertical line.
+                                    if (i == plato_begin || i == slope_begin || i == noise_begin) g.DrawLine(fragment_pen, x, 25, x, Y_Screen + 25);
+                                }
+                            }
+
+                            // Частота излома: the plateau line up to it and the slope line after it
+                            // (log P = k log f + b), and a vertical line at the break itself.
+                            if (break_frequency)
+                            {
+                                double k_plato = general ? source.k_plato_general_band_set : source.k_plato_add_band_set;
+                                double b_plato = general ? source.b_plato_general_band_set : source.b_plato_add_band_set;
+                                double k_slope = general ? source.k_slope_general_band_set : source.k_slope_add_band_set;
+                                double b_slope = general ? source.b_slope_general_band_set : source.b_slope_add_band_set;
+                                double frequency_of_break = general ? source.break_frequency_general_band_set : source.break_frequency_add_band_set;
+                                if (double.IsNaN(frequency_of_break) || double.IsInfinity(frequency_of_break) || frequency_of_break <= 0)
+                                {
+                                    there_are_problems = true;
+                                    log.Add("Частота излома спектра не определена (равна " + frequency_of_break + "), она не нарисована.");
+                                }
+                                else
+                                {
+                                    Func<double, float> x_of_frequency = f => (float)(Math.Log10(f / Hz_in_one_point) * x_per_decade + X_Screen / 2 + 75);
+                                    Func<double, double, double, float> y_of_line = (k, b, f) => (float)(Y_Screen + 25 - (k * Math.Log10(f) + b - degree_spectr_min) * Y_Screen / (degree_spectr_max - degree_spectr_min));
+                                    double first_frequency = Hz_in_one_point;
+                                    double last_frequency = power_spectrum.Length * Hz_in_one_point;
+                                    Pen break_pen = new Pen(Color.DarkOrange, 2);
+                                    g.SetClip(spectrum_area);
+                                    g.DrawLine(break_pen, x_of_frequency(first_frequency), y_of_line(k_plato, b_plato, first_frequency),
+                                                          x_of_frequency(frequency_of_break), y_of_line(k_plato, b_plato, frequency_of_break));
+                                    g.DrawLine(break_pen, x_of_frequency(frequency_of_break), y_of_line(k_slope, b_slope, frequency_of_break),
+                                                          x_of_frequency(last_frequency), y_of_line(k_slope, b_slope, last_frequency));
+                                    break_pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+                                    g.DrawLine(break_pen, x_of_frequency(frequency_of_break), 25, x_of_frequency(frequency_of_break), Y_Screen + 25);
+                                    g.ResetClip();
+                                    g.DrawString("Частота излома: " + frequency_of_break.ToString("f3") + " Гц", boldTimesFont15, Brushes.Black, X_Screen / 2 + 150, 29);
+                                }
+                            }
+                        }
+                    }
+
+                    g.Dispose();
+                    return bmp;
+                }
 
                 internal static double source_part_in_total_picture_height = 0.5;
 
