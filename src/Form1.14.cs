@@ -522,7 +522,7 @@ namespace Big_and_useful_program_Windows_6
             /// <summary>
             /// Число точек усредняемого куска сигнала спектра мощности для его усреднения
             /// </summary>
-            private readonly int point_quantity_for_averaging_power_spectrum = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s / (2 * point_quantity_in_power_spectrum_standart);
+            private readonly int point_quantity_for_averaging_power_spectrum;
             /// <summary>
             /// Ширина полосы в точках графика для усреданения спектра мощности для каждой точки
             /// </summary>
@@ -796,6 +796,7 @@ namespace Big_and_useful_program_Windows_6
                 if (date_type == BSA_parameters.Date_type.short_data)
                     this.lenght_of_signal_fragment_for_power_spectrum_count_point = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s;
 
+                this.point_quantity_for_averaging_power_spectrum = lenght_of_signal_fragment_for_power_spectrum_count_point / (2 * point_quantity_in_power_spectrum);
                 this.full_Hz_in_power_spectrum = 1 / (sec_in_one_point * 2);
                 this.Hz_in_spectrum = full_Hz_in_power_spectrum;
                 if (Settings.Hz_in_power_spectrum != null)
@@ -830,6 +831,7 @@ namespace Big_and_useful_program_Windows_6
                 // type.
                 this.lenght_of_signal_fragment_for_power_spectrum_count_point = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s;
 
+                this.point_quantity_for_averaging_power_spectrum = lenght_of_signal_fragment_for_power_spectrum_count_point / (2 * point_quantity_in_power_spectrum);
                 this.full_Hz_in_power_spectrum = 1 / (sec_in_one_point * 2);
                 this.Hz_in_spectrum = full_Hz_in_power_spectrum;
                 if (Settings.Hz_in_power_spectrum != null)
@@ -867,6 +869,7 @@ namespace Big_and_useful_program_Windows_6
                 // type.
                 this.lenght_of_signal_fragment_for_power_spectrum_count_point = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s;
 
+                this.point_quantity_for_averaging_power_spectrum = lenght_of_signal_fragment_for_power_spectrum_count_point / (2 * point_quantity_in_power_spectrum);
                 this.full_Hz_in_power_spectrum = 1 / (sec_in_one_point * 2);
                 this.Hz_in_spectrum = full_Hz_in_power_spectrum;
                 if (Settings.Hz_in_power_spectrum != null)
@@ -902,6 +905,7 @@ namespace Big_and_useful_program_Windows_6
                 // type.
                 this.lenght_of_signal_fragment_for_power_spectrum_count_point = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s;
 
+                this.point_quantity_for_averaging_power_spectrum = lenght_of_signal_fragment_for_power_spectrum_count_point / (2 * point_quantity_in_power_spectrum);
                 this.full_Hz_in_power_spectrum = 1 / (sec_in_one_point * 2);
                 this.Hz_in_spectrum = full_Hz_in_power_spectrum;
                 if (Settings.Hz_in_power_spectrum != null)

@@ -140,7 +140,7 @@ namespace Big_and_useful_program_Windows_6
                             /// так как вырезание источника было произведено несколько раньше,
                             /// то смело можно копировать
                             Array.Copy(dirty_signal, culmination_number - lenght_of_signal_fragment_for_power_spectrum_count_point / 2 - 1,
-                                signal_fragment, 0, lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s);
+                                signal_fragment, 0, lenght_of_signal_fragment_for_power_spectrum_count_point);
 
                             alglib.complex[] a_complex;
                             // A real FFT returns a conjugate-symmetric spectrum, so only the first
