@@ -2006,8 +2006,118 @@ namespace Big_and_useful_program_Windows_6
             MessageBox.Show(final_message);
         }
 
+        /// <summary>
+        /// Превращает строки списка источников (sources.txt и месячные списки в
+        /// sources_for_CME_tracing) в заготовки источников. При вырезании по точке кульминации и
+        /// номеру луча строка содержит целые числа "точка_кульминации регистратор модуль луч
+        /// первая_полоса последняя_полоса [доп_луч первая_полоса_доп последняя_полоса_доп]", в
+        /// остальных случаях — координаты "часы минуты секунды градусы минуты секунды [поток]".
+        /// Если отмечен source_name_checkBox, перед числами стоит имя (одно слово). Строки, которые
+        /// не удается прочитать, в список не попадают.
+        /// </summary>
+        private List<Source.Source_workpiece> Workpiece_collection_from_string_array(string[] source_lines)
+        {
+            List<Source.Source_workpiece> workpieces = new List<Source.Source_workpiece>();
+            if (source_lines == null) return workpieces;
+            char[] delimiters = new char[] { ' ', '\t' };
+            foreach (string source_line in source_lines)
+            {
+                if (source_line == null) continue;
+                // Слежение за КВМ и прочие вычисления берут из заготовок только координаты, поэтому
+                // строки с точкой кульминации читаются лишь в режиме вырезания.
+                if (Cutting_and_processing_sourse_radioButton.Checked && cutting_from_culmination_point_and_beam_number_radioButton.Checked)
+                {
+                    string[] words = source_line.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
+                    string name = "";
+                    int first_number_index = 0;
+                    if (source_name_checkBox.Checked)
+                    {
+                        if (words.Length == 0) continue;
+                        name = words[0];
+                        first_number_index = 1;
+                    }
+                    // Шесть чисел без дополнительного луча или девять с ним; иное число слов — не
+                    // строка списка.
+                    int number_quantity = words.Length - first_number_index;
+                    if (number_quantity != 6 && number_quantity != 9) continue;
+                    int[] numbers = new int[number_quantity];
+                    try
+                    {
+                        for (int i = 0; i < number_quantity; i++) numbers[i] = int.Parse(words[first_number_index + i]);
+                    }
+                    catch
+                    {
+                        continue;
+                    }
+                    int? add_beam_number = null;
+                    int? first_band_number_add_beam = null;
+                    int? last_band_number_add_beam = null;
+                    if (number_quantity == 9)
+                    {
+                        add_beam_number = numbers[6];
+                        first_band_number_add_beam = numbers[7];
+                        last_band_number_add_beam = numbers[8];
+                    }
+                    Source.Source_workpiece workpiece = new Source.Source_workpiece(name, numbers[0], numbers[1], numbers[2], numbers[3], numbers[4], numbers[5], add_beam_number, first_band_number_add_beam, last_band_number_add_beam);
+                    if (workpiece.Workpiece_is_sucesfully_maked) workpieces.Add(workpiece);
+                }
+                else
+                {
+                    if (source_name_checkBox.Checked)
+                    {
+                        Source.Source_workpiece workpiece = new Source.Source_workpiece(source_line);
+                        if (workpiece.Workpiece_is_sucesfully_maked) workpieces.Add(workpiece);
+                    }
+                    else
+                    {
+                        // Строку без имени читает тот же конструктор, если поставить перед ней
+                        // временное имя; сама заготовка получает пустое имя, вместо которого потом
+                        // берется имя B1950.
+                        Source.Source_workpiece read_workpiece = new Source.Source_workpiece(string.Concat("- ", source_line));
+                        if (!read_workpiece.Workpiece_is_sucesfully_maked) continue;
+                        workpieces.Add(new Source.Source_workpiece("", read_workpiece.A_h, read_workpiece.A_m, read_workpiece.A_s, read_workpiece.D_degrees, read_workpiece.D_min, read_workpiece.D_s, read_workpiece.flux));
+                    }
+                }
+            }
+            return workpieces;
+        }
+
+        /// <summary>
+        /// Кнопка 'Как оформить список источников': показывает форматы строк, которые читает
+        /// Workpiece_collection_from_string_array.
+        /// </summary>
+        private void source_list_format_help_button_Click(object sender, EventArgs e)
+        {
+            MessageBox.Show(string.Concat(
+                "Список источников - текстовый файл sources.txt в папке программы (для слежения за КВМ - файлы sources_ММ_ГГГГ.txt в папке sources_for_CME_tracing). ",
+                "Каждый источник записывается с новой строки, слова и числа разделяются пробелами или табуляциями. Строки, которые не удается прочитать, пропускаются.", Environment.NewLine, Environment.NewLine,
+                "При вырезании по прямому восхождению и склонению, при слежении за КВМ и в прочих вычислениях строка содержит координаты на год из поля 'координаты вводятся на':", Environment.NewLine,
+                "имя   часы минуты секунды   градусы минуты секунды   [поток в Ян]", Environment.NewLine,
+                "например: 3C48   01 37 41   33 09 35   16", Environment.NewLine,
+                "Поток можно не указывать.", Environment.NewLine, Environment.NewLine,
+                "При вырезании по точке кульминации и номеру луча строка содержит целые числа:", Environment.NewLine,
+                "имя   точка_кульминации   регистратор   модуль   луч   первая_полоса   последняя_полоса   [доп_луч   первая_полоса_доп   последняя_полоса_доп]", Environment.NewLine,
+                "например: 3C48   1800   1   2   5   1   6", Environment.NewLine,
+                "Три числа дополнительного луча можно не указывать. Для данных РК16 регистратор, модуль и полосы не используются: пишите на их месте 1 1 1 1, например: 3C48   1800   1   1   5   1   1", Environment.NewLine, Environment.NewLine,
+                "Имя - одно слово без пробелов. Если флажок '", source_name_checkBox.Text, "' снят, имя в строке не пишется."));
+        }
+
+        /// <summary>
+        /// Кнопка выбора файлов наблюдений: открывает диалог в папке
+        /// initial_directory_for_data_file_open_file_dialog из настроек и запоминает выбранные
+        /// файлы в Settings.way_to_initial_file_mass. Отмена оставляет прежний выбор.
+        /// </summary>
+        private void File_selector_button_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog open_file_dialog = new OpenFileDialog();
+            open_file_dialog.Multiselect = true;
+            open_file_dialog.Title = "Выберите файлы наблюдений";
+            open_file_dialog.InitialDirectory = Settings.initial_directory_for_data_file_open_file_dialog;
+            if (open_file_dialog.ShowDialog() == DialogResult.OK) Settings.way_to_initial_file_mass = open_file_dialog.FileNames;
+            open_file_dialog.Dispose();
+        }
+
         // PLACEHOLDER-BEGIN
-        private List<Source.Source_workpiece> Workpiece_collection_from_string_array(string[] source_lines) { throw new NotImplementedException(); }
         private void Rectangle_Search(List<DateTime> dates, bool only_not_standart, out bool there_are_problems, out List<string> log) { throw new NotImplementedException(); }
         // PLACEHOLDER-END
     }

@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Big_and_useful_program_Windows_6.Tests
+{
+    public class Source_list_and_manual_cutting_tests
+    {
+        // The check box or radio button the user sets; made here when the window has not built it.
+        private static void Set_checked(Form1 form, string name, bool value)
+        {
+            FieldInfo field = typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
+            if (field.GetValue(form) == null) field.SetValue(form, Activator.CreateInstance(field.FieldType));
+            field.FieldType.GetProperty("Checked").SetValue(field.GetValue(form), value);
+        }
+
+        private static List<Form1.Source.Source_workpiece> Workpieces(Form1 form, params string[] lines)
+        {
+            MethodInfo method = typeof(Form1).GetMethod("Workpiece_collection_from_string_array", BindingFlags.NonPublic | BindingFlags.Instance);
+            return (List<Form1.Source.Source_workpiece>)method.Invoke(form, new object[] { lines });
+        }
+
+        [Fact]
+        public void Coordinate_lines_with_and_without_names_feed_the_precession_table()
+        {
+            Form1 form = new Form1();
+            Set_checked(form, "Cutting_and_processing_sourse_radioButton", true);
+            Set_checked(form, "cutting_from_alpha_and_delta_radioButton", true);
+            Set_checked(form, "cutting_from_culmination_point_and_beam_number_radioButton", false);
+            Set_checked(form, "source_name_checkBox", true);
+
+            List<Form1.Source.Source_workpiece> sources = Workpieces(form,
+                "3C48   01 37 41   33 09 35   16",
+                "",
+                "3C286 13 31 08",
+                "3C147\t05 42 36\t49 51 07");
+            Assert.Equal(new[] { "3C48", "3C147" }, sources.Select(s => s.Name));
+            Assert.Equal(new double[] { 1, 37, 41, 33, 9, 35 }, new[] { sources[0].A_h, sources[0].A_m, sources[0].A_s, sources[0].D_degrees, sources[0].D_min, sources[0].D_s });
+            Assert.Equal(16, sources[0].flux);
+
+            // The Others regime hands the list to the precession table: a header and one line per source.
+            bool completed;
+            List<string> log;
+            List<string> table = Form1.Astrometry.Precession_source_collection(sources, 2000, 2020, out completed, out log);
+            Assert.True(completed);
+            Assert.Equal(3, table.Count);
+            Assert.StartsWith("3C48 ", table[1]);
+            Assert.StartsWith("3C147 ", table[2]);
+
+            // Without names a line is the coordinates alone; a line that starts with a name is left out.
+            Set_checked(form, "source_name_checkBox", false);
+            sources = Workpieces(form, "05 42 36 49 51 07 23.5", "3C48 01 37 41 33 09 35");
+            Assert.Single(sources);
+            Assert.Equal("", sources[0].Name);
+            Assert.Equal(5, sources[0].A_h);
+            Assert.Equal(7, sources[0].D_s);
+            Assert.Equal(23.5, sources[0].flux);
+        }
+
+        [Fact]
+        public void Culmination_point_lines_take_six_or_nine_whole_numbers()
+        {
+            Form1.BSA_parameters.choosed_data_type = Form1.BSA_parameters.Date_type.short_data;
+            Form1.BSA_parameters.band_quantity_in_one_beam = Form1.BSA_parameters.band_quantity_in_short_data;
+            Form1 form = new Form1();
+            Set_checked(form, "Cutting_and_processing_sourse_radioButton", true);
+            Set_checked(form, "cutting_from_culmination_point_and_beam_number_radioButton", true);
+            Set_checked(form, "source_name_checkBox", true);
+
+            List<Form1.Source.Source_workpiece> sources = Workpieces(form,
+                "S1 1800 1 2 5 1 6",
+                "S2 2400 2 1 3 6 1 4 2 3",
+                "S3 1800 1 2 5 1",
+                "S4 1800 1 2 5 1 6 7",
+                "S5 1800 1 2 5 1 x",
+                "S6 0 1 2 5 1 6",
+                "S7 1800 1 2 5 1 9",
+                "1800 1 2 5 1 6");
+            Assert.Equal(new[] { "S1", "S2" }, sources.Select(s => s.Name));
+            Assert.Equal(new[] { 1800, 1, 2, 5, 1, 6 }, new[] { sources[0].culmination_point, sources[0].registrator_number, sources[0].modul_number, sources[0].general_beam_number, sources[0].first_band_number_general_beam, sources[0].last_band_number_general_beam });
+            Assert.Null(sources[0].add_beam_number);
+            Assert.Equal(1, sources[1].first_band_number_general_beam);
+            Assert.Equal(6, sources[1].last_band_number_general_beam);
+            Assert.Equal(new int?[] { 4, 2, 3 }, new[] { sources[1].add_beam_number, sources[1].first_band_number_add_beam, sources[1].last_band_number_add_beam });
+
+            Set_checked(form, "source_name_checkBox", false);
+            sources = Workpieces(form, "1800 1 2 5 1 6", "S1 1800 1 2 5 1 6");
+            Assert.Single(sources);
+            Assert.Equal("", sources[0].Name);
+            Assert.Equal(1800, sources[0].culmination_point);
+
+            // Outside the cutting regime the list holds coordinates whatever cutting mode is chosen.
+            Set_checked(form, "Others_radioButton", true);
+            Set_checked(form, "Cutting_and_processing_sourse_radioButton", false);
+            Assert.Equal(5, Assert.Single(Workpieces(form, "05 42 36 49 51 07")).A_h);
+        }
+
+        // Plays the user of the cutting dialog: each step types the four fields and presses OK.
+        private static Timer Dialog_user(params string[][] steps)
+        {
+            int step = 0;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Manual_source_cutting_Form dialog = Application.OpenForms.OfType<Manual_source_cutting_Form>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible || step >= steps.Length) return;
+                timer.Stop();
+                string[] names = { "Left_zero_number_textBox", "Right_zero_number_textBox", "Center_number_textBox", "Source_lenght_point_textBox" };
+                for (int i = 0; i < names.Length; i++) dialog.Controls[names[i]].Text = steps[step][i];
+                step++;
+                ((Button)dialog.Controls["OK_button"]).PerformClick();
+                timer.Start();
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void Cutting_dialog_refuses_a_non_integer_and_stores_its_values()
+        {
+            string folder = Working_folder.Create("manual_left_zero_number\t100\nmanual_center_number\t300\n");
+            Settings.manual_left_zero_number = 100;
+            Settings.manual_right_zero_number = null;
+            Settings.manual_center_number = 300;
+            Settings.manual_source_lenght_point = 50;
+            List<string> shown = new List<string>();
+            DialogResult result;
+            using (Message_boxes boxes = new Message_boxes())
+            using (Timer user = Dialog_user(new[] { "1500", "4500", "3000.5", "" }, new[] { " 1500", "4500", "", "" }))
+            using (Manual_source_cutting_Form dialog = new Manual_source_cutting_Form())
+            {
+                shown.AddRange(new[] { "Left_zero_number_textBox", "Right_zero_number_textBox", "Center_number_textBox", "Source_lenght_point_textBox" }.Select(name => dialog.Controls[name].Text));
+                result = dialog.ShowDialog();
+                Assert.Single(boxes.Texts);
+                Assert.Contains("'3000.5'", boxes.Texts[0]);
+            }
+            Assert.Equal(new[] { "100", "", "300", "50" }, shown);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(1500, Settings.manual_left_zero_number);
+            Assert.Equal(4500, Settings.manual_right_zero_number);
+            Assert.Null(Settings.manual_center_number);
+            Assert.Null(Settings.manual_source_lenght_point);
+            string[] settings = File.ReadAllLines(Path.Combine(folder, "settings"));
+            Assert.Contains("manual_left_zero_number\t1500", settings);
+            Assert.Contains("manual_right_zero_number\t4500", settings);
+            Assert.Contains("manual_center_number\t", settings);
+            Assert.Contains("manual_source_lenght_point\t", settings);
+        }
+
+        // The beam declinations Start reads first for RK16 data: "beam) degrees minutes seconds".
+        private static void Write_RK16_beam_declinations(string folder)
+        {
+            File.WriteAllLines(Path.Combine(folder, "ideal_beam_declinations_BSA2.txt"),
+                Enumerable.Range(1, Form1.BSA_parameters.beam_quantity_RK16).Select(beam => string.Concat(beam, ") ", 54 - 3 * beam, " 0 0")));
+        }
+
+        private static Form1 Shown_form_for_RK16()
+        {
+            Form1 form = new Form1();
+            form.Show();
+            Form1.BSA_parameters.choosed_data_type = Form1.BSA_parameters.Date_type.RK16;
+            Set_checked(form, "RK16_radioButton", true);
+            Set_checked(form, "None_rectangle_search_radioButton", true);
+            Set_checked(form, "Calibration_no_radioButton", true);
+            Set_checked(form, "Elongation_checkBox", false);
+            Set_checked(form, "Velocity_by_break_frequency_checkBox", false);
+            Form_access.Control<TextBox>(form, "Spectrum_point_quantity_textBox").Text = "256";
+            return form;
+        }
+
+        [Fact(Skip = "needs InitializeComponent")]
+        public void Others_regime_takes_the_good_lines_of_sources_txt()
+        {
+            string folder = Working_folder.Create("");
+            string result = Path.Combine(folder, "result");
+            Write_RK16_beam_declinations(folder);
+            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "3C48 01 37 41 33 09 35", "3C286 13 31", "3C147 05 42 36 49 51 07" });
+            Form1 form = Shown_form_for_RK16();
+            Settings.way_to_result_directory = result;
+            Set_checked(form, "Others_radioButton", true);
+            Set_checked(form, "cutting_from_alpha_and_delta_radioButton", true);
+            Set_checked(form, "source_name_checkBox", true);
+            Form_access.Control<TextBox>(form, "coordinate_year_textBox").Text = "2000";
+            Set_checked(form, "File_selector_by_date_from_form_radioButton", true);
+            foreach (string box in new[] { "begin_day_textBox", "begin_month_textBox", "end_day_textBox", "end_month_textBox" }) Form_access.Control<TextBox>(form, box).Text = "01";
+            Form_access.Control<TextBox>(form, "begin_year_textBox").Text = "2020";
+            Form_access.Control<TextBox>(form, "end_year_textBox").Text = "2020";
+            Set_checked(form, "Others_precess_count_checkBox", true);
+            Set_checked(form, "Others_elongation_count_checkBox", false);
+            // The precession table is not written anywhere by Start (Form1.6.cs, 'Others' block), so the
+            // sources are seen through the culmination table, which writes one file per source.
+            Set_checked(form, "Count_culmination_and_beam_checkBox", true);
+            Set_checked(form, "Others_by_sources_radioButton", true);
+
+            using (new Message_boxes()) Form_access.Click(form, "Start_button");
+            form.Close();
+
+            Assert.Equal(new[] { "3C147.txt", "3C48.txt" }, Directory.GetFiles(result).Select(Path.GetFileName).Where(name => name != "log.txt").OrderBy(name => name, StringComparer.Ordinal));
+        }
+
+        [Fact(Skip = "needs InitializeComponent")]
+        public void Ready_array_regime_cuts_the_chosen_file_with_the_dialog_values()
+        {
+            string folder = Working_folder.Create("");
+            string result = Path.Combine(folder, "result");
+            Write_RK16_beam_declinations(folder);
+            // 600 s at 0.1 s per point: a level of 100 with a source of 50 peaking at point 3000.
+            string array_file = Path.Combine(folder, "array1.txt");
+            File.WriteAllLines(array_file, Enumerable.Range(0, 6000).Select(i =>
+                (100 + 50 * Math.Exp(-Math.Pow((i - 3000) / 400.0, 2)) + (i % 7) * 0.3).ToString("F3", CultureInfo.InvariantCulture)));
+            Settings.way_to_initial_file_mass = new[] { array_file };
+            Settings.manual_left_zero_number = null;
+            Settings.manual_right_zero_number = null;
+            Settings.manual_center_number = null;
+            Settings.manual_source_lenght_point = null;
+            Form1 form = Shown_form_for_RK16();
+            Settings.way_to_result_directory = result;
+            Set_checked(form, "Cutting_and_processing_sourse_radioButton", true);
+            Set_checked(form, "cutting_from_ready_array_radioButton", true);
+            Set_checked(form, "Manual_file_selector_radioButton", true);
+            Set_checked(form, "Search_of_source_in_all_files_radioButton", true);
+            Set_checked(form, "median_filter_checkBox", false);
+            Set_checked(form, "Spectrum_cut_checkBox", false);
+            foreach (string box in new[] { "Classic_scint_index_checkBox", "Scint_index_from_partial_fragment_checkBox", "Scint_index_from_power_spectrum_checkBox",
+                "Assimetry_coefficient_checkBox", "Break_frequency_checkBox", "Size_and_turbulence_index_checkBox", "Writing_of_source_checkBox", "Spectr_to_file_checkBox",
+                "Picture_of_source_checkBox", "Sigma_in_left_zero_checkBox", "Sigma_in_right_zero_checkBox", "Sigma_in_center_checkBox" })
+                Set_checked(form, box, false);
+            Set_checked(form, "Flux_checkBox", true);
+            // No convolution: the culmination is the given point.
+            Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = 2;
+
+            using (new Message_boxes())
+            using (Dialog_user(new[] { "1500", "4500", "3000", "" }))
+                Form_access.Click(form, "Start_button");
+            form.Close();
+
+            Assert.Equal(1500, Settings.manual_left_zero_number);
+            Assert.Null(Settings.manual_source_lenght_point);
+            string[] out_lines = File.ReadAllLines(Path.Combine(result, "out_file.txt"));
+            string source_line = out_lines.SkipWhile(line => !line.StartsWith("date")).Skip(1).Single();
+            Assert.Contains("gen", source_line);
+            Assert.DoesNotContain("error", source_line);
+        }
+    }
+}
