@@ -484,6 +484,7 @@ namespace Big_and_useful_program_Windows_6
             this.source_list_format_help_button.TabIndex = 1;
             this.source_list_format_help_button.Text = "Как оформить список источников";
             this.source_list_format_help_button.UseVisualStyleBackColor = true;
+            this.source_list_format_help_button.Click += new System.EventHandler(this.source_list_format_help_button_Click);
             // 
             // source_name_checkBox
             // 
@@ -723,6 +724,7 @@ namespace Big_and_useful_program_Windows_6
             this.File_selector_button.TabIndex = 2;
             this.File_selector_button.Text = "Выбрать файлы";
             this.File_selector_button.UseVisualStyleBackColor = true;
+            this.File_selector_button.Click += new System.EventHandler(this.File_selector_button_Click);
             // 
             // Add_beam_groupBox
             // 
