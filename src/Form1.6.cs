@@ -2130,7 +2130,7 @@ namespace Big_and_useful_program_Windows_6
             open_file_dialog.Multiselect = true;
             open_file_dialog.Title = "Выберите файлы наблюдений";
             open_file_dialog.InitialDirectory = Settings.initial_directory_for_data_file_open_file_dialog;
-            // Имена файлов программа выделяет по разделителю '\\', поэтому пути хранятся с ним
+            // Имена файлов программа выделяет по разделителю \, поэтому пути хранятся с ним
             if (open_file_dialog.ShowDialog() == DialogResult.OK) Settings.way_to_initial_file_mass = open_file_dialog.FileNames.Select(name => name.Replace('/', '\\')).ToArray();
             open_file_dialog.Dispose();
         }

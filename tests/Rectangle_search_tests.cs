@@ -136,7 +136,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.Equal(new[] { "12:1500" }, Step_lines(lines));
         }
 
-        [Fact(Skip = "needs InitializeComponent")]
+        [Fact]
         public void Start_reads_back_the_steps_the_search_has_written()
         {
             string folder = Working_folder.Create("");

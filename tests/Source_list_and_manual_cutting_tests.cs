@@ -173,7 +173,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             return form;
         }
 
-        [Fact(Skip = "needs InitializeComponent")]
+        [Fact]
         public void Others_regime_takes_the_good_lines_of_sources_txt()
         {
             string folder = Working_folder.Create("");
@@ -192,18 +192,16 @@ namespace Big_and_useful_program_Windows_6.Tests
             Form_access.Control<TextBox>(form, "end_year_textBox").Text = "2020";
             Set_checked(form, "Others_precess_count_checkBox", true);
             Set_checked(form, "Others_elongation_count_checkBox", false);
-            // The precession table is not written anywhere by Start (Form1.6.cs, 'Others' block), so the
-            // sources are seen through the culmination table, which writes one file per source.
-            Set_checked(form, "Count_culmination_and_beam_checkBox", true);
-            Set_checked(form, "Others_by_sources_radioButton", true);
+            Set_checked(form, "Count_culmination_and_beam_checkBox", false);
 
             using (new Message_boxes()) Form_access.Click(form, "Start_button");
             form.Close();
 
-            Assert.Equal(new[] { "3C147.txt", "3C48.txt" }, Directory.GetFiles(result).Select(Path.GetFileName).Where(name => name != "log.txt").OrderBy(name => name, StringComparer.Ordinal));
+            string[] table = File.ReadAllLines(Path.Combine(result, "precession.txt"));
+            Assert.Equal(new[] { "3C48", "3C147" }, table.Skip(1).Select(line => line.Split(' ')[0]));
         }
 
-        [Fact(Skip = "needs InitializeComponent")]
+        [Fact]
         public void Ready_array_regime_cuts_the_chosen_file_with_the_dialog_values()
         {
             string folder = Working_folder.Create("");
