@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 
@@ -281,8 +282,8 @@ namespace Big_and_useful_program_Windows_6
                                 {
                                     //инверсия отклонения в градусы
                                     double declination_deg = current_day.real_beam_declinations[beam_number];
-                                    // Math.Cos, used below, takes this value in radians.
-                                    double declination_sec = declination_deg * 3600d * Math.PI / 180d;
+                                    // The beam declination is in arc seconds. Math.Cos, used below, takes this value in radians.
+                                    double declination_sec = declination_deg * Math.PI / (180d * 3600d);
                                     //длина зоны
                                     int zone_length = (int)Math.Round(1500d * Math.Cos(declination_sec) / (coefficient_of_final_averaging_by_VS_SA_sec));//делим, ибо так выражения упрощаются
                                     // The point may equal the zone length. Only larger values are
@@ -402,11 +403,281 @@ namespace Big_and_useful_program_Windows_6
                     //до этого обьекта мы инвертируем
                 }
 
-                // PLACEHOLDER-BEGIN
+                /// <summary>
+                /// Поиск мерцающих источников в записи одного дня по методу VS и SA.
+                /// Each beam from first_beam to last_beam is filtered as a whole: the difference over
+                /// 1.5 s is squared (scintillations stay, the slow background and the passage of a
+                /// source through the beam go), averaged over 0.5 s and passed through the median
+                /// filter of 3 points 10 s apart (short interference goes). Then the beam is cut into
+                /// zones: zone k starts where the constructor puts point 0 of zone k and holds
+                /// zone_length + 1 points of R, one point per 21 s / cos(d) of running average. The
+                /// noise sigma of the zone is counted over 1800 s centred on its points, so that
+                /// neighbouring zones share 300 s. R is taken above its median in the zone and
+                /// divided by that sigma. A run of R/sigma at or above 0.5 that lasts no longer than a
+                /// source passage plus 30 s is a source; its culmination is the top of the run. The
+                /// third out holds, for each beam number, the R/sigma arrays of its zones in order
+                /// (culmination_point_in_R indexes them); beams not searched stay null.
+                /// </summary>
                 internal static void Search_of_sources_by_VS_and_SA_method(Mode_of_sigma_count mode_of_sigma_count, bool pictures_are_needed, Current_day day,
                     int first_beam, int last_beam, out Scintillating_source_for_catalogue[] catalogue_structure, out string[] catalogue_lines,
-                    out List<double[]>[] found_arrays, out bool mistakes_exist, out List<string> log) { throw new NotImplementedException(); }
-                // PLACEHOLDER-END
+                    out List<double[]>[] found_arrays, out bool mistakes_exist, out List<string> log)
+                {
+                    log = new List<string>();
+                    mistakes_exist = false;
+                    found_arrays = new List<double[]>[17];
+                    List<Scintillating_source_for_catalogue> catalogue = new List<Scintillating_source_for_catalogue>();
+                    List<string> lines = new List<string>();
+
+                    if (day.Day_is_successfully_read == false)
+                    {
+                        mistakes_exist = true;
+                        log.Add("Поиск источников в дне наблюдений " + day.Day + " " + day.Month + " " + day.Year + " не проводился: день не считан.");
+                        log.Add("Причины: ");
+                        foreach (string line in day.Log_clone) log.Add(line);
+                        catalogue_structure = catalogue.ToArray();
+                        catalogue_lines = lines.ToArray();
+                        return;
+                    }
+
+                    // В записи RK16 0.1 с в точке; конструктор считает так же.
+                    double sec_in_one_point = Hz_for_spectrum_moving_averaging;
+                    int point_quantity = day.Real_point_quantity_in_file;
+                    int difference_step_point = (int)Math.Round(difference_filter_step_by_VS_SA_sec / sec_in_one_point);
+                    int averaging_step_point = (int)Math.Round(averaging_step_by_VS_SA_sec / sec_in_one_point);
+                    // шаг окна медианного фильтра в точках усредненного массива
+                    int median_step_point = (int)Math.Round(step_for_median_filter_window_creating_by_VS_SA_sec / averaging_step_by_VS_SA_sec);
+                    // A point of the averaged array is centred this many points after the start of
+                    // its block in the record: the difference looks forward, the block is averaged.
+                    double averaged_point_shift = (difference_step_point + averaging_step_point - 1) / 2d;
+                    double zone_window_point = lenght_of_zone_which_use_same_sigma_noise_value_sec / sec_in_one_point;
+                    // Количество зон - по тому же правилу, что и в конструкторе.
+                    double zone_count_in_record_T_length = point_quantity * sec_in_one_point / lenght_of_zone_which_use_same_sigma_noise_value_sec;
+                    int zone_count_in_record = (int)Math.Ceiling(zone_count_in_record_T_length + (zone_count_in_record_T_length - 2) * 2 * lehght_of_adjacent_zone_overlaping_sec / lenght_of_zone_which_use_same_sigma_noise_value_sec + 1D / 3D);
+
+                    for (int beam = first_beam; beam <= last_beam; beam++)
+                    {
+                        day.Copy_fragment_of_beam_by_begin_and_end_of_fragment(beam, 1, point_quantity, out double[] signal, out bool input_is_correct, out bool source_is_on_the_edge, out string mistake_information);
+                        if (!input_is_correct)
+                        {
+                            mistakes_exist = true;
+                            log.Add("Луч " + beam + " не обработан: ");
+                            log.Add(mistake_information);
+                            continue;
+                        }
+
+                        #region фильтрация луча
+                        double[] difference = Data_processing.Difference_filter(signal, difference_step_point);
+                        // The last difference_step_point values of the filter are empty and are left out.
+                        double[] squared_difference = new double[Math.Max(signal.Length - difference_step_point, 0)];
+                        for (int i = 0; i < squared_difference.Length; i++) squared_difference[i] = difference[i] * difference[i];
+                        double[] averaged = Data_processing.Averaging(squared_difference, averaging_step_point, out input_is_correct, out mistake_information);
+                        if (!input_is_correct)
+                        {
+                            mistakes_exist = true;
+                            log.Add("Луч " + beam + " не обработан: при усреднении по " + averaging_step_by_VS_SA_sec + " с произошла ошибка: ");
+                            log.Add(mistake_information);
+                            continue;
+                        }
+                        double[] median_filtered = Data_processing.Median_filter(averaged, quantity_point_in_median_filter_window_by_VS_SA, median_step_point, out input_is_correct, out mistake_information);
+                        if (!input_is_correct)
+                        {
+                            mistakes_exist = true;
+                            log.Add("Луч " + beam + " не обработан: при медианной фильтрации произошла ошибка: ");
+                            log.Add(mistake_information);
+                            continue;
+                        }
+                        #endregion
+
+                        #region массивы R по зонам
+                        double declination_rad = day.real_beam_declinations[beam] * Math.PI / (180d * 3600d);
+                        double cos_declination = Math.Cos(declination_rad);
+                        // длина зоны в точках R - как в конструкторе
+                        int zone_length = (int)Math.Round((lenght_of_zone_which_use_same_sigma_noise_value_sec - lehght_of_adjacent_zone_overlaping_sec) * cos_declination / coefficient_of_final_averaging_by_VS_SA_sec);
+                        // шаг массива R в точках исходной записи
+                        double R_step_point = coefficient_of_final_averaging_by_VS_SA_sec / (sec_in_one_point * cos_declination);
+
+                        found_arrays[beam] = new List<double[]>();
+                        // zone number and point of R for every point of the beam, zone after zone
+                        List<int> zone_of_point = new List<int>();
+                        List<int> R_point_of_point = new List<int>();
+                        List<double> R_norm_of_point = new List<double>();
+                        for (int zone_number = 1; zone_number <= zone_count_in_record; zone_number++)
+                        {
+                            // The inverse of the constructor's step from (zone, point in R) to the
+                            // point of the initial record.
+                            double zone_begin_point = (zone_number - 1) * (zone_length + 0.5) * R_step_point;
+                            if (zone_begin_point > point_quantity - 1) break;
+                            int R_quantity = Math.Min(zone_length, (int)Math.Floor((point_quantity - 1 - zone_begin_point) / R_step_point)) + 1;
+                            double[] R = new double[R_quantity];
+                            for (int p = 0; p < R_quantity; p++)
+                            {
+                                double center_point = zone_begin_point + p * R_step_point;
+                                int first = (int)Math.Ceiling((center_point - R_step_point / 2 - averaged_point_shift) / averaging_step_point);
+                                int last = (int)Math.Floor((center_point + R_step_point / 2 - averaged_point_shift) / averaging_step_point);
+                                if (first < 0) first = 0;
+                                if (last > median_filtered.Length - 1) last = median_filtered.Length - 1;
+                                if (first > last) first = last = Math.Min(Math.Max((int)Math.Round((center_point - averaged_point_shift) / averaging_step_point), 0), median_filtered.Length - 1);
+                                double sum = 0;
+                                for (int j = first; j <= last; j++) sum += median_filtered[j];
+                                R[p] = sum / (last - first + 1);
+                            }
+
+                            // шум зоны: 1800 с с центром в середине зоны
+                            int window_begin = (int)Math.Round(zone_begin_point + (zone_length + 0.5) * R_step_point / 2 - zone_window_point / 2);
+                            int window_end = (int)Math.Round(window_begin + zone_window_point);
+                            if (window_begin < 0) window_begin = 0;
+                            double sigma = 0;
+                            if (mode_of_sigma_count == Mode_of_sigma_count.after_filtration)
+                            {
+                                // standard deviation of the squared difference in the zone
+                                if (window_end > squared_difference.Length) window_end = squared_difference.Length;
+                                double mean = 0;
+                                for (int i = window_begin; i < window_end; i++) mean += squared_difference[i];
+                                mean /= Math.Max(window_end - window_begin, 1);
+                                for (int i = window_begin; i < window_end; i++) sigma += (squared_difference[i] - mean) * (squared_difference[i] - mean);
+                                sigma = Math.Sqrt(sigma / Math.Max(window_end - window_begin, 1));
+                            }
+                            else
+                            {
+                                // Dispersion of the record in the zone. For white noise the standard
+                                // deviation of the squared difference is 2·sqrt(2) = 2.83 times the
+                                // dispersion; the method takes 2.88.
+                                if (window_end > signal.Length) window_end = signal.Length;
+                                double mean = 0;
+                                for (int i = window_begin; i < window_end; i++) mean += signal[i];
+                                mean /= Math.Max(window_end - window_begin, 1);
+                                for (int i = window_begin; i < window_end; i++) sigma += (signal[i] - mean) * (signal[i] - mean);
+                                sigma = coefficient_near_filtered_sigma_noise_in_case_sigma_count_before_filtration * sigma / Math.Max(window_end - window_begin, 1);
+                            }
+
+                            // Data_processing.Median sorts its array, so it gets a copy.
+                            double R_median = Data_processing.Median((double[])R.Clone());
+                            double[] R_norm = new double[R_quantity];
+                            if (sigma > 0)
+                                for (int p = 0; p < R_quantity; p++) R_norm[p] = (R[p] - R_median) / sigma;
+                            else
+                            {
+                                mistakes_exist = true;
+                                log.Add("Луч " + beam + ", зона " + zone_number + ": уровень шума равен нулю, поиск источников в зоне не проводился.");
+                            }
+                            found_arrays[beam].Add(R_norm);
+                            for (int p = 0; p < R_quantity; p++)
+                            {
+                                zone_of_point.Add(zone_number);
+                                R_point_of_point.Add(p);
+                                R_norm_of_point.Add(R_norm[p]);
+                            }
+                        }
+                        #endregion
+
+                        #region поиск источников
+                        int sources_in_beam = 0;
+                        List<int> culmination_points_for_picture = new List<int>();
+                        // наибольшая допустимая длительность области превышения, с
+                        double max_source_lenght_sec = lenght_source_coefficient_sec / cos_declination + max_acceptable_source_lenght_exceeding_sec;
+                        int run_begin = -1;
+                        for (int i = 0; i <= R_norm_of_point.Count; i++)
+                        {
+                            bool above = i < R_norm_of_point.Count && R_norm_of_point[i] >= coefficient_within_sigma_and_R0;
+                            if (above)
+                            {
+                                if (run_begin < 0) run_begin = i;
+                                continue;
+                            }
+                            if (run_begin < 0) continue;
+                            int run_end = i - 1;
+                            int top = run_begin;
+                            for (int j = run_begin; j <= run_end; j++) if (R_norm_of_point[j] > R_norm_of_point[top]) top = j;
+                            int zone = zone_of_point[top];
+                            int point_in_R = R_point_of_point[top];
+                            double run_lenght_sec = (run_end - run_begin + 1) * R_step_point * sec_in_one_point;
+                            bool run_is_on_the_edge = run_begin == 0 || run_end == R_norm_of_point.Count - 1;
+                            run_begin = -1;
+
+                            if (run_lenght_sec > max_source_lenght_sec)
+                            {
+                                log.Add("Луч " + beam + ", зона " + zone + ", точка R " + point_in_R + ": область превышения уровня отсечения длится " + run_lenght_sec.ToString("f0") + " с, что больше длины источника " +
+                                    (lenght_source_coefficient_sec / cos_declination).ToString("f0") + " с более чем на " + max_acceptable_source_lenght_exceeding_sec + " с. Источником не считается.");
+                                continue;
+                            }
+
+                            // The top is refined by the parabola through its neighbours in the same zone.
+                            double[] zone_R_norm = found_arrays[beam][zone - 1];
+                            double culmination_point_in_R = point_in_R;
+                            if (point_in_R > 0 && point_in_R < zone_R_norm.Length - 1 && 2 * zone_R_norm[point_in_R] - zone_R_norm[point_in_R - 1] - zone_R_norm[point_in_R + 1] > 0)
+                                culmination_point_in_R = Data_processing.Parabola(point_in_R - 1, point_in_R, point_in_R + 1, zone_R_norm[point_in_R - 1], zone_R_norm[point_in_R], zone_R_norm[point_in_R + 1]);
+
+                            List<string> source_log = new List<string>();
+                            if (run_is_on_the_edge)
+                                source_log.Add("Область превышения уровня отсечения на луче " + beam + " доходит до края записи, точка кульминации может быть определена неверно.");
+                            Scintillating_source_for_catalogue source = new Scintillating_source_for_catalogue(day, beam, culmination_point_in_R, zone, zone_R_norm[point_in_R], run_is_on_the_edge, source_log);
+                            if (!source.Source_is_sucesfully_formed)
+                            {
+                                mistakes_exist = true;
+                                log.Add("Источник на луче " + beam + " в зоне " + zone + " (точка R " + culmination_point_in_R.ToString("f2") + ") не сформирован: ");
+                                foreach (string line in source.Log_clone) log.Add(line);
+                                continue;
+                            }
+                            if (source.There_are_problems_with_source)
+                            {
+                                mistakes_exist = true;
+                                log.Add("С источником " + source.Name_B1950 + " на луче " + beam + " существуют проблемы: ");
+                                foreach (string line in source.Log_clone) log.Add(line);
+                            }
+                            catalogue.Add(source);
+                            lines.Add(catalogue.Count + "   " + source.Catalogue_string);
+                            culmination_points_for_picture.Add(top);
+                            sources_in_beam++;
+                        }
+                        log.Add("Луч " + beam + ": зон " + found_arrays[beam].Count + ", найдено источников " + sources_in_beam + ".");
+                        #endregion
+
+                        #region картинка луча
+                        if (pictures_are_needed && R_norm_of_point.Count > 0)
+                        {
+                            // The whole beam, zone after zone, is stretched over x_screen; R/sigma from
+                            // its minimum (or 0) to its maximum (or the cut-off) over y_screen.
+                            double max = Math.Max(coefficient_within_sigma_and_R0, R_norm_of_point.Max());
+                            double min = Math.Min(0, R_norm_of_point.Min());
+                            Func<int, int> x_for_imaging = i => (int)Math.Round(i * (x_screen - 1d) / Math.Max(R_norm_of_point.Count - 1, 1));
+                            Func<double, int> y_for_imaging = value => Y_for_imaging(1 + (int)Math.Round((value - min) / (max - min) * (y_screen - 1)));
+                            try
+                            {
+                                using (System.Drawing.Bitmap picture = new System.Drawing.Bitmap(x_screen, y_screen, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+                                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(picture))
+                                using (System.Drawing.Font font = new System.Drawing.Font("Times New Roman", 12, System.Drawing.FontStyle.Bold))
+                                {
+                                    g.FillRectangle(System.Drawing.Brushes.White, 0, 0, x_screen, y_screen);
+                                    g.DrawLine(System.Drawing.Pens.Red, 0, y_for_imaging(coefficient_within_sigma_and_R0), x_screen - 1, y_for_imaging(coefficient_within_sigma_and_R0));
+                                    foreach (int top in culmination_points_for_picture)
+                                        g.DrawLine(System.Drawing.Pens.Blue, x_for_imaging(top), 0, x_for_imaging(top), y_screen - 1);
+                                    if (R_norm_of_point.Count > 1)
+                                    {
+                                        System.Drawing.Point[] curve = new System.Drawing.Point[R_norm_of_point.Count];
+                                        for (int i = 0; i < curve.Length; i++) curve[i] = new System.Drawing.Point(x_for_imaging(i), y_for_imaging(R_norm_of_point[i]));
+                                        g.DrawLines(System.Drawing.Pens.Black, curve);
+                                    }
+                                    g.DrawString("Луч " + beam + ", " + day.Day.ToString("d2") + "." + day.Month.ToString("d2") + "." + day.Year + ", R/sigma от " + min.ToString("f2") + " до " + max.ToString("f2") +
+                                        ", уровень отсечения " + coefficient_within_sigma_and_R0.ToString("f2"), font, System.Drawing.Brushes.Black, 5, 5);
+                                    string pictures_directory = System.IO.Directory.GetCurrentDirectory() + @"\VS_SA_pictures";
+                                    if (!System.IO.Directory.Exists(pictures_directory)) System.IO.Directory.CreateDirectory(pictures_directory);
+                                    // saved through a stream, so that the path goes the way of the other file paths
+                                    using (System.IO.FileStream picture_file = new System.IO.FileStream(pictures_directory + @"\beam_" + beam.ToString("d2") + "_" + day.Day.ToString("d2") + "_" + day.Month.ToString("d2") + "_" + day.Year + ".JPG", System.IO.FileMode.Create))
+                                        picture.Save(picture_file, System.Drawing.Imaging.ImageFormat.Jpeg);
+                                }
+                            }
+                            catch (Exception exception)
+                            {
+                                mistakes_exist = true;
+                                log.Add("Картинка луча " + beam + " не сохранена: " + exception.Message);
+                            }
+                        }
+                        #endregion
+                    }
+
+                    catalogue_structure = catalogue.ToArray();
+                    catalogue_lines = lines.ToArray();
+                }
             }
         }
     }
