@@ -70,7 +70,7 @@ namespace Big_and_useful_program_Windows_6
                     // name is deleted before the new one is saved.
                     string s0 = Settings.way_to_result_directory + "\\Rectangles"; if (!System.IO.Directory.Exists(s0)) System.IO.Directory.CreateDirectory(s0);
                     s0 = s0 + "\\" + way_to_save + ".jpg"; System.IO.File.Delete(s0);
-                    portret_debug.Save(s0, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    using (System.IO.FileStream picture_file = new System.IO.FileStream(s0, System.IO.FileMode.Create)) portret_debug.Save(picture_file, System.Drawing.Imaging.ImageFormat.Jpeg);
 
                     // On failure the accumulated log is printed at once; an empty result is only
                     // reported, with no log printed.
@@ -105,7 +105,7 @@ namespace Big_and_useful_program_Windows_6
                             }
                             s0 = Settings.way_to_result_directory + "\\Rectangles"; if (!System.IO.Directory.Exists(s0)) System.IO.Directory.CreateDirectory(s0);
                             s0 = s0 + "\\" + way_to_save + ".jpg"; System.IO.File.Delete(s0);                                 
-                            portret_debug.Save(s0, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            using (System.IO.FileStream picture_file = new System.IO.FileStream(s0, System.IO.FileMode.Create)) portret_debug.Save(picture_file, System.Drawing.Imaging.ImageFormat.Jpeg);
                         }
                         
                         answer = "Программа успешно выполнена.";

@@ -701,7 +701,7 @@ namespace Big_and_useful_program_Windows_6
                             }
                             // One JPEG per day goes into the Dst folder, named after the long
                             // date.
-                            picture.Save(dst_directory_path + @"\" + date.ToLongDateString() + "_elong_to_80_degrees.JPG", ImageFormat.Jpeg);
+                            using (System.IO.FileStream picture_file = new System.IO.FileStream(dst_directory_path + @"\" + date.ToLongDateString() + "_elong_to_80_degrees.JPG", System.IO.FileMode.Create)) picture.Save(picture_file, ImageFormat.Jpeg);
                         }
                         if (stop)
                         {
