@@ -47,7 +47,9 @@ namespace Big_and_useful_program_Windows_6
                     FileInfo observation_file_info = new FileInfo(current_hour.way);
 
                     List<BSA_parameters.BSA3_band> general_bands = new List<BSA_parameters.BSA3_band>();
-                    general_bands.Add(BSA_parameters.BSA3_band_return(1, 1, 1, 7, out no_problems_succeeded, out answer));
+                    // Band 7 is the sum of the beam's 6 bands: it has no place in the band table, so it
+                    // is built the way Bands_from_declination builds it.
+                    general_bands.Add(new BSA_parameters.BSA3_band(1, 1, 1, 7, 0, out no_problems_succeeded, out answer));
 
                     // 3093 is passed as the culmination point number in the file, so this takes
                     // the from-observation constructor path, not the catalogue one.

@@ -697,14 +697,15 @@ namespace Big_and_useful_program_Windows_6
                 {
                     str = s;
                     // Lines whose first token is not a number are dropped by the empty catch, so
-                    // the title and any text lines produce no output row.
+                    // the title and any text lines produce no output row. The number is read with
+                    // '.' whatever the system culture is, as Correction_string reads it.
                     if (str == "") continue;
 
                     var ps = new char[] { ' ', '\t' };
                     string[] split_str = str.Split(ps, StringSplitOptions.RemoveEmptyEntries);
                     try
                     {
-                        d.Add(double.Parse(split_str[0]));
+                        d.Add(double.Parse(split_str[0], CultureInfo.InvariantCulture));
                     }
                     catch { }
                 }

@@ -56,10 +56,11 @@ namespace Big_and_useful_program_Windows_6.Tests
         }
 
         /// <summary>
-        /// The day as Catalogue_debug prepares it: beam declinations read from
-        /// ideal_beam_declinations_BSA2.txt (beam b at 25 + b degrees) and put into the day.
+        /// The working folder with the BSA-2 beam table ideal_beam_declinations_BSA2.txt (beam b at
+        /// 25 + b degrees) and the day file under the given name. A run of the program has
+        /// choosed_data_type RK16 for an RK16 day and coordinate_year 1950 for the B1950 catalogue.
         /// </summary>
-        static Current_day Day(bool with_source)
+        static string Folder_with_day(string day_name, bool with_source)
         {
             string folder = Working_folder.Create("");
             StringBuilder declinations = new StringBuilder();
@@ -67,43 +68,47 @@ namespace Big_and_useful_program_Windows_6.Tests
             File.WriteAllText(Path.Combine(folder, "ideal_beam_declinations_BSA2.txt"), declinations.ToString());
             BSA_parameters.choosed_data_type = BSA_parameters.Date_type.RK16;
             Settings.coordinate_year = 1950;
-            Current_day day = new Current_day(Write_day(folder, "surve090.911", with_source));
-            Assert.True(day.Day_is_successfully_read, string.Join("\n", day.Log_clone));
-            BSA_parameters.Reading_of_beam_declinations_BSA2(out bool read, out string mistake);
-            Assert.True(read, mistake);
-            day.real_beam_declinations = BSA_parameters.Ideal_beam_declinations_BSA2;
-            return day;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, day_name)));
+            Write_day(folder, day_name, with_source);
+            return folder;
         }
 
         [Fact]
-        public void Source_over_noise_is_found_at_its_beam_and_culmination_and_cut()
+        public void Catalogue_debug_finds_the_source_of_its_fixed_day_and_writes_the_catalogue_and_picture()
         {
-            Current_day day = Day(true);
+            // Under MONO_IOMAP the fixed relative path E:\data\2011\September\surve090.911 is
+            // read from E:/data/2011/September/ under the current directory.
+            string folder = Folder_with_day("E:/data/2011/September/surve090.911", true);
 
-            Catalogue.Search_of_sources_by_VS_and_SA_method(Catalogue.Mode_of_sigma_count.after_filtration, true, day, 1, 16,
-                out Catalogue[] structure, out string[] lines, out List<double[]>[] arrays, out bool mistakes, out List<string> log);
+            using (Message_boxes boxes = new Message_boxes())
+            {
+                Catalogue.Catalogue_debug();
+                Assert.Equal(new[] { "Программа утверждает, что она успешно выполнилась" }, boxes.Texts);
+            }
 
-            Assert.False(mistakes, string.Join("\n", log));
-            Catalogue source = Assert.Single(structure);
-            Assert.Equal(source_beam, source.Beam_number);
-            Assert.Equal(1, source.Zone_number);
+            string[] catalogue = File.ReadAllLines(Path.Combine(folder, "catalogue.txt"));
+            Assert.Equal(4, catalogue.Length);
+            Assert.StartsWith("Каталог мерцающих источников, составленный по данным от 09 09 2011", catalogue[0]);
+            Assert.StartsWith("№   B1950", catalogue[2]);
+            // "1   name   a1950   d1950   beam   culmination in R   zone   culmination in the record   R/sigma"
+            string[] fields = catalogue[3].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal("1", fields[0]);
+            Assert.Equal(source_beam.ToString("d2"), fields[8]);
+            Assert.Equal("1", fields[10]);
             // one point of R is 21 s / cos(30°) = 242 points of the record
-            Assert.InRange(source.Culmination_point_in_initial_record, culmination_point - 121, culmination_point + 121);
-            Assert.True(arrays[source_beam][0][(int)Math.Round(source.Culmination_point_in_R)] >= 0.5);
-            Assert.Equal(arrays[source_beam][0][(int)Math.Round(source.Culmination_point_in_R)], source.R_Norm_on_noise_sigma, 6);
-            Assert.StartsWith("B", source.Name_B1950);
-            Assert.Equal("1   " + source.Catalogue_string, Assert.Single(lines));
-            Assert.True(File.Exists(Path.Combine(Settings.way_to_exe_file_directory, "VS_SA_pictures", "beam_05_09_09_2011.JPG")));
-
-            // cut as Catalogue_debug cuts it
-            Scintillating_source cut = new Scintillating_source(day, source);
-            Assert.True(cut.Source_is_cutted_from_general_band_set, string.Join("\n", cut.Log_clone));
+            Assert.InRange(int.Parse(fields[11]), culmination_point - 121, culmination_point + 121);
+            Assert.True(File.Exists(Path.Combine(folder, "source_pictures", fields[1] + "_09_09_2011.JPG")));
+            Assert.True(File.Exists(Path.Combine(folder, "VS_SA_pictures", "beam_05_09_09_2011.JPG")));
         }
 
         [Fact]
         public void Day_without_sources_gives_empty_catalogue()
         {
-            Current_day day = Day(false);
+            // the day as Catalogue_debug prepares it before the search
+            Current_day day = new Current_day(Path.Combine(Folder_with_day("surve090.911", false), "surve090.911"));
+            BSA_parameters.Reading_of_beam_declinations_BSA2(out bool read, out string mistake);
+            Assert.True(read, mistake);
+            day.real_beam_declinations = BSA_parameters.Ideal_beam_declinations_BSA2;
 
             Catalogue.Search_of_sources_by_VS_and_SA_method(Catalogue.Mode_of_sigma_count.after_filtration, false, day, 1, 16,
                 out Catalogue[] structure, out string[] lines, out List<double[]>[] arrays, out bool mistakes, out List<string> log);
