@@ -583,6 +583,10 @@ namespace Big_and_useful_program_Windows_6
                                     log.Add("");
                                 }
                             }
+                            // The signal, spectrum and picture are written only for a source that was cut and
+                            // whose spectrum was counted.
+                            if (spectrum_OK)
+                            {
                             string picture_name = string.Concat(source_workpiece.Name, "_", bsa_date.Day.ToString("d2"), "_", bsa_date.Month.ToString("d2"),
                                                                 "_", (bsa_date.Year - 2000).ToString("d2"), ".JPG");
                             string spectrum_path = string.Concat(notchippyplace, spectrum_folder, "\\", source_workpiece.Name, "_spectrum");
@@ -650,7 +654,8 @@ namespace Big_and_useful_program_Windows_6
                                 foreach (string problem in picture_problems) log.Add(problem);
                                 log.Add("");
                             }
-                            picture.Save(string.Concat(spectrum_path, "\\", picture_name));
+                            using (FileStream picture_file = new FileStream(string.Concat(spectrum_path, "\\", picture_name), FileMode.Create)) picture.Save(picture_file, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            }
                         }
                         
 

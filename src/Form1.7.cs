@@ -631,7 +631,11 @@ namespace Big_and_useful_program_Windows_6
                                             // Registrator, module, beam and band are combined into
                                             // a BSA3_band; the first failure stops parsing and
                                             // logs the four numbers.
-                                            result.Add(BSA3_band_return(registrator_number, modul_number, beam_number, i1,
+                                            // The whole-set number is not in the band table, so that band is built as
+                                            // Bands_from_declination builds it.
+                                            if (i1 == bcount_from_band_set + 1) result.Add(new BSA3_band(registrator_number, modul_number, beam_number, i1, 0,
+                                                                out input_is_correct, out information));
+                                            else result.Add(BSA3_band_return(registrator_number, modul_number, beam_number, i1,
                                                                 out input_is_correct, out information));
                                             if (!input_is_correct)
                                             {
