@@ -112,7 +112,7 @@ namespace Big_and_useful_program_Windows_6
                         int modul_number_use = add_band_set[i].modul_number;
 
                         //позиция первой точки
-                        long byte_quantity_number_in_title_one_point_to_read = general_hour.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (additional_beam_number_BSA2 - 1) * band_quantity_in_record + band_number_use - 1) * 4;
+                        long byte_quantity_number_in_title_one_point_to_read = general_hour.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (add_band_set[i].beam_number - 1) * band_quantity_in_record + band_number_use - 1) * 4;
                         // переходим на необходимую start_point
                         long byte_quantity_for_hour_cut_one_point_to_read = byte_quantity_number_in_title_one_point_to_read + (lower_point_number - 1) * bytes_in_one_band_set;
                         br_um.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
@@ -350,7 +350,7 @@ namespace Big_and_useful_program_Windows_6
                                 int band_number_use = add_band_set[i].band_number;
 
                                 //позиция первой точки
-                                long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (additional_beam_number_BSA2 - 1) * band_quantity_in_record + band_number_use - 1) * 4;
+                                long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (add_band_set[i].beam_number - 1) * band_quantity_in_record + band_number_use - 1) * 4;
                                 // переходим на необходимую start_point
                                 long byte_quantity_for_hour_cut_one_point_to_read = byte_quantity_number_in_title_one_point_to_read + (current_hour_in_question.point_quantity - deficit_of_reserve_lower - 1) * bytes_in_one_band_set;
                                 br_telescope_number_down.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
@@ -599,7 +599,7 @@ namespace Big_and_useful_program_Windows_6
                                 int band_number_use = add_band_set[i].band_number;
 
                                 //позиция первой точки
-                                long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question_up.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (additional_beam_number_BSA2 - 1) * band_quantity_in_record + band_number_use - 1) * 4;
+                                long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question_up.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (add_band_set[i].beam_number - 1) * band_quantity_in_record + band_number_use - 1) * 4;
                                 // переходим на необходимую start_point
                                 long byte_quantity_for_hour_cut_one_point_to_read = byte_quantity_number_in_title_one_point_to_read;
                                 br_telescope_number_down.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
@@ -992,9 +992,9 @@ namespace Big_and_useful_program_Windows_6
 
 
                 // The beam set descriptions are written at the end, and the additional set only
-                // when there_is_add_band_set is true.
+                // when it has been cut.
                 Band_set_inscription_BSA3(General_or_add_band_set.general_band_set);
-                if (there_is_add_band_set == true) Band_set_inscription_BSA3(General_or_add_band_set.add_band_set);
+                if (source_is_cutted_from_add_band_set == true) Band_set_inscription_BSA3(General_or_add_band_set.add_band_set);
             }
         }
     }

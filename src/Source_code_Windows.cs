@@ -85,9 +85,10 @@ namespace Big_and_useful_program_Windows_6
          if (there_are_problems == true)
           { log.Insert(0, "При рисовании источника " + name + " за " + source.observation_datetime_msk.ToLongDateString() + " произошла ошибка: "); }
 
-         // The old picture is deleted first so the new JPEG replaces it under the same path.
+         // The old picture is deleted first so the new JPEG replaces it under the same path. It is
+         // written through a file stream, which takes the backslash path as the file calls do.
          File.Delete(way);
-         bitmap.Save(way, ImageFormat.Jpeg);
+         using (FileStream picture_file = File.Create(way)) bitmap.Save(picture_file, ImageFormat.Jpeg);
        }
 
 ///////////////////////// КОНЕЦ РИСОВАНИЯ ИСТОЧНИКА
