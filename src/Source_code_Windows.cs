@@ -116,7 +116,7 @@ namespace Big_and_useful_program_Windows_6
 
           string way_to_picture = way_to_directory + "\\" + source_name + ".jpg";
           File.Delete(way_to_picture);
-          bitmap.Save(way_to_picture, ImageFormat.Jpeg);
+          using (FileStream picture_file = File.Create(way_to_picture)) bitmap.Save(picture_file, ImageFormat.Jpeg);
         }
 
 //////////////////////////////////// КОНЕЦ РИСОВАНИЯ ВСПОМОГАТЕЛЬНОЙ СТУПЕНЬКИ ИЗ ФАЙЛА ЦЕЛОЙ ЗАПИСИ
@@ -141,7 +141,7 @@ namespace Big_and_useful_program_Windows_6
 
           string way_to_picture = way_to_directory + "\\" + source_name2 + ".jpg";
           File.Delete(way_to_picture);
-          bitmap.Save(way_to_picture, ImageFormat.Jpeg);
+          using (FileStream picture_file = File.Create(way_to_picture)) bitmap.Save(picture_file, ImageFormat.Jpeg);
         }
 
 //////////////////////////////////// КОНЕЦ РИСОВАНИЯ КАЛИБРОВОЧНОГО ИСТОЧНИКА
