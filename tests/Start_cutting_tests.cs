@@ -15,11 +15,11 @@ namespace Big_and_useful_program_Windows_6.Tests
     /// </summary>
     public class Start_cutting_tests
     {
-        private static readonly DateTime day = new DateTime(2021, 3, 5);
+        internal static readonly DateTime day = new DateTime(2021, 3, 5);
 
         // A working folder whose settings hold what a user writes there: the result folder, the
         // path template of the records and a folder per month for the pictures.
-        private static string Folder_with_settings(string template)
+        internal static string Folder_with_settings(string template)
         {
             string folder = Working_folder.Create("");
             File.WriteAllText(Path.Combine(folder, "settings"), "way_to_result_directory\t" + folder + "\\result\n" + "standart_way\t" + folder + "\\" + template + "\n" + "directory_per_month\tyes\n");
@@ -28,13 +28,13 @@ namespace Big_and_useful_program_Windows_6.Tests
 
         // BSA-2 beam declinations, "beam) degrees minutes seconds": beam n at 54 - 3n degrees, so
         // beam 8 at 30 degrees.
-        private static void Write_RK16_beam_declinations(string folder)
+        internal static void Write_RK16_beam_declinations(string folder)
         {
             File.WriteAllLines(Path.Combine(folder, "ideal_beam_declinations_BSA2.txt"),
                 Enumerable.Range(1, Form1.BSA_parameters.beam_quantity_RK16).Select(beam => string.Concat(beam, ") ", 54 - 3 * beam, " 0 0")));
         }
 
-        private static Form1 Shown_form()
+        internal static Form1 Shown_form()
         {
             Form1 form = new Form1();
             form.Show();
@@ -42,14 +42,14 @@ namespace Big_and_useful_program_Windows_6.Tests
         }
 
         // Ticks or clears a check box, or chooses a radio button.
-        private static void Check(Form1 form, string name, bool value)
+        internal static void Check(Form1 form, string name, bool value)
         {
             ButtonBase control = Form_access.Control<ButtonBase>(form, name);
             if (control is CheckBox box) box.Checked = value;
             else ((RadioButton)control).Checked = value;
         }
 
-        private static void Type(Form1 form, string name, string text)
+        internal static void Type(Form1 form, string name, string text)
         {
             Form_access.Control<TextBox>(form, name).Text = text;
         }
@@ -57,7 +57,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         // The choices of the cutting tab: cutting by alpha and delta from sources.txt with names,
         // coordinates for 2000, records by the path template for one day typed on the form, no
         // convolution, no elongation (no Sun files), no calibration, only the flux counted.
-        private static void Choose_cutting_of_one_day(Form1 form, string data_type_button)
+        internal static void Choose_cutting_of_one_day(Form1 form, string data_type_button)
         {
             Check(form, data_type_button, true);
             Check(form, "Cutting_and_processing_sourse_radioButton", true);
@@ -90,7 +90,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         }
 
         // Deterministic noise of about ±1 around the level.
-        private static double Noise(Random random)
+        internal static double Noise(Random random)
         {
             return random.NextDouble() * 2 - 1;
         }
@@ -98,7 +98,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         // A Gaussian source of the given height and a 60 s width (sigma) at point center, which
         // scintillates: 196 sines of 0.5 from 0.05 to 2 Hz, scaled by the source's share of its
         // top, give the flat power spectrum up to 2 Hz that the spectrum count needs.
-        private static double Scintillating_source(int point, int center, double sec_in_one_point, double height)
+        internal static double Scintillating_source(int point, int center, double sec_in_one_point, double height)
         {
             double sec = (point - center) * sec_in_one_point;
             double share = Math.Exp(-sec * sec / (2 * 60.0 * 60.0));
@@ -109,14 +109,14 @@ namespace Big_and_useful_program_Windows_6.Tests
         }
 
         // The lines of out_file.txt after its column header "date ...".
-        private static string[] Source_lines(string result)
+        internal static string[] Source_lines(string result)
         {
             string[] lines = File.ReadAllLines(Path.Combine(result, "out_file.txt"));
             return lines.SkipWhile(line => !line.StartsWith("date")).Skip(1).ToArray();
         }
 
         // The flux column follows the beam column, "gen" or "add".
-        private static double Flux_in(string source_line)
+        internal static double Flux_in(string source_line)
         {
             string[] words = source_line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             int beam_column = Array.FindIndex(words, word => word == "gen" || word == "add");
@@ -128,7 +128,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         /// 5 lines later by the date "dd mm yy" and 6 lines later by the sidereal start "hh mm ss",
         /// 14 header lines in all; then one line per 0.1 s point: the point number and 16 beams.
         /// </summary>
-        private static void Write_RK16_day(string way, int point_quantity, int source_beam, int source_center, double height)
+        internal static void Write_RK16_day(string way, int point_quantity, int source_beam, int source_center, double height)
         {
             Random random = new Random(16);
             StringBuilder text = new StringBuilder();
@@ -186,7 +186,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         // BSA-3 table of declination_short_data: "Registrator N", "modul N", "beam N" headers and
         // "band NN: degrees" lines for all 2 x 6 x 8 beams of 6 bands. Beam g = ((registrator-1)*6 +
         // modul-1)*8 + beam-1 has its centre at -5 degrees + 1620" g, band k 36" k above it.
-        private static string BSA3_table()
+        internal static string BSA3_table()
         {
             StringBuilder text = new StringBuilder();
             for (int r = 1; r <= 2; r++)
@@ -213,7 +213,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         /// module 1, beams 1 to 8, bands 1 to 7 (6 bands and their sum). The source is in every
         /// band of beam 1, and at 0.4 of its height in beam 2.
         /// </summary>
-        private static void Write_short_data_hour(string way, DateTime begin, int point_quantity, int source_center, double height)
+        internal static void Write_short_data_hour(string way, DateTime begin, int point_quantity, int source_center, double height)
         {
             const double sec_in_one_point = 0.0999424;
             DateTime end = begin.AddSeconds(Math.Round(point_quantity * sec_in_one_point));
