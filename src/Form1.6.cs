@@ -472,9 +472,9 @@ namespace Big_and_useful_program_Windows_6
             bool there_are_problems = false;
             string[] log_clone = null;
 
-            // The coordinate year is validated only for cutting by alpha and delta. The other
-            // modes use whatever Settings.coordinate_year already holds.
-            if (cutting_from_alpha_and_delta_radioButton.Checked)
+            // The coordinate year is read for both cuttings from the record (by alpha and delta
+            // and by culmination point): both constructors use Settings.coordinate_year.
+            if (cutting_from_alpha_and_delta_radioButton.Checked || cutting_from_culmination_point_and_beam_number_radioButton.Checked)
             {
                 try
                 {
@@ -863,7 +863,9 @@ namespace Big_and_useful_program_Windows_6
                     column_descriptions.Add("sigma_in_center is the initial processed_signal standart devation in the source_workpiece culmination point (ADS units).");
                     column_descriptions.Add(string.Concat("It is counted in ", 60.0, " seconds interval (the source_workpiece culmination point is this interval center).  It contains noise, interplanetary and ionosphere scintillations and interferences."));
                 }
-                if (Manual_file_selector_radioButton.Checked)
+                // BSA-3 cutting by culmination point cuts from the first chosen file whatever the
+                // way selector: the line gives a point of one hour file, not its hour.
+                if (Manual_file_selector_radioButton.Checked || (cutting_from_culmination_point_and_beam_number_radioButton.Checked && BSA_parameters.choosed_data_type != BSA_parameters.Date_type.RK16))
                 {
                     if (Settings.way_to_initial_file_mass == null)
                     {
@@ -1383,14 +1385,14 @@ namespace Big_and_useful_program_Windows_6
                             {
                                 if (Manual_file_selector_radioButton.Checked)
                                 {
-                                    // A manually selected RK16 file is found by exact path match
-                                    // against the selection. The name comes from
+                                    // A manually selected RK16 file is found by its full path
+                                    // among the selection. The name comes from
                                     // Current_day.File_name_from_date.
                                     file_way = string.Concat(initial_directory, "\\", Current_day.File_name_from_date(date));
                                     bool file_is_found = false;
                                     foreach (string way in Settings.way_to_initial_file_mass)
                                     {
-                                        if (way == file_way)
+                                        if (new FileInfo(way).FullName == new FileInfo(file_way).FullName)
                                         {
                                             file_is_found = true;
                                             break;
@@ -1441,7 +1443,7 @@ namespace Big_and_useful_program_Windows_6
                                 }
                                 List<BSA_parameters.BSA3_band> general_bands = new List<BSA_parameters.BSA3_band>();
                                 List<BSA_parameters.BSA3_band> add_bands = new List<BSA_parameters.BSA3_band>();
-                                if (cutting_from_culmination_point_and_beam_number_radioButton.Checked)
+                                if (cutting_from_culmination_point_and_beam_number_radioButton.Checked && BSA_parameters.choosed_data_type != BSA_parameters.Date_type.RK16)
                                 {
                                     for (int band = source_workpiece.first_band_number_general_beam; band <= source_workpiece.last_band_number_general_beam; band++)
                                     {
@@ -1509,7 +1511,7 @@ namespace Big_and_useful_program_Windows_6
                                             fourth_file_name = string.Concat(file_way, "\\", fourth_file_name);
                                             foreach (string way in Settings.way_to_initial_file_mass)
                                             {
-                                                if (way == first_file_name || way == second_file_name || way == third_file_name || way == fourth_file_name)
+                                                if (new[] { first_file_name, second_file_name, third_file_name, fourth_file_name }.Any(name => new FileInfo(name).FullName == new FileInfo(way).FullName))
                                                 {
                                                     file_is_found = true;
                                                     break;
