@@ -571,8 +571,8 @@ namespace Big_and_useful_program_Windows_6
                                 + " точек, в то время как в наблюдательном спектре источника "
                                + power_spectrum.Length
                                + " точек.");
-                            // A length mismatch aborts the whole search, not just this file, and
-                            // leaves input_is_correct true.
+                            // A length mismatch aborts the whole search, not just this file.
+                            input_is_correct = false;
                             return;
                         }
 

@@ -328,13 +328,13 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                    // When no item is selected the message is shown but execution continues, and
-                    // Items[-1] then throws.
+                    // When no item is selected the message is shown and the count goes on
+                    // without a value, so it finds no folder and the column gets "err".
                     if (Angle_size_or_turbulence_parameter_listBox.SelectedIndex == -1) MessageBox.Show("Выберите папку с теоретическими спектрами!");
                     //Теоретический спектр определяется по спектру мощности
 
                     source.SizeSource_from_power_spectrum(general_or_add_band_set, parametr_size_or_turbulence_need,
-                    (String)Angle_size_or_turbulence_parameter_listBox.Items[Angle_size_or_turbulence_parameter_listBox.SelectedIndex],
+                    (String)Angle_size_or_turbulence_parameter_listBox.SelectedItem,
                         out Turbulence_index_numbers, out everything_is_ok, out worck_log);
 
 
@@ -377,7 +377,7 @@ namespace Big_and_useful_program_Windows_6
                         if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
                             result_2 += "   " + source.Velosity_from_power_spectrum_in_add_band_set;
                     }
-                    resulted_string += "   " + result_2;
+                    resulted_string += "   " + result_2 + "   ";
                 }
 
                 //Читаем спектр, если нужно выводить его в файл

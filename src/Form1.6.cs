@@ -278,6 +278,7 @@ namespace Big_and_useful_program_Windows_6
             // The value is an empty string unless spectrum cutting is enabled and the text parses.
             setting_mass[69, 0] = "Hz_textBox";
             setting_mass[69, 1] = "";
+            Settings.Hz_in_power_spectrum = null;
             if (Spectrum_cut_checkBox.Checked)
             {
                 provider.NumberDecimalSeparator = ".";
