@@ -6,7 +6,8 @@ namespace Big_and_useful_program_Windows_6
         {
             /// <summary>
             /// Per-band cache of the Jy-per-ADC ratio, indexed by band.index. It is filled by
-            /// Band_calibration and lives for the whole process.
+            /// Band_calibration and emptied, at the size of the current band table, whenever the
+            /// calibration list is read or built.
             /// </summary>
             private static System.Nullable<double>[] Jan_in_ADC_per_band = new System.Nullable<double>[BSA_parameters.full_band_quantity];
 

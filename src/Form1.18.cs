@@ -754,6 +754,7 @@ namespace Big_and_useful_program_Windows_6
                 }
 
                 Calibration_list_by_bands = new Calibration_list_by_bands_item[BSA_parameters.full_band_quantity];
+                Jan_in_ADC_per_band = new double?[BSA_parameters.full_band_quantity];
 
                 Regex register_regex = new Regex(@"Registrator\s*:\s*\d{1,2}");
                 Regex modul_regex = new Regex(@"modul\s*:\s*\d{1,2}");
@@ -898,6 +899,7 @@ namespace Big_and_useful_program_Windows_6
                 }
 
                 Calibration_list_by_bands = new Calibration_list_by_bands_item[BSA_parameters.full_band_quantity];
+                Jan_in_ADC_per_band = new double?[BSA_parameters.full_band_quantity];
                 // Every band gets an empty list first, so bands with no suitable source are still
                 // written with just their header.
                 for (int i = 0; i < BSA_parameters.full_band_quantity; i++)

@@ -32,14 +32,14 @@ namespace Big_and_useful_program_Windows_6 {
             var sources_info = new List<string>();
 
             for (int i = 0; i < current_set.Length; i++) {
-                // The out log is replaced on every call, so messages from earlier bands are
-                // dropped and only the last band's log, plus what is added later, reaches the
-                // caller; there_are_problems is likewise overwritten on each pass.
-                Band_calibration_by_sources.Band_calibration(current_hours, source_directory, source.observation_datetime_msk, current_set[i], Calibration_source_drowing_checkBox.Checked, Calibration_sources_print_checkBox.Checked, way_to_directory, out double source_width, out List<Source.Source_workpiece> source_workpieces, out bool input_is_correct_, out there_are_problems, out log);
+                // Each band brings its own log and problem flag; they are added to those of the
+                // source, so a band that fails is reported even when the bands after it succeed.
+                Band_calibration_by_sources.Band_calibration(current_hours, source_directory, source.observation_datetime_msk, current_set[i], Calibration_source_drowing_checkBox.Checked, Calibration_sources_print_checkBox.Checked, way_to_directory, out double source_width, out List<Source.Source_workpiece> source_workpieces, out bool input_is_correct_, out bool band_has_problems, out List<string> band_log);
+                if (band_has_problems == true) there_are_problems = true;
                 // A band that fails here is skipped without calling source.Calibration_by_sources,
                 // so its per-band entries keep whatever value the source already held.
-                if (input_is_correct_ == false) { log.Insert(0, "При попытке откалибровать полосу со следующими параметрами"); log.Insert(1, current_set[i].inscription); log.Insert(2, "произошла ошибка:"); log.Add(""); continue; }                     
-                if (there_are_problems == true) { log.Insert(0, "При попытке откалибровать полосу со следующими параметрами"); log.Insert(1, current_set[i].inscription); log.Insert(2, "возникли проблемы:"); log.Add(""); }
+                if (input_is_correct_ == false) { band_log.Insert(0, "При попытке откалибровать полосу со следующими параметрами"); band_log.Insert(1, current_set[i].inscription); band_log.Insert(2, "произошла ошибка:"); band_log.Add(""); log.AddRange(band_log); continue; }                     
+                if (band_has_problems == true) { band_log.Insert(0, "При попытке откалибровать полосу со следующими параметрами"); band_log.Insert(1, current_set[i].inscription); band_log.Insert(2, "возникли проблемы:"); band_log.Add(""); log.AddRange(band_log); }
 
                 source.Calibration_by_sources(current_hours, current_set[i], source_width, out input_is_correct_, out List<string> log_flux);
                 if (input_is_correct_ == false) { there_are_problems = true; log.Add("Не удалось откалибровать источник в полосе со следующими характеристиками:"); log.Add(current_set[i].inscription); log.AddRange(log_flux); log.Add(""); continue; }

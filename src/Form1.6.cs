@@ -975,9 +975,10 @@ namespace Big_and_useful_program_Windows_6
                         technik_log.Add("При попытке считать поправки из файла произошла ошибка:");
                         technik_log.Add(bad_result);
                         Servis.Log_print(technik_log);
-                        // Close does not stop this handler, so processing continues even after a
-                        // failure.
+                        // The window closes, and the run stops here: without corrections no band
+                        // can be calibrated.
                         Close();
+                        return;
                     }
                     if (Calibration_list_reading_checkBox.Checked) Band_calibration_by_sources.Calibration_list_by_bands_create(Settings.first_observation_date.Year, out lol, out technik_log);
                     else Band_calibration_by_sources.Calibration_list_by_bands_reading(out lol, out technik_log);
@@ -986,6 +987,7 @@ namespace Big_and_useful_program_Windows_6
                         MessageBox.Show("При попытке загрузить информацию о калибровочных источниках произошла ошибка. См. лог.");
                         Servis.Log_print(technik_log);
                         Close();
+                        return;
                     }
                 }
 

@@ -349,10 +349,10 @@ namespace Big_and_useful_program_Windows_6
                     return;
                 }
 
-                // All three points, the centre and both zeros, share one fixed 1.5-second window.
-                // For example, 0.1 s per point gives 15 points, of which the loops read 14. No
-                // sigmas are computed here.
-                int averaging_interval_zeros = (int)(1.5 / sec_in_one_point);
+                // All three points, the centre and both zeros, share one fixed 1.5-second window
+                // of an even number of points, as many as the loops read and divide by. For
+                // example, 0.1 s per point gives 14 points. No sigmas are computed here.
+                int averaging_interval_zeros = (int)(1.5 / sec_in_one_point) / 2 * 2;
 
                 // вычисляем значение сигнала в середине ступеньки
                 if (culmination_number_in_cutting_record - averaging_interval_zeros / 2 < 0)
