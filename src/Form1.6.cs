@@ -445,8 +445,7 @@ namespace Big_and_useful_program_Windows_6
             // call below. Always read them right after the call they belong to.
             bool lol = true; string bad_result = "";
 
-            // If the result directory cannot be created, Close is called, but execution continues
-            // in this handler after Close returns.
+            // If the result directory cannot be created, the window closes and the run stops.
             if (!Directory.Exists(Settings.way_to_result_directory))
             {
                 try
@@ -457,17 +456,18 @@ namespace Big_and_useful_program_Windows_6
                 {
                     MessageBox.Show(string.Concat("Не удалось создать директорию по адресу ", Settings.way_to_result_directory, ". Введите другой путь к папке с результатами."));
                     Close();
+                    return;
                 }
             }
             //считывание склонений лучей и проверка их корректного считывания
             if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.RK16) BSA_parameters.Reading_of_beam_declinations_BSA2(out lol, out bad_result);
             else BSA_parameters.Reading_of_beam_declinations_BSA3(out lol, out bad_result);
-            // Close does not return from this method. The code that follows still runs with unread
-            // declinations.
+            // Without the declinations the window closes and the run stops.
             if (!lol)
             {
                 MessageBox.Show(String.Concat("Не удалось считать склонения лучей: ", bad_result));
                 Close();
+                return;
             }
             List<string> technik_log = new List<string>();
             bool there_are_problems = false;

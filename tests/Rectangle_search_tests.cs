@@ -141,6 +141,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         {
             string folder = Working_folder.Create("");
             Prepare(folder, Hour_file(folder, 12, 2500, 1500));
+            File.WriteAllText(Path.Combine(folder, "declination_short_data"), Start_cutting_tests.BSA3_table());
             using (Message_boxes boxes = new Message_boxes())
             using (Form1 form = new Form1())
             {
