@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Xunit;
 using static Big_and_useful_program_Windows_6.Form1;
 using static Big_and_useful_program_Windows_6.Form1.BSA_parameters;
@@ -12,48 +10,17 @@ namespace Big_and_useful_program_Windows_6.Tests
 {
     public class BSA_parameters_tests
     {
-        // Synthetic BSA-3 table: beam g = ((registrator-1)*6 + modul-1)*8 + beam-1 has its centre at
-        // -5° + 1620″·g and band k 36″·k above it. The last beam (registrator 2, modul 6, beam 8)
-        // lies 0.5″ above beam 0, so its bands coincide with those of registrator 1, modul 1, beam 1.
+        // The synthetic BSA-3 table of Records with the last beam (registrator 2, modul 6, beam 8)
+        // 0.5" above beam 0, so its bands nearly coincide with those of registrator 1, modul 1,
+        // beam 1.
         private static double Band_declination_sec(int registrator, int modul, int beam, int band)
         {
-            int g = ((registrator - 1) * 6 + modul - 1) * 8 + beam - 1;
-            double base_sec = g == 95 ? -18000 + 0.5 : -18000 + 1620.0 * g;
-            return base_sec + 36.0 * band;
-        }
-
-        // The format Reading_of_beam_declinations_BSA3 reads: "Registrator N", "modul N", "beam N"
-        // headers, then "band NN: degrees" lines.
-        private static string BSA3_table(int skip_registrator = 0, int skip_modul = 0, int skip_beam = 0, int skip_band = 0)
-        {
-            StringBuilder text = new StringBuilder();
-            for (int r = 1; r <= 2; r++)
-            {
-                text.AppendLine("Registrator " + r);
-                for (int m = 1; m <= 6; m++)
-                {
-                    text.AppendLine("modul " + m);
-                    for (int b = 1; b <= 8; b++)
-                    {
-                        text.AppendLine("beam " + b);
-                        for (int k = 1; k <= 6; k++)
-                        {
-                            if (r == skip_registrator && m == skip_modul && b == skip_beam && k == skip_band) continue;
-                            text.AppendLine("band " + k.ToString("d2") + ": " + (Band_declination_sec(r, m, b, k) / 3600).ToString("0.0000000000", CultureInfo.InvariantCulture));
-                        }
-                    }
-                }
-            }
-            return text.ToString();
+            return Records.BSA3_band_declination_sec(registrator, modul, beam, band, last_beam_by_first: true);
         }
 
         private static string Short_data_folder()
         {
-            string folder = Working_folder.Create("");
-            File.WriteAllText(Path.Combine(folder, "declination_short_data"), BSA3_table());
-            choosed_data_type = Date_type.short_data;
-            Reading_of_beam_declinations_BSA3(out bool read, out string mistake);
-            Assert.True(read, mistake);
+            string folder = Records.Folder_with_BSA3_table(last_beam_by_first: true);
             Settings.coordinate_year = 2021;
             return folder;
         }
@@ -162,9 +129,8 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.False(correct);
             Assert.StartsWith("При попытке определить ближайший луч произошла ошибка: ", mistake);
 
-            // BSA-2: "N) degrees minutes [seconds]", beam N at 2N + 2 degrees.
-            File.WriteAllLines(Path.Combine(folder, "ideal_beam_declinations_BSA2.txt"),
-                Enumerable.Range(1, 16).Select(n => n + ") " + (2 * n + 2) + " 00 00"));
+            // BSA-2: beam N at 2N + 2 degrees.
+            Records.Write_RK16_beam_declinations(folder, 4, 2);
             choosed_data_type = Date_type.RK16;
             Reading_of_beam_declinations_BSA2(out correct, out mistake);
             Assert.True(correct, mistake);
@@ -208,7 +174,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         public void A_band_missing_from_the_declination_table_is_named_by_its_numbers()
         {
             string folder = Working_folder.Create("");
-            File.WriteAllText(Path.Combine(folder, "declination_short_data"), BSA3_table(2, 3, 5, 4));
+            File.WriteAllText(Path.Combine(folder, "declination_short_data"), Records.BSA3_table(true, 2, 3, 5, 4));
             choosed_data_type = Date_type.short_data;
             Reading_of_beam_declinations_BSA3(out bool read, out string mistake);
             Assert.False(read);

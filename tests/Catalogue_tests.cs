@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
-using System.Text;
 using Xunit;
 using static Big_and_useful_program_Windows_6.Form1;
 using Catalogue = Big_and_useful_program_Windows_6.Form1.Scintillating_source.Scintillating_source_for_catalogue;
@@ -16,38 +14,23 @@ namespace Big_and_useful_program_Windows_6.Tests
         const int culmination_point = 6000;
 
         /// <summary>
-        /// An RK16 day file: the "survey" line, the date 5 lines and the sidereal start 6 lines
-        /// after it, the header ending 13 lines after it, then lines "point v1 ... v16". Noise of
-        /// sigma 1 on 1000 in every beam; with a source, white scintillations under a Gaussian
-        /// envelope (3 sigma at the top, 30 s wide) in one beam.
+        /// An RK16 day file (Records.Write_RK16_day) of 9 September 2011: noise of sigma 1 on 1000
+        /// in every beam; with a source, white scintillations under a Gaussian envelope (3 sigma
+        /// at the top, 30 s wide) in one beam.
         /// </summary>
-        static string Write_day(string folder, string name, bool with_source)
+        static void Write_day(string way, bool with_source)
         {
             Random random = new Random(11);
-            StringBuilder text = new StringBuilder();
-            text.AppendLine("RK16 survey");
-            for (int i = 1; i <= 4; i++) text.AppendLine("header " + i);
-            text.AppendLine("09 09 11");
-            text.AppendLine("08 00 00");
-            for (int i = 7; i <= 13; i++) text.AppendLine("header " + i);
-            for (int point = 1; point <= point_quantity; point++)
+            Records.Write_RK16_day(way, new DateTime(2011, 9, 9), point_quantity, (point, beam) =>
             {
-                text.Append(point);
-                for (int beam = 1; beam <= 16; beam++)
+                double value = 1000 + Gauss(random);
+                if (with_source && beam == source_beam)
                 {
-                    double value = 1000 + Gauss(random);
-                    if (with_source && beam == source_beam)
-                    {
-                        double t_sec = (point - culmination_point) * 0.1;
-                        value += 3 * Math.Exp(-t_sec * t_sec / 900) * Gauss(random);
-                    }
-                    text.Append(' ').Append(value.ToString("f3", CultureInfo.InvariantCulture));
+                    double t_sec = (point - culmination_point) * 0.1;
+                    value += 3 * Math.Exp(-t_sec * t_sec / 900) * Gauss(random);
                 }
-                text.AppendLine();
-            }
-            string way = Path.Combine(folder, name);
-            File.WriteAllText(way, text.ToString());
-            return way;
+                return value;
+            }, "f3");
         }
 
         static double Gauss(Random random)
@@ -63,13 +46,10 @@ namespace Big_and_useful_program_Windows_6.Tests
         static string Folder_with_day(string day_name, bool with_source)
         {
             string folder = Working_folder.Create("");
-            StringBuilder declinations = new StringBuilder();
-            for (int beam = 1; beam <= 16; beam++) declinations.AppendLine(beam + ") " + (25 + beam) + " 00 00");
-            File.WriteAllText(Path.Combine(folder, "ideal_beam_declinations_BSA2.txt"), declinations.ToString());
+            Records.Write_RK16_beam_declinations(folder, 26, 1);
             BSA_parameters.choosed_data_type = BSA_parameters.Date_type.RK16;
             Settings.coordinate_year = 1950;
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, day_name)));
-            Write_day(folder, day_name, with_source);
+            Write_day(Path.Combine(folder, day_name), with_source);
             return folder;
         }
 

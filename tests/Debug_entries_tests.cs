@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using Xunit;
 using static Big_and_useful_program_Windows_6.Form1;
@@ -11,66 +10,18 @@ namespace Big_and_useful_program_Windows_6.Tests
 {
     public class Debug_entries_tests
     {
-        /// <summary>
-        /// A working folder with the BSA-3 short-data table declination_short_data read as the
-        /// program reads it at start: beam g = ((registrator-1)*6 + modul-1)*8 + beam-1 at
-        /// -5° + 1620″·g, band k 36″·k above it.
-        /// </summary>
-        private static string Short_data_folder()
-        {
-            string folder = Working_folder.Create("");
-            StringBuilder text = new StringBuilder();
-            for (int r = 1; r <= 2; r++)
-            {
-                text.AppendLine("Registrator " + r);
-                for (int m = 1; m <= 6; m++)
-                {
-                    text.AppendLine("modul " + m);
-                    for (int b = 1; b <= 8; b++)
-                    {
-                        text.AppendLine("beam " + b);
-                        int g = ((r - 1) * 6 + m - 1) * 8 + b - 1;
-                        for (int k = 1; k <= 6; k++)
-                            text.AppendLine("band " + k.ToString("d2") + ": " + ((-18000 + 1620.0 * g + 36.0 * k) / 3600).ToString("0.0000000000", CultureInfo.InvariantCulture));
-                    }
-                }
-            }
-            File.WriteAllText(Path.Combine(folder, "declination_short_data"), text.ToString());
-            BSA_parameters.choosed_data_type = BSA_parameters.Date_type.short_data;
-            BSA_parameters.Reading_of_beam_declinations_BSA3(out bool read, out string mistake);
-            Assert.True(read, mistake);
-            return folder;
-        }
-
         [Fact]
         public void Current_hour_Debug_draws_its_fixed_hour_and_saves_the_step_it_finds()
         {
-            string folder = Short_data_folder();
+            string folder = Records.Folder_with_BSA3_table();
             Settings.way_to_result_directory = folder;
             // as the settings of a run give it: the source's coordinates are counted for this year
             Settings.coordinate_year = 2000;
             // Under MONO_IOMAP the fixed relative path C:\01 04 2015\010415_12_N1_00.pnt is read
             // from "C:/01 04 2015/" under the current directory. Short data, one module, 6 bands
             // and the summary band in each of 8 beams, all 0 except 1000 in beam 1 in a 5 s step
-            // at point 3093 (50 points).
-            const int point_quantity = 6600, step_center = 3093, step_points = 50;
-            string[] header =
-            {
-                "numpar      13", "fcentral    109.0", "wb_total    2.5",
-                "date_begin  01.04.2015", "time_begin  11:00:00", "date_end    01.04.2015", "time_end    11:11:00",
-                "modulus     1", "tresolution 99.9424", "npoints     " + point_quantity, "nbands      6",
-                "wbands      0.415 0.415 0.415 0.415 0.415 0.415", "fbands      108.0 108.4 108.8 109.2 109.6 110.0",
-            };
-            Directory.CreateDirectory(Path.Combine(folder, "C:", "01 04 2015"));
-            using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(folder, "C:", "01 04 2015", "010415_12_N1_00.pnt"))))
-            {
-                writer.Write(Encoding.ASCII.GetBytes(string.Join("\n", header) + "\n"));
-                for (int point = 0; point < point_quantity; point++)
-                {
-                    bool in_step = point >= step_center - step_points / 2 && point < step_center + step_points / 2;
-                    for (int channel = 0; channel < 8 * 7; channel++) writer.Write(in_step && channel < 7 ? 1000f : 0f);
-                }
-            }
+            // at point 3093 (50 points), from 11:00:00.
+            Records.Write_step_hour(Path.Combine(folder, "C:", "01 04 2015", "010415_12_N1_00.pnt"), new DateTime(2015, 4, 1, 11, 0, 0), 6600, 1000, new[] { 3093 }, only_beam: 1);
 
             using (Message_boxes boxes = new Message_boxes())
             {
@@ -93,7 +44,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         [Fact]
         public void Correction_debug_writes_the_corrections_of_every_declination_in_the_corrections_file()
         {
-            string folder = Short_data_folder();
+            string folder = Records.Folder_with_BSA3_table();
 
             Band_calibration_by_sources.Correction_debug(out bool correct, out string mistake);
             Assert.False(correct);

@@ -3,61 +3,28 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
-using System.Windows.Forms;
 using Xunit;
 
 namespace Big_and_useful_program_Windows_6.Tests
 {
     public class Rectangle_search_tests
     {
-        // Short data: 0.0999424 s per point, so a 5 s step is 50 points, and the search reports
-        // its centre 25 points after its first point.
-        private const int step_points = 50;
-
         /// <summary>
-        /// Writes a short-data hourly file (one module, one declared band plus the summary band, 8
-        /// beams) whose every channel is 0 except 1000 during the steps centred at the given points.
-        /// The file name hour is the hour after time_begin.
+        /// Writes a short-data hourly file of one declared band (Records.Write_step_hour) whose
+        /// every channel is 0 except 1000 during the 5 s steps centred at the given points. The
+        /// file name hour is the hour after time_begin.
         /// </summary>
         private static string Hour_file(string folder, int hour_in_name, int point_quantity, params int[] step_centers)
         {
             string name = "1503" + "15_" + hour_in_name.ToString("d2") + "_00.pnt";
-            DateTime begin = new DateTime(2015, 3, 15, hour_in_name - 1, 0, 0);
-            DateTime end = begin.AddSeconds(Math.Round(point_quantity * 0.0999424));
-            string[] header =
-            {
-                "numpar      13",
-                "fcentral    109.0",
-                "wb_total    2.5",
-                "date_begin  " + begin.ToString("dd.MM.yyyy"),
-                "time_begin  " + begin.ToString("H:mm:ss"),
-                "date_end    " + end.ToString("dd.MM.yyyy"),
-                "time_end    " + end.ToString("H:mm:ss"),
-                "modulus     1",
-                "tresolution 99.9424",
-                "npoints     " + point_quantity,
-                "nbands      1",
-                "wbands      2.5",
-                "fbands      109.0",
-            };
-            string way = folder + "\\" + name;
-            using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(folder, name))))
-            {
-                writer.Write(Encoding.ASCII.GetBytes(string.Join("\n", header) + "\n"));
-                for (int point = 0; point < point_quantity; point++)
-                {
-                    bool in_step = step_centers.Any(center => point >= center - step_points / 2 && point < center + step_points / 2);
-                    for (int channel = 0; channel < 8 * 2; channel++) writer.Write(in_step ? 1000f : 0f);
-                }
-            }
-            return way;
+            Records.Write_step_hour(Path.Combine(folder, name), new DateTime(2015, 3, 15, hour_in_name - 1, 0, 0), point_quantity, 1000, step_centers, band_quantity: 1);
+            return folder + "\\" + name;
         }
 
         private static string[] Rectangle_Search(List<DateTime> dates, bool only_not_standart, out bool there_are_problems, out List<string> log)
         {
             Form1 form = new Form1();
-            typeof(Form1).GetField("Rectangle_drowing_checkBox", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, new CheckBox());
+            Form_access.Check(form, "Rectangle_drowing_checkBox", false);
             object[] arguments = { dates, only_not_standart, null, null };
             typeof(Form1).GetMethod("Rectangle_Search", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, arguments);
             there_are_problems = (bool)arguments[2];
@@ -141,24 +108,23 @@ namespace Big_and_useful_program_Windows_6.Tests
         {
             string folder = Working_folder.Create("");
             Prepare(folder, Hour_file(folder, 12, 2500, 1500));
-            File.WriteAllText(Path.Combine(folder, "declination_short_data"), Start_cutting_tests.BSA3_table());
+            Records.Write_BSA3_table(folder);
             using (Message_boxes boxes = new Message_boxes())
-            using (Form1 form = new Form1())
+            using (Form1 form = Form_access.Shown_form())
             {
-                form.Show();
-                Form_access.Control<RadioButton>(form, "Short_data_radiobutton").Checked = true;
-                Form_access.Control<RadioButton>(form, "Cutting_and_processing_sourse_radioButton").Checked = true;
-                Form_access.Control<RadioButton>(form, "cutting_from_culmination_point_and_beam_number_radioButton").Checked = true;
-                Form_access.Control<RadioButton>(form, "Manual_file_selector_radioButton").Checked = true;
-                Form_access.Control<RadioButton>(form, "Search_of_source_in_all_files_radioButton").Checked = true;
-                Form_access.Control<CheckBox>(form, "Elongation_checkBox").Checked = false;
-                Form_access.Control<CheckBox>(form, "Velocity_by_break_frequency_checkBox").Checked = false;
-                Form_access.Control<RadioButton>(form, "Calibration_yes_radioButton").Checked = true;
-                Form_access.Control<CheckBox>(form, "Calibration_by_rectancle_checkBox").Checked = true;
-                Form_access.Control<CheckBox>(form, "Calibration_by_sources_checkBox").Checked = false;
-                Form_access.Control<RadioButton>(form, "Rectangle_by_file_radioButton").Checked = true;
-                Form_access.Control<RadioButton>(form, "All_rectangle_radioButton").Checked = true;
-                Form_access.Control<CheckBox>(form, "Rectangle_drowing_checkBox").Checked = false;
+                Form_access.Check(form, "Short_data_radiobutton", true);
+                Form_access.Check(form, "Cutting_and_processing_sourse_radioButton", true);
+                Form_access.Check(form, "cutting_from_culmination_point_and_beam_number_radioButton", true);
+                Form_access.Check(form, "Manual_file_selector_radioButton", true);
+                Form_access.Check(form, "Search_of_source_in_all_files_radioButton", true);
+                Form_access.Check(form, "Elongation_checkBox", false);
+                Form_access.Check(form, "Velocity_by_break_frequency_checkBox", false);
+                Form_access.Check(form, "Calibration_yes_radioButton", true);
+                Form_access.Check(form, "Calibration_by_rectancle_checkBox", true);
+                Form_access.Check(form, "Calibration_by_sources_checkBox", false);
+                Form_access.Check(form, "Rectangle_by_file_radioButton", true);
+                Form_access.Check(form, "All_rectangle_radioButton", true);
+                Form_access.Check(form, "Rectangle_drowing_checkBox", false);
                 Form1.BSA_parameters.choosed_data_type = Form1.BSA_parameters.Date_type.short_data;
                 Settings.way_to_result_directory = folder;
 

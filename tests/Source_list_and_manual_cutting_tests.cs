@@ -11,14 +11,6 @@ namespace Big_and_useful_program_Windows_6.Tests
 {
     public class Source_list_and_manual_cutting_tests
     {
-        // The check box or radio button the user sets; made here when the window has not built it.
-        private static void Set_checked(Form1 form, string name, bool value)
-        {
-            FieldInfo field = typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
-            if (field.GetValue(form) == null) field.SetValue(form, Activator.CreateInstance(field.FieldType));
-            field.FieldType.GetProperty("Checked").SetValue(field.GetValue(form), value);
-        }
-
         private static List<Form1.Source.Source_workpiece> Workpieces(Form1 form, params string[] lines)
         {
             MethodInfo method = typeof(Form1).GetMethod("Workpiece_collection_from_string_array", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -29,10 +21,10 @@ namespace Big_and_useful_program_Windows_6.Tests
         public void Coordinate_lines_with_and_without_names_feed_the_precession_table()
         {
             Form1 form = new Form1();
-            Set_checked(form, "Cutting_and_processing_sourse_radioButton", true);
-            Set_checked(form, "cutting_from_alpha_and_delta_radioButton", true);
-            Set_checked(form, "cutting_from_culmination_point_and_beam_number_radioButton", false);
-            Set_checked(form, "source_name_checkBox", true);
+            Form_access.Check(form, "Cutting_and_processing_sourse_radioButton", true);
+            Form_access.Check(form, "cutting_from_alpha_and_delta_radioButton", true);
+            Form_access.Check(form, "cutting_from_culmination_point_and_beam_number_radioButton", false);
+            Form_access.Check(form, "source_name_checkBox", true);
 
             List<Form1.Source.Source_workpiece> sources = Workpieces(form,
                 "3C48   01 37 41   33 09 35   16",
@@ -53,7 +45,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.StartsWith("3C147 ", table[2]);
 
             // Without names a line is the coordinates alone; a line that starts with a name is left out.
-            Set_checked(form, "source_name_checkBox", false);
+            Form_access.Check(form, "source_name_checkBox", false);
             sources = Workpieces(form, "05 42 36 49 51 07 23.5", "3C48 01 37 41 33 09 35");
             Assert.Single(sources);
             Assert.Equal("", sources[0].Name);
@@ -68,9 +60,9 @@ namespace Big_and_useful_program_Windows_6.Tests
             Form1.BSA_parameters.choosed_data_type = Form1.BSA_parameters.Date_type.short_data;
             Form1.BSA_parameters.band_quantity_in_one_beam = Form1.BSA_parameters.band_quantity_in_short_data;
             Form1 form = new Form1();
-            Set_checked(form, "Cutting_and_processing_sourse_radioButton", true);
-            Set_checked(form, "cutting_from_culmination_point_and_beam_number_radioButton", true);
-            Set_checked(form, "source_name_checkBox", true);
+            Form_access.Check(form, "Cutting_and_processing_sourse_radioButton", true);
+            Form_access.Check(form, "cutting_from_culmination_point_and_beam_number_radioButton", true);
+            Form_access.Check(form, "source_name_checkBox", true);
 
             List<Form1.Source.Source_workpiece> sources = Workpieces(form,
                 "S1 1800 1 2 5 1 6",
@@ -88,15 +80,15 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.Equal(6, sources[1].last_band_number_general_beam);
             Assert.Equal(new int?[] { 4, 2, 3 }, new[] { sources[1].add_beam_number, sources[1].first_band_number_add_beam, sources[1].last_band_number_add_beam });
 
-            Set_checked(form, "source_name_checkBox", false);
+            Form_access.Check(form, "source_name_checkBox", false);
             sources = Workpieces(form, "1800 1 2 5 1 6", "S1 1800 1 2 5 1 6");
             Assert.Single(sources);
             Assert.Equal("", sources[0].Name);
             Assert.Equal(1800, sources[0].culmination_point);
 
             // Outside the cutting regime the list holds coordinates whatever cutting mode is chosen.
-            Set_checked(form, "Others_radioButton", true);
-            Set_checked(form, "Cutting_and_processing_sourse_radioButton", false);
+            Form_access.Check(form, "Others_radioButton", true);
+            Form_access.Check(form, "Cutting_and_processing_sourse_radioButton", false);
             Assert.Equal(5, Assert.Single(Workpieces(form, "05 42 36 49 51 07")).A_h);
         }
 
@@ -152,47 +144,22 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.Contains("manual_source_lenght_point\t", settings);
         }
 
-        // The beam declinations Start reads first for RK16 data: "beam) degrees minutes seconds".
-        private static void Write_RK16_beam_declinations(string folder)
-        {
-            File.WriteAllLines(Path.Combine(folder, "ideal_beam_declinations_BSA2.txt"),
-                Enumerable.Range(1, Form1.BSA_parameters.beam_quantity_RK16).Select(beam => string.Concat(beam, ") ", 54 - 3 * beam, " 0 0")));
-        }
-
-        private static Form1 Shown_form_for_RK16()
-        {
-            Form1 form = new Form1();
-            form.Show();
-            Form1.BSA_parameters.choosed_data_type = Form1.BSA_parameters.Date_type.RK16;
-            Set_checked(form, "RK16_radioButton", true);
-            Set_checked(form, "None_rectangle_search_radioButton", true);
-            Set_checked(form, "Calibration_no_radioButton", true);
-            Set_checked(form, "Elongation_checkBox", false);
-            Set_checked(form, "Velocity_by_break_frequency_checkBox", false);
-            Form_access.Control<TextBox>(form, "Spectrum_point_quantity_textBox").Text = "256";
-            return form;
-        }
-
         [Fact]
         public void Others_regime_takes_the_good_lines_of_sources_txt()
         {
             string folder = Working_folder.Create("");
             string result = Path.Combine(folder, "result");
-            Write_RK16_beam_declinations(folder);
+            Records.Write_RK16_beam_declinations(folder);
             File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "3C48 01 37 41 33 09 35", "3C286 13 31", "3C147 05 42 36 49 51 07" });
-            Form1 form = Shown_form_for_RK16();
-            Settings.way_to_result_directory = result;
-            Set_checked(form, "Others_radioButton", true);
-            Set_checked(form, "cutting_from_alpha_and_delta_radioButton", true);
-            Set_checked(form, "source_name_checkBox", true);
-            Form_access.Control<TextBox>(form, "coordinate_year_textBox").Text = "2000";
-            Set_checked(form, "File_selector_by_date_from_form_radioButton", true);
-            foreach (string box in new[] { "begin_day_textBox", "begin_month_textBox", "end_day_textBox", "end_month_textBox" }) Form_access.Control<TextBox>(form, box).Text = "01";
-            Form_access.Control<TextBox>(form, "begin_year_textBox").Text = "2020";
-            Form_access.Control<TextBox>(form, "end_year_textBox").Text = "2020";
-            Set_checked(form, "Others_precess_count_checkBox", true);
-            Set_checked(form, "Others_elongation_count_checkBox", false);
-            Set_checked(form, "Count_culmination_and_beam_checkBox", false);
+            Form1 form = Form_access.Shown_form_for_RK16(result);
+            Form_access.Check(form, "Others_radioButton", true);
+            Form_access.Check(form, "cutting_from_alpha_and_delta_radioButton", true);
+            Form_access.Check(form, "source_name_checkBox", true);
+            Form_access.Type(form, "coordinate_year_textBox", "2000");
+            Form_access.Type_dates(form, new DateTime(2020, 1, 1), new DateTime(2020, 1, 1));
+            Form_access.Check(form, "Others_precess_count_checkBox", true);
+            Form_access.Check(form, "Others_elongation_count_checkBox", false);
+            Form_access.Check(form, "Count_culmination_and_beam_checkBox", false);
 
             using (new Message_boxes()) Form_access.Click(form, "Start_button");
             form.Close();
@@ -206,7 +173,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         {
             string folder = Working_folder.Create("");
             string result = Path.Combine(folder, "result");
-            Write_RK16_beam_declinations(folder);
+            Records.Write_RK16_beam_declinations(folder);
             // 600 s at 0.1 s per point: a level of 100 with a source of 50 peaking at point 3000.
             string array_file = Path.Combine(folder, "array1.txt");
             File.WriteAllLines(array_file, Enumerable.Range(0, 6000).Select(i =>
@@ -216,19 +183,14 @@ namespace Big_and_useful_program_Windows_6.Tests
             Settings.manual_right_zero_number = null;
             Settings.manual_center_number = null;
             Settings.manual_source_lenght_point = null;
-            Form1 form = Shown_form_for_RK16();
-            Settings.way_to_result_directory = result;
-            Set_checked(form, "Cutting_and_processing_sourse_radioButton", true);
-            Set_checked(form, "cutting_from_ready_array_radioButton", true);
-            Set_checked(form, "Manual_file_selector_radioButton", true);
-            Set_checked(form, "Search_of_source_in_all_files_radioButton", true);
-            Set_checked(form, "median_filter_checkBox", false);
-            Set_checked(form, "Spectrum_cut_checkBox", false);
-            foreach (string box in new[] { "Classic_scint_index_checkBox", "Scint_index_from_partial_fragment_checkBox", "Scint_index_from_power_spectrum_checkBox",
-                "Assimetry_coefficient_checkBox", "Break_frequency_checkBox", "Size_and_turbulence_index_checkBox", "Writing_of_source_checkBox", "Spectr_to_file_checkBox",
-                "Picture_of_source_checkBox", "Sigma_in_left_zero_checkBox", "Sigma_in_right_zero_checkBox", "Sigma_in_center_checkBox" })
-                Set_checked(form, box, false);
-            Set_checked(form, "Flux_checkBox", true);
+            Form1 form = Form_access.Shown_form_for_RK16(result);
+            Form_access.Check(form, "Cutting_and_processing_sourse_radioButton", true);
+            Form_access.Check(form, "cutting_from_ready_array_radioButton", true);
+            Form_access.Check(form, "Manual_file_selector_radioButton", true);
+            Form_access.Check(form, "Search_of_source_in_all_files_radioButton", true);
+            Form_access.Check(form, "median_filter_checkBox", false);
+            Form_access.Check(form, "Spectrum_cut_checkBox", false);
+            Form_access.Only_processing_option(form, "Flux_checkBox");
             // No convolution: the culmination is the given point.
             Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = 2;
 
@@ -239,8 +201,7 @@ namespace Big_and_useful_program_Windows_6.Tests
 
             Assert.Equal(1500, Settings.manual_left_zero_number);
             Assert.Null(Settings.manual_source_lenght_point);
-            string[] out_lines = File.ReadAllLines(Path.Combine(result, "out_file.txt"));
-            string source_line = out_lines.SkipWhile(line => !line.StartsWith("date")).Skip(1).Single();
+            string source_line = Start_cutting_tests.Source_lines(result).Single();
             Assert.Contains("gen", source_line);
             Assert.DoesNotContain("error", source_line);
         }

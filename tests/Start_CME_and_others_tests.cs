@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -11,50 +10,12 @@ namespace Big_and_useful_program_Windows_6.Tests
 {
     public class Start_CME_and_others_tests
     {
-        // The check box or radio button the user sets.
-        private static void Set_checked(Form1 form, string name, bool value)
-        {
-            FieldInfo field = typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
-            field.FieldType.GetProperty("Checked").SetValue(field.GetValue(form), value);
-        }
-
-        private static void Set_text(Form1 form, string name, string text)
-        {
-            Form_access.Control<TextBox>(form, name).Text = text;
-        }
-
-        // RK16 beam declinations "beam) degrees minutes seconds": beam 1 at 51°, every next one 3° lower.
-        private static void Write_RK16_beam_declinations(string folder)
-        {
-            File.WriteAllLines(Path.Combine(folder, "ideal_beam_declinations_BSA2.txt"),
-                Enumerable.Range(1, Form1.BSA_parameters.beam_quantity_RK16).Select(beam => string.Concat(beam, ") ", 54 - 3 * beam, " 0 0")));
-        }
-
         private static Form1 Shown_form_for_RK16(string result_folder)
         {
-            Form1 form = new Form1();
-            form.Show();
-            Set_checked(form, "RK16_radioButton", true);
-            Set_checked(form, "None_rectangle_search_radioButton", true);
-            Set_checked(form, "Calibration_no_radioButton", true);
-            Set_checked(form, "Elongation_checkBox", false);
-            Set_checked(form, "Velocity_by_break_frequency_checkBox", false);
-            Set_checked(form, "source_name_checkBox", true);
-            Set_checked(form, "cutting_from_alpha_and_delta_radioButton", true);
-            Set_text(form, "Spectrum_point_quantity_textBox", "256");
-            Settings.way_to_result_directory = result_folder;
+            Form1 form = Form_access.Shown_form_for_RK16(result_folder);
+            Form_access.Check(form, "source_name_checkBox", true);
+            Form_access.Check(form, "cutting_from_alpha_and_delta_radioButton", true);
             return form;
-        }
-
-        private static void Set_dates(Form1 form, DateTime first, DateTime last)
-        {
-            Set_checked(form, "File_selector_by_date_from_form_radioButton", true);
-            Set_text(form, "begin_day_textBox", first.Day.ToString("d2"));
-            Set_text(form, "begin_month_textBox", first.Month.ToString("d2"));
-            Set_text(form, "begin_year_textBox", first.Year.ToString());
-            Set_text(form, "end_day_textBox", last.Day.ToString("d2"));
-            Set_text(form, "end_month_textBox", last.Month.ToString("d2"));
-            Set_text(form, "end_year_textBox", last.Year.ToString());
         }
 
         private static List<string> Click_start(Form1 form)
@@ -73,42 +34,20 @@ namespace Big_and_useful_program_Windows_6.Tests
         private const double source_a_sec = 8 * 3600 + 12 * 60, source_d_sec = 30 * 3600;
         private const int begin_star_time_sec = 8 * 3600;
 
-        // An RK16 day file: a passport of 14 lines ("survey" first, the date "dd mm yy" 5 lines
-        // below it, the sidereal start "hh mm ss" 6 lines below it), then lines "point beam1 ... beam16"
-        // at 0.1 s. Beam 8 holds S1 scintillating with index m; all beams have a level of 100 and a
-        // little receiver noise.
-        private static void Write_RK16_day(string way, DateTime date, double m, int seed)
+        // An RK16 day (Records.Write_RK16_day) whose beam 8 holds S1 scintillating with index m
+        // (Records.Scintillations); all beams have a level of 100 and a little receiver noise.
+        private static void Write_day_of_S1(string way, DateTime date, double m, int seed)
         {
-            int culmination;
-            double a_true, a_apparent, d_year;
-            Form1.Astrometry.Apparent_culmination_moment_from_coordinates(0.1, source_a_sec, 2000, date.Year, source_d_sec, begin_star_time_sec, out culmination, out a_true, out a_apparent, out d_year);
+            Form1.Astrometry.Apparent_culmination_moment_from_coordinates(0.1, source_a_sec, 2000, date.Year, source_d_sec, begin_star_time_sec,
+                out int culmination, out double a_true, out double a_apparent, out double d_year);
             Random random = new Random(seed);
-            Func<double> gauss = () => random.NextDouble() + random.NextDouble() + random.NextDouble() - 1.5;
-            var text = new System.Text.StringBuilder();
-            text.AppendLine("survey BSA-2 RK16");
-            for (int i = 1; i < 14; i++)
-                text.AppendLine(i == 5 ? date.ToString("dd MM yy") : i == 6 ? "08 00 00" : "passport line " + i);
-            // The scintillations, with a standard deviation of m: harmonics every 0.01 Hz with random
-            // phases, flat to 0.6 Hz and falling as f^-2 above it up to 3 Hz.
-            double[] amplitudes = Enumerable.Range(1, 300).Select(k => k <= 60 ? 1 : 3600.0 / (k * k)).ToArray();
-            double[] phases = amplitudes.Select(a => 2 * Math.PI * random.NextDouble()).ToArray();
-            double norm = m / Math.Sqrt(amplitudes.Sum(a => a * a) / 2);
-            for (int point = 1; point <= culmination + 7000; point++)
+            Func<double, double> scintillations = Records.Scintillations(random, m);
+            Records.Write_RK16_day(way, date, culmination + 7000, (point, beam) =>
             {
-                double scintillation = 0;
-                for (int k = 0; k < amplitudes.Length; k++) scintillation += amplitudes[k] * Math.Cos(2 * Math.PI * 0.01 * (k + 1) * point * 0.1 + phases[k]);
-                scintillation *= norm;
-                text.Append(point);
-                for (int beam = 1; beam <= 16; beam++)
-                {
-                    double value = 100 + 0.5 * gauss();
-                    if (beam == 8) value += 400 * Math.Exp(-Math.Pow((point - culmination) / 1000.0, 2)) * (1 + scintillation);
-                    text.Append(' ').Append(value.ToString("F2", CultureInfo.InvariantCulture));
-                }
-                text.AppendLine();
-            }
-            Directory.CreateDirectory(Path.GetDirectoryName(way));
-            File.WriteAllText(way, text.ToString());
+                double value = 100 + 0.5 * (random.NextDouble() + random.NextDouble() + random.NextDouble() - 1.5);
+                if (beam == 8) value += 400 * Math.Exp(-Math.Pow((point - culmination) / 1000.0, 2)) * (1 + scintillations(point * 0.1));
+                return value;
+            });
         }
 
         private static string[] Source_words(string day_file)
@@ -127,29 +66,25 @@ namespace Big_and_useful_program_Windows_6.Tests
         {
             string folder = Working_folder.Create("");
             string result = Path.Combine(folder, "result");
-            Write_RK16_beam_declinations(folder);
+            Records.Write_RK16_beam_declinations(folder);
             DateTime first = new DateTime(2012, 3, 14), second = first.AddDays(1);
             // Sun: "Sun_MM_YYYY.txt", lines "day month year  a_h a_m a_s  d_deg d_m d_s".
             Directory.CreateDirectory(Path.Combine(folder, "Sun"));
             File.WriteAllLines(Path.Combine(folder, "Sun", "Sun_03_2012.txt"), new[] { "14 03 2012 23 35 30 -2 33 00", "15 03 2012 23 39 10 -2 09 20" });
             Directory.CreateDirectory(Path.Combine(folder, "sources_for_CME_tracing"));
             File.WriteAllLines(Path.Combine(folder, "sources_for_CME_tracing", "sources_03_2012.txt"), new[] { "S1 08 12 00 30 00 00" });
-            Write_RK16_day(Path.Combine(folder, "data", "2012", "March", "surve140.312"), first, 0.1, 7);
-            Write_RK16_day(Path.Combine(folder, "data", "2012", "March", "surve150.312"), second, 0.2, 7);
+            Write_day_of_S1(Path.Combine(folder, "data", "2012", "March", "surve140.312"), first, 0.1, 7);
+            Write_day_of_S1(Path.Combine(folder, "data", "2012", "March", "surve150.312"), second, 0.2, 7);
 
             Form1 form = Shown_form_for_RK16(result);
             Settings.standart_way = folder + "\\data\\*year\\*month";
-            Set_checked(form, "CME_tracing_radioButton", true);
-            Set_checked(form, "Standart_way_radioButton", true);
-            Set_text(form, "coordinate_year_textBox", "2000");
-            Set_dates(form, first, second);
-            Set_checked(form, "Paraneter_count_checkBox", true);
-            Set_checked(form, "median_filter_checkBox", false);
-            foreach (string box in new[] { "Flux_checkBox", "Scint_index_from_partial_fragment_checkBox", "Scint_index_from_power_spectrum_checkBox",
-                "Assimetry_coefficient_checkBox", "Break_frequency_checkBox", "Size_and_turbulence_index_checkBox", "Writing_of_source_checkBox", "Spectr_to_file_checkBox",
-                "Picture_of_source_checkBox", "Sigma_in_left_zero_checkBox", "Sigma_in_right_zero_checkBox", "Sigma_in_center_checkBox" })
-                Set_checked(form, box, false);
-            Set_checked(form, "Classic_scint_index_checkBox", true);
+            Form_access.Check(form, "CME_tracing_radioButton", true);
+            Form_access.Check(form, "Standart_way_radioButton", true);
+            Form_access.Type(form, "coordinate_year_textBox", "2000");
+            Form_access.Type_dates(form, first, second);
+            Form_access.Check(form, "Paraneter_count_checkBox", true);
+            Form_access.Check(form, "median_filter_checkBox", false);
+            Form_access.Only_processing_option(form, "Classic_scint_index_checkBox");
             Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = 2;
 
             Assert.Equal("Программа успешно выполнена", Click_start(form).Last());
@@ -184,7 +119,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         {
             string folder = Working_folder.Create("");
             string result = Path.Combine(folder, "result");
-            Write_RK16_beam_declinations(folder);
+            Records.Write_RK16_beam_declinations(folder);
             // The event: "month_name <month>", "Scintillation dd mm yyyy", "Fluer dd mm yyyy <class> hh:mm:ss" (Moscow
             // time), "Dst dd mm yyyy hh" (UT).
             Directory.CreateDirectory(Path.Combine(folder, "События"));
@@ -199,10 +134,10 @@ namespace Big_and_useful_program_Windows_6.Tests
             string twinkles = Path.Combine(folder, "C:", "Source_pictures2", "March 2012", "Исходные данные для человека (медианный фильтр 1.5 с)");
             Directory.CreateDirectory(twinkles);
             File.WriteAllLines(Path.Combine(twinkles, "comfortable_14 03 12.txt"), new[] { "S1\t08 12 44  29 57 48    124    -   -   2.0416" });
-            Write_RK16_day(Path.Combine(folder, "E:", "2012", "March", "surve140.312"), new DateTime(2012, 3, 14), 0.1, 1);
+            Write_day_of_S1(Path.Combine(folder, "E:", "2012", "March", "surve140.312"), new DateTime(2012, 3, 14), 0.1, 1);
 
             Form1 form = Shown_form_for_RK16(result);
-            Set_checked(form, "CME_velocity_radioButton", true);
+            Form_access.Check(form, "CME_velocity_radioButton", true);
             List<string> messages = Click_start(form);
 
             // Everything is read; the sources of the event are the folders in C:\pictures_for_maps\13-14March 2012\...,
@@ -227,16 +162,16 @@ namespace Big_and_useful_program_Windows_6.Tests
         {
             string folder = Working_folder.Create("");
             string result = Path.Combine(folder, "result");
-            Write_RK16_beam_declinations(folder);
+            Records.Write_RK16_beam_declinations(folder);
             File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "3C48 01 37 41 33 09 35" });
             Form1 form = Shown_form_for_RK16(result);
-            Set_checked(form, "Others_radioButton", true);
-            Set_text(form, "coordinate_year_textBox", "2000");
-            Set_dates(form, new DateTime(2012, 3, 14), new DateTime(2012, 3, 15));
-            Set_checked(form, "Others_precess_count_checkBox", false);
-            Set_checked(form, "Others_elongation_count_checkBox", false);
-            Set_checked(form, "Count_culmination_and_beam_checkBox", true);
-            Set_checked(form, "Others_by_dates_radioButton", true);
+            Form_access.Check(form, "Others_radioButton", true);
+            Form_access.Type(form, "coordinate_year_textBox", "2000");
+            Form_access.Type_dates(form, new DateTime(2012, 3, 14), new DateTime(2012, 3, 15));
+            Form_access.Check(form, "Others_precess_count_checkBox", false);
+            Form_access.Check(form, "Others_elongation_count_checkBox", false);
+            Form_access.Check(form, "Count_culmination_and_beam_checkBox", true);
+            Form_access.Check(form, "Others_by_dates_radioButton", true);
 
             List<string> messages = Click_start(form);
             Assert.Equal("Программа успешно выполнена", messages.Last());

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Xunit;
 
 namespace Big_and_useful_program_Windows_6.Tests
@@ -16,64 +15,15 @@ namespace Big_and_useful_program_Windows_6.Tests
     {
         private static readonly DateTime day = Start_cutting_tests.day;
 
-        /// <summary>
-        /// A short-data hourly file as Write_short_data_hour lays it out (13 header lines, module
-        /// 1, beams 1 to 8, bands 1 to 7), with no noise: every channel is 0 except during a 5 s
-        /// step of the given height centred at point center, as the noise generator switches on.
-        /// </summary>
-        private static void Write_step_hour(string way, DateTime begin, int point_quantity, int center, float height)
-        {
-            DateTime end = begin.AddSeconds(Math.Round(point_quantity * 0.0999424));
-            string[] header =
-            {
-                "numpar      13",
-                "fcentral    109.0",
-                "wb_total    2.5",
-                "date_begin  " + begin.ToString("dd.MM.yyyy"),
-                "time_begin  " + begin.ToString("H:mm:ss"),
-                "date_end    " + end.ToString("dd.MM.yyyy"),
-                "time_end    " + end.ToString("H:mm:ss"),
-                "modulus     1",
-                "tresolution 99.9424",
-                "npoints     " + point_quantity,
-                "nbands      6",
-                "wbands      0.4150390625 0.4150390625 0.4150390625 0.4150390625 0.4150390625 0.4248046875",
-                "fbands      109.20751953125 109.62255859375 110.03759765625 110.45263671875 110.86767578125 111.28759765625",
-            };
-            using (BinaryWriter writer = new BinaryWriter(File.Create(way)))
-            {
-                writer.Write(Encoding.ASCII.GetBytes(string.Join("\n", header) + "\n"));
-                for (int point = 0; point < point_quantity; point++)
-                {
-                    float value = point >= center - 25 && point < center + 25 ? height : 0f;
-                    for (int channel = 0; channel < 8 * 7; channel++) writer.Write(value);
-                }
-            }
-        }
-
-        // The working folder of the cutting test of a short-data hour: TESTSRC (height 50)
-        // culminates at point 3636 of the file of hour 15 (14:00 to 15:00 MSK) on 5 March 2021,
-        // in the six bands of registrator 1, modul 1, beam 1.
-        private static string Folder_with_source(out string month_folder)
-        {
-            string folder = Start_cutting_tests.Folder_with_settings("BSA3\\*year\\*month");
-            File.WriteAllText(Path.Combine(folder, "declination_short_data"), Start_cutting_tests.BSA3_table());
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "TESTSRC 23 30 00 -05 04 30" });
-            month_folder = Path.Combine(folder, "BSA3", "2021", "March");
-            Directory.CreateDirectory(month_folder);
-            Start_cutting_tests.Write_short_data_hour(Path.Combine(month_folder, "050321_15_N1_00.pnt"), day.AddHours(14), 6500, 3636, 50);
-            return folder;
-        }
-
         // Runs Start with the cutting choices of one day and calibration on, and returns the
         // texts of the message boxes.
         private static string[] Start_messages(Action<Form1> choose)
         {
             using (Message_boxes boxes = new Message_boxes())
-            using (Form1 form = Start_cutting_tests.Shown_form())
+            using (Form1 form = Form_access.Shown_form())
             {
                 Start_cutting_tests.Choose_cutting_of_one_day(form, "Short_data_radiobutton");
-                Start_cutting_tests.Check(form, "Calibration_yes_radioButton", true);
+                Form_access.Check(form, "Calibration_yes_radioButton", true);
                 choose(form);
                 Form_access.Click(form, "Start_button");
                 return boxes.Texts.ToArray();
@@ -101,19 +51,19 @@ namespace Big_and_useful_program_Windows_6.Tests
         [Fact]
         public void Steps_of_the_hours_in_Rectangles_txt_or_of_the_standard_hours_give_Kelvin_values_by_a_step_of_2100_K()
         {
-            string folder = Folder_with_source(out string month_folder);
+            string folder = Start_cutting_tests.Folder_with_short_data_source(out string month_folder);
             // Steps of 700 and 600 ADC at the standard centre 3093 of the standard hours 13 and
             // 17, on both sides of the source: 2100 K is 3 K per ADC before it and 3.5 K after.
-            Write_step_hour(Path.Combine(month_folder, "050321_13_N1_00.pnt"), day.AddHours(12), 3300, 3093, 700);
-            Write_step_hour(Path.Combine(month_folder, "050321_17_N1_00.pnt"), day.AddHours(16), 3300, 3093, 600);
+            Records.Write_step_hour(Path.Combine(month_folder, "050321_13_N1_00.pnt"), day.AddHours(12), 3300, 700, new[] { 3093 });
+            Records.Write_step_hour(Path.Combine(month_folder, "050321_17_N1_00.pnt"), day.AddHours(16), 3300, 600, new[] { 3093 });
             File.WriteAllLines(Path.Combine(folder, "Rectangles.txt"), new[] { "! hours of the file names : centre point of the step", "13,17:3093" });
 
             Run_Start(form =>
             {
-                Start_cutting_tests.Check(form, "Calibration_by_rectancle_checkBox", true);
-                Start_cutting_tests.Check(form, "Calibration_by_sources_checkBox", false);
-                Start_cutting_tests.Check(form, "Rectangle_by_file_radioButton", true);
-                Start_cutting_tests.Check(form, "Rectangle_drowing_checkBox", true);
+                Form_access.Check(form, "Calibration_by_rectancle_checkBox", true);
+                Form_access.Check(form, "Calibration_by_sources_checkBox", false);
+                Form_access.Check(form, "Rectangle_by_file_radioButton", true);
+                Form_access.Check(form, "Rectangle_drowing_checkBox", true);
             });
 
             string directory = Path.Combine(folder, "result", "March_2021", "Calibration_by_rectangle", "05_03_2021");
@@ -139,10 +89,10 @@ namespace Big_and_useful_program_Windows_6.Tests
             File.Delete(Path.Combine(folder, "Rectangles.txt"));
             Run_Start(form =>
             {
-                Start_cutting_tests.Check(form, "Calibration_by_rectancle_checkBox", true);
-                Start_cutting_tests.Check(form, "Calibration_by_sources_checkBox", false);
-                Start_cutting_tests.Check(form, "Standart_rectangle_radioButton", true);
-                Start_cutting_tests.Check(form, "Rectangle_drowing_checkBox", false);
+                Form_access.Check(form, "Calibration_by_rectancle_checkBox", true);
+                Form_access.Check(form, "Calibration_by_sources_checkBox", false);
+                Form_access.Check(form, "Standart_rectangle_radioButton", true);
+                Form_access.Check(form, "Rectangle_drowing_checkBox", false);
             });
             Assert.Equal(report, File.ReadAllLines(way));
         }
@@ -156,21 +106,21 @@ namespace Big_and_useful_program_Windows_6.Tests
         [Fact]
         public void A_calibration_source_of_20_Jy_from_Calibration_list_txt_or_from_the_list_by_bands_gives_Jansky_values()
         {
-            string folder = Folder_with_source(out string month_folder);
+            string folder = Start_cutting_tests.Folder_with_short_data_source(out string month_folder);
             // CALSRC lies at the declination of TESTSRC one hour later, so it is cut from the same
             // bands: at point 3538 of the file of hour 16, twice as high.
-            Start_cutting_tests.Write_short_data_hour(Path.Combine(month_folder, "050321_16_N1_00.pnt"), day.AddHours(15), 6500, 3538, 100);
+            Records.Write_source_hour(Path.Combine(month_folder, "050321_16_N1_00.pnt"), day.AddHours(15), 6500, 3538, 100);
             File.WriteAllLines(Path.Combine(folder, "corrections_short_data"), new[] { "declination  band_1  band_2  band_3  band_4  band_5  band_6", "-4.8  " + string.Join("  ", corrections.Select(c => c.ToString(CultureInfo.InvariantCulture))) });
             File.WriteAllLines(Path.Combine(folder, "Calibration_list.txt"), new[] { "name  alpha  delta (2000), flux at the BSA frequency", "CALSRC 00 30 00 -05 04 30 BSA: 20" });
 
             Action<Form1> by_sources = form =>
             {
-                Start_cutting_tests.Check(form, "Calibration_by_rectancle_checkBox", false);
-                Start_cutting_tests.Check(form, "Calibration_by_sources_checkBox", true);
-                Start_cutting_tests.Check(form, "Calibration_list_reading_checkBox", true);
-                Start_cutting_tests.Check(form, "Calibration_source_drowing_checkBox", true);
-                Start_cutting_tests.Check(form, "Calibration_source_info_checkBox", true);
-                Start_cutting_tests.Check(form, "Calibration_sources_print_checkBox", true);
+                Form_access.Check(form, "Calibration_by_rectancle_checkBox", false);
+                Form_access.Check(form, "Calibration_by_sources_checkBox", true);
+                Form_access.Check(form, "Calibration_list_reading_checkBox", true);
+                Form_access.Check(form, "Calibration_source_drowing_checkBox", true);
+                Form_access.Check(form, "Calibration_source_info_checkBox", true);
+                Form_access.Check(form, "Calibration_sources_print_checkBox", true);
             };
             Run_Start(by_sources);
 
@@ -210,7 +160,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.Equal(new[] { "Программа выполнена, но с некоторыми данными возникли проблемы. Для более подробной информации смотрите лог." }, Start_messages(form =>
             {
                 by_sources(form);
-                Start_cutting_tests.Check(form, "Calibration_list_reading_checkBox", false);
+                Form_access.Check(form, "Calibration_list_reading_checkBox", false);
             }));
             string[] log = File.ReadAllLines(Path.Combine(folder, "result", "log.txt"));
             Assert.Contains("Не найдено калибровочных источников для полосы со следующими параметрами:", log);
@@ -224,17 +174,15 @@ namespace Big_and_useful_program_Windows_6.Tests
         [Fact]
         public void An_unreadable_Rectangles_txt_or_missing_corrections_or_calibration_list_stop_Start_with_their_message()
         {
-            string folder = Start_cutting_tests.Folder_with_settings("BSA3\\*year\\*month");
+            string folder = Start_cutting_tests.Folder_with_short_data_sources("TESTSRC 23 30 00 -05 04 30");
             string result = Path.Combine(folder, "result");
-            File.WriteAllText(Path.Combine(folder, "declination_short_data"), Start_cutting_tests.BSA3_table());
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "TESTSRC 23 30 00 -05 04 30" });
 
             File.WriteAllLines(Path.Combine(folder, "Rectangles.txt"), new[] { "13,1x:3093" });
             Assert.Equal(new[] { "При попытке прочитать файл Rectangles.txt произошла ошибка. См. лог." }, Start_messages(form =>
             {
-                Start_cutting_tests.Check(form, "Calibration_by_rectancle_checkBox", true);
-                Start_cutting_tests.Check(form, "Calibration_by_sources_checkBox", false);
-                Start_cutting_tests.Check(form, "Rectangle_by_file_radioButton", true);
+                Form_access.Check(form, "Calibration_by_rectancle_checkBox", true);
+                Form_access.Check(form, "Calibration_by_sources_checkBox", false);
+                Form_access.Check(form, "Rectangle_by_file_radioButton", true);
             }));
             Assert.Contains("Подстроку '1x' не удается преобразовать в целое число.", File.ReadAllLines(Path.Combine(result, "log.txt")));
 
@@ -242,9 +190,9 @@ namespace Big_and_useful_program_Windows_6.Tests
             // the window closes and nothing is cut.
             Action<Form1> by_sources = form =>
             {
-                Start_cutting_tests.Check(form, "Calibration_by_rectancle_checkBox", false);
-                Start_cutting_tests.Check(form, "Calibration_by_sources_checkBox", true);
-                Start_cutting_tests.Check(form, "Calibration_list_reading_checkBox", false);
+                Form_access.Check(form, "Calibration_by_rectancle_checkBox", false);
+                Form_access.Check(form, "Calibration_by_sources_checkBox", true);
+                Form_access.Check(form, "Calibration_list_reading_checkBox", false);
             };
             Assert.Equal(new[] { "При попытке считать поправки из файла произошла ошибка. См. лог." }, Start_messages(by_sources));
             Assert.Contains("При попытке считать поправки из файла произошла ошибка:", File.ReadAllLines(Path.Combine(result, "log.txt")));

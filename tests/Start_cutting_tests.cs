@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -26,86 +25,59 @@ namespace Big_and_useful_program_Windows_6.Tests
             return folder;
         }
 
-        // BSA-2 beam declinations, "beam) degrees minutes seconds": beam n at 54 - 3n degrees, so
-        // beam 8 at 30 degrees.
-        internal static void Write_RK16_beam_declinations(string folder)
-        {
-            File.WriteAllLines(Path.Combine(folder, "ideal_beam_declinations_BSA2.txt"),
-                Enumerable.Range(1, Form1.BSA_parameters.beam_quantity_RK16).Select(beam => string.Concat(beam, ") ", 54 - 3 * beam, " 0 0")));
-        }
-
-        internal static Form1 Shown_form()
-        {
-            Form1 form = new Form1();
-            form.Show();
-            return form;
-        }
-
-        // Ticks or clears a check box, or chooses a radio button.
-        internal static void Check(Form1 form, string name, bool value)
-        {
-            ButtonBase control = Form_access.Control<ButtonBase>(form, name);
-            if (control is CheckBox box) box.Checked = value;
-            else ((RadioButton)control).Checked = value;
-        }
-
-        internal static void Type(Form1 form, string name, string text)
-        {
-            Form_access.Control<TextBox>(form, name).Text = text;
-        }
-
         // The choices of the cutting tab: cutting by alpha and delta from sources.txt with names,
         // coordinates for 2000, records by the path template for one day typed on the form, no
         // convolution, no elongation (no Sun files), no calibration, only the flux counted.
         internal static void Choose_cutting_of_one_day(Form1 form, string data_type_button)
         {
-            Check(form, data_type_button, true);
-            Check(form, "Cutting_and_processing_sourse_radioButton", true);
-            Check(form, "cutting_from_alpha_and_delta_radioButton", true);
-            Check(form, "source_name_checkBox", true);
-            Type(form, "coordinate_year_textBox", "2000");
-            Check(form, "Standart_way_radioButton", true);
-            Check(form, "File_selector_by_date_from_form_radioButton", true);
-            Type(form, "begin_day_textBox", "05");
-            Type(form, "begin_month_textBox", "03");
-            Type(form, "begin_year_textBox", "2021");
-            Type(form, "end_day_textBox", "05");
-            Type(form, "end_month_textBox", "03");
-            Type(form, "end_year_textBox", "2021");
+            Form_access.Check(form, data_type_button, true);
+            Form_access.Check(form, "Cutting_and_processing_sourse_radioButton", true);
+            Form_access.Check(form, "cutting_from_alpha_and_delta_radioButton", true);
+            Form_access.Check(form, "source_name_checkBox", true);
+            Form_access.Type(form, "coordinate_year_textBox", "2000");
+            Form_access.Check(form, "Standart_way_radioButton", true);
+            Form_access.Type_dates(form, day, day);
             Form_access.Control<ListBox>(form, "Band_number_listBox").SelectedIndex = 0;
             Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = 2;
-            Check(form, "Never_add_beam_cutting_radioButton", true);
-            Check(form, "None_rectangle_search_radioButton", true);
-            Check(form, "Calibration_no_radioButton", true);
-            Check(form, "median_filter_checkBox", false);
-            Check(form, "Spectrum_cut_checkBox", false);
-            Type(form, "Spectrum_point_quantity_textBox", "256");
-            foreach (string box in new[] { "Elongation_checkBox", "Velocity_by_break_frequency_checkBox", "Classic_scint_index_checkBox",
-                "Scint_index_from_partial_fragment_checkBox", "Scint_index_from_power_spectrum_checkBox", "Assimetry_coefficient_checkBox",
-                "Break_frequency_checkBox", "Size_and_turbulence_index_checkBox", "Writing_of_source_checkBox", "Spectr_to_file_checkBox",
-                "Theoretical_spectrum_to_file_checkBox", "Picture_of_source_checkBox", "Sigma_in_left_zero_checkBox",
-                "Sigma_in_right_zero_checkBox", "Sigma_in_center_checkBox" })
-                Check(form, box, false);
-            Check(form, "Flux_checkBox", true);
+            Form_access.Check(form, "Never_add_beam_cutting_radioButton", true);
+            Form_access.Check(form, "None_rectangle_search_radioButton", true);
+            Form_access.Check(form, "Calibration_no_radioButton", true);
+            Form_access.Check(form, "median_filter_checkBox", false);
+            Form_access.Check(form, "Spectrum_cut_checkBox", false);
+            Form_access.Type(form, "Spectrum_point_quantity_textBox", "256");
+            Form_access.Only_processing_option(form, "Flux_checkBox");
         }
 
-        // Deterministic noise of about ±1 around the level.
-        internal static double Noise(Random random)
+        // A working folder for RK16 days by the path template, with the beam table (beam 8 at 30
+        // degrees) and the given lines of sources.txt.
+        internal static string Folder_with_RK16_sources(params string[] sources)
         {
-            return random.NextDouble() * 2 - 1;
+            string folder = Folder_with_settings("RK16\\*year\\*month");
+            Records.Write_RK16_beam_declinations(folder);
+            File.WriteAllLines(Path.Combine(folder, "sources.txt"), sources);
+            return folder;
         }
 
-        // A Gaussian source of the given height and a 60 s width (sigma) at point center, which
-        // scintillates: 196 sines of 0.5 from 0.05 to 2 Hz, scaled by the source's share of its
-        // top, give the flat power spectrum up to 2 Hz that the spectrum count needs.
-        internal static double Scintillating_source(int point, int center, double sec_in_one_point, double height)
+        // A working folder for short-data hours by the path template, with the BSA-3 table and the
+        // given lines of sources.txt.
+        internal static string Folder_with_short_data_sources(params string[] sources)
         {
-            double sec = (point - center) * sec_in_one_point;
-            double share = Math.Exp(-sec * sec / (2 * 60.0 * 60.0));
-            Random phases = new Random(3);
-            double scintillations = 0;
-            for (int i = 0; i < 196; i++) scintillations += 0.5 * Math.Sin(2 * Math.PI * (0.05 + 0.01 * i) * sec + 2 * Math.PI * phases.NextDouble());
-            return share * (height + scintillations);
+            string folder = Folder_with_settings("BSA3\\*year\\*month");
+            Records.Write_BSA3_table(folder);
+            File.WriteAllLines(Path.Combine(folder, "sources.txt"), sources);
+            return folder;
+        }
+
+        // A working folder for the short data by the path template: TESTSRC, 23h30m -5d04m30s
+        // (2000), lies in 2021 3" from band 4 of registrator 1, modul 1, beam 1 and culminates on
+        // 5 March 2021 at 14:06:03 MSK: point 3636 of the file of hour 15, which begins at
+        // 14:00:00. The source (height 50, 4268 points) and its 60 s reserves fit in 6500.
+        internal static string Folder_with_short_data_source(out string month_folder)
+        {
+            string folder = Folder_with_short_data_sources("TESTSRC 23 30 00 -05 04 30");
+            month_folder = Path.Combine(folder, "BSA3", "2021", "March");
+            Records.Write_source_hour(Path.Combine(month_folder, "050321_15_N1_00.pnt"), day.AddHours(14), 6500, 3636, 50);
+            return folder;
         }
 
         // The lines of out_file.txt after its column header "date ...".
@@ -123,51 +95,24 @@ namespace Big_and_useful_program_Windows_6.Tests
             return double.Parse(words[beam_column + 1], CultureInfo.InvariantCulture);
         }
 
-        /// <summary>
-        /// An RK16 day file as Current_day reads it: a header whose line with "survey" is followed
-        /// 5 lines later by the date "dd mm yy" and 6 lines later by the sidereal start "hh mm ss",
-        /// 14 header lines in all; then one line per 0.1 s point: the point number and 16 beams.
-        /// </summary>
-        internal static void Write_RK16_day(string way, int point_quantity, int source_beam, int source_center, double height)
-        {
-            Random random = new Random(16);
-            StringBuilder text = new StringBuilder();
-            text.Append("survey RK16\n").Append("\n\n\n\n").Append(day.ToString("dd MM yy")).Append("\n").Append("08 00 00\n").Append("\n\n\n\n\n\n\n");
-            for (int point = 1; point <= point_quantity; point++)
-            {
-                text.Append(point);
-                for (int beam = 1; beam <= 16; beam++)
-                {
-                    double value = 100 + Noise(random);
-                    if (beam == source_beam) value += Scintillating_source(point, source_center, 0.1, height);
-                    text.Append(' ').Append(value.ToString("F2", CultureInfo.InvariantCulture));
-                }
-                text.Append('\n');
-            }
-            File.WriteAllText(way, text.ToString());
-        }
-
         [Fact]
         public void RK16_day_by_the_path_template_gives_the_source_line_and_its_picture()
         {
-            string folder = Folder_with_settings("RK16\\*year\\*month");
+            string folder = Folder_with_RK16_sources("TESTSRC 08 06 30 30 00 00 10");
             string result = Path.Combine(folder, "result");
-            Write_RK16_beam_declinations(folder);
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "TESTSRC 08 06 30 30 00 00 10" });
             // With the day starting at 8h sidereal, 8h06m30s (2000) culminates in 2021 at point
             // 3459; the source (4904 points at 30 degrees) and its 60 s reserves fit in 7000 points.
-            Directory.CreateDirectory(Path.Combine(folder, "RK16", "2021", "March"));
-            Write_RK16_day(Path.Combine(folder, "RK16", "2021", "March", "surve050.321"), 7000, 8, 3459, 50);
+            Records.Write_RK16_source_day(Path.Combine(folder, "RK16", "2021", "March", "surve050.321"), day, 7000, 8, 3459, 50);
 
             using (Message_boxes boxes = new Message_boxes())
-            using (Form1 form = Shown_form())
+            using (Form1 form = Form_access.Shown_form())
             {
                 Choose_cutting_of_one_day(form, "RK16_radioButton");
-                Check(form, "Picture_of_source_checkBox", true);
-                Check(form, "Spectr_drowing_checkBox", true);
-                Check(form, "Marking_checkBox", true);
-                Check(form, "None_theoretical_spectr_radioButton", true);
-                Check(form, "Picture_height_from_signal_radioButton", true);
+                Form_access.Check(form, "Picture_of_source_checkBox", true);
+                Form_access.Check(form, "Spectr_drowing_checkBox", true);
+                Form_access.Check(form, "Marking_checkBox", true);
+                Form_access.Check(form, "None_theoretical_spectr_radioButton", true);
+                Form_access.Check(form, "Picture_height_from_signal_radioButton", true);
                 Form_access.Click(form, "Start_button");
                 Assert.True(boxes.Texts.SequenceEqual(new[] { "Программа успешно выполнена" }), string.Join("\n", boxes.Texts) + "\n" + File.ReadAllText(Path.Combine(result, "log.txt")));
             }
@@ -183,89 +128,17 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.Equal(new byte[] { 0xFF, 0xD8 }, picture.Take(2));
         }
 
-        // BSA-3 table of declination_short_data: "Registrator N", "modul N", "beam N" headers and
-        // "band NN: degrees" lines for all 2 x 6 x 8 beams of 6 bands. Beam g = ((registrator-1)*6 +
-        // modul-1)*8 + beam-1 has its centre at -5 degrees + 1620" g, band k 36" k above it.
-        internal static string BSA3_table()
-        {
-            StringBuilder text = new StringBuilder();
-            for (int r = 1; r <= 2; r++)
-            {
-                text.AppendLine("Registrator " + r);
-                for (int m = 1; m <= 6; m++)
-                {
-                    text.AppendLine("modul " + m);
-                    for (int b = 1; b <= 8; b++)
-                    {
-                        text.AppendLine("beam " + b);
-                        int g = ((r - 1) * 6 + m - 1) * 8 + b - 1;
-                        for (int k = 1; k <= 6; k++)
-                            text.AppendLine("band " + k.ToString("d2") + ": " + ((-18000 + 1620.0 * g + 36.0 * k) / 3600).ToString("0.0000000000", CultureInfo.InvariantCulture));
-                    }
-                }
-            }
-            return text.ToString();
-        }
-
-        /// <summary>
-        /// A BSA-3 short-data hourly file as Current_hour reads it: 13 ASCII header lines (the
-        /// first "numpar 13" counts them), then for each 0.0999424 s point the float32 values of
-        /// module 1, beams 1 to 8, bands 1 to 7 (6 bands and their sum). The source is in every
-        /// band of beam 1, and at 0.4 of its height in beam 2.
-        /// </summary>
-        internal static void Write_short_data_hour(string way, DateTime begin, int point_quantity, int source_center, double height)
-        {
-            const double sec_in_one_point = 0.0999424;
-            DateTime end = begin.AddSeconds(Math.Round(point_quantity * sec_in_one_point));
-            string[] header =
-            {
-                "numpar      13",
-                "fcentral    109.0",
-                "wb_total    2.5",
-                "date_begin  " + begin.ToString("dd.MM.yyyy"),
-                "time_begin  " + begin.ToString("H:mm:ss"),
-                "date_end    " + end.ToString("dd.MM.yyyy"),
-                "time_end    " + end.ToString("H:mm:ss"),
-                "modulus     1",
-                "tresolution 99.9424",
-                "npoints     " + point_quantity,
-                "nbands      6",
-                "wbands      0.4150390625 0.4150390625 0.4150390625 0.4150390625 0.4150390625 0.4248046875",
-                "fbands      109.20751953125 109.62255859375 110.03759765625 110.45263671875 110.86767578125 111.28759765625",
-            };
-            Random random = new Random(3);
-            using (BinaryWriter writer = new BinaryWriter(File.Create(way)))
-            {
-                writer.Write(Encoding.ASCII.GetBytes(string.Join("\n", header) + "\n"));
-                for (int point = 1; point <= point_quantity; point++)
-                {
-                    double source = Scintillating_source(point, source_center, sec_in_one_point, height);
-                    for (int beam = 1; beam <= 8; beam++)
-                        for (int band = 1; band <= 7; band++)
-                            writer.Write((float)(100 + Noise(random) + (beam == 1 ? source : beam == 2 ? 0.4 * source : 0)));
-                }
-            }
-        }
-
         [Fact]
         public void Short_data_hour_by_the_path_template_gives_the_lines_of_the_source_and_its_additional_beam()
         {
-            string folder = Folder_with_settings("BSA3\\*year\\*month");
+            string folder = Folder_with_short_data_source(out _);
             string result = Path.Combine(folder, "result");
-            File.WriteAllText(Path.Combine(folder, "declination_short_data"), BSA3_table());
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "TESTSRC 23 30 00 -05 04 30" });
-            // 23h30m -5d04m30s (2000) lies in 2021 3" from band 4 of registrator 1, modul 1, beam 1
-            // and culminates on 5 March 2021 at 14:06:03 MSK: point 3636 of the file of hour 15,
-            // which begins at 14:00:00. The source (4268 points) and its 60 s reserves fit in 6500.
             // The additional beam is the nearest other beam, beam 2 of the same modul.
-            Directory.CreateDirectory(Path.Combine(folder, "BSA3", "2021", "March"));
-            Write_short_data_hour(Path.Combine(folder, "BSA3", "2021", "March", "050321_15_N1_00.pnt"), day.AddHours(14), 6500, 3636, 50);
-
             using (Message_boxes boxes = new Message_boxes())
-            using (Form1 form = Shown_form())
+            using (Form1 form = Form_access.Shown_form())
             {
                 Choose_cutting_of_one_day(form, "Short_data_radiobutton");
-                Check(form, "Always_add_beam_cutting_radioButton", true);
+                Form_access.Check(form, "Always_add_beam_cutting_radioButton", true);
                 Form_access.Click(form, "Start_button");
                 Assert.True(boxes.Texts.SequenceEqual(new[] { "Программа успешно выполнена" }), string.Join("\n", boxes.Texts) + "\n" + File.ReadAllText(Path.Combine(result, "log.txt")));
             }
@@ -285,22 +158,20 @@ namespace Big_and_useful_program_Windows_6.Tests
         [Fact]
         public void A_date_range_ending_before_it_begins_or_an_unreadable_coordinate_year_stops_Start_with_its_message()
         {
-            string folder = Folder_with_settings("RK16\\*year\\*month");
+            string folder = Folder_with_RK16_sources("TESTSRC 08 06 30 30 00 00 10");
             string result = Path.Combine(folder, "result");
-            Write_RK16_beam_declinations(folder);
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "TESTSRC 08 06 30 30 00 00 10" });
 
             using (Message_boxes boxes = new Message_boxes())
-            using (Form1 form = Shown_form())
+            using (Form1 form = Form_access.Shown_form())
             {
                 Choose_cutting_of_one_day(form, "RK16_radioButton");
-                Type(form, "end_day_textBox", "04");
+                Form_access.Type(form, "end_day_textBox", "04");
                 Form_access.Click(form, "Start_button");
                 Assert.Equal(new[] { "Наблюдения не могут закончиться раньше, чем они начались. Отредактируйте даты наблюдений на вкладке 'Вырезание источника'" }, boxes.Texts);
 
                 boxes.Texts.Clear();
-                Type(form, "end_day_textBox", "05");
-                Type(form, "coordinate_year_textBox", "2OOO");
+                Form_access.Type(form, "end_day_textBox", "05");
+                Form_access.Type(form, "coordinate_year_textBox", "2OOO");
                 Form_access.Click(form, "Start_button");
                 Assert.Equal(new[] { "В поле 'координаты вводятся на ' введено 2OOO, что не может быть интерпретировано как год. Отредактируйте год на вкладке 'вырезание источника'." }, boxes.Texts);
             }

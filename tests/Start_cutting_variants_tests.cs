@@ -30,27 +30,24 @@ namespace Big_and_useful_program_Windows_6.Tests
         [Fact]
         public void RK16_day_chosen_by_hand_is_cut_by_culmination_point_and_beam_for_the_dates_of_dates_txt_and_in_all_chosen_files()
         {
-            string folder = Start_cutting_tests.Folder_with_settings("RK16\\*year\\*month");
-            string result = Path.Combine(folder, "result");
-            Start_cutting_tests.Write_RK16_beam_declinations(folder);
             // No name: point 3459, registrator, modul, beam 8, bands (unused for RK16).
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "3459 1 1 8 1 1" });
+            string folder = Start_cutting_tests.Folder_with_RK16_sources("3459 1 1 8 1 1");
+            string result = Path.Combine(folder, "result");
             File.WriteAllLines(Path.Combine(folder, "dates.txt"), new[] { "04 03 2021 - 05 03 2021" });
-            Directory.CreateDirectory(Path.Combine(folder, "RK16"));
-            Start_cutting_tests.Write_RK16_day(Path.Combine(folder, "RK16", "surve050.321"), 7000, 8, 3459, 50);
+            Records.Write_RK16_source_day(Path.Combine(folder, "RK16", "surve050.321"), Start_cutting_tests.day, 7000, 8, 3459, 50);
             Settings.way_to_initial_file_mass = Chosen(Path.Combine(folder, "RK16", "surve050.321"));
             // As at the program's start: no coordinate year read yet, no BSA-3 table.
             Settings.coordinate_year = 0;
             Form1.BSA_parameters.band_quantity_in_one_beam = 0;
 
             using (Message_boxes boxes = new Message_boxes())
-            using (Form1 form = Start_cutting_tests.Shown_form())
+            using (Form1 form = Form_access.Shown_form())
             {
                 Start_cutting_tests.Choose_cutting_of_one_day(form, "RK16_radioButton");
-                Start_cutting_tests.Check(form, "cutting_from_culmination_point_and_beam_number_radioButton", true);
-                Start_cutting_tests.Check(form, "source_name_checkBox", false);
-                Start_cutting_tests.Check(form, "Manual_file_selector_radioButton", true);
-                Start_cutting_tests.Check(form, "Dates_from_file_radioButton", true);
+                Form_access.Check(form, "cutting_from_culmination_point_and_beam_number_radioButton", true);
+                Form_access.Check(form, "source_name_checkBox", false);
+                Form_access.Check(form, "Manual_file_selector_radioButton", true);
+                Form_access.Check(form, "Dates_from_file_radioButton", true);
                 string run = Start(form, boxes, result);
                 // 4 March has no chosen file: logged, and 5 March is cut from the chosen one.
                 Assert.StartsWith("Программа выполнена, но с некоторыми данными возникли проблемы.", run);
@@ -66,7 +63,7 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Assert.EndsWith("general_band_set: 8-th beam", source_line);
                 Assert.InRange(Start_cutting_tests.Flux_in(source_line), 45, 51);
 
-                Start_cutting_tests.Check(form, "Search_of_source_in_all_files_radioButton", true);
+                Form_access.Check(form, "Search_of_source_in_all_files_radioButton", true);
                 run = Start(form, boxes, result);
                 Assert.StartsWith("Программа успешно выполнена\n", run);
                 source_line = Assert.Single(Start_cutting_tests.Source_lines(result));
@@ -79,21 +76,18 @@ namespace Big_and_useful_program_Windows_6.Tests
         [Fact]
         public void Short_data_hour_chosen_by_hand_is_cut_by_culmination_point_from_the_bands_of_the_line()
         {
-            string folder = Start_cutting_tests.Folder_with_settings("BSA3\\*year\\*month");
-            string result = Path.Combine(folder, "result");
-            File.WriteAllText(Path.Combine(folder, "declination_short_data"), Start_cutting_tests.BSA3_table());
             // Point 3636 of the chosen hour file; registrator 1, modul 1, beam 1, bands 1 to 6;
             // additional beam 2, bands 1 to 6.
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "CULM 3636 1 1 1 1 6 2 1 6" });
-            Directory.CreateDirectory(Path.Combine(folder, "BSA3"));
+            string folder = Start_cutting_tests.Folder_with_short_data_sources("CULM 3636 1 1 1 1 6 2 1 6");
+            string result = Path.Combine(folder, "result");
             string hour_file = Path.Combine(folder, "BSA3", "050321_15_N1_00.pnt");
-            Start_cutting_tests.Write_short_data_hour(hour_file, Start_cutting_tests.day.AddHours(14), 6500, 3636, 50);
+            Records.Write_source_hour(hour_file, Start_cutting_tests.day.AddHours(14), 6500, 3636, 50);
 
             using (Message_boxes boxes = new Message_boxes())
-            using (Form1 form = Start_cutting_tests.Shown_form())
+            using (Form1 form = Form_access.Shown_form())
             {
                 Start_cutting_tests.Choose_cutting_of_one_day(form, "Short_data_radiobutton");
-                Start_cutting_tests.Check(form, "cutting_from_culmination_point_and_beam_number_radioButton", true);
+                Form_access.Check(form, "cutting_from_culmination_point_and_beam_number_radioButton", true);
                 // The line names a point of one hour file, not its hour: the file comes from the
                 // choice, whatever the way selector, and nothing chosen yet is told as for files
                 // chosen by hand.
@@ -101,7 +95,7 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Assert.Equal("Перед нажатием кнопки 'Начать работу' выберите файлы наблюдений на вкладке 'Вырезание источника'.\n", Start(form, boxes, result));
 
                 Settings.way_to_initial_file_mass = Chosen(hour_file);
-                Start_cutting_tests.Check(form, "Manual_file_selector_radioButton", true);
+                Form_access.Check(form, "Manual_file_selector_radioButton", true);
                 Assert.Equal("Программа успешно выполнена\n", Start(form, boxes, result));
             }
             // The bands of a set are summed: 6 bands of the source in beam 1, and 6 of its 0.4 in
@@ -119,27 +113,24 @@ namespace Big_and_useful_program_Windows_6.Tests
         [Fact]
         public void Short_data_hour_chosen_by_hand_gives_the_bands_of_the_band_choice_file_or_one_band_and_the_additional_beam_by_distance()
         {
-            string folder = Start_cutting_tests.Folder_with_settings("BSA3\\*year\\*month");
-            string result = Path.Combine(folder, "result");
-            File.WriteAllText(Path.Combine(folder, "declination_short_data"), Start_cutting_tests.BSA3_table());
             // The declination is degrees*3600 + minutes*60 + seconds: -5d04m30s is "-05 -04 -30".
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "TESTSRC 23 30 00 -05 -04 -30" });
+            string folder = Start_cutting_tests.Folder_with_short_data_sources("TESTSRC 23 30 00 -05 -04 -30");
+            string result = Path.Combine(folder, "result");
             File.WriteAllLines(Path.Combine(folder, "dates.txt"), new[] { "05 03 21" });
             File.WriteAllLines(Path.Combine(folder, "declination_and_bands"), new[] { "declination: -6 -4", "general_band_set", "nearest: 3", "add_band_set", "next: 2" });
-            Directory.CreateDirectory(Path.Combine(folder, "BSA3"));
             string hour_file = Path.Combine(folder, "BSA3", "050321_15_N1_00.pnt");
-            Start_cutting_tests.Write_short_data_hour(hour_file, Start_cutting_tests.day.AddHours(14), 6500, 3636, 50);
+            Records.Write_source_hour(hour_file, Start_cutting_tests.day.AddHours(14), 6500, 3636, 50);
             Settings.way_to_initial_file_mass = Chosen(hour_file);
 
             using (Message_boxes boxes = new Message_boxes())
-            using (Form1 form = Start_cutting_tests.Shown_form())
+            using (Form1 form = Form_access.Shown_form())
             {
                 Start_cutting_tests.Choose_cutting_of_one_day(form, "Short_data_radiobutton");
-                Start_cutting_tests.Check(form, "Manual_file_selector_radioButton", true);
-                Start_cutting_tests.Check(form, "Dates_from_file_radioButton", true);
+                Form_access.Check(form, "Manual_file_selector_radioButton", true);
+                Form_access.Check(form, "Dates_from_file_radioButton", true);
                 Form_access.Control<ListBox>(form, "Band_number_listBox").SelectedIndex = 1;
-                Start_cutting_tests.Check(form, "By_distance_add_beam_cutting_radioButton", true);
-                Start_cutting_tests.Type(form, "Add_beam_distance_textBox", "1,5");
+                Form_access.Check(form, "By_distance_add_beam_cutting_radioButton", true);
+                Form_access.Type(form, "Add_beam_distance_textBox", "1,5");
                 string run = Start(form, boxes, result);
                 Assert.Equal("Программа успешно выполнена\n", run);
                 // -5d04m30s (2000) lies in 2021 2.5" above band 4 of registrator 1, modul 1, beam 1:
@@ -156,9 +147,9 @@ namespace Big_and_useful_program_Windows_6.Tests
 
                 // Band 4 alone; its additional band, the second nearest (band 5, 33.5"), lies
                 // farther than 0.5' and is dropped. The dates come from the names of the chosen files.
-                Start_cutting_tests.Check(form, "Search_of_source_in_all_files_radioButton", true);
+                Form_access.Check(form, "Search_of_source_in_all_files_radioButton", true);
                 Form_access.Control<ListBox>(form, "Band_number_listBox").SelectedIndex = 5;
-                Start_cutting_tests.Type(form, "Add_beam_distance_textBox", "0.5");
+                Form_access.Type(form, "Add_beam_distance_textBox", "0.5");
                 run = Start(form, boxes, result);
                 Assert.Equal("Программа успешно выполнена\n", run);
                 string source_line = Assert.Single(Start_cutting_tests.Source_lines(result));

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -15,8 +14,8 @@ namespace Big_and_useful_program_Windows_6.Tests
     /// </summary>
     public class Start_processing_tests
     {
-        // The scintillations of the synthetic source have amplitudes flat up to 0.6 Hz and falling
-        // as (0.6 / f)^2 above it.
+        // The scintillations of the synthetic source (Records.Scintillations) have amplitudes flat
+        // up to 0.6 Hz and falling as (0.6 / f)^2 above it.
         private const double break_Hz = 0.6;
 
         private static double Spectrum_shape(double Hz, double break_Hz, double power)
@@ -25,35 +24,21 @@ namespace Big_and_useful_program_Windows_6.Tests
         }
 
         /// <summary>
-        /// An RK16 day with the header of Start_cutting_tests.Write_RK16_day (sidereal start 8h)
-        /// whose beam 8 holds at point center a Gaussian source of 80 s (sigma) and the given
-        /// height, modulated by scintillations of standard deviation m: harmonics every 0.01 Hz up
-        /// to 3 Hz with random phases.
+        /// An RK16 day whose beam 8 holds at point center a Gaussian source of 80 s (sigma) and the
+        /// given height, modulated by the Records.Scintillations of standard deviation m; every
+        /// beam at a level of 100 with Noise.
         /// </summary>
-        private static void Write_RK16_day(string way, int point_quantity, int center, double height, double m)
+        private static void Write_day_of_source(string way, int point_quantity, int center, double height, double m)
         {
             Random random = new Random(5);
-            double[] amplitudes = Enumerable.Range(1, 300).Select(k => Spectrum_shape(0.01 * k, break_Hz, 2)).ToArray();
-            double[] phases = amplitudes.Select(a => 2 * Math.PI * random.NextDouble()).ToArray();
-            double norm = m / Math.Sqrt(amplitudes.Sum(a => a * a) / 2);
-            StringBuilder text = new StringBuilder();
-            text.Append("survey RK16\n").Append("\n\n\n\n").Append(Start_cutting_tests.day.ToString("dd MM yy")).Append("\n").Append("08 00 00\n").Append("\n\n\n\n\n\n\n");
-            for (int point = 1; point <= point_quantity; point++)
+            Func<double, double> scintillations = Records.Scintillations(random, m);
+            Records.Write_RK16_day(way, Start_cutting_tests.day, point_quantity, (point, beam) =>
             {
                 double sec = (point - center) * 0.1;
-                double scintillation = 0;
-                for (int k = 0; k < amplitudes.Length; k++) scintillation += amplitudes[k] * Math.Cos(2 * Math.PI * 0.01 * (k + 1) * sec + phases[k]);
-                text.Append(point);
-                for (int beam = 1; beam <= 16; beam++)
-                {
-                    double value = 100 + Start_cutting_tests.Noise(random);
-                    if (beam == 8) value += height * Math.Exp(-sec * sec / (2 * 80.0 * 80.0)) * (1 + norm * scintillation);
-                    text.Append(' ').Append(value.ToString("F2", CultureInfo.InvariantCulture));
-                }
-                text.Append('\n');
-            }
-            Directory.CreateDirectory(Path.GetDirectoryName(way));
-            File.WriteAllText(way, text.ToString());
+                double value = 100 + Records.Noise(random);
+                if (beam == 8) value += height * Math.Exp(-sec * sec / (2 * 80.0 * 80.0)) * (1 + scintillations(sec));
+                return value;
+            });
         }
 
         /// <summary>
@@ -105,7 +90,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         [Fact]
         public void Every_processing_option_of_an_RK16_source_gives_its_column_and_its_files()
         {
-            string folder = Start_cutting_tests.Folder_with_settings("RK16\\*year\\*month");
+            string folder = Start_cutting_tests.Folder_with_RK16_sources("TESTSRC 08 06 30 30 00 00 10");
             string result = Path.Combine(folder, "result");
             // The folder of theoretical spectra as a user chose it before: the window fills the
             // list of values from its subfolders when it loads the settings.
@@ -119,19 +104,17 @@ namespace Big_and_useful_program_Windows_6.Tests
             foreach (var (n, power) in new[] { (3.0, 1.0), (3.67, 2.0), (4.5, 3.5) })
                 Write_theoretical_spectrum(Path.Combine(theory, "theta=1"), 1, n, 400, 256, break_Hz, power);
             Write_theoretical_spectrum(Path.Combine(theory, "n=5"), 1, 5, 400, 128, break_Hz, 2);
-            Start_cutting_tests.Write_RK16_beam_declinations(folder);
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "TESTSRC 08 06 30 30 00 00 10" });
             // The Sun of the day, "dd mm yyyy  h m s  d m s", put 29.4° from the source: the
             // velocity by the break frequency needs an elongation below 90°.
             Directory.CreateDirectory(Path.Combine(folder, "Sun"));
             File.WriteAllLines(Path.Combine(folder, "Sun", "Sun_03_2021.txt"), new[] { "05 03 2021 06 00 00 22 00 00" });
             // The source culminates at point 3459 (see Start_cutting_tests) with 20% scintillations.
-            Write_RK16_day(Path.Combine(folder, "RK16", "2021", "March", "surve050.321"), 7000, 3459, 400, 0.2);
+            Write_day_of_source(Path.Combine(folder, "RK16", "2021", "March", "surve050.321"), 7000, 3459, 400, 0.2);
 
             Dictionary<string, string> size_run, turbulence_run;
             string[] size_error_log;
             using (Message_boxes boxes = new Message_boxes())
-            using (Form1 form = Start_cutting_tests.Shown_form())
+            using (Form1 form = Form_access.Shown_form())
             {
                 ListBox values = Form_access.Control<ListBox>(form, "Angle_size_or_turbulence_parameter_listBox");
                 Start_cutting_tests.Choose_cutting_of_one_day(form, "RK16_radioButton");
@@ -142,25 +125,25 @@ namespace Big_and_useful_program_Windows_6.Tests
                     "Writing_of_source_checkBox", "Spectr_to_file_checkBox", "Theoretical_spectrum_to_file_checkBox",
                     "Picture_of_source_checkBox", "Spectr_drowing_checkBox", "Optimal_theoretical_spectr_radioButton", "Break_freaquency_drowing_checkBox",
                     "Marking_checkBox", "Marking_spectrum_fragment_checkBox", "Averaging_in_picture_checkBox", "Classic_scint_index_in_picture_radioButton" })
-                    Start_cutting_tests.Check(form, box, true);
-                Start_cutting_tests.Type(form, "Averaging_in_picture_textBox", "1");
+                    Form_access.Check(form, box, true);
+                Form_access.Type(form, "Averaging_in_picture_textBox", "1");
                 Assert.Equal(new[] { "3.67", "5" }, values.Items.Cast<string>().OrderBy(item => item));
                 values.SelectedItem = "3.67";
                 Click_start_and_expect(form, boxes, result, "Программа успешно выполнена");
                 size_run = Columns(result);
 
                 // The index: the list now holds the values of the theta= folders.
-                Start_cutting_tests.Check(form, "Turbulence_index_radioButton", true);
+                Form_access.Check(form, "Turbulence_index_radioButton", true);
                 Assert.Equal(new[] { "1" }, values.Items.Cast<string>());
                 Click_start_and_expect(form, boxes, result, "Программа успешно выполнена");
                 turbulence_run = Columns(result);
 
                 // Spectra of another length than the observed one give no size, and a line that
                 // says why.
-                Start_cutting_tests.Check(form, "Angle_size_radioButton", true);
+                Form_access.Check(form, "Angle_size_radioButton", true);
                 values.SelectedItem = "5";
                 foreach (string box in new[] { "Velocity_from_theoretical_spectrum_checkBox", "Theoretical_spectrum_to_file_checkBox", "Picture_of_source_checkBox" })
-                    Start_cutting_tests.Check(form, box, false);
+                    Form_access.Check(form, box, false);
                 Click_start_and_expect(form, boxes, result, "Программа выполнена, но с некоторыми данными возникли проблемы. Для более подробной информации смотрите лог.");
                 size_error_log = File.ReadAllLines(Path.Combine(result, "log.txt"));
                 Assert.Equal("err", Columns(result)["size"]);
@@ -200,28 +183,26 @@ namespace Big_and_useful_program_Windows_6.Tests
         [Fact]
         public void Convolution_finds_the_source_off_its_computed_culmination_and_the_median_filter_smooths_it()
         {
-            string folder = Start_cutting_tests.Folder_with_settings("RK16\\*year\\*month");
+            string folder = Start_cutting_tests.Folder_with_RK16_sources("TESTSRC 08 12 00 30 00 00");
             string result = Path.Combine(folder, "result");
-            Start_cutting_tests.Write_RK16_beam_declinations(folder);
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "TESTSRC 08 12 00 30 00 00" });
             // The convolution first cuts 2.5 source lengths (6130 points each side) about the
             // culmination computed from the coordinates; the source lies 10 s after it.
             Form1.Astrometry.Apparent_culmination_moment_from_coordinates(0.1, 8 * 3600 + 12 * 60, 2000, 2021, 30 * 3600, 8 * 3600,
                 out int culmination, out double a_true, out double a_apparent, out double d_year);
-            Write_RK16_day(Path.Combine(folder, "RK16", "2021", "March", "surve050.321"), culmination + 6500, culmination + 100, 400, 0.2);
+            Write_day_of_source(Path.Combine(folder, "RK16", "2021", "March", "surve050.321"), culmination + 6500, culmination + 100, 400, 0.2);
 
             var runs = new List<(int culmination, double m_class)>();
             using (Message_boxes boxes = new Message_boxes())
-            using (Form1 form = Start_cutting_tests.Shown_form())
+            using (Form1 form = Form_access.Shown_form())
             {
                 Start_cutting_tests.Choose_cutting_of_one_day(form, "RK16_radioButton");
-                Start_cutting_tests.Check(form, "Classic_scint_index_checkBox", true);
-                Start_cutting_tests.Check(form, "Writing_of_source_checkBox", true);
+                Form_access.Check(form, "Classic_scint_index_checkBox", true);
+                Form_access.Check(form, "Writing_of_source_checkBox", true);
                 // 2 none, 0 by the scintillations, 1 by the initial signal; the median filter of 1.5 s.
                 foreach (var (regime, median) in new[] { (2, false), (2, true), (0, false), (1, true) })
                 {
                     Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = regime;
-                    Start_cutting_tests.Check(form, "median_filter_checkBox", median);
+                    Form_access.Check(form, "median_filter_checkBox", median);
                     Click_start_and_expect(form, boxes, result, "Программа успешно выполнена");
                     string[] signal = Result_file(result, "TESTSRC___05_03_2021_signal.txt");
                     runs.Add((int.Parse(signal[3].Split(' ').Last()), Number(Columns(result)["m_class"])));
@@ -242,27 +223,22 @@ namespace Big_and_useful_program_Windows_6.Tests
         {
             // No folder of theoretical spectra was chosen: the list of values is empty.
             Settings.way_to_theoretical_spectra_directory = "";
-            string folder = Start_cutting_tests.Folder_with_settings("BSA3\\*year\\*month");
+            string folder = Start_cutting_tests.Folder_with_short_data_source(out _);
             string result = Path.Combine(folder, "result");
-            File.WriteAllText(Path.Combine(folder, "declination_short_data"), Start_cutting_tests.BSA3_table());
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "TESTSRC 23 30 00 -05 04 30" });
-            // As in Start_cutting_tests: the source culminates at point 3636 of the hour 15 file.
-            Directory.CreateDirectory(Path.Combine(folder, "BSA3", "2021", "March"));
-            Start_cutting_tests.Write_short_data_hour(Path.Combine(folder, "BSA3", "2021", "March", "050321_15_N1_00.pnt"), Start_cutting_tests.day.AddHours(14), 6500, 3636, 50);
 
             var spectra = new List<double[]>();
             using (Message_boxes boxes = new Message_boxes())
-            using (Form1 form = Start_cutting_tests.Shown_form())
+            using (Form1 form = Form_access.Shown_form())
             {
                 Start_cutting_tests.Choose_cutting_of_one_day(form, "Short_data_radiobutton");
-                Start_cutting_tests.Check(form, "Spectr_to_file_checkBox", true);
-                Start_cutting_tests.Check(form, "Size_and_turbulence_index_checkBox", true);
-                Start_cutting_tests.Check(form, "Angle_size_radioButton", true);
-                Start_cutting_tests.Type(form, "Spectrum_point_quantity_textBox", "512");
-                Start_cutting_tests.Type(form, "Hz_textBox", "4.95");
+                Form_access.Check(form, "Spectr_to_file_checkBox", true);
+                Form_access.Check(form, "Size_and_turbulence_index_checkBox", true);
+                Form_access.Check(form, "Angle_size_radioButton", true);
+                Form_access.Type(form, "Spectrum_point_quantity_textBox", "512");
+                Form_access.Type(form, "Hz_textBox", "4.95");
                 foreach (bool cut in new[] { true, false })
                 {
-                    Start_cutting_tests.Check(form, "Spectrum_cut_checkBox", cut);
+                    Form_access.Check(form, "Spectrum_cut_checkBox", cut);
                     boxes.Texts.Clear();
                     Form_access.Click(form, "Start_button");
                     Assert.Equal(new[] { "Выберите папку с теоретическими спектрами!", "Программа выполнена, но с некоторыми данными возникли проблемы. Для более подробной информации смотрите лог." }, boxes.Texts);
