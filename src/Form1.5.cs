@@ -144,8 +144,8 @@ namespace Big_and_useful_program_Windows_6
                     changes.Add("");
 
 
-                    string path_to_picture_for_maps = string.Concat(@"C:\pictures_for_maps\", current_day);
-                    string velocities_path = string.Concat("C:\\velocities\\№", event_number, "\\", current_day);
+                    string path_to_picture_for_maps = Path.GetFullPath(string.Concat(@"C:\pictures_for_maps\", current_day));
+                    string velocities_path = Path.GetFullPath(string.Concat("C:\\velocities\\№", event_number, "\\", current_day));
 
                     // Fixed entry time of the beam pattern: 8 h 0 m 0 s sidereal.
                     double scintillation_input_time_thems_msk = 8;

@@ -1782,6 +1782,7 @@ namespace Big_and_useful_program_Windows_6
                     technik_log.AddRange(technik_log_2);
                     technik_log.Add("");
                 }
+                if (Map_drawing_checkBox.Checked) Maps.Map_draw(out there_are_problems);
             }
 
             //прочие вычисления

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -115,7 +116,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         }
 
         [Fact]
-        public void CME_velocity_map_reads_the_event_and_reports_what_is_missing()
+        public void CME_velocity_map_counts_the_velocities_of_the_event_and_draws_the_map()
         {
             string folder = Working_folder.Create("");
             string result = Path.Combine(folder, "result");
@@ -123,29 +124,56 @@ namespace Big_and_useful_program_Windows_6.Tests
             // The event: "month_name <month>", "Scintillation dd mm yyyy", "Fluer dd mm yyyy <class> hh:mm:ss" (Moscow
             // time), "Dst dd mm yyyy hh" (UT).
             Directory.CreateDirectory(Path.Combine(folder, "События"));
-            File.WriteAllLines(Path.Combine(folder, "События", "Событие 1.txt"), new[] { "month_name March", "Scintillation 14 03 2012", "Fluer 13 03 2012 M7.9 21:12:00", "Dst 16 03 2012 00" });
+            File.WriteAllLines(Path.Combine(folder, "События", "Событие 1.txt"), new[] { "month_name June", "Scintillation 14 06 2012", "Fluer 13 06 2012 M7.9 21:12:00", "Dst 16 06 2012 00" });
             // The sources (B1950) and the Sun of the month, in folders of the working folder.
+            string[] sources = { "B0809+30 08 09 10 30 05 00" };
             Directory.CreateDirectory(Path.Combine(folder, "sources 2011-2012"));
-            File.WriteAllLines(Path.Combine(folder, "sources 2011-2012", "sources_03_2012.txt"), new[] { "S1 08 09 10 30 05 00" });
+            File.WriteAllLines(Path.Combine(folder, "sources 2011-2012", "sources_06_2012.txt"), sources);
             Directory.CreateDirectory(Path.Combine(folder, "Sun 2011-2012"));
-            File.WriteAllLines(Path.Combine(folder, "Sun 2011-2012", "Sun_03_2012.txt"), new[] { "14 03 2012 23 35 30 -2 33 00", "15 03 2012 23 39 10 -2 09 20" });
-            // The day's index changes and the day record come from the fixed C:\ and E:\ paths, which
-            // the readers take relative to the working folder.
-            string twinkles = Path.Combine(folder, "C:", "Source_pictures2", "March 2012", "Исходные данные для человека (медианный фильтр 1.5 с)");
+            File.WriteAllLines(Path.Combine(folder, "Sun 2011-2012", "Sun_06_2012.txt"), new[] { "14 06 2012 05 31 00 23 16 00", "15 06 2012 05 35 10 23 19 00" });
+            // The fixed C:\ and E:\ paths are taken relative to the working folder: the day's index changes,
+            // the day record, the source chosen by its folder in pictures_for_maps, and the month's sources
+            // that the map reads in C:\velocities\№1.
+            string twinkles = Path.Combine(folder, "C:", "Source_pictures2", "June 2012", "Исходные данные для человека (медианный фильтр 1.5 с)");
             Directory.CreateDirectory(twinkles);
-            File.WriteAllLines(Path.Combine(twinkles, "comfortable_14 03 12.txt"), new[] { "S1\t08 12 44  29 57 48    124    -   -   2.0416" });
-            Write_day_of_S1(Path.Combine(folder, "E:", "2012", "March", "surve140.312"), new DateTime(2012, 3, 14), 0.1, 1);
+            File.WriteAllLines(Path.Combine(twinkles, "comfortable_14 06 12.txt"), new[] { "B0809+30\t08 12 44  29 57 48    36    -   -   2.0416" });
+            Write_day_of_S1(Path.Combine(folder, "E:", "2012", "June", "surve140.612"), new DateTime(2012, 6, 14), 0.1, 1);
+            Directory.CreateDirectory(Path.Combine(folder, "C:", "pictures_for_maps", "13-14June 2012", "Явные", "B0809+30"));
+            Directory.CreateDirectory(Path.Combine(folder, "C:", "velocities", "№1"));
+            File.WriteAllLines(Path.Combine(folder, "C:", "velocities", "№1", "sources_06_2012.txt"), sources);
 
             Form1 form = Shown_form_for_RK16(result);
             Form_access.Check(form, "CME_velocity_radioButton", true);
-            List<string> messages = Click_start(form);
+            Form_access.Check(form, "Map_drawing_checkBox", true);
+            Form_access.Type_dates(form, new DateTime(2012, 6, 14), new DateTime(2012, 6, 14));
+            Assert.Equal("Программа успешно выполнена", Click_start(form).Last());
 
-            // Everything is read; the sources of the event are the folders in C:\pictures_for_maps\13-14March 2012\...,
-            // and there are none.
-            Assert.Equal("Программа выполнена, но с некоторыми данными возникли проблемы. Для более подробной информации смотрите лог.", messages.Last());
-            string[] log = File.ReadAllLines(Path.Combine(result, "log.txt"));
-            Assert.Equal(new[] { "При построении карты скоростей возникли проблемы:", "При обработке события Событие 1.txtпроизошла ошибка:", "Не обработано ни одного источника", "" }, log);
-            Assert.Equal(log.Skip(1).Take(2), File.ReadAllLines(Path.Combine(folder, "log.txt")));
+            // The source precessed from 1950 to 2012, its culmination (Moscow time) and its elongation from the Sun of that day.
+            double a = (8 + 9 / 60.0 + 10 / 3600.0) * 15, d = 30 + 5 / 60.0, radian = Math.PI / 180;
+            a += 62 * (3.075 + 1.336 * Math.Sin(a * radian) * Math.Tan(d * radian)) / 240;
+            d += 62 * 20.04 * Math.Cos(a * radian) / 3600;
+            DateTime utc = new DateTime(2012, 6, 13, 20, 0, 0);
+            DateTime culmination = utc.AddDays(((a - Gmst_degrees(utc) - 37.63) % 360 + 360) % 360 / 360.98564736629).AddHours(4);
+            double a_sun = (5 + 31 / 60.0) * 15, d_sun = 23 + 16 / 60.0;
+            double elongation = Math.Acos(Math.Sin(d * radian) * Math.Sin(d_sun * radian) + Math.Cos(d * radian) * Math.Cos(d_sun * radian) * Math.Cos((a - a_sun) * radian)) / radian;
+
+            // "Кульминировавшие до падения Dst.txt": name, elongation, multiplier, culmination, the velocity over
+            // the Earth-side path 1 AU (1 - sin e) to the Dst minimum, the lead, the velocity from each flare over 1 AU sin e.
+            string day_folder = Path.Combine(folder, "C:", "velocities", "№1", "13-14June 2012", "Кульминировавшие до падения Dst");
+            string[] words = File.ReadAllLines(Path.Combine(day_folder, "Кульминировавшие до падения Dst.txt"))
+                .Single(line => line.StartsWith("B0809+30")).Split(new[] { '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(elongation, double.Parse(words[1]), 0.15);
+            double sin_e = Math.Sin(elongation * radian);
+            Assert.Equal(1.496e8 * (1 - sin_e) / (new DateTime(2012, 6, 16, 4, 0, 0) - culmination).TotalSeconds, double.Parse(words[4]), 6.0);
+            Assert.Equal(1.496e8 * sin_e / (culmination - new DateTime(2012, 6, 13, 21, 12, 0)).TotalSeconds, double.Parse(words[6]), 6.0);
+
+            // The map of the day: the Sun in the middle of 16 hours of alpha at 150 pixels an hour, delta from -10 to 30
+            // degrees at 20 pixels a degree; the source a red point.
+            using (Bitmap map = new Bitmap(Path.Combine(day_folder, new DateTime(2012, 6, 14).ToLongDateString() + "_elong_to_80_degrees.JPG")))
+            {
+                Color point = map.GetPixel(50 + (int)((a - a_sun) / 15 * 150 + 1200), 650 - (int)(d * 20));
+                Assert.True(point.R > 180 && point.G < 90 && point.B < 90, point.ToString());
+            }
         }
 
         // Greenwich mean sidereal time in degrees (the IAU 1982 polynomial as given by Meeus).
