@@ -685,41 +685,7 @@ namespace Big_and_useful_program_Windows_6
                 if (date_type == BSA_parameters.Date_type.short_data)
                     this.lenght_of_signal_fragment_for_power_spectrum_count_point = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s;
 
-                // The standard of 256 points stays in place unless the setting is accepted below.
-                // This is why a value below the standard is only logged and needs no assignment.
-                this.point_quantity_in_power_spectrum = point_quantity_in_power_spectrum_standart;
-                if (Settings.point_quantity_in_power_spectrum != null)
-                {
-                    int point_quantity = (int)Settings.point_quantity_in_power_spectrum;
-                    // The spectrum of an N-point fragment has N/2 usable frequency bins, so the
-                    // averaged spectrum cannot have more points than that. For example, 2048 gives
-                    // at most 1024 and 16384 gives at most 8192.
-                    int maximal_point_quantity = (this.lenght_of_signal_fragment_for_power_spectrum_count_point) / 2;                    
-                    // A requested value below 256 is logged and replaced by the standard 256. The
-                    // problem flags are set for both band sets, so the substitution is reported
-                    // for each of them.
-                    if (point_quantity < point_quantity_in_power_spectrum_standart)
-                    {
-                        there_are_problems_in_general_band_set = true;
-                        there_are_problems_in_add_band_set = true;
-                        log.Add("Попытка задать число точек в усредненном спектре мощности равным " + point_quantity);
-                        log.Add("Это число не может быть меньше " + point_quantity_in_power_spectrum_standart);
-                        log.Add("Значение изменено на " + point_quantity_in_power_spectrum_standart + " точек.");
-                        log.Add("");
-                    }
-                    else if (point_quantity > maximal_point_quantity)
-                    {
-                        there_are_problems_in_general_band_set = true;
-                        there_are_problems_in_add_band_set = true;
-                        log.Add("Попытка задать число точек в усредненном спектре мощности равным " + point_quantity);
-                        log.Add("При рсчете спектра по " + lenght_of_signal_fragment_for_power_spectrum_count_point + " точкам исходного сигнала это число не может быть больше " + maximal_point_quantity);
-                        log.Add("Значение изменено на " + maximal_point_quantity + " точек.");
-                        log.Add("");
-                        this.point_quantity_in_power_spectrum = maximal_point_quantity;
-                    }
-                    else
-                        this.point_quantity_in_power_spectrum = (int)point_quantity;
-                }
+                this.point_quantity_in_power_spectrum = Point_quantity_in_power_spectrum_from_settings();
                 // This is the number of raw spectrum bins merged into one averaged point. With
                 // 2048 points and 256 output points: 2048 / (2 * 256) = 4. Integer division drops
                 // any remainder, so for 2048 and 300 points the result is 3.
@@ -778,6 +744,48 @@ namespace Big_and_useful_program_Windows_6
                 this.point_quantity_for_average_noise_power_density = (int)Math.Round(Hz_for_average_noise_power_density / Hz_for_one_point_in_power_spectrum);
             }
             /// <summary>
+            /// Число точек усредненного спектра мощности, заданное в настройках, с проверкой по длине куска сигнала для спектра мощности (при выходе за пределы - запись в лог)
+            /// </summary>
+            private int Point_quantity_in_power_spectrum_from_settings()
+            {
+                // The standard of 256 points stays in place unless the setting is accepted below.
+                // This is why a value below the standard is only logged and needs no assignment.
+                int point_quantity_in_power_spectrum = point_quantity_in_power_spectrum_standart;
+                if (Settings.point_quantity_in_power_spectrum != null)
+                {
+                    int point_quantity = (int)Settings.point_quantity_in_power_spectrum;
+                    // The spectrum of an N-point fragment has N/2 usable frequency bins, so the
+                    // averaged spectrum cannot have more points than that. For example, 2048 gives
+                    // at most 1024 and 16384 gives at most 8192.
+                    int maximal_point_quantity = (this.lenght_of_signal_fragment_for_power_spectrum_count_point) / 2;                    
+                    // A requested value below 256 is logged and replaced by the standard 256. The
+                    // problem flags are set for both band sets, so the substitution is reported
+                    // for each of them.
+                    if (point_quantity < point_quantity_in_power_spectrum_standart)
+                    {
+                        there_are_problems_in_general_band_set = true;
+                        there_are_problems_in_add_band_set = true;
+                        log.Add("Попытка задать число точек в усредненном спектре мощности равным " + point_quantity);
+                        log.Add("Это число не может быть меньше " + point_quantity_in_power_spectrum_standart);
+                        log.Add("Значение изменено на " + point_quantity_in_power_spectrum_standart + " точек.");
+                        log.Add("");
+                    }
+                    else if (point_quantity > maximal_point_quantity)
+                    {
+                        there_are_problems_in_general_band_set = true;
+                        there_are_problems_in_add_band_set = true;
+                        log.Add("Попытка задать число точек в усредненном спектре мощности равным " + point_quantity);
+                        log.Add("При рсчете спектра по " + lenght_of_signal_fragment_for_power_spectrum_count_point + " точкам исходного сигнала это число не может быть больше " + maximal_point_quantity);
+                        log.Add("Значение изменено на " + maximal_point_quantity + " точек.");
+                        log.Add("");
+                        point_quantity_in_power_spectrum = maximal_point_quantity;
+                    }
+                    else
+                        point_quantity_in_power_spectrum = (int)point_quantity;
+                }
+                return point_quantity_in_power_spectrum;
+            }
+            /// <summary>
             /// Конструктор, создающий объект класса, без указания полного пути к конкретному файлу и без получения информации из всплеска - он выделяется отдельно графическим интерфейсом и передается в виде листа всасов в этот метод
             /// </summary>
             /// <param name="observation_file">Файл наблюдений, для которого будет создан объект</param>
@@ -790,12 +798,12 @@ namespace Big_and_useful_program_Windows_6
             internal Scintillating_source(System.IO.FileInfo observation_file, List<Current_hour> current_hours, int point_number_in, List<BSA_parameters.BSA3_band> general_bands, List<BSA_parameters.BSA3_band> add_bands, Svertka_regime svertka_regime, bool median_filter_is_needed)
                 : base(observation_file, current_hours, point_number_in, general_bands, add_bands, svertka_regime, median_filter_is_needed)
             {
-                // For short_data this constructor uses 2048 points, otherwise 16384. Unlike the
-                // first constructor, it does not read Settings.point_quantity_in_power_spectrum.
+                // For short_data this constructor uses 2048 points, otherwise 16384.
                 this.lenght_of_signal_fragment_for_power_spectrum_count_point = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_01s;
                 if (date_type == BSA_parameters.Date_type.short_data)
                     this.lenght_of_signal_fragment_for_power_spectrum_count_point = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s;
 
+                this.point_quantity_in_power_spectrum = Point_quantity_in_power_spectrum_from_settings();
                 this.point_quantity_for_averaging_power_spectrum = lenght_of_signal_fragment_for_power_spectrum_count_point / (2 * point_quantity_in_power_spectrum);
                 this.full_Hz_in_power_spectrum = 1 / (sec_in_one_point * 2);
                 this.Hz_in_spectrum = full_Hz_in_power_spectrum;
@@ -869,6 +877,7 @@ namespace Big_and_useful_program_Windows_6
                 // type.
                 this.lenght_of_signal_fragment_for_power_spectrum_count_point = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s;
 
+                this.point_quantity_in_power_spectrum = Point_quantity_in_power_spectrum_from_settings();
                 this.point_quantity_for_averaging_power_spectrum = lenght_of_signal_fragment_for_power_spectrum_count_point / (2 * point_quantity_in_power_spectrum);
                 this.full_Hz_in_power_spectrum = 1 / (sec_in_one_point * 2);
                 this.Hz_in_spectrum = full_Hz_in_power_spectrum;
@@ -905,6 +914,7 @@ namespace Big_and_useful_program_Windows_6
                 // type.
                 this.lenght_of_signal_fragment_for_power_spectrum_count_point = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s;
 
+                this.point_quantity_in_power_spectrum = Point_quantity_in_power_spectrum_from_settings();
                 this.point_quantity_for_averaging_power_spectrum = lenght_of_signal_fragment_for_power_spectrum_count_point / (2 * point_quantity_in_power_spectrum);
                 this.full_Hz_in_power_spectrum = 1 / (sec_in_one_point * 2);
                 this.Hz_in_spectrum = full_Hz_in_power_spectrum;

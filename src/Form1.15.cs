@@ -18,6 +18,7 @@ namespace Big_and_useful_program_Windows_6
                 // The fragment length always comes from the 0.1 s variant, whatever
                 // sec_in_one_point is.
                 lenght_of_signal_fragment_for_power_spectrum_count_point = lenght_of_signal_fragment_for_power_spectrum_count_point_for_0_1s;
+                point_quantity_in_power_spectrum = Point_quantity_in_power_spectrum_from_settings();
                 point_quantity_for_averaging_power_spectrum = lenght_of_signal_fragment_for_power_spectrum_count_point / (2 * point_quantity_in_power_spectrum);
 
                 // Half the sampling rate, the highest frequency the spectrum can hold. For

@@ -191,6 +191,8 @@ namespace Big_and_useful_program_Windows_6.Tests
             Form_access.Check(form, "median_filter_checkBox", false);
             Form_access.Check(form, "Spectrum_cut_checkBox", false);
             Form_access.Only_processing_option(form, "Flux_checkBox");
+            // More spectrum points than the 2048 points of a spectrum fragment allow.
+            Form_access.Type(form, "Spectrum_point_quantity_textBox", "2000");
             // No convolution: the culmination is the given point.
             Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = 2;
 
@@ -204,6 +206,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             string source_line = Start_cutting_tests.Source_lines(result).Single();
             Assert.Contains("gen", source_line);
             Assert.DoesNotContain("error", source_line);
+            Assert.Contains("Значение изменено на 1024 точек.", File.ReadAllLines(Path.Combine(result, "log.txt")));
         }
     }
 }

@@ -48,7 +48,10 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Form_access.Check(form, "source_name_checkBox", false);
                 Form_access.Check(form, "Manual_file_selector_radioButton", true);
                 Form_access.Check(form, "Dates_from_file_radioButton", true);
+                Form_access.Check(form, "Spectr_to_file_checkBox", true);
+                Form_access.Type(form, "Spectrum_point_quantity_textBox", "512");
                 string run = Start(form, boxes, result);
+                Assert.Equal(512, File.ReadAllLines(Path.Combine(result, "March_2021", "normal", "B0803+302___05_03_2021_spectrum.txt")).Length);
                 // 4 March has no chosen file: logged, and 5 March is cut from the chosen one.
                 Assert.StartsWith("Программа выполнена, но с некоторыми данными возникли проблемы.", run);
                 Assert.Contains("не найдено файла наблюдений за " + new DateTime(2021, 3, 4).ToLongDateString(), run);
@@ -96,8 +99,11 @@ namespace Big_and_useful_program_Windows_6.Tests
 
                 Settings.way_to_initial_file_mass = Chosen(hour_file);
                 Form_access.Check(form, "Manual_file_selector_radioButton", true);
+                Form_access.Check(form, "Spectr_to_file_checkBox", true);
+                Form_access.Type(form, "Spectrum_point_quantity_textBox", "512");
                 Assert.Equal("Программа успешно выполнена\n", Start(form, boxes, result));
             }
+            Assert.Equal(512, File.ReadAllLines(Path.Combine(result, "March_2021", "normal", "CULM___05_03_2021_spectrum.txt")).Length);
             // The bands of a set are summed: 6 bands of the source in beam 1, and 6 of its 0.4 in
             // beam 2, the additional beam of the line (whatever the additional beam choice).
             string[] lines = Start_cutting_tests.Source_lines(result);

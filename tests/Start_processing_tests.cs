@@ -138,10 +138,11 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Click_start_and_expect(form, boxes, result, "Программа успешно выполнена");
                 turbulence_run = Columns(result);
 
-                // Spectra of another length than the observed one give no size, and a line that
-                // says why.
+                // Spectra of another length than the observed one (512 points asked) give no
+                // size, and a line that says why.
                 Form_access.Check(form, "Angle_size_radioButton", true);
                 values.SelectedItem = "5";
+                Form_access.Type(form, "Spectrum_point_quantity_textBox", "512");
                 foreach (string box in new[] { "Velocity_from_theoretical_spectrum_checkBox", "Theoretical_spectrum_to_file_checkBox", "Picture_of_source_checkBox" })
                     Form_access.Check(form, box, false);
                 Click_start_and_expect(form, boxes, result, "Программа выполнена, но с некоторыми данными возникли проблемы. Для более подробной информации смотрите лог.");
@@ -161,7 +162,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.Equal("400", size_run["velocity_th"]);
             Assert.Equal("3.67", turbulence_run["turb"]);
             Assert.Equal(size_run.Values.Where((value, i) => i != 8), turbulence_run.Values.Where((value, i) => i != 8));
-            Assert.Contains(size_error_log, line => line.Contains("128 точек, в то время как в наблюдательном спектре источника 256 точек."));
+            Assert.Contains(size_error_log, line => line.Contains("128 точек, в то время как в наблюдательном спектре источника 512 точек."));
             Assert.Equal(0, new FileInfo(Path.Combine(result, "error_file.txt")).Length);
 
             // The source: its passport, then the cut signal one value per line.
@@ -170,10 +171,10 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.Equal("The culmination point number in the observation file: 3459", signal[3]);
             Assert.StartsWith("So the flux density (ADC): " + size_run["flux_ADC"].Substring(0, 5), signal[11]);
             Assert.True(signal.Skip(22).All(line => double.TryParse(line, NumberStyles.Float, CultureInfo.InvariantCulture, out _)));
-            // The spectrum: "Hz<tab>value" for the 256 points up to 5 Hz.
+            // The spectrum of the last run: "Hz<tab>value" for the 512 points up to 5 Hz.
             string[][] spectrum = Result_file(result, "TESTSRC___05_03_2021_spectrum.txt").Select(line => line.Split('\t')).ToArray();
-            Assert.Equal(256, spectrum.Length);
-            Assert.Equal(new[] { 5.0 / 256, 5.0 }, new[] { Number(spectrum[0][0]), Number(spectrum[255][0]) });
+            Assert.Equal(512, spectrum.Length);
+            Assert.Equal(new[] { 5.0 / 512, 5.0 }, new[] { Number(spectrum[0][0]), Number(spectrum[511][0]) });
             // The theoretical spectrum chosen for the source: "point<tab>value".
             Assert.Equal(File.ReadAllLines(Path.Combine(theory, "n=3.67", "theta=1_n=3.67_velocity=400.txt")).Select(line => line.Substring(0, 10).Trim() + "\t" + Number(line.Substring(10))),
                 Result_file(result, "TESTSRC___05_03_2021theoretical_spectrum.txt"));
