@@ -434,7 +434,7 @@ namespace Big_and_useful_program_Windows_6
 
 
                 // нужно ли отмечать источник на карте ?
-                Regex Marking = new Regex("Marking");
+                Regex Marking = new Regex(@"^Marking\b");
                 if (Marking.IsMatch(setting[i]))
                     if (num_yes.IsMatch(setting[i]))
                         Marking_checkBox.Checked = true;
@@ -686,6 +686,8 @@ namespace Big_and_useful_program_Windows_6
                         classic = new Regex("fragments");
                         if (classic.IsMatch(setting[i]))
                             Scint_index_form_fragment_in_picture_radioButton.Checked = true;
+                        else if (new Regex("spectrum").IsMatch(setting[i]))
+                            Scint_index_from_power_spectrum_in_picture_radioButton.Checked = true;
                         else
                             None_scint_index_in_picture_radioButton.Checked = true;
                     }

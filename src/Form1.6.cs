@@ -211,6 +211,7 @@ namespace Big_and_useful_program_Windows_6
             setting_mass[56, 0] = "Scint_index_in_picture_groupBox";
             if (Classic_scint_index_in_picture_radioButton.Checked) setting_mass[56, 1] = "classic";
             else if (Scint_index_form_fragment_in_picture_radioButton.Checked) setting_mass[56, 1] = "fragments";
+            else if (Scint_index_from_power_spectrum_in_picture_radioButton.Checked) setting_mass[56, 1] = "spectrum";
             else setting_mass[56, 1] = "nothing";
             setting_mass[57, 0] = "Averaging_in_picture_checkBox";
             if (Averaging_in_picture_checkBox.Checked) setting_mass[57, 1] = "yes";

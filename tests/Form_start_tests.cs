@@ -21,7 +21,10 @@ namespace Big_and_useful_program_Windows_6.Tests
                 "Svertka_regime\t1\n" +
                 "Data_selector\tDates_from_file\n" +
                 "Add_beam_groupBox\tby_distance\n" +
-                "Add_beam_distance_textBox\t2.5\n");
+                "Add_beam_distance_textBox\t2.5\n" +
+                "Marking\tno\n" +
+                "Marking_spectrum_fragment_checkBox\tyes\n" +
+                "Scint_index_in_picture_groupBox\tspectrum\n");
             Form1 form = new Form1();
             using (Message_boxes boxes = new Message_boxes())
             {
@@ -49,6 +52,16 @@ namespace Big_and_useful_program_Windows_6.Tests
                     form.begin_day_textBox.Text, form.begin_month_textBox.Text, form.begin_year_textBox.Text, "-",
                     C<TextBox>(form, "end_day_textBox").Text, form.end_month_textBox.Text, form.end_year_textBox.Text));
                 Assert.True(Settings.general_form_is_loaded);
+                Assert.False(C<CheckBox>(form, "Marking_checkBox").Checked);
+                Assert.True(C<CheckBox>(form, "Marking_spectrum_fragment_checkBox").Checked);
+                Assert.True(C<RadioButton>(form, "Scint_index_from_power_spectrum_in_picture_radioButton").Checked);
+                // Start saves the choices, and the next start of the window shows them again.
+                using (new Message_boxes()) Form_access.Click(form, "Start_button");
+                using (Form1 again = Form_access.Shown_form())
+                {
+                    Assert.False(C<CheckBox>(again, "Marking_checkBox").Checked);
+                    Assert.True(C<RadioButton>(again, "Scint_index_from_power_spectrum_in_picture_radioButton").Checked);
+                }
             }
             finally
             {
