@@ -475,8 +475,9 @@ namespace Big_and_useful_program_Windows_6
             string[] log_clone = null;
 
             // The coordinate year is read for both cuttings from the record (by alpha and delta
-            // and by culmination point): both constructors use Settings.coordinate_year.
-            if (cutting_from_alpha_and_delta_radioButton.Checked || cutting_from_culmination_point_and_beam_number_radioButton.Checked)
+            // and by culmination point): both constructors use Settings.coordinate_year, as do
+            // the other calculations.
+            if (cutting_from_alpha_and_delta_radioButton.Checked || cutting_from_culmination_point_and_beam_number_radioButton.Checked || Others_radioButton.Checked)
             {
                 try
                 {
@@ -1846,7 +1847,8 @@ namespace Big_and_useful_program_Windows_6
                                 else
                                 {
                                     if (add_file == null) add_file = "нет";
-                                    lines.Add(source_workpiece.Name);
+                                    if (source_workpiece.Name != "") lines.Add(source_workpiece.Name);
+                                    else lines.Add(source_workpiece.Coordinates_for_print);
                                     lines.Add(string.Concat("Кульминация мск: ", culmination_time.ToShortTimeString()));
                                     string band_line = "";
                                     string ratio_text_end = "";
@@ -1924,9 +1926,11 @@ namespace Big_and_useful_program_Windows_6
                     else
                     {
                         // In per-source mode, one file is written per source, named after the
-                        // source. An empty name gives ".txt".
+                        // source, or after its coordinates when it has no name.
                         foreach (Source.Source_workpiece source_workpiece in sources)
                         {
+                            string source_name = source_workpiece.Name;
+                            if (source_name == "") source_name = source_workpiece.Coordinates_for_print;
                             List<string> lines = new List<string>();
                             for (DateTime date = Settings.first_observation_date; date <= Settings.last_observation_date; date = date.AddDays(1))
                             {
@@ -1989,7 +1993,7 @@ namespace Big_and_useful_program_Windows_6
                                 }
                             }
                             StreamWriter writer = null;
-                            string file_way = string.Concat(Settings.way_to_result_directory, "\\", source_workpiece.Name, ".txt");
+                            string file_way = string.Concat(Settings.way_to_result_directory, "\\", source_name, ".txt");
                             try
                             {
                                 File.Delete(file_way);
@@ -2000,7 +2004,7 @@ namespace Big_and_useful_program_Windows_6
                                 technik_log.Add(string.Concat("Не удалось получить доступ к файлу ", file_way, ". Возможно, он был занят другим процессом или указан неверный путь."));
                                 continue;
                             }
-                            writer.WriteLine(string.Concat("Данные по ", source_workpiece.Name));
+                            writer.WriteLine(string.Concat("Данные по ", source_name));
                             writer.WriteLine();
                             foreach (string line in lines) writer.WriteLine(line);
                             writer.Close();

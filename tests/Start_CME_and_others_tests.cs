@@ -163,9 +163,16 @@ namespace Big_and_useful_program_Windows_6.Tests
             string folder = Working_folder.Create("");
             string result = Path.Combine(folder, "result");
             Records.Write_RK16_beam_declinations(folder);
-            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "3C48 01 37 41 33 09 35" });
+            // 3C48 without its name: the files name it by its printed coordinates.
+            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "01 37 41 33 09 35" });
+            string coordinates = "01 37 41    33 09 35";
+            // As at the program's start: no coordinate year read yet.
+            Settings.coordinate_year = 0;
             Form1 form = Shown_form_for_RK16(result);
             Form_access.Check(form, "Others_radioButton", true);
+            // The cutting tab left on the ready array: the year typed there still counts.
+            Form_access.Check(form, "cutting_from_ready_array_radioButton", true);
+            Form_access.Check(form, "source_name_checkBox", false);
             Form_access.Type(form, "coordinate_year_textBox", "2000");
             Form_access.Type_dates(form, new DateTime(2012, 3, 14), new DateTime(2012, 3, 15));
             Form_access.Check(form, "Others_precess_count_checkBox", false);
@@ -179,7 +186,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             foreach (DateTime date in new[] { new DateTime(2012, 3, 14), new DateTime(2012, 3, 15) })
             {
                 string[] lines = File.ReadAllLines(Path.Combine(result, Servis.Date_for_print(date) + ".txt"));
-                Assert.Equal("3C48", lines[2]);
+                Assert.Equal(coordinates, lines[2]);
                 // The source at 33°09' (2000), 33°13' in 2012, is nearest to beam 7 (33°) and next to beam 6 (36°).
                 Assert.Equal("Основной луч: 07", lines[4]);
                 Assert.Equal("Дополнительный луч: 06", lines[5]);
@@ -200,6 +207,16 @@ namespace Big_and_useful_program_Windows_6.Tests
                 DateTime culmination = DateTime.Parse(lines[3].Substring("Кульминация мск: ".Length));
                 Assert.InRange((culmination.TimeOfDay - utc.AddHours(4).TimeOfDay).TotalMinutes, -1.5, 1.5);
             }
+
+            // By sources, the window started again with the saved choices: a file per source.
+            form = Shown_form_for_RK16(result);
+            Form_access.Check(form, "cutting_from_ready_array_radioButton", true);
+            Form_access.Check(form, "source_name_checkBox", false);
+            Form_access.Check(form, "Others_by_sources_radioButton", true);
+            Assert.Equal("Программа успешно выполнена", Click_start(form).Last());
+            string[] source_file = File.ReadAllLines(Path.Combine(result, coordinates + ".txt"));
+            Assert.Equal(new[] { "Данные по " + coordinates, "", new DateTime(2012, 3, 14).ToLongDateString() }, source_file.Take(3));
+            Assert.Equal("Основной луч: 07", source_file[4]);
         }
     }
 }
