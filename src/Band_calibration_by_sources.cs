@@ -266,16 +266,13 @@ namespace Big_and_useful_program_Windows_6
 
                             }
                         }
+                        source.Count_flux_ADC_and_sigma(Source.General_or_add_band_set.general_band_set, out key, out messages);
+                        if (key == false) { there_are_problems = true; log.Add("Не удалось вычислить плотность потока в АЦП калибровочного источка " + sources[k].Name + " за " + source.observation_datetime_msk.ToLongDateString()); log.AddRange(messages); log.Add(""); }
+                        else straight.Add(sources[k].flux / (double)source.Flux_ADC_in_general_band_set);
                         Source.General_or_add_band_set general_or_add_band_set = Source.General_or_add_band_set.general_band_set;
                         // The report file is named by the catalogue name and the observation date,
                         // so one band after another on the same date overwrites the same file.
                         if (calibration_source_print) Source_print_static(general_or_add_band_set, source, way_to_pictures_directory + "\\" + source.Name_B1950 + "_" + Servis.Date_for_print(observation_date) + ".txt", source.Name_B1950);
-
-
-
-                        source.Count_flux_ADC_and_sigma(Source.General_or_add_band_set.general_band_set, out key, out messages);
-                        if (key == false) { there_are_problems = true; log.Add("Не удалось вычислить плотность потока в АЦП калибровочного источка " + sources[k].Name + " за " + source.observation_datetime_msk.ToLongDateString()); log.AddRange(messages); log.Add(""); }
-                        else straight.Add(sources[k].flux / (double)source.Flux_ADC_in_general_band_set);
                     }
                 }
                 if (straight.Count == 0) { input_is_correct = false; there_are_problems = true; log.Add("Ни для одного источника полосы не удалось определить отношение АЦП/Ян"); return; }

@@ -147,7 +147,11 @@ namespace Big_and_useful_program_Windows_6.Tests
             }
             Assert.Contains("CALSRC   00 30 00    -05 04 30   35", report);
             Assert.True(File.Exists(Path.Combine(directory, "CALSRC_05_03_2021.jpg")));
-            Assert.Contains("The general file: 050321_16_N1_00.pnt", File.ReadAllLines(Path.Combine(directory, "B0027-052_05_03_2021.txt")));
+            // The calibration source's file (of the last band) holds its counted flux: 100 high.
+            string[] calibration_source = File.ReadAllLines(Path.Combine(directory, "B0027-052_05_03_2021.txt"));
+            Assert.Contains("The general file: 050321_16_N1_00.pnt", calibration_source);
+            string flux_line = calibration_source.Single(line => line.StartsWith("So the flux density (ADC): "));
+            Assert.InRange(double.Parse(flux_line.Substring("So the flux density (ADC): ".Length), CultureInfo.CurrentCulture), 90, 102);
 
             // The list by bands is read back as it stands after the user's edit: CALSRC left out
             // of band 1, and given 30 Jy instead of 15 in band 2, which doubles TESTSRC there.
