@@ -48,6 +48,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         {
             string folder = Working_folder.Create("");
             Settings.Hz_in_power_spectrum = null;
+            Settings.point_quantity_in_power_spectrum = null;
             Form1.Scintillating_source.DrawPicture.source_part_in_total_picture_height = 0.5;
             // Theoretical spectrum file: a 10-character index field, then the value.
             string theoretical_file = Path.Combine(folder, "theta=0.5 n=3.6 velocity=400.txt");
