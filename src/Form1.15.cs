@@ -520,7 +520,7 @@ namespace Big_and_useful_program_Windows_6
                               else
                               {
                                   flux = (double)flux_ADC_in_add_band_set;
-                                  sigma = (double)sigma_ADC_in_left_zero_in_add_band_set; ;
+                                  sigma = (double)Sigma_ADC_in_culmination_point_in_add_band_set;
                               }
 
                               // The index is sigma divided by the source flux, both in ADC units.

@@ -865,8 +865,9 @@ namespace Big_and_useful_program_Windows_6
                     column_descriptions.Add(string.Concat("It is counted in ", 60.0, " seconds interval (the source_workpiece culmination point is this interval center).  It contains noise, interplanetary and ionosphere scintillations and interferences."));
                 }
                 // BSA-3 cutting by culmination point cuts from the first chosen file whatever the
-                // way selector: the line gives a point of one hour file, not its hour.
-                if (Manual_file_selector_radioButton.Checked || (cutting_from_culmination_point_and_beam_number_radioButton.Checked && BSA_parameters.choosed_data_type != BSA_parameters.Date_type.RK16))
+                // way selector: the line gives a point of one hour file, not its hour. A ready
+                // array is always a chosen file.
+                if (Manual_file_selector_radioButton.Checked || cutting_from_ready_array_radioButton.Checked || (cutting_from_culmination_point_and_beam_number_radioButton.Checked && BSA_parameters.choosed_data_type != BSA_parameters.Date_type.RK16))
                 {
                     if (Settings.way_to_initial_file_mass == null)
                     {
@@ -1013,12 +1014,11 @@ namespace Big_and_useful_program_Windows_6
                     }
                     List<Source.Source_workpiece> sources = Workpiece_collection_from_string_array(source_lines);
                     int coordinate_year = Settings.coordinate_year;
-                    // With an empty list, Close is called but the code continues, and the loops
-                    // below simply do nothing.
                     if (sources.Count == 0)
                     {
                         MessageBox.Show("В файле sources.txt не найдено ни одной строки верного формата. Чтобы узнать, каким должен быть формат, нажмите на кнопку 'Как оформить список источников'");
                         Close();
+                        return;
                     }
 
                     //поиск источников во всех выбранных файлах
@@ -1226,10 +1226,8 @@ namespace Big_and_useful_program_Windows_6
                                 string source_name = "";
                                 foreach (DateTime date in cutting_dates)
                                 {
-                                    // The line starts without a date prefix here, unlike the other
-                                    // branches.
-                                    general_line = "";
-                                    add_line = "";
+                                    general_line = string.Concat(Servis.Date_for_print(date), " ");
+                                    add_line = string.Concat(Servis.Date_for_print(date), " ");
                                     double? sun_alpha = null;
                                     double? sun_delta = null;
                                     if (Elongation_checkBox.Checked || Velocity_by_break_frequency_checkBox.Checked)
@@ -1250,19 +1248,21 @@ namespace Big_and_useful_program_Windows_6
                                         BSA_parameters.Bands_from_declination(alpha, delta, date.Year, out general_bands, out add_bands, out lol, out technik_log_2);
                                         if (!lol)
                                         {
-                                            // source_name is still empty or left over from the
-                                            // previous date at this point, so the log may not name
-                                            // the current source.
-                                            technik_log.Add(string.Concat("При попытке определить, из каких полос вырезать источник ", source_name, " за ", date.ToLongDateString(), " произошла ошибка:"));
+                                            technik_log.Add(string.Concat("При попытке определить, из каких полос вырезать источник ", source_workpiece.Name, " ", source_workpiece.Coordinates_for_print, " за ", date.ToLongDateString(), " произошла ошибка:"));
                                             technik_log.AddRange(technik_log_2);
                                             technik_log.Add("");
                                             continue;
                                         }
-                                        source = new Scintillating_source(files[0].DirectoryName, date, current_hours, alpha, delta, general_bands, add_bands, svertka_regime, median_filter);
+                                        // The source is cut from the folder of the chosen file that holds it.
+                                        Source.File_name_for_this_source(date, alpha, delta, coordinate_year, out string first_file_name, out string second_file_name, out string third_file_name, out string fourth_file_name, out lol, out bad_result);
+                                        FileInfo source_file = files.First(file => new[] { first_file_name, second_file_name, third_file_name, fourth_file_name }.Contains(file.Name));
+                                        source = new Scintillating_source(source_file.DirectoryName, date, current_hours, alpha, delta, general_bands, add_bands, svertka_regime, median_filter);
                                     }
                                     if (cutting_from_culmination_point_and_beam_number_radioButton.Checked)
                                     {
                                         source = new Scintillating_source(new FileInfo(Settings.way_to_initial_file_mass[0]), current_hours, source_workpiece.culmination_point, general_bands, add_bands, svertka_regime, median_filter);
+                                        // The single pass has no date of its own: the lines take the date of the chosen hour.
+                                        general_line = add_line = string.Concat(Servis.Date_for_print(source.observation_datetime_msk), " ");
                                     }
                                     if (source_workpiece.Name != "") source_name = source_workpiece.Name;
                                     else source_name = source.Name_B1950;
@@ -1562,7 +1562,7 @@ namespace Big_and_useful_program_Windows_6
                                         BSA_parameters.Bands_from_declination(alpha, delta, date.Year, out general_bands, out add_bands, out lol, out technik_log_2);
                                         if (!lol)
                                         {
-                                            technik_log.Add(string.Concat("При попытке определить, из каких полос вырезать источник ", source_name, " за ", date.ToLongDateString(), " произошла ошибка:"));
+                                            technik_log.Add(string.Concat("При попытке определить, из каких полос вырезать источник ", source_workpiece.Name, " ", source_workpiece.Coordinates_for_print, " за ", date.ToLongDateString(), " произошла ошибка:"));
                                             technik_log.AddRange(technik_log_2);
                                             technik_log.Add("");
                                             continue;
@@ -1727,7 +1727,7 @@ namespace Big_and_useful_program_Windows_6
                                 if (!source.Source_is_cutted_from_general_band_set) continue;
                             }
                             any_source_was_cutted = true;
-                            string general_line = "";
+                            string general_line = string.Concat(source_name, " ");
                             bool there_are_problems_in_processing;
                             Source_processing(Source.General_or_add_band_set.general_band_set, source, source_name, null, null, ref general_line, Settings.way_to_result_directory, Settings.way_to_result_directory, out there_are_problems_in_processing, out technik_log_2);
                             if (there_are_problems_in_processing)

@@ -87,12 +87,12 @@ namespace Big_and_useful_program_Windows_6.Tests
             return lines.SkipWhile(line => !line.StartsWith("date")).Skip(1).ToArray();
         }
 
-        // The flux column follows the beam column, "gen" or "add".
-        internal static double Flux_in(string source_line)
+        // The flux column follows the beam column, "gen" or "add"; columns_after_flux counts on.
+        internal static double Flux_in(string source_line, int columns_after_flux = 0)
         {
             string[] words = source_line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             int beam_column = Array.FindIndex(words, word => word == "gen" || word == "add");
-            return double.Parse(words[beam_column + 1], CultureInfo.InvariantCulture);
+            return double.Parse(words[beam_column + 1 + columns_after_flux], CultureInfo.InvariantCulture);
         }
 
         [Fact]
@@ -139,6 +139,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             {
                 Choose_cutting_of_one_day(form, "Short_data_radiobutton");
                 Form_access.Check(form, "Always_add_beam_cutting_radioButton", true);
+                Form_access.Check(form, "Classic_scint_index_checkBox", true);
                 Form_access.Click(form, "Start_button");
                 Assert.True(boxes.Texts.SequenceEqual(new[] { "Программа успешно выполнена" }), string.Join("\n", boxes.Texts) + "\n" + File.ReadAllText(Path.Combine(result, "log.txt")));
             }
@@ -152,11 +153,13 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.StartsWith("05_03_2021    add ", lines[1]);
             Assert.EndsWith("1-th registrator, 1-th modul, 2-th beam, bands: all ", lines[1]);
             Assert.InRange(Flux_in(lines[1]), 18, 20.4);
+            // The scintillations follow the source's height in both beams: so does the classic index.
+            Assert.InRange(Flux_in(lines[1], 1), 0.9 * Flux_in(lines[0], 1), 1.1 * Flux_in(lines[0], 1));
             Assert.DoesNotContain(lines, line => line.Contains("error"));
         }
 
         [Fact]
-        public void A_date_range_ending_before_it_begins_or_an_unreadable_coordinate_year_stops_Start_with_its_message()
+        public void A_date_range_ending_before_it_begins_an_unreadable_coordinate_year_or_no_good_line_in_sources_txt_stops_Start_with_its_message()
         {
             string folder = Folder_with_RK16_sources("TESTSRC 08 06 30 30 00 00 10");
             string result = Path.Combine(folder, "result");
@@ -174,6 +177,12 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Form_access.Type(form, "coordinate_year_textBox", "2OOO");
                 Form_access.Click(form, "Start_button");
                 Assert.Equal(new[] { "В поле 'координаты вводятся на ' введено 2OOO, что не может быть интерпретировано как год. Отредактируйте год на вкладке 'вырезание источника'." }, boxes.Texts);
+
+                boxes.Texts.Clear();
+                Form_access.Type(form, "coordinate_year_textBox", "2000");
+                File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "TESTSRC 08 06 30" });
+                Form_access.Click(form, "Start_button");
+                Assert.Equal(new[] { "В файле sources.txt не найдено ни одной строки верного формата. Чтобы узнать, каким должен быть формат, нажмите на кнопку 'Как оформить список источников'" }, boxes.Texts);
             }
             // Nothing ran: neither the result tables nor the log were written.
             Assert.False(File.Exists(Path.Combine(result, "out_file.txt")));

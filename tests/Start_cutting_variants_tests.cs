@@ -77,8 +77,8 @@ namespace Big_and_useful_program_Windows_6.Tests
         public void Short_data_hour_chosen_by_hand_is_cut_by_culmination_point_from_the_bands_of_the_line()
         {
             // Point 3636 of the chosen hour file; registrator 1, modul 1, beam 1, bands 1 to 6;
-            // additional beam 2, bands 1 to 6.
-            string folder = Start_cutting_tests.Folder_with_short_data_sources("CULM 3636 1 1 1 1 6 2 1 6");
+            // additional beam 2, bands 1 to 6. SUM takes band 7, the sum of the beam.
+            string folder = Start_cutting_tests.Folder_with_short_data_sources("CULM 3636 1 1 1 1 6 2 1 6", "SUM 3636 1 1 1 7 7");
             string result = Path.Combine(folder, "result");
             string hour_file = Path.Combine(folder, "BSA3", "050321_15_N1_00.pnt");
             Records.Write_source_hour(hour_file, Start_cutting_tests.day.AddHours(14), 6500, 3636, 50);
@@ -101,26 +101,34 @@ namespace Big_and_useful_program_Windows_6.Tests
             // The bands of a set are summed: 6 bands of the source in beam 1, and 6 of its 0.4 in
             // beam 2, the additional beam of the line (whatever the additional beam choice).
             string[] lines = Start_cutting_tests.Source_lines(result);
-            Assert.Equal(2, lines.Length);
+            Assert.Equal(3, lines.Length);
             Assert.StartsWith("05_03_2021 CULM ", lines[0]);
             Assert.EndsWith("1-th registrator, 1-th modul, 1-th beam, bands: 1 - 6 ", lines[0]);
             Assert.InRange(Start_cutting_tests.Flux_in(lines[0]), 6 * 45, 6 * 51);
             Assert.StartsWith("05_03_2021    add ", lines[1]);
             Assert.EndsWith("1-th registrator, 1-th modul, 2-th beam, bands: 1 - 6 ", lines[1]);
             Assert.InRange(Start_cutting_tests.Flux_in(lines[1]), 6 * 18, 6 * 20.4);
+            // Every band of the record, the sum band too, carries the source in full.
+            Assert.StartsWith("05_03_2021 SUM ", lines[2]);
+            Assert.InRange(Start_cutting_tests.Flux_in(lines[2]), 45, 51);
         }
 
         [Fact]
         public void Short_data_hour_chosen_by_hand_gives_the_bands_of_the_band_choice_file_or_one_band_and_the_additional_beam_by_distance()
         {
             // The declination is degrees*3600 + minutes*60 + seconds: -5d04m30s is "-05 -04 -30".
-            string folder = Start_cutting_tests.Folder_with_short_data_sources("TESTSRC 23 30 00 -05 -04 -30");
+            // FARSRC, in the next hour's file, lies outside every range of the band choice file.
+            string folder = Start_cutting_tests.Folder_with_short_data_sources("TESTSRC 23 30 00 -05 -04 -30", "FARSRC 00 30 00 -02 00 00");
             string result = Path.Combine(folder, "result");
             File.WriteAllLines(Path.Combine(folder, "dates.txt"), new[] { "05 03 21" });
             File.WriteAllLines(Path.Combine(folder, "declination_and_bands"), new[] { "declination: -6 -4", "general_band_set", "nearest: 3", "add_band_set", "next: 2" });
             string hour_file = Path.Combine(folder, "BSA3", "050321_15_N1_00.pnt");
             Records.Write_source_hour(hour_file, Start_cutting_tests.day.AddHours(14), 6500, 3636, 50);
-            Settings.way_to_initial_file_mass = Chosen(hour_file);
+            string far_file = Path.Combine(folder, "BSA3", "050321_16_N1_00.pnt");
+            string other_folder_file = Path.Combine(folder, "050321_14_N1_00.pnt");
+            File.WriteAllText(far_file, "");
+            File.WriteAllText(other_folder_file, "");
+            Settings.way_to_initial_file_mass = Chosen(hour_file, far_file);
 
             using (Message_boxes boxes = new Message_boxes())
             using (Form1 form = Form_access.Shown_form())
@@ -132,7 +140,8 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Form_access.Check(form, "By_distance_add_beam_cutting_radioButton", true);
                 Form_access.Type(form, "Add_beam_distance_textBox", "1,5");
                 string run = Start(form, boxes, result);
-                Assert.Equal("Программа успешно выполнена\n", run);
+                Assert.StartsWith("Программа выполнена, но с некоторыми данными возникли проблемы.", run);
+                Assert.Contains("вырезать источник FARSRC ", run);
                 // -5d04m30s (2000) lies in 2021 2.5" above band 4 of registrator 1, modul 1, beam 1:
                 // the 3 nearest bands are 4, 5 (33.5") and 3 (38.5"); the 2 next ones 6 (69.5")
                 // and 2 (74.5"), nearer than 1.5' and so kept. A band carries the source in full.
@@ -148,14 +157,25 @@ namespace Big_and_useful_program_Windows_6.Tests
                 // Band 4 alone; its additional band, the second nearest (band 5, 33.5"), lies
                 // farther than 0.5' and is dropped. The dates come from the names of the chosen files.
                 Form_access.Check(form, "Search_of_source_in_all_files_radioButton", true);
+                Settings.way_to_initial_file_mass = Chosen(hour_file);
                 Form_access.Control<ListBox>(form, "Band_number_listBox").SelectedIndex = 5;
                 Form_access.Type(form, "Add_beam_distance_textBox", "0.5");
                 run = Start(form, boxes, result);
                 Assert.Equal("Программа успешно выполнена\n", run);
                 string source_line = Assert.Single(Start_cutting_tests.Source_lines(result));
-                Assert.StartsWith("TESTSRC ", source_line);
+                Assert.StartsWith("05_03_2021 TESTSRC ", source_line);
                 Assert.EndsWith("1-th registrator, 1-th modul, 1-th beam, bands: 4", source_line);
                 Assert.InRange(Start_cutting_tests.Flux_in(source_line), 45, 51);
+
+                // The bands of the file again: the source is cut from the folder of its own file,
+                // though another folder's file is chosen first, and FARSRC is told by name.
+                Settings.way_to_initial_file_mass = Chosen(other_folder_file, hour_file, far_file);
+                Form_access.Control<ListBox>(form, "Band_number_listBox").SelectedIndex = 1;
+                run = Start(form, boxes, result);
+                Assert.Contains("вырезать источник FARSRC ", run);
+                lines = Start_cutting_tests.Source_lines(result);
+                Assert.StartsWith("05_03_2021 TESTSRC ", lines[0]);
+                Assert.InRange(Start_cutting_tests.Flux_in(lines[0]), 3 * 45, 3 * 51);
             }
         }
     }
