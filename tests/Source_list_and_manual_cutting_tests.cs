@@ -169,7 +169,7 @@ namespace Big_and_useful_program_Windows_6.Tests
         }
 
         [Fact]
-        public void Ready_array_regime_cuts_the_chosen_file_with_the_dialog_values()
+        public void Ready_array_regime_asks_for_a_file_then_cuts_the_chosen_file_with_the_dialog_values()
         {
             string folder = Working_folder.Create("");
             string result = Path.Combine(folder, "result");
@@ -178,7 +178,6 @@ namespace Big_and_useful_program_Windows_6.Tests
             string array_file = Path.Combine(folder, "array1.txt");
             File.WriteAllLines(array_file, Enumerable.Range(0, 6000).Select(i =>
                 (100 + 50 * Math.Exp(-Math.Pow((i - 3000) / 400.0, 2)) + (i % 7) * 0.3).ToString("F3", CultureInfo.InvariantCulture)));
-            Settings.way_to_initial_file_mass = new[] { array_file };
             Settings.manual_left_zero_number = null;
             Settings.manual_right_zero_number = null;
             Settings.manual_center_number = null;
@@ -186,7 +185,8 @@ namespace Big_and_useful_program_Windows_6.Tests
             Form1 form = Form_access.Shown_form_for_RK16(result);
             Form_access.Check(form, "Cutting_and_processing_sourse_radioButton", true);
             Form_access.Check(form, "cutting_from_ready_array_radioButton", true);
-            Form_access.Check(form, "Manual_file_selector_radioButton", true);
+            // The arrays are chosen files whatever the way selector.
+            Form_access.Check(form, "Standart_way_radioButton", true);
             Form_access.Check(form, "Search_of_source_in_all_files_radioButton", true);
             Form_access.Check(form, "median_filter_checkBox", false);
             Form_access.Check(form, "Spectrum_cut_checkBox", false);
@@ -194,14 +194,22 @@ namespace Big_and_useful_program_Windows_6.Tests
             // No convolution: the culmination is the given point.
             Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = 2;
 
-            using (new Message_boxes())
+            using (Message_boxes boxes = new Message_boxes())
             using (Dialog_user(new[] { "1500", "4500", "3000", "" }))
+            {
+                // Nothing chosen is told before the dialog opens.
+                Settings.way_to_initial_file_mass = null;
                 Form_access.Click(form, "Start_button");
+                Assert.Equal(new[] { "Перед нажатием кнопки 'Начать работу' выберите файлы наблюдений на вкладке 'Вырезание источника'." }, boxes.Texts);
+                Settings.way_to_initial_file_mass = new[] { array_file };
+                Form_access.Click(form, "Start_button");
+            }
             form.Close();
 
             Assert.Equal(1500, Settings.manual_left_zero_number);
             Assert.Null(Settings.manual_source_lenght_point);
             string source_line = Start_cutting_tests.Source_lines(result).Single();
+            Assert.StartsWith("source_array1 ", source_line);
             Assert.Contains("gen", source_line);
             Assert.DoesNotContain("error", source_line);
         }

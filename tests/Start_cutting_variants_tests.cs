@@ -82,6 +82,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             string result = Path.Combine(folder, "result");
             string hour_file = Path.Combine(folder, "BSA3", "050321_15_N1_00.pnt");
             Records.Write_source_hour(hour_file, Start_cutting_tests.day.AddHours(14), 6500, 3636, 50);
+            string[] lines;
 
             using (Message_boxes boxes = new Message_boxes())
             using (Form1 form = Form_access.Shown_form())
@@ -97,10 +98,16 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Settings.way_to_initial_file_mass = Chosen(hour_file);
                 Form_access.Check(form, "Manual_file_selector_radioButton", true);
                 Assert.Equal("Программа успешно выполнена\n", Start(form, boxes, result));
+                lines = Start_cutting_tests.Source_lines(result);
+
+                // The search in all chosen files has no date of its own: its lines take the
+                // chosen hour's, and are the same.
+                Form_access.Check(form, "Search_of_source_in_all_files_radioButton", true);
+                Assert.Equal("Программа успешно выполнена\n", Start(form, boxes, result));
+                Assert.Equal(lines, Start_cutting_tests.Source_lines(result));
             }
             // The bands of a set are summed: 6 bands of the source in beam 1, and 6 of its 0.4 in
             // beam 2, the additional beam of the line (whatever the additional beam choice).
-            string[] lines = Start_cutting_tests.Source_lines(result);
             Assert.Equal(3, lines.Length);
             Assert.StartsWith("05_03_2021 CULM ", lines[0]);
             Assert.EndsWith("1-th registrator, 1-th modul, 1-th beam, bands: 1 - 6 ", lines[0]);
