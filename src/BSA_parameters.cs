@@ -55,6 +55,7 @@ namespace Big_and_useful_program_Windows_6
             {
                 input_is_correct = true;
                 mistake_information = "";
+                // The sum of the beam is not in the band table: it is built as Bands_from_declination builds it.
                 if (band_number == band_quantity_in_one_beam + 1) return new BSA3_band(registrator_number, modul_number, beam_number, band_number, 0, out input_is_correct, out mistake_information);
                 int index = BSA3_band_index(registrator_number, modul_number, beam_number, band_number, out input_is_correct, out mistake_information);
                 if (input_is_correct == false) return new BSA3_band();
