@@ -97,9 +97,8 @@ namespace Big_and_useful_program_Windows_6
                             return;
                         }
                         // Both limits start at the allowed distance. A workpiece qualifies on its
-                        // side only when it is closer than this limit. If several qualify on one
-                        // side, the one with the larger index wins, because the limits are never
-                        // narrowed.
+                        // side only when it is closer than this limit, and then narrows it, so the
+                        // nearest workpiece of each side wins.
                         double distance_sec_1 = max_distance_source_to_rectangle_to_calibration_sec,
                             distance_sec_2 = max_distance_source_to_rectangle_to_calibration_sec;
                         int id_left_rectangle_workpiece = -1, id_right_rectangle_workpiece = -1;
@@ -114,12 +113,18 @@ namespace Big_and_useful_program_Windows_6
                             {
                                 delta = -delta;
                                 if (delta < distance_sec_1)
+                                {
                                     id_left_rectangle_workpiece = i;
+                                    distance_sec_1 = delta;
+                                }
                             }
                             else
                             {
                                 if (delta < distance_sec_2)
+                                {
                                     id_right_rectangle_workpiece = i;
+                                    distance_sec_2 = delta;
+                                }
                             }
                         }
                         // Calibration needs at least one step within the limit on either side. If
@@ -247,8 +252,8 @@ namespace Big_and_useful_program_Windows_6
                                     return;
                                 }
                                 source = Rectangle_search_1[0];
-                                // The new step is added to the caller's list so that later bands
-                                // and later sources can find it with the lookup above.
+                                // The new step is added to the caller's list so that later calls
+                                // for this band can find it with the lookup above.
                                 rectangles.Add(source);
                             }
 

@@ -231,8 +231,6 @@ namespace Big_and_useful_program_Windows_6
 
           // прогоняем по всем полосам и составляем в текстовик
 
-          List<Scintillating_source> used_no_general_calibration_sources = new List<Scintillating_source>();
-
           // These rectangles are filled for each band by Calibration_by_rectangles and read only
           // when that band has no problems.
           Source.Rectangle_workpiece left_rectangle, right_rectangle;
@@ -248,8 +246,8 @@ namespace Big_and_useful_program_Windows_6
            { string into_left_inscription = BSAs[i].inscription + " (ADC)";
              string into_slope_and_in_x0_inscription = BSAs[i].inscription + " (Kelvin)";
 
-             // The same list of used calibration sources is passed to every band, so whatever one
-             // band adds to it is seen by the bands after it.
+             // Each band gets its own list of steps cut from its own channel.
+             List<Scintillating_source> used_no_general_calibration_sources = new List<Scintillating_source>();
              source.Calibration_by_rectangles(creation_of_rectangles_from_current_hours, used_no_general_calibration_sources, current_hours, BSAs[i], Rectangle_drowing_checkBox.Checked, way_to_directory, out there_can_be_used_angle_hyperbola, out left_rectangle, out right_rectangle, out there_are_problems_in_band, out band_log);
 
              if (there_are_problems_in_band == true)

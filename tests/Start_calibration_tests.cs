@@ -52,11 +52,16 @@ namespace Big_and_useful_program_Windows_6.Tests
         public void Steps_of_the_hours_in_Rectangles_txt_or_of_the_standard_hours_give_Kelvin_values_by_a_step_of_2100_K()
         {
             string folder = Start_cutting_tests.Folder_with_short_data_source(out string month_folder);
-            // Steps of 700 and 600 ADC at the standard centre 3093 of the standard hours 13 and
-            // 17, on both sides of the source: 2100 K is 3 K per ADC before it and 3.5 K after.
-            Records.Write_step_hour(Path.Combine(month_folder, "050321_13_N1_00.pnt"), day.AddHours(12), 3300, 700, new[] { 3093 });
-            Records.Write_step_hour(Path.Combine(month_folder, "050321_17_N1_00.pnt"), day.AddHours(16), 3300, 600, new[] { 3093 });
-            File.WriteAllLines(Path.Combine(folder, "Rectangles.txt"), new[] { "! hours of the file names : centre point of the step", "13,17:3093" });
+            // Steps of 700 and 600 ADC in band 1 at the standard centre 3093 of the standard hours
+            // 13 and 17, on both sides of the source: 2100 K is 3 K per ADC before it and 3.5 K
+            // after. Each next band has a step a tenth of band 1 higher.
+            Func<int, double> band_share = band => 1 + (band - 1) / 10.0;
+            Records.Write_step_hour(Path.Combine(month_folder, "050321_13_N1_00.pnt"), day.AddHours(12), 3300, 700, new[] { 3093 }, band_share: band_share);
+            Records.Write_step_hour(Path.Combine(month_folder, "050321_17_N1_00.pnt"), day.AddHours(16), 3300, 600, new[] { 3093 }, band_share: band_share);
+            // Farther steps on both sides, listed after the nearer ones, are not used.
+            Records.Write_step_hour(Path.Combine(month_folder, "050321_12_N1_00.pnt"), day.AddHours(11), 3300, 900, new[] { 1800 });
+            Records.Write_step_hour(Path.Combine(month_folder, "050321_18_N1_00.pnt"), day.AddHours(17), 3300, 400, new[] { 1800 });
+            File.WriteAllLines(Path.Combine(folder, "Rectangles.txt"), new[] { "! hours of the file names : centre point of the step", "13,17:3093", "12,18:1800" });
 
             Run_Start(form =>
             {
@@ -80,7 +85,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             {
                 Assert.InRange(adc[band][3], 45, 51);
                 for (int column = 0; column < 4; column++)
-                    Assert.InRange(kelvin[band][column] / adc[band][column], factor - 0.003, factor + 0.003);
+                    Assert.InRange(kelvin[band][column] / adc[band][column] * band_share(band + 1), factor - 0.003, factor + 0.003);
             }
             Assert.True(File.Exists(Path.Combine(directory, "Rectangle_050321_13_N1_00.pnt_3093.jpg")));
             Assert.True(File.Exists(Path.Combine(directory, "Rectangle_050321_17_N1_00.pnt_3093.jpg")));

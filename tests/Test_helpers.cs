@@ -245,10 +245,10 @@ namespace Big_and_useful_program_Windows_6.Tests
         /// A BSA-3 short-data hourly file as Current_hour reads it: 13 ASCII header lines (the
         /// first "numpar 13" counts them), then for each 0.0999424 s point from 0 the float32
         /// values of module 1, beams 1 to 8, bands 1 to band_quantity + 1 (the bands and their
-        /// sum). Every band of a beam carries value(point, beam), on a level of 100 with Noise
-        /// drawn from noise where it is given.
+        /// sum). Every band of a beam carries value(point, beam), times band_share(band) where it
+        /// is given, on a level of 100 with Noise drawn from noise where it is given.
         /// </summary>
-        internal static void Write_short_data_hour(string way, DateTime begin, int point_quantity, Func<int, int, double> value, Random noise = null, int band_quantity = 6)
+        internal static void Write_short_data_hour(string way, DateTime begin, int point_quantity, Func<int, int, double> value, Random noise = null, int band_quantity = 6, Func<int, double> band_share = null)
         {
             DateTime end = begin.AddSeconds(Math.Round(point_quantity * 0.0999424));
             string[] header =
@@ -276,7 +276,10 @@ namespace Big_and_useful_program_Windows_6.Tests
                     {
                         double beam_value = value(point, beam);
                         for (int band = 1; band <= band_quantity + 1; band++)
-                            writer.Write((float)(noise == null ? beam_value : 100 + Noise(noise) + beam_value));
+                        {
+                            double band_value = band_share == null ? beam_value : beam_value * band_share(band);
+                            writer.Write((float)(noise == null ? band_value : 100 + Noise(noise) + band_value));
+                        }
                     }
             }
         }
@@ -290,12 +293,12 @@ namespace Big_and_useful_program_Windows_6.Tests
         }
 
         // A short-data hour with no noise: every channel is 0 except during the 5 s (50 point)
-        // steps of the given height centred at step_centers, as the noise generator switches on;
-        // in all beams, or in only_beam alone.
-        internal static void Write_step_hour(string way, DateTime begin, int point_quantity, float height, int[] step_centers, int band_quantity = 6, int only_beam = 0)
+        // steps of the given height (times band_share of the band) centred at step_centers, as
+        // the noise generator switches on; in all beams, or in only_beam alone.
+        internal static void Write_step_hour(string way, DateTime begin, int point_quantity, float height, int[] step_centers, int band_quantity = 6, int only_beam = 0, Func<int, double> band_share = null)
         {
             Write_short_data_hour(way, begin, point_quantity, (point, beam) =>
-                (only_beam == 0 || beam == only_beam) && step_centers.Any(center => point >= center - 25 && point < center + 25) ? height : 0, null, band_quantity);
+                (only_beam == 0 || beam == only_beam) && step_centers.Any(center => point >= center - 25 && point < center + 25) ? height : 0, null, band_quantity, band_share);
         }
     }
 
