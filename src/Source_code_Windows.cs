@@ -370,7 +370,8 @@ namespace Big_and_useful_program_Windows_6
                  }
               }
              foreach (DateTime date in dates)
-              { string directory_way = BSA_parameters.Way_from_standart_way(Settings.standart_way, null, date, out successfully, out mistake);
+              for (int registrator = 1; registrator <= BSA_parameters.registrator_quantity; registrator++)
+              { string directory_way = BSA_parameters.Way_from_standart_way(Settings.standart_way.Replace("*registrator", registrator.ToString()), null, date, out successfully, out mistake);
                 if (successfully == false)
                  { there_are_problems = true;
                    log.Add("Не удалось сформировать путь по шаблону " + Settings.standart_way + " на " + date.ToLongDateString() + ":");
@@ -383,7 +384,7 @@ namespace Big_and_useful_program_Windows_6
                 if (Directory.Exists(directory_way) == true && directory_ways.Contains(directory_way) == false) directory_ways.Add(directory_way);
               }
              foreach (string directory_way in directory_ways)
-               foreach (FileInfo directory_file in new DirectoryInfo(directory_way).GetFiles()) file_ways.Add(directory_file.FullName);
+               foreach (FileInfo directory_file in new DirectoryInfo(directory_way).GetFiles()) file_ways.Add(directory_way + "\\" + directory_file.Name);
            }
           else
            { if (Settings.way_to_initial_file_mass == null)

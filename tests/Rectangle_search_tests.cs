@@ -68,22 +68,6 @@ namespace Big_and_useful_program_Windows_6.Tests
         }
 
         [Fact]
-        public void Only_not_standard_search_leaves_the_standard_step_out()
-        {
-            string folder = Working_folder.Create("");
-            // Hour 13 is a standard hour and 3093 the standard centre for short data.
-            Prepare(folder, Hour_file(folder, 13, 3300, 1000, 3093));
-
-            string[] all = Rectangle_Search(new List<DateTime>(), false, out bool there_are_problems, out List<string> log);
-            Assert.False(there_are_problems, string.Join("\n", log));
-            Assert.Equal(new[] { "13:1000", "13:3093" }, Step_lines(all));
-
-            string[] not_standart = Rectangle_Search(new List<DateTime>(), true, out there_are_problems, out log);
-            Assert.False(there_are_problems, string.Join("\n", log));
-            Assert.Equal(new[] { "13:1000" }, Step_lines(not_standart));
-        }
-
-        [Fact]
         public void Files_are_taken_by_date_and_an_unreadable_hour_is_reported()
         {
             string folder = Working_folder.Create("");
@@ -103,39 +87,60 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.Equal(new[] { "12:1500" }, Step_lines(lines));
         }
 
-        [Fact]
-        public void Start_reads_back_the_steps_the_search_has_written()
+        // Runs Start with the step search of the two typed days in the records by the path
+        // template, the steps drawn, and calibration by Rectangles.txt; returns the message texts.
+        private static string[] Start_with_step_search(string template, bool only_not_standart)
         {
-            string folder = Working_folder.Create("");
-            Prepare(folder, Hour_file(folder, 12, 2500, 1500));
-            Records.Write_BSA3_table(folder);
             using (Message_boxes boxes = new Message_boxes())
             using (Form1 form = Form_access.Shown_form())
             {
-                Form_access.Check(form, "Short_data_radiobutton", true);
-                Form_access.Check(form, "Cutting_and_processing_sourse_radioButton", true);
-                Form_access.Check(form, "cutting_from_culmination_point_and_beam_number_radioButton", true);
-                Form_access.Check(form, "Manual_file_selector_radioButton", true);
-                Form_access.Check(form, "Search_of_source_in_all_files_radioButton", true);
-                Form_access.Check(form, "Elongation_checkBox", false);
-                Form_access.Check(form, "Velocity_by_break_frequency_checkBox", false);
+                Start_cutting_tests.Choose_cutting_of_one_day(form, "Short_data_radiobutton");
+                Form_access.Type_dates(form, Start_cutting_tests.day, Start_cutting_tests.day.AddDays(1));
+                Form_access.Check(form, only_not_standart ? "Only_not_standart_rectangle_radioButton" : "All_rectangle_radioButton", true);
+                Form_access.Check(form, "Rectangle_drowing_checkBox", true);
                 Form_access.Check(form, "Calibration_yes_radioButton", true);
                 Form_access.Check(form, "Calibration_by_rectancle_checkBox", true);
                 Form_access.Check(form, "Calibration_by_sources_checkBox", false);
                 Form_access.Check(form, "Rectangle_by_file_radioButton", true);
-                Form_access.Check(form, "All_rectangle_radioButton", true);
-                Form_access.Check(form, "Rectangle_drowing_checkBox", false);
-                Form1.BSA_parameters.choosed_data_type = Form1.BSA_parameters.Date_type.short_data;
-                Settings.way_to_result_directory = folder;
-
+                Settings.standart_way = Settings.way_to_exe_file_directory + "\\" + template;
                 Form_access.Click(form, "Start_button");
-
-                // Start reads Rectangles.txt right after the search and, with no sources.txt in
-                // the folder, stops at the source list: the steps were read back without error.
-                Assert.Contains(boxes.Texts, text => text.Contains("sources.txt"));
-                Assert.DoesNotContain(boxes.Texts, text => text.Contains("Rectangles.txt"));
+                return boxes.Texts.ToArray();
             }
-            Assert.Equal(new[] { "12:1500" }, Step_lines(File.ReadAllLines(Path.Combine(folder, "Rectangles.txt"))));
+        }
+
+        [Fact]
+        public void Start_searches_the_steps_of_the_typed_days_by_the_path_template_and_reads_them_back()
+        {
+            // Two days of hours with 5 s steps: the first day in the folder of registrator 1, the
+            // second in that of registrator 2; hour 9 only on the first day, hour 20 only on the
+            // second.
+            string folder = Start_cutting_tests.Folder_with_settings("BSA\\*month\\BSA*registrator");
+            Records.Write_BSA3_table(folder);
+            string month = Path.Combine(folder, "BSA", "March");
+            Dictionary<int, int[]> steps = new Dictionary<int, int[]> { { 9, new[] { 3100 } }, { 13, new[] { 1500, 3093 } }, { 16, new[] { 2000 } }, { 17, new[] { 3093 } }, { 20, new[] { 2500 } } };
+            for (int registrator = 1; registrator <= 2; registrator++)
+            {
+                DateTime date = Start_cutting_tests.day.AddDays(registrator - 1);
+                foreach (KeyValuePair<int, int[]> hour in steps.Where(hour => hour.Key != (registrator == 1 ? 20 : 9)))
+                    Records.Write_step_hour(Path.Combine(month, "BSA" + registrator, date.ToString("ddMMyy") + "_" + hour.Key.ToString("d2") + "_N" + registrator + "_00.pnt"), date.AddHours(hour.Key - 1), 3300, 1000, hour.Value);
+            }
+            string pictures = Path.Combine(folder, "result", "Rectangles");
+
+            // With no sources.txt in the folder, Start stops at the source list after it has read
+            // back the steps the search wrote.
+            string[] messages = Start_with_step_search("BSA\\*month\\BSA*registrator", false);
+            Assert.Contains(messages, text => text.Contains("sources.txt"));
+            Assert.DoesNotContain(messages, text => text.Contains("Rectangles.txt"));
+            Assert.Equal(new[] { "9:3100", "13:1500", "13,17:3093", "16:2000", "20:2500" }, Step_lines(File.ReadAllLines(Path.Combine(folder, "Rectangles.txt"))));
+            Assert.Equal(10, Directory.GetFiles(pictures, "*.jpg").Length);
+
+            // A template without *registrator, all hours in one folder: the standard steps (hours
+            // 9, 13, 17 at 3093) are left out.
+            foreach (string way in Directory.GetFiles(month, "*.pnt", SearchOption.AllDirectories)) File.Copy(way, Path.Combine(month, Path.GetFileName(way)));
+            Directory.Delete(pictures, true);
+            Start_with_step_search("BSA\\*month", true);
+            Assert.Equal(new[] { "13:1500", "16:2000", "20:2500" }, Step_lines(File.ReadAllLines(Path.Combine(folder, "Rectangles.txt"))));
+            Assert.Equal(5, Directory.GetFiles(pictures, "*.jpg").Length);
         }
     }
 }
