@@ -1222,9 +1222,14 @@ namespace Big_and_useful_program_Windows_6
                                     cutting_dates = Source.Dates_for_cutting_source(files, alpha, delta, coordinate_year, out lol, out bad_result);
                                     if (!lol) MessageBox.Show(string.Concat("при попытке прочитать имена выбранных файлов произошла ошибка: ", bad_result));
                                 }
-                                // Cutting by culmination point does a single pass with a default
-                                // date. The first selected file is used directly.
-                                if (cutting_from_culmination_point_and_beam_number_radioButton.Checked) cutting_dates = new DateTime[1];
+                                // Cutting by culmination point does a single pass with the date of
+                                // the chosen hour. The first selected file is used directly.
+                                Scintillating_source culmination_point_source = null;
+                                if (cutting_from_culmination_point_and_beam_number_radioButton.Checked)
+                                {
+                                    culmination_point_source = new Scintillating_source(new FileInfo(Settings.way_to_initial_file_mass[0]), current_hours, source_workpiece.culmination_point, general_bands, add_bands, svertka_regime, median_filter);
+                                    cutting_dates = new DateTime[] { culmination_point_source.observation_datetime_msk.Date };
+                                }
                                 string source_name = "";
                                 foreach (DateTime date in cutting_dates)
                                 {
@@ -1260,12 +1265,7 @@ namespace Big_and_useful_program_Windows_6
                                         FileInfo source_file = files.First(file => new[] { first_file_name, second_file_name, third_file_name, fourth_file_name }.Contains(file.Name));
                                         source = new Scintillating_source(source_file.DirectoryName, date, current_hours, alpha, delta, general_bands, add_bands, svertka_regime, median_filter);
                                     }
-                                    if (cutting_from_culmination_point_and_beam_number_radioButton.Checked)
-                                    {
-                                        source = new Scintillating_source(new FileInfo(Settings.way_to_initial_file_mass[0]), current_hours, source_workpiece.culmination_point, general_bands, add_bands, svertka_regime, median_filter);
-                                        // The single pass has no date of its own: the lines take the date of the chosen hour.
-                                        general_line = add_line = string.Concat(Servis.Date_for_print(source.observation_datetime_msk), " ");
-                                    }
+                                    if (cutting_from_culmination_point_and_beam_number_radioButton.Checked) source = culmination_point_source;
                                     if (source_workpiece.Name != "") source_name = source_workpiece.Name;
                                     else source_name = source.Name_B1950;
                                     general_line = string.Concat(general_line, source_name, " ");

@@ -98,32 +98,38 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Settings.way_to_initial_file_mass = null;
                 Assert.Equal("Перед нажатием кнопки 'Начать работу' выберите файлы наблюдений на вкладке 'Вырезание источника'.\n", Start(form, boxes, result));
 
+                // The Sun of the day, 8° from CULM, and of 1 January, farther.
+                Directory.CreateDirectory(Path.Combine(folder, "Sun"));
+                File.WriteAllLines(Path.Combine(folder, "Sun", "Sun_03_2021.txt"), new[] { "05 03 2021 22 57 00 -6 00 00" });
+                File.WriteAllLines(Path.Combine(folder, "Sun", "Sun_01_2021.txt"), new[] { "01 01 2021 18 45 00 -23 00 00" });
                 Settings.way_to_initial_file_mass = Chosen(hour_file);
                 Form_access.Check(form, "Manual_file_selector_radioButton", true);
+                Form_access.Check(form, "Elongation_checkBox", true);
                 Form_access.Check(form, "Spectr_to_file_checkBox", true);
                 Form_access.Type(form, "Spectrum_point_quantity_textBox", "512");
                 Assert.Equal("Программа успешно выполнена\n", Start(form, boxes, result));
                 lines = Start_cutting_tests.Source_lines(result);
 
-                // The search in all chosen files has no date of its own: its lines take the
-                // chosen hour's, and are the same.
+                // The search in all chosen files has no date of its own: its lines and the Sun
+                // take the chosen hour's, and the lines are the same.
                 Form_access.Check(form, "Search_of_source_in_all_files_radioButton", true);
                 Assert.Equal("Программа успешно выполнена\n", Start(form, boxes, result));
                 Assert.Equal(lines, Start_cutting_tests.Source_lines(result));
             }
             Assert.Equal(512, File.ReadAllLines(Path.Combine(result, "March_2021", "normal", "CULM___05_03_2021_spectrum.txt")).Length);
             // The bands of a set are summed: 6 bands of the source in beam 1, and 6 of its 0.4 in
-            // beam 2, the additional beam of the line (whatever the additional beam choice).
+            // beam 2, the additional beam of the line (whatever the additional beam choice). The
+            // flux follows the elongation.
             Assert.Equal(3, lines.Length);
-            Assert.StartsWith("05_03_2021 CULM ", lines[0]);
+            Assert.StartsWith("05_03_2021 CULM    gen       08 ", lines[0]);
             Assert.EndsWith("1-th registrator, 1-th modul, 1-th beam, bands: 1 - 6 ", lines[0]);
-            Assert.InRange(Start_cutting_tests.Flux_in(lines[0]), 6 * 45, 6 * 51);
+            Assert.InRange(Start_cutting_tests.Flux_in(lines[0], 1), 6 * 45, 6 * 51);
             Assert.StartsWith("05_03_2021    add ", lines[1]);
             Assert.EndsWith("1-th registrator, 1-th modul, 2-th beam, bands: 1 - 6 ", lines[1]);
-            Assert.InRange(Start_cutting_tests.Flux_in(lines[1]), 6 * 18, 6 * 20.4);
+            Assert.InRange(Start_cutting_tests.Flux_in(lines[1], 1), 6 * 18, 6 * 20.4);
             // Every band of the record, the sum band too, carries the source in full.
             Assert.StartsWith("05_03_2021 SUM ", lines[2]);
-            Assert.InRange(Start_cutting_tests.Flux_in(lines[2]), 45, 51);
+            Assert.InRange(Start_cutting_tests.Flux_in(lines[2], 1), 45, 51);
         }
 
         [Fact]
