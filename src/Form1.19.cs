@@ -43,8 +43,8 @@ namespace Big_and_useful_program_Windows_6
                 // A zero denominator leaves 0/0 with input_is_correct false.
                 if (denominator_in == 0) { input_is_correct = false; mistake_information = "Знаменатель дроби не может быть равен нулю"; return; }
 
-                // Either part being negative gives Minus, so -1/-2 is also marked Minus.
-                if (numerator_in < 0 || denominator_in < 0) { sign = Sign.Minus; numerator_in = System.Math.Abs(numerator_in); denominator_in = System.Math.Abs(denominator_in); }
+                // Exactly one part being negative gives Minus, so -1/-2 stays Plus.
+                if (numerator_in < 0 || denominator_in < 0) { if ((numerator_in < 0) != (denominator_in < 0)) sign = Sign.Minus; numerator_in = System.Math.Abs(numerator_in); denominator_in = System.Math.Abs(denominator_in); }
                 // A numerator of 1 cannot be reduced and is stored as given. A numerator of 0 has
                 // a zero remainder and becomes 0/1.
                 if (numerator_in == 1) { numerator = numerator_in; denominator = denominator_in; return; }
@@ -55,10 +55,10 @@ namespace Big_and_useful_program_Windows_6
                     if (remain == 0) { numerator = numerator_in / denominator_in; denominator = 1; return; }
                 }
 
-                // Factorization is called with repetition false, so each prime appears once. 12/18
-                // gives {2,3} and {2,3}, which cancel to 1/1, not 2/3.
-                System.Collections.Generic.List<int> factors_num = Factorization(numerator_in, false);
-                System.Collections.Generic.List<int> factors_den = Factorization(denominator_in, false);
+                // Factorization is called with repetition true, so each prime appears as often as
+                // it divides. 12/18 gives {2,2,3} and {2,3,3}, which cancel to 2/3.
+                System.Collections.Generic.List<int> factors_num = Factorization(numerator_in, true);
+                System.Collections.Generic.List<int> factors_den = Factorization(denominator_in, true);
 
                 for (int k = 0; k < factors_num.Count; k++)
                 {
@@ -149,7 +149,7 @@ namespace Big_and_useful_program_Windows_6
                         if (remain == 0) { first_prime_factor = candidate; first_prime_factor_index = simple_number_collection.Count - 1; return false; }
                         // candidate * candidate can overflow int for candidates above 46340.
                         if (candidate * candidate > number) return true;
-                        k_k = 2;
+                        k_k = 0;
                     }
                 }
                 return false;
@@ -180,28 +180,25 @@ namespace Big_and_useful_program_Windows_6
 
                 int copy_number = number;
 
-                // Divides out the smallest factor each round. A factor is added only when the
-                // remaining quotient turns out prime, and the loop stops when the quotient reaches
-                // 1.
+                // Divides out the smallest factor each round and adds the next smallest factor of
+                // the quotient; a prime quotient is itself the last factor and ends the loop.
                 for (int k = 0; k < 10000; k++)
                 {
                     int factor = first_prime_factor.Value;
                     copy_number /= factor;
                     if (Number_is_simple(copy_number, simple_number_collection, out first_prime_factor, out first_prime_factor_index) == true)
+                        first_prime_factor = copy_number;
+                    if (repetition)
                     {
-                        if (repetition)
-                        {
-                            result.Add(factor);
-                        }
-                        else
-                        {
-                            bool exist = false;
-                            foreach (int factors in result) if (factors == factor) { exist = true; break; }
-                            if (exist == false) result.Add(factor);
-                        }
-
+                        result.Add(first_prime_factor.Value);
                     }
-                    if (copy_number == 1) return result;
+                    else
+                    {
+                        bool exist = false;
+                        foreach (int factors in result) if (factors == first_prime_factor.Value) { exist = true; break; }
+                        if (exist == false) result.Add(first_prime_factor.Value);
+                    }
+                    if (first_prime_factor.Value == copy_number) return result;
                 }
 
                 return result;

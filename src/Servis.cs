@@ -122,8 +122,9 @@ namespace Big_and_useful_program_Windows_6
             {
                 try
                 {
-                    // The first pass parses with the current culture's decimal separator.
-                    collection.Add(Double.Parse(buf));
+                    // The first pass parses with the current culture's decimal separator, taking no
+                    // group separator, so a comma-decimal line is not read as a whole number.
+                    collection.Add(Double.Parse(buf, NumberStyles.Float));
                 }
                 catch
                 {
@@ -143,7 +144,7 @@ namespace Big_and_useful_program_Windows_6
                 string buf_string = "3,14";
                 try
                 {
-                    double two = Double.Parse(buf_string);
+                    double two = Double.Parse(buf_string, NumberStyles.Float);
                 }
                 catch
                 {
@@ -316,10 +317,10 @@ namespace Big_and_useful_program_Windows_6
                     return;
                 }
                 // Both parts are made non-negative here, so the reduction below works on positive
-                // numbers only.
+                // numbers only. The fraction is negative when exactly one part is.
                 if (numerator_in < 0 || denominator_in < 0)
                 {
-                    sign = Sign.Minus;
+                    if ((numerator_in < 0) != (denominator_in < 0)) sign = Sign.Minus;
                     numerator_in = Math.Abs(numerator_in);
                     denominator_in = Math.Abs(denominator_in);
                 }
@@ -391,7 +392,7 @@ namespace Big_and_useful_program_Windows_6
             {
                 //Сложить дроби
                 int new_denominator = frac1.denominator * frac2.denominator;
-                int new_numerator = frac1.numerator * frac2.denominator + frac2.numerator * frac1.denominator;
+                int new_numerator = (frac1.sign == Sign.Minus ? -1 : 1) * frac1.numerator * frac2.denominator + (frac2.sign == Sign.Minus ? -1 : 1) * frac2.numerator * frac1.denominator;
                 bool input_is_correct;
                 string mistake_information;
                 return new Vulgar_fraction(new_numerator, new_denominator, out input_is_correct, out mistake_information);
@@ -405,7 +406,7 @@ namespace Big_and_useful_program_Windows_6
             {
                 //Перемножить дроби
                 int new_denominator = frac1.denominator * frac2.denominator;
-                int new_numerator = frac1.numerator * frac2.numerator;
+                int new_numerator = (frac1.sign == frac2.sign ? 1 : -1) * frac1.numerator * frac2.numerator;
                 bool input_is_correct;
                 string mistake_information;
                 return new Vulgar_fraction(new_numerator, new_denominator, out input_is_correct, out mistake_information);
@@ -620,7 +621,7 @@ namespace Big_and_useful_program_Windows_6
                 if (numbers[numbers.Length - 1] - numbers[numbers.Length - 2] == 1) { s += " - "; }
                 else { s += " - " + numbers[numbers.Length - 2] + ", "; }
             }
-            else { s += ", "; }
+            else { s += numbers[numbers.Length - 1] - numbers[numbers.Length - 2] == 1 ? " - " : ", "; }
             s += numbers[numbers.Length - 1];
             return s;
         }
@@ -666,7 +667,7 @@ namespace Big_and_useful_program_Windows_6
                 if ((dates[dates.Length - 1] - dates[dates.Length - 2]).Days == 1) { s += " - "; }
                 else { s += " - " + dates[dates.Length - 2].ToLongDateString() + ", "; }
             }
-            else { s += ", "; }
+            else { s += (dates[dates.Length - 1] - dates[dates.Length - 2]).Days == 1 ? " - " : ", "; }
             s += dates[dates.Length - 1].ToLongDateString();
             return s;
         }

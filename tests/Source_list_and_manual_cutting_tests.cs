@@ -178,6 +178,9 @@ namespace Big_and_useful_program_Windows_6.Tests
             string array_file = Path.Combine(folder, "array1.txt");
             File.WriteAllLines(array_file, Enumerable.Range(0, 6000).Select(i =>
                 (100 + 50 * Math.Exp(-Math.Pow((i - 3000) / 400.0, 2)) + (i % 7) * 0.3).ToString("F3", CultureInfo.InvariantCulture)));
+            // The same array with comma decimals, read under the point-decimal culture of the run.
+            string comma_file = Path.Combine(folder, "array2.txt");
+            File.WriteAllLines(comma_file, File.ReadAllLines(array_file).Select(line => line.Replace('.', ',')));
             Settings.manual_left_zero_number = null;
             Settings.manual_right_zero_number = null;
             Settings.manual_center_number = null;
@@ -203,17 +206,20 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Settings.way_to_initial_file_mass = null;
                 Form_access.Click(form, "Start_button");
                 Assert.Equal(new[] { "Перед нажатием кнопки 'Начать работу' выберите файлы наблюдений на вкладке 'Вырезание источника'." }, boxes.Texts);
-                Settings.way_to_initial_file_mass = new[] { array_file };
+                Settings.way_to_initial_file_mass = new[] { array_file, comma_file };
                 Form_access.Click(form, "Start_button");
             }
             form.Close();
 
             Assert.Equal(1500, Settings.manual_left_zero_number);
             Assert.Null(Settings.manual_source_lenght_point);
-            string source_line = Start_cutting_tests.Source_lines(result).Single();
+            string[] source_lines = Start_cutting_tests.Source_lines(result);
+            Assert.Equal(2, source_lines.Length);
+            string source_line = source_lines[0];
             Assert.StartsWith("source_array1 ", source_line);
             Assert.Contains("gen", source_line);
             Assert.DoesNotContain("error", source_line);
+            Assert.Equal(source_line.Replace("source_array1 ", "source_array2 "), source_lines[1]);
             Assert.Contains("Значение изменено на 1024 точек.", File.ReadAllLines(Path.Combine(result, "log.txt")));
         }
     }
