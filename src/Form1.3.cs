@@ -371,10 +371,9 @@ namespace Big_and_useful_program_Windows_6
                     }
                     if (Velocity_from_theoretical_spectrum_checkBox.Checked == true)
                     {
-                        // On the additional beam both speeds are appended, the general one first
-                        // and then the additional one.
-                        result_2 += "   " + source.Velosity_from_power_spectrum_in_general_band_set;
-                        if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
+                        if (general_or_add_band_set == Source.General_or_add_band_set.general_band_set)
+                            result_2 += "   " + source.Velosity_from_power_spectrum_in_general_band_set;
+                        else
                             result_2 += "   " + source.Velosity_from_power_spectrum_in_add_band_set;
                     }
                     resulted_string += "   " + result_2 + "   ";
@@ -463,9 +462,8 @@ namespace Big_and_useful_program_Windows_6
                         way_to_file_subdirectory += @"\add_beam";
                     if (!System.IO.Directory.Exists(way_to_file_subdirectory)) System.IO.Directory.CreateDirectory(way_to_file_subdirectory);
                     way_to_file_subdirectory = way_to_file_subdirectory + @"\" + coordinate_name_and_time + ".jpg";
-                    // there_are_problems is overwritten here by the drawing result, so problems
-                    // logged earlier in this method are lost if the drawing succeeds.
-                    Source_drowing(general_or_add_band_set, source, way_to_file_subdirectory, name, out there_are_problems, out worck_log);
+                    Source_drowing(general_or_add_band_set, source, way_to_file_subdirectory, name, out bool there_are_picture_problems, out worck_log);
+                    if (there_are_picture_problems) there_are_problems = true;
                     log.AddRange(worck_log);
                 }
 
@@ -531,7 +529,10 @@ namespace Big_and_useful_program_Windows_6
                 // result line for this beam.
                 if (source.date_type == BSA_parameters.Date_type.RK16)
                 {
-                    resulted_string += "   general_band_set: ";
+                    if (general_or_add_band_set == Source.General_or_add_band_set.general_band_set)
+                        resulted_string += "   general_band_set: ";
+                    else
+                        resulted_string += "   add_band_set: ";
                 }
                 if (general_or_add_band_set == Source.General_or_add_band_set.general_band_set)
                     resulted_string += source.General_band_set_inscription;
@@ -586,10 +587,8 @@ namespace Big_and_useful_program_Windows_6
             string processed_signal_in_culmination_point_1 = processed_signal_in_culmination_point.ToString();
             if (processed_signal_in_culmination_point == null)
                 processed_signal_in_culmination_point_1 = "not counted";
-            // Writes the nullable value itself, so a null shows as an empty string; the "not
-            // counted" text prepared above is not what gets written.
             stream_writer_string.WriteLine("The processed_signal value in the culmination point: " +
-                processed_signal_in_culmination_point);
+                processed_signal_in_culmination_point_1);
             if (processed_signal_in_culmination_point != null)
             {
                 double? Zero_level_value_in_source_max_ADC_in_general_band_set =

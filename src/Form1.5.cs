@@ -22,10 +22,12 @@ namespace Big_and_useful_program_Windows_6
             log = new List<string>();
             bool bsa_OK;
             string bsa_message;
+            bool declinations_OK;
+            string declinations_message;
             // The declination reader is chosen by data type. Its result is checked only after the
             // day file is loaded.
-            if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.RK16) BSA_parameters.Reading_of_beam_declinations_BSA2(out bsa_OK, out bsa_message);
-            else BSA_parameters.Reading_of_beam_declinations_BSA3(out bsa_OK, out bsa_message);
+            if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.RK16) BSA_parameters.Reading_of_beam_declinations_BSA2(out declinations_OK, out declinations_message);
+            else BSA_parameters.Reading_of_beam_declinations_BSA3(out declinations_OK, out declinations_message);
             List<string> forprove = new List<string>(); // для учебно-методического пособия 
             DirectoryInfo sobyti = new DirectoryInfo(Directory.GetCurrentDirectory() + "\\События");
             bool aborted = false;
@@ -263,11 +265,11 @@ namespace Big_and_useful_program_Windows_6
                                                             (scintillation_datetime.Year - 2000).ToString());
 
                     Current_day current_day_from_file = new Current_day(path_to_day + month_name + @"\" + data_currect_day);
-                    if (!bsa_OK)
+                    if (!declinations_OK)
                     {
                         there_are_problems = true;
                         log.Add("Склонения лучей не удалось считать по следующей причине:");
-                        log.Add(bsa_message);
+                        log.Add(declinations_message);
                         aborted = true;
                         break;
                     }
@@ -655,6 +657,7 @@ namespace Big_and_useful_program_Windows_6
                                 log.Add("");
                             }
                             using (FileStream picture_file = new FileStream(string.Concat(spectrum_path, "\\", picture_name), FileMode.Create)) picture.Save(picture_file, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            picture.Dispose();
                             }
                         }
                         
@@ -843,19 +846,18 @@ namespace Big_and_useful_program_Windows_6
                                 }
 
                             double[] deviation_one_fluer_velocities_array = fluer[i].velocities_outrunning_less_80_degrees.ToArray();
-                            // Enumerable.Average and Max throw InvalidOperationException on an
-                            // empty sequence. A flare with no source under 80° in an event stops
-                            // the method here.
-                            double deviation_mean = deviation_one_fluer_velocities_array.Average(); // ср знач для скростей для событий, записанных в файл, и известных временем мигания
+                            // A flare with no source under 80° gets NaN for its mean, maximum and
+                            // standard deviation, as a single source gets NaN for the latter.
+                            double deviation_mean = deviation_one_fluer_velocities_array.DefaultIfEmpty(double.NaN).Average(); // ср знач для скростей для событий, записанных в файл, и известных временем мигания
                             // Percent difference of the flare's own average speed from the mean
                             // source-based speed. Example: 900 against 810 gives 10%.
                             double percent_fluer_average_velocity_private_from_this_fluer_average_velocity_private = 100 * (fluer[i].average_velosity - deviation_mean) / fluer[i].average_velosity;
-                            double deviations = 0; // пригодится для вычисления стандаотного для скоростей, соответствующей одной вспышке
+                            double deviations = deviation_one_fluer_velocities_array.Length == 0 ? double.NaN : 0; // пригодится для вычисления стандаотного для скоростей, соответствующей одной вспышке
                             foreach (double dd in fluer[i].velocities_outrunning_less_80_degrees) deviations += Math.Pow(dd - deviation_mean, 2);
                             // Sample standard deviation with an n − 1 divisor. With a single value
                             // the divisor is zero and the double result is NaN.
                             double velocity_deviation_for_this_fluer_separate = Math.Sqrt(deviations / (fluer[i].velocities_outrunning_less_80_degrees.Count - 1));
-                            double deviation_maximum = deviation_one_fluer_velocities_array.Max();
+                            double deviation_maximum = deviation_one_fluer_velocities_array.DefaultIfEmpty(double.NaN).Max();
                             double percent_fluer_average_velocity_private_from_maxi = 100 * (fluer[i].average_velosity - deviation_maximum) / fluer[i].average_velosity;
                             string separator_in_string = ", ";
                             if (i == fluer.Length - 2) separator_in_string = " и ";

@@ -227,7 +227,7 @@ namespace Big_and_useful_program_Windows_6
                 // On success the text is saved as typed. If both parses fail, row 58 keeps a null
                 // value and the previous Settings value is kept. The user is warned only when
                 // averaging is enabled.
-                chosen_interval = double.Parse(Averaging_in_picture_textBox.Text, provider);
+                chosen_interval = double.Parse(Averaging_in_picture_textBox.Text, NumberStyles.Float, provider);
                 setting_mass[58, 1] = Averaging_in_picture_textBox.Text;
                 Settings.interval_for_averaging_in_picture_sec = chosen_interval;
             }
@@ -288,7 +288,7 @@ namespace Big_and_useful_program_Windows_6
                 double? nullable = 0.0;
                 try
                 {
-                    nullable = new double?(double.Parse(Hz_textBox.Text, provider));
+                    nullable = new double?(double.Parse(Hz_textBox.Text, NumberStyles.Float, provider));
                 }
                 catch
                 {
@@ -372,7 +372,7 @@ namespace Big_and_useful_program_Windows_6
                 {
                     // The field is read in minutes and stored in seconds. For example, 2.5 becomes
                     // 150 s.
-                    Settings.min_distanse_to_add_beam_sec = double.Parse(Add_beam_distance_textBox.Text, provider) * 60.0;
+                    Settings.min_distanse_to_add_beam_sec = double.Parse(Add_beam_distance_textBox.Text, NumberStyles.Float, provider) * 60.0;
                 }
                 catch
                 {

@@ -21,6 +21,9 @@ namespace Big_and_useful_program_Windows_6
             {
                 MessageBox.Show("В той же директории, что исполняемый файл программы, должна находиться папка sources_for_CME_tracing, содержащая списки источников для отслеживания СМЕ");
                 this.Close();
+                completed = false;
+                log.Add("Не найдена папка " + way_to_source_lists);
+                return;
             }
 
             string[] cell_array2;
@@ -95,7 +98,7 @@ namespace Big_and_useful_program_Windows_6
 
                 string Month_current2 = Months_box[date2.Month];
 
-                string Month_previous2 = Months_box[(date2.Month - 1)];
+                string Month_previous2 = Months_box[date2.AddMonths(-1).Month];
 
                 string way_from_sourse_fluxes = null;
 
@@ -106,9 +109,9 @@ namespace Big_and_useful_program_Windows_6
 
                 if (date2.Day == 1 && date2 != Settings.first_observation_date && previous_day_is_first2 == false) Month_current_for_result_folder = Month_previous2;
 
+                int Year_for_result_folder = Month_current_for_result_folder == Month_current2 ? date2.Year : date2.AddMonths(-1).Year;
 
-
-                string way_to_result_folder_for_date2 = Settings.way_to_result_directory + "\\" + Month_current_for_result_folder + " " + date2.Year + "\\Об источниках";
+                string way_to_result_folder_for_date2 = Settings.way_to_result_directory + "\\" + Month_current_for_result_folder + " " + Year_for_result_folder + "\\Об источниках";
 
 
 
@@ -156,7 +159,9 @@ namespace Big_and_useful_program_Windows_6
 
                         date2 = date2.AddMonths(1);
 
-                        date2 = new DateTime(date2.Year, date2.Month, 1);
+                        date2 = new DateTime(date2.Year, date2.Month, 1).AddDays(-1);
+
+                        previous_day_is_first2 = true;
 
                         continue;
                     }
@@ -207,7 +212,7 @@ namespace Big_and_useful_program_Windows_6
 
                         log.Add("Произведен переход к следующему дню наблюдений");
                         log.Add("");
-                        continue;
+                        goto end_of_day;
                     }
 
 
@@ -716,6 +721,7 @@ namespace Big_and_useful_program_Windows_6
 
 
 
+                end_of_day:
                 if ((date2.Day == 1 && date2 != Settings.first_observation_date && previous_day_is_first2 == false) || date2 == Settings.last_observation_date)
                 {
                     for (int j = 0; j < About_source_data.Count; j++)
@@ -726,7 +732,7 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                        StreamWriter sr22 = new StreamWriter(path + "\\" + About_source_data[j].name + " " + Month_current_for_result_folder + " " + date2.Year + ".txt");
+                        StreamWriter sr22 = new StreamWriter(path + "\\" + About_source_data[j].name + " " + Month_current_for_result_folder + " " + Year_for_result_folder + ".txt");
 
                         foreach (var cell in About_source_data[j].information)
                         {

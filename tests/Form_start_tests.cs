@@ -71,6 +71,25 @@ namespace Big_and_useful_program_Windows_6.Tests
         }
 
         [Fact]
+        public void Start_takes_numbers_typed_with_a_decimal_comma()
+        {
+            Working_folder.Create("coordinate_year\t1950\n");
+            using (Form1 form = Form_access.Shown_form())
+            using (new Message_boxes())
+            {
+                Form_access.Type(form, "Averaging_in_picture_textBox", "1,5");
+                Form_access.Check(form, "Spectrum_cut_checkBox", true);
+                Form_access.Type(form, "Hz_textBox", "5,5");
+                Form_access.Check(form, "By_distance_add_beam_cutting_radioButton", true);
+                Form_access.Type(form, "Add_beam_distance_textBox", "2,5");
+                Form_access.Click(form, "Start_button");
+            }
+            Assert.Equal(1.5, Settings.interval_for_averaging_in_picture_sec);
+            Assert.Equal(5.5, Settings.Hz_in_power_spectrum);
+            Assert.Equal(150, Settings.min_distanse_to_add_beam_sec);
+        }
+
+        [Fact]
         public void Groups_missing_from_settings_start_with_their_first_choice()
         {
             Working_folder.Create("coordinate_year\t1950\n");

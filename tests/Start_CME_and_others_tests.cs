@@ -19,6 +19,23 @@ namespace Big_and_useful_program_Windows_6.Tests
             return form;
         }
 
+        // The window for the CME tracing of RK16 days by the path template folder\data\*year\*month
+        // from first to last: the classic index, without convolution or median filter.
+        private static Form1 Shown_form_for_CME_tracing(string folder, string result, DateTime first, DateTime last)
+        {
+            Form1 form = Shown_form_for_RK16(result);
+            Settings.standart_way = folder + "\\data\\*year\\*month";
+            Form_access.Check(form, "CME_tracing_radioButton", true);
+            Form_access.Check(form, "Standart_way_radioButton", true);
+            Form_access.Type(form, "coordinate_year_textBox", "2000");
+            Form_access.Type_dates(form, first, last);
+            Form_access.Check(form, "Paraneter_count_checkBox", true);
+            Form_access.Check(form, "median_filter_checkBox", false);
+            Form_access.Only_processing_option(form, "Classic_scint_index_checkBox");
+            Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = 2;
+            return form;
+        }
+
         private static List<string> Click_start(Form1 form)
         {
             List<string> texts;
@@ -77,17 +94,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             Write_day_of_S1(Path.Combine(folder, "data", "2012", "March", "surve140.312"), first, 0.1, 7);
             Write_day_of_S1(Path.Combine(folder, "data", "2012", "March", "surve150.312"), second, 0.2, 7);
 
-            Form1 form = Shown_form_for_RK16(result);
-            Settings.standart_way = folder + "\\data\\*year\\*month";
-            Form_access.Check(form, "CME_tracing_radioButton", true);
-            Form_access.Check(form, "Standart_way_radioButton", true);
-            Form_access.Type(form, "coordinate_year_textBox", "2000");
-            Form_access.Type_dates(form, first, second);
-            Form_access.Check(form, "Paraneter_count_checkBox", true);
-            Form_access.Check(form, "median_filter_checkBox", false);
-            Form_access.Only_processing_option(form, "Classic_scint_index_checkBox");
-            Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = 2;
-
+            Form1 form = Shown_form_for_CME_tracing(folder, result, first, second);
             Assert.Equal("Программа успешно выполнена", Click_start(form).Last());
 
             // Per day: "dd mm yy.txt" in "<month> <year>" of the result folder, one line per source with
@@ -113,6 +120,28 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.Contains("m_class", source_lines[0]);
             Assert.Equal(first_index, Index_after_gen(source_lines[1]), 0.006);
             Assert.Equal(first_index * ratio, Index_after_gen(source_lines[2]), 0.006);
+        }
+
+        [Fact]
+        public void CME_tracing_across_months_takes_each_month_list_and_writes_each_month_of_sources_in_its_year()
+        {
+            string folder = Working_folder.Create("");
+            string result = Path.Combine(folder, "result");
+            Records.Write_RK16_beam_declinations(folder);
+            Directory.CreateDirectory(Path.Combine(folder, "Sun"));
+            File.WriteAllLines(Path.Combine(folder, "Sun", "Sun_12_2011.txt"), new[] { "31 12 2011 18 40 00 -23 05 00" });
+            // No list for November, where the run begins, and no record of the 1st of January.
+            Directory.CreateDirectory(Path.Combine(folder, "sources_for_CME_tracing"));
+            foreach (string month in new[] { "12_2011", "01_2012" })
+                File.WriteAllLines(Path.Combine(folder, "sources_for_CME_tracing", "sources_" + month + ".txt"), new[] { "S1 08 12 00 30 00 00" });
+            Write_day_of_S1(Path.Combine(folder, "data", "2011", "December", "surve311.211"), new DateTime(2011, 12, 31), 0.1, 7);
+            Write_day_of_S1(Path.Combine(folder, "data", "2012", "January", "surve020.112"), new DateTime(2012, 1, 2), 0.2, 7);
+
+            Click_start(Shown_form_for_CME_tracing(folder, result, new DateTime(2011, 11, 30), new DateTime(2012, 1, 2)));
+
+            // The month's file of the source: the header and a line a day of that month.
+            Assert.Equal(2, File.ReadAllLines(Path.Combine(result, "December 2011", "Об источниках", "S1", "S1 December 2011.txt")).Length);
+            Assert.Equal(2, File.ReadAllLines(Path.Combine(result, "January 2012", "Об источниках", "S1", "S1 January 2012.txt")).Length);
         }
 
         [Fact]
@@ -174,6 +203,18 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Color point = map.GetPixel(50 + (int)((a - a_sun) / 15 * 150 + 1200), 650 - (int)(d * 20));
                 Assert.True(point.R > 180 && point.G < 90 && point.B < 90, point.ToString());
             }
+
+            // The Sun 83° from the source: its velocity is marked "!", and the flare, with no source under 80°, has
+            // no standard deviation of its velocities.
+            File.WriteAllLines(Path.Combine(folder, "Sun 2011-2012", "Sun_06_2012.txt"), new[] { "14 06 2012 13 40 00 00 00 00", "15 06 2012 13 40 00 00 00 00" });
+            form = Shown_form_for_RK16(result);
+            Form_access.Check(form, "Map_drawing_checkBox", false);
+            Click_start(form);
+            string[] lines = File.ReadAllLines(Path.Combine(day_folder, "Кульминировавшие до падения Dst.txt"));
+            words = lines.Single(line => line.StartsWith("B0809+30")).Split(new[] { '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.InRange(double.Parse(words[1]), 80, 90);
+            Assert.EndsWith("!", words[4]);
+            Assert.Contains("Стандартное отклонение\t\t\t\t\t\t" + double.NaN + " км/с (" + double.NaN + "%)", lines.Select(line => line.TrimEnd('\t')));
         }
 
         // Greenwich mean sidereal time in degrees (the IAU 1982 polynomial as given by Meeus).

@@ -237,6 +237,8 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Form_access.Check(form, "Angle_size_radioButton", true);
                 Form_access.Type(form, "Spectrum_point_quantity_textBox", "512");
                 Form_access.Type(form, "Hz_textBox", "4.95");
+                // The picture drawn after the size failed leaves the failure in the log.
+                Form_access.Check(form, "Picture_of_source_checkBox", true);
                 foreach (bool cut in new[] { true, false })
                 {
                     Form_access.Check(form, "Spectrum_cut_checkBox", cut);
