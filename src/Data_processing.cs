@@ -159,7 +159,7 @@ namespace Big_and_useful_program_Windows_6
                 // Example: 10 becomes 11, with centre index 5.
                 if (ostatok == 0) point_quantity_in_sinus++;// длина диаграммы делается нечетной
                 int shift_right = lenght_center_region_when_svertka_max_is_searching_point / 2;// если длина массива нечетная, то шаг требуется тоже нечетный, т.к. ниже все равно идет выделение серединки
-                int maximum_point = 0;// дефолтное значение того, что пишется в максимальной точке
+                int maximum_point = shift_right;// дефолтное значение того, что пишется в максимальной точке
                 double[] sinus = new double[point_quantity_in_sinus];// массив квадрата функции синуса с учетом, что в середине - 1
                 // x runs from -π up to 0 at the centre, and the second half is mirrored. At the
                 // centre x = 0 gives 0/0 = NaN, which is why that point is overwritten with 1
@@ -191,10 +191,11 @@ namespace Big_and_useful_program_Windows_6
                 Math.DivRem(massiv.Length, 2, out ostatok);
                 if (ostatok != 0) border_2 = shift_right - 1;
                 // The search starts shift_right points from the left end and skips about the same
-                // margin on the right, with border_2 one less for odd signal lengths.
-                // maximum_point stays 0 when nothing beats svertka[shift_right].
+                // margin on the right, with border_2 one less for odd signal lengths, and ends at
+                // the last convolution value. maximum_point stays shift_right when nothing beats
+                // svertka[shift_right].
                 double maximum_svertka = svertka[shift_right];// пишется дефолтовый выбор (точка свертки в шаге от левого края)
-                for (int i = shift_right; i <= svertka.Count - border_2; i++)
+                for (int i = shift_right; i <= svertka.Count - border_2 && i < svertka.Count; i++)
                 {
                     if (maximum_svertka < svertka[i])
                     {

@@ -112,6 +112,8 @@ namespace Big_and_useful_program_Windows_6
                         
                         answer = "Программа успешно выполнена.";
                         if (no_problems_succeeded == false) answer = "Возникли ошибки. См. лог.";
+                        Servis.Log_print(log);
+                        MessageBox.Show(answer);
                     }
                     #endregion
                 }
@@ -331,7 +333,7 @@ namespace Big_and_useful_program_Windows_6
 
                         if ((general_bands == null) || (general_bands.Count == 0))
                         {
-                            source_is_cutted_from_general_band_set = true;
+                            source_is_cutted_from_general_band_set = false;
                             there_are_problems_in_general_band_set = true;
                             log.Add("Не указано, из каких полос нужно вырезать источник (коллекция неинициализирована или пуста).");
                         }
@@ -544,7 +546,7 @@ namespace Big_and_useful_program_Windows_6
             // With no bands, none of the readonly or per-band fields are set.
             if ((general_bands == null) || (general_bands.Count == 0))
             {
-                source_is_cutted_from_general_band_set = true;
+                source_is_cutted_from_general_band_set = false;
                 there_are_problems_in_general_band_set = true;
                 log.Add("Не указано, из каких полос нужно вырезать источник (коллекция неинициализирована или пуста).");
             }
@@ -656,6 +658,9 @@ namespace Big_and_useful_program_Windows_6
                                 return;
                             }
                             declination_sec = band.ideal_declination;
+                            // The declination and the source length are those of band 1 too.
+                            delta_current_year_sec = declination_sec;
+                            purely_source_lenght_point = (int)Math.Round((lenght_source_coefficient_sec / (sec_in_one_point * Math.Cos(delta_current_year_sec * Math.PI / 648000))));
                         }
 
 

@@ -154,7 +154,7 @@ namespace Big_and_useful_program_Windows_6
                     left_zero_number = ((int)((15) / (sec_in_one_point)) + 1);
                     log.Add("Номер левого нуля исправлен на " + left_zero_number + ", что является минимальным допустимым значением.");
                 }
-                if (right_zero_number != null && right_zero_number >= input_array.Length + (15 / (sec_in_one_point)))
+                if (right_zero_number != null && right_zero_number >= input_array.Length - (15 / (sec_in_one_point)))
                 {
                     there_are_problems_in_general_band_set = true;
                     log.Add("Констуктору передан номер правого нуля, равный " + right_zero_number + ",");
@@ -256,7 +256,7 @@ namespace Big_and_useful_program_Windows_6
                         log.Add("Что при длине массива в " + input_array.Length + " точек слишком много");
                         return;
                     }
-                    if (right_zero_number >= input_array.Length + (15 / (sec_in_one_point)))
+                    if (right_zero_number >= input_array.Length - (15 / (sec_in_one_point)))
                     {
                         there_are_problems_in_general_band_set = true;
                         log.Add("По номеру левого нуля " + left_zero_number + " и длине источника в " + purely_source_lenght_point + " точек вычислен номер правого нуля, равный " + right_zero_number + ",");
@@ -401,10 +401,9 @@ namespace Big_and_useful_program_Windows_6
                             return;
                         }
                         // Here the window constants are in averaged 1 s blocks rather than points:
-                        // 60 blocks is 2 × 30 s. The size stays purely_source_lenght_point,
-                        // counted in original points.
+                        // 60 blocks is 2 × 30 s, and the size is the source length in blocks.
                         half_lenght_of_svertka_function_points = (int)(2 * Math.Round(30.0));
-                        size_of_svertka_function_points = (int)(Math.Round(purely_source_lenght_point * 1.0));
+                        size_of_svertka_function_points = (int)(Math.Round(purely_source_lenght_point / Math.Round(1 / sec_in_one_point)));
                     }
                     if (svertka_regime == Svertka_regime.scintillations)
                     {
@@ -448,10 +447,10 @@ namespace Big_and_useful_program_Windows_6
 
 
                 int reserve_is_for_cutting_at_right_side = 0;
-                // Zeros are rebuilt around the refined culmination only when the caller gave
-                // neither zero. Given zeros are kept even if the convolution moves the
-                // culmination.
-                if (svertka_regime != Svertka_regime.none && left_zero_number_in == null && right_zero_number_in == null)
+                // Zeros are built around the refined (or, without convolution, the given)
+                // culmination only when the caller gave neither zero. Given zeros are kept even
+                // if the convolution moves the culmination.
+                if ((svertka_regime != Svertka_regime.none || left_zero_number == null) && left_zero_number_in == null && right_zero_number_in == null)
                 {
                     // Half-length uses integer division, so for an odd length the span is one
                     // point shorter than purely_source_lenght_point.
@@ -490,7 +489,7 @@ namespace Big_and_useful_program_Windows_6
                         log.Add("Номер левого нуля исправлен на " + left_zero_number + ", что является минимальным допустимым значением.");
                     }
 
-                    if (right_zero_number >= input_array.Length + (15 / (sec_in_one_point)))
+                    if (right_zero_number >= input_array.Length - (15 / (sec_in_one_point)))
                     {
                         there_are_problems_in_general_band_set = true;
                         log.Add("После уточнения сверткой момент кульминации оказался равен " + culmination_moment_number_in_full_record);

@@ -106,11 +106,12 @@ namespace Big_and_useful_program_Windows_6
                 }
 
                 // The zeros are averaged over a fixed 30 seconds and the culmination over the
-                // cut-out reserve length, both turned into point counts by truncation. For
-                // example, 0.1 s per point gives 300 points at each zero. If sec_in_one_point
-                // exceeds the interval, the count becomes 0.
-                int averaging_interval_zeros = (int)(30 / sec_in_one_point); // интервал усреднения нолей
-                int averaging_interval_culmination = (int)(lenght_reserve_for_final_cutting_sec / sec_in_one_point); // интервал усреднения максимума
+                // cut-out reserve length, both turned into even point counts by truncation, as
+                // many as the loops read and divide by. For example, 0.1 s per point gives 300
+                // points at each zero. If sec_in_one_point exceeds the interval, the count
+                // becomes 0.
+                int averaging_interval_zeros = (int)(30 / sec_in_one_point) / 2 * 2; // интервал усреднения нолей
+                int averaging_interval_culmination = (int)(lenght_reserve_for_final_cutting_sec / sec_in_one_point) / 2 * 2; // интервал усреднения максимума
 
                 // The window is [centre - n/2, centre + n/2), so a start below 0 would read before
                 // the array. Each failure stores false in the cache, so the same cut-out is not
@@ -146,9 +147,6 @@ namespace Big_and_useful_program_Windows_6
 
                 // вычисляем значение в максиимуме
                 double average_signal_in_culmination = 0;
-                // With an odd n the loop covers only 2*(n/2) = n-1 points but divides by n. For
-                // example, n = 5 gives 4 points divided by 5, so the mean is slightly biased
-                // toward zero.
                 for (int i = culmination - averaging_interval_culmination / 2; i < culmination + averaging_interval_culmination / 2; i++)
                 { average_signal_in_culmination += initial_signal[i]; }
                 average_signal_in_culmination /= averaging_interval_culmination;

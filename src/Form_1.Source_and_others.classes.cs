@@ -661,9 +661,15 @@ namespace Big_and_useful_program_Windows_6
                     int cutting_lenght_for_source_and_signal_svertka2 = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * this.sec_in_one_point));
                     if (svertka_regime == Svertka_regime.initial_signal)
                         {
-                        // In this constructor the result of Averaging is not checked. If it fails,
-                        // the call to Svertka below receives its output as it is.
                         five_seconds_beam = Data_processing.Averaging(three_seconds_beam, (int)Math.Round(1 / this.sec_in_one_point), out cutting_from_beam_is_correct, out error_report);
+                        if (!cutting_from_beam_is_correct)
+                            {
+                            this.source_is_cutted_from_general_band_set = false;
+                            this.there_are_problems_in_general_band_set = true;
+                            this.log.Add("При попытке усреднить сигнал перед сверткой произошла ошибка: ");
+                            this.log.Add(error_report);
+                            return;
+                            }
                         cutting_delta_for_median_filter = (int)(2 * Math.Round(30d));
                         cutting_lenght_for_source_and_signal_svertka2 = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * 1));
                         }
@@ -774,9 +780,7 @@ namespace Big_and_useful_program_Windows_6
 
                     if (!cutting_from_beam_is_correct)
                         {
-                        // A failure here sets the problem flag of the additional band set, not the
-                        // general one.
-                        this.there_are_problems_in_add_band_set = true;
+                        this.there_are_problems_in_general_band_set = true;
                         this.log.Add("При попытке пересчитать координаты источника на 1950 г. для формирования имени В1950 произошла ошибка:");
                         this.log.Add(error_report);
                         }

@@ -136,7 +136,7 @@ namespace Big_and_useful_program_Windows_6
       #region Расчет названия источника по 1950
       double a_from_observation_sec_precessed_to_1950 = a_from_observation_sec, d_from_observation_sec_precessed_to_1950 = d_from_observation_sec;
       // Precession runs only when the working epoch is not 1950. If it fails, the failure is
-      // logged under the additional-band flag and the name is still built from the values the call
+      // logged under the general-band flag and the name is still built from the values the call
       // returned.
       if (Settings.coordinate_year != 1950)
       {
@@ -146,9 +146,7 @@ namespace Big_and_useful_program_Windows_6
           out precess_is_correct, out mistake_information);
         if (!precess_is_correct)
         {
-          // This sets the additional-band flag, not the general one, so a precession failure does
-          // not mark the general band as problematic.
-          this.there_are_problems_in_add_band_set = true;
+          this.there_are_problems_in_general_band_set = true;
           this.log.Add("При попытке пересчитать координаты источника на 1950 г. для формирования имени В1950 произошла ошибка:");
           this.log.Add(mistake_information);
         }
@@ -212,7 +210,7 @@ namespace Big_and_useful_program_Windows_6
         return;
       }
       this.a_from_observation_sec = scintillating_source_for_catalogue.A_from_observation_sec;
-      this.d_from_catalogues_sec = scintillating_source_for_catalogue.D_from_observation_sec;
+      this.d_from_observation_sec = scintillating_source_for_catalogue.D_from_observation_sec;
       this.general_beam_number_BSA2 = scintillating_source_for_catalogue.Beam_number;
       this.name_B1950 = scintillating_source_for_catalogue.Name_B1950;
       this.culmination_moment_number_in_full_record = scintillating_source_for_catalogue.Culmination_point_in_initial_record;

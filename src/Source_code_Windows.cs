@@ -80,7 +80,11 @@ namespace Big_and_useful_program_Windows_6
          else if (Scint_index_from_power_spectrum_in_picture_radioButton.Checked == true) scint_index_in_picture = Scintillating_source.DrawPicture.Scint_index_in_picture.from_power_spectrum;
 
          
-         Bitmap bitmap= DrawPicture.Draw_Source_Picture(picture_height_regime, general_or_add_band_set, name, Marking_checkBox.Checked, Spectr_drowing_checkBox.Checked, Break_freaquency_drowing_checkBox.Checked, Marking_spectrum_fragment_checkBox.Checked, way_to_theoretical_spectr_file, multiplicator_for_theoretical_spectrum, source.observation_datetime_msk, source, interval_for_averaging_in_sec, scint_index_in_picture, out there_are_problems, out log);
+         Bitmap bitmap= DrawPicture.Draw_Source_Picture(picture_height_regime, general_or_add_band_set, name, Marking_checkBox.Checked, Spectr_drowing_checkBox.Checked, Break_freaquency_drowing_checkBox.Checked, Marking_spectrum_fragment_checkBox.Checked, way_to_theoretical_spectr_file, multiplicator_for_theoretical_spectrum, source.observation_datetime_msk, source, interval_for_averaging_in_sec, scint_index_in_picture, out bool there_are_problems_in_drowing, out List<string> drowing_log);
+
+         // Problems found before the drawing (such as an unknown multiplicator) are kept.
+         if (there_are_problems_in_drowing == true) there_are_problems = true;
+         log.AddRange(drowing_log);
 
          if (there_are_problems == true)
           { log.Insert(0, "При рисовании источника " + name + " за " + source.observation_datetime_msk.ToLongDateString() + " произошла ошибка: "); }
@@ -89,6 +93,7 @@ namespace Big_and_useful_program_Windows_6
          // written through a file stream, which takes the backslash path as the file calls do.
          File.Delete(way);
          using (FileStream picture_file = File.Create(way)) bitmap.Save(picture_file, ImageFormat.Jpeg);
+         bitmap.Dispose();
        }
 
 ///////////////////////// КОНЕЦ РИСОВАНИЯ ИСТОЧНИКА
@@ -117,6 +122,7 @@ namespace Big_and_useful_program_Windows_6
           string way_to_picture = way_to_directory + "\\" + source_name + ".jpg";
           File.Delete(way_to_picture);
           using (FileStream picture_file = File.Create(way_to_picture)) bitmap.Save(picture_file, ImageFormat.Jpeg);
+          bitmap.Dispose();
         }
 
 //////////////////////////////////// КОНЕЦ РИСОВАНИЯ ВСПОМОГАТЕЛЬНОЙ СТУПЕНЬКИ ИЗ ФАЙЛА ЦЕЛОЙ ЗАПИСИ
@@ -142,6 +148,7 @@ namespace Big_and_useful_program_Windows_6
           string way_to_picture = way_to_directory + "\\" + source_name2 + ".jpg";
           File.Delete(way_to_picture);
           using (FileStream picture_file = File.Create(way_to_picture)) bitmap.Save(picture_file, ImageFormat.Jpeg);
+          bitmap.Dispose();
         }
 
 //////////////////////////////////// КОНЕЦ РИСОВАНИЯ КАЛИБРОВОЧНОГО ИСТОЧНИКА

@@ -26,7 +26,7 @@ namespace Big_and_useful_program_Windows_6.Tests
             using (Message_boxes boxes = new Message_boxes())
             {
                 Current_hour.Debug();
-                Assert.Empty(boxes.Texts);
+                Assert.Equal(new[] { "Программа успешно выполнена." }, boxes.Texts);
             }
 
             // the source drawn at the fixed point and the one step found; the red curve of the

@@ -196,8 +196,10 @@ namespace Big_and_useful_program_Windows_6.Tests
             // No convolution: the culmination is the given point.
             Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = 2;
 
+            string source_line;
+            string[] log;
             using (Message_boxes boxes = new Message_boxes())
-            using (Dialog_user(new[] { "1500", "4500", "3000", "" }))
+            using (Dialog_user(new[] { "1500", "4500", "3000", "" }, new[] { "", "", "3000", "" }, new[] { "", "", "", "3000" }))
             {
                 // Nothing chosen is told before the dialog opens.
                 Settings.way_to_initial_file_mass = null;
@@ -205,16 +207,28 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Assert.Equal(new[] { "Перед нажатием кнопки 'Начать работу' выберите файлы наблюдений на вкладке 'Вырезание источника'." }, boxes.Texts);
                 Settings.way_to_initial_file_mass = new[] { array_file };
                 Form_access.Click(form, "Start_button");
+                Assert.Equal(1500, Settings.manual_left_zero_number);
+                Assert.Null(Settings.manual_source_lenght_point);
+                source_line = Start_cutting_tests.Source_lines(result).Single();
+                log = File.ReadAllLines(Path.Combine(result, "log.txt"));
+
+                // The centre alone: the zeros lie about it, half the source length (the record
+                // less 30 s) on each side, kept 15 s from the ends.
+                Form_access.Click(form, "Start_button");
+                Assert.InRange(Start_cutting_tests.Flux_in(Start_cutting_tests.Source_lines(result).Single()), 40, 50);
+
+                // The length alone (300 s), with the convolution of the signal averaged over 1 s:
+                // the window is the source length in those seconds.
+                Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = 1;
+                Form_access.Click(form, "Start_button");
+                Assert.InRange(Start_cutting_tests.Flux_in(Start_cutting_tests.Source_lines(result).Single()), 40, 50);
             }
             form.Close();
 
-            Assert.Equal(1500, Settings.manual_left_zero_number);
-            Assert.Null(Settings.manual_source_lenght_point);
-            string source_line = Start_cutting_tests.Source_lines(result).Single();
             Assert.StartsWith("source_array1 ", source_line);
             Assert.Contains("gen", source_line);
             Assert.DoesNotContain("error", source_line);
-            Assert.Contains("Значение изменено на 1024 точек.", File.ReadAllLines(Path.Combine(result, "log.txt")));
+            Assert.Contains("Значение изменено на 1024 точек.", log);
         }
     }
 }

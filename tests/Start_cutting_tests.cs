@@ -115,6 +115,14 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Form_access.Check(form, "Picture_height_from_signal_radioButton", true);
                 Form_access.Click(form, "Start_button");
                 Assert.True(boxes.Texts.SequenceEqual(new[] { "Программа успешно выполнена" }), string.Join("\n", boxes.Texts) + "\n" + File.ReadAllText(Path.Combine(result, "log.txt")));
+
+                // The optimal theoretical spectrum without the size counted: its multiplicator is
+                // unknown, which the picture's problems tell.
+                boxes.Texts.Clear();
+                Form_access.Check(form, "Optimal_theoretical_spectr_radioButton", true);
+                Form_access.Click(form, "Start_button");
+                Assert.Equal(new[] { "Программа выполнена, но с некоторыми данными возникли проблемы. Для более подробной информации смотрите лог." }, boxes.Texts);
+                Assert.Contains("Неизвестен множитель, на который надо умножить поточечно теоретический спектр,", File.ReadAllLines(Path.Combine(result, "log.txt")));
             }
 
             string source_line = Assert.Single(Source_lines(result));

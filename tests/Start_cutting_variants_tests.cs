@@ -106,6 +106,7 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Form_access.Check(form, "Manual_file_selector_radioButton", true);
                 Form_access.Check(form, "Elongation_checkBox", true);
                 Form_access.Check(form, "Spectr_to_file_checkBox", true);
+                Form_access.Check(form, "Writing_of_source_checkBox", true);
                 Form_access.Type(form, "Spectrum_point_quantity_textBox", "512");
                 Assert.Equal("Программа успешно выполнена\n", Start(form, boxes, result));
                 lines = Start_cutting_tests.Source_lines(result);
@@ -115,6 +116,13 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Form_access.Check(form, "Search_of_source_in_all_files_radioButton", true);
                 Assert.Equal("Программа успешно выполнена\n", Start(form, boxes, result));
                 Assert.Equal(lines, Start_cutting_tests.Source_lines(result));
+
+                // A registrator the table has not: no band of the line is found, and the source
+                // is told as not cut.
+                File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "BAD 3636 3 1 1 1 6" });
+                string run = Start(form, boxes, result);
+                Assert.StartsWith("Не было вырезано ни одного источника.", run);
+                Assert.Contains("Не указано, из каких полос нужно вырезать источник", run);
             }
             Assert.Equal(512, File.ReadAllLines(Path.Combine(result, "March_2021", "normal", "CULM___05_03_2021_spectrum.txt")).Length);
             // The bands of a set are summed: 6 bands of the source in beam 1, and 6 of its 0.4 in
@@ -130,6 +138,10 @@ namespace Big_and_useful_program_Windows_6.Tests
             // Every band of the record, the sum band too, carries the source in full.
             Assert.StartsWith("05_03_2021 SUM ", lines[2]);
             Assert.InRange(Start_cutting_tests.Flux_in(lines[2], 1), 45, 51);
+            // The sum band takes the length of the source from band 1's declination, as CULM
+            // does: their cut signals are as long.
+            Assert.Equal(File.ReadAllLines(Path.Combine(result, "March_2021", "normal", "CULM___05_03_2021_signal.txt")).Length,
+                File.ReadAllLines(Path.Combine(result, "March_2021", "normal", "SUM___05_03_2021_signal.txt")).Length);
         }
 
         [Fact]

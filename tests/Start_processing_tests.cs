@@ -217,6 +217,23 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.InRange(runs[0].m_class, 0.17, 0.22);
             Assert.InRange(runs[1].m_class, 0.05, runs[0].m_class - 0.03);
             Assert.InRange(runs[2].m_class, 0.18, 0.22);
+
+            // A signal falling all along: the convolution peaks where the search begins (half
+            // the 20 point search region), and its centre lies half the pattern (10) further on.
+            Assert.Equal(20, Form1.Data_processing.Svertka(Enumerable.Range(0, 200).Select(i => 200.0 - i).ToArray(), 20, 21, out bool convolved, out string mistake));
+            Assert.True(convolved, mistake);
+        }
+
+        [Fact]
+        public void Flux_of_long_data_averages_its_zeros_and_top_over_the_points_it_reads()
+        {
+            // Long data, 0.0124928 s a point: 30 s at a zero is 2401 points. A level of 100 and a
+            // flat source of 50 between points 6000 and 14000; zeros at 4000 and 16000.
+            double[] record = Enumerable.Range(0, 20000).Select(i => Math.Abs(i - 10000) < 4000 ? 150.0 : 100.0).ToArray();
+            Form1.Scintillating_source source = new Form1.Scintillating_source(record, 4000, 16000, 10000, null, null, 0.0124928, Form1.Source.Svertka_regime.none, false);
+            source.Count_flux_ADC_and_sigma(Form1.Source.General_or_add_band_set.general_band_set, out bool counted, out List<string> log);
+            Assert.True(counted, string.Join("\n", log));
+            Assert.Equal(50, source.Flux_ADC_in_general_band_set.Value, 9);
         }
 
         [Fact]
