@@ -329,6 +329,7 @@ namespace Big_and_useful_program_Windows_6
                                     }
                                     if (!current_hour.input_is_correct)
                                     {
+                                        there_are_problems = true;
                                         log.Add("При попытке считать данные наблюдений из файла " + Second_rectangle_workpiece.way_to_file + " произошла ошибка:");
                                         string[] log_1 = current_hour.Log_clone();
                                         foreach (string s in log_1)
@@ -346,6 +347,7 @@ namespace Big_and_useful_program_Windows_6
                                         band.modul_number, band.beam_number, band.band_number, out iis_succesfully_complited, out mistake_message);
                                     if (!iis_succesfully_complited)
                                     {
+                                        there_are_problems = true;
                                         log.Add("При попытке найти в фале " + current_hour.name + "ступеньку с центром в точке " +
                                             Second_rectangle_workpiece.center_point_in_file + " произошла ошибка:");
                                         log.Add(mistake_message);
@@ -353,12 +355,14 @@ namespace Big_and_useful_program_Windows_6
                                     }
                                     if (Rectangle_search_2.Count == 0)
                                     {
+                                        there_are_problems = true;
                                         log.Add("При попытке найти в фале " + current_hour.name + "ступеньку с центром в точке " +
                                             Second_rectangle_workpiece.center_point_in_file + " произошла неизвестная ошибка.");
                                         return;
                                     }
                                     if (Rectangle_search_2.Count > 1)
                                     {
+                                        there_are_problems = true;
                                         log.Add("При попытке найти в фале " + current_hour.name + "ступеньку с центром в точке " +
                                             Second_rectangle_workpiece.center_point_in_file + " произошла ошибка:");
                                         log.Add("Вырезано больше одной ступеньки. Похоже, метод работает неправильно.");
@@ -371,6 +375,7 @@ namespace Big_and_useful_program_Windows_6
                                 rectangle2.Count_rectangle_height_ADC(out iis_succesfully_complited, out method_log);
                                 if (!iis_succesfully_complited)
                                 {
+                                    there_are_problems = true;
                                     mistake_message = "При попытке определить высоту в АЦП ступеньки с центром в точке " +
                                         Second_rectangle_workpiece.center_point_in_file + ", вырезанной из файла " +
                                         Second_rectangle_workpiece.file_name + ", произошла ошибка:";
@@ -411,15 +416,15 @@ namespace Big_and_useful_program_Windows_6
                                 // separate copy is cut from this band alone.
                                 if (general_band_set.Count == 1 && general_band_set[0] == band)
                                 {
-                                    // This call replaces log with its own list. Messages gathered
-                                    // above are lost at this point, and the context line is
-                                    // inserted at the front.
-                                    Count_flux_ADC_and_sigma(General_or_add_band_set.general_band_set, out iis_succesfully_complited, out log);
+                                    // The messages of this call follow those gathered above,
+                                    // after the context line.
+                                    Count_flux_ADC_and_sigma(General_or_add_band_set.general_band_set, out iis_succesfully_complited, out method_log);
                                     if (!iis_succesfully_complited)
                                     {
                                         there_are_problems = true;
 
-                                        log.Insert(0, $"При попытке определить высоту источника в АЦП произошла ошибка:");
+                                        log.Add($"При попытке определить высоту источника в АЦП произошла ошибка:");
+                                        log.AddRange(method_log);
                                         // Both the ADC and kelvin slots are marked failed, so a
                                         // later call returns early through the check near the top.
                                         flux_ADC_per_band_is_failed(index_of_rectangle_band_in_General_BSA_band_max_count);
@@ -459,16 +464,17 @@ namespace Big_and_useful_program_Windows_6
                                         flux_KELVIN_per_band_is_failed(index_of_rectangle_band_in_General_BSA_band_max_count);
                                         return;
                                     }
-                                    // This also replaces log. The three context lines are inserted
-                                    // at indexes 0 to 2, ahead of the method's own messages.
+                                    // The three context lines come ahead of the method's own
+                                    // messages, after those gathered above.
                                     cutted_source.Count_flux_ADC_and_sigma(General_or_add_band_set.general_band_set,
-                                        out iis_succesfully_complited, out log);
+                                        out iis_succesfully_complited, out method_log);
                                     if (!iis_succesfully_complited)
                                     {
                                         there_are_problems = true;
-                                        log.Insert(0, $"При попытке вычислить поток источника в АЦП в полосе со следующими параметрами: ");
-                                        log.Insert(1, band.inscription);
-                                        log.Insert(2, "произошла ошибка:");
+                                        log.Add($"При попытке вычислить поток источника в АЦП в полосе со следующими параметрами: ");
+                                        log.Add(band.inscription);
+                                        log.Add("произошла ошибка:");
+                                        log.AddRange(method_log);
                                         flux_ADC_per_band_is_failed(index_of_rectangle_band_in_General_BSA_band_max_count);
                                         flux_KELVIN_per_band_is_failed(index_of_rectangle_band_in_General_BSA_band_max_count);
                                         return;

@@ -560,8 +560,13 @@ namespace Big_and_useful_program_Windows_6
             if (general_or_add_band_set == General_or_add_band_set.general_band_set)
             {
                 // Any earlier attempt, whether it succeeded or failed, ends the call here without
-                // recomputing. completed stays true and the log stays empty.
-                if (partial_scint_index_in_general_band_set_is_sucessfully_counted != null) return;
+                // recomputing. An earlier failure is reported again, as in the classic index.
+                if (partial_scint_index_in_general_band_set_is_sucessfully_counted != null)
+                {
+                    completed = (bool)partial_scint_index_in_general_band_set_is_sucessfully_counted;
+                    if (!completed) log.Add("Попытка вычисления уже предпринималась ранее и закончилась неудачей.");
+                    return;
+                }
                 if (!source_is_cutted_from_general_band_set)
                 {
                     log.Add("Источник не вырезан из основного луча");
@@ -583,7 +588,12 @@ namespace Big_and_useful_program_Windows_6
             }
             else
             {
-                if (partial_scint_index_in_add_band_set_is_sucessfully_counted != null) return;
+                if (partial_scint_index_in_add_band_set_is_sucessfully_counted != null)
+                {
+                    completed = (bool)partial_scint_index_in_add_band_set_is_sucessfully_counted;
+                    if (!completed) log.Add("Попытка вычисления уже предпринималась ранее и закончилась неудачей.");
+                    return;
+                }
                 if (!source_is_cutted_from_add_band_set)
                 {
                     log.Add("Источник не вырезан из дополнительного луча");
@@ -852,9 +862,8 @@ namespace Big_and_useful_program_Windows_6
                     variance = variance / (2 * delta_j_int_count_interval_bunsho);
                     skewnessness_sum = skewnessness_sum / (2 * delta_j_int_count_interval_bunsho);
 
-                    // The third moment is normalised by a power of the variance, taken from
-                    // interval_for_rectancle_average_sec.
-                    skewnessness = skewnessness_sum / Math.Pow(variance, interval_for_rectancle_average_sec);
+                    // The third moment is normalised by the variance to the power 1.5.
+                    skewnessness = skewnessness_sum / Math.Pow(variance, 1.5);
                     if (general_or_add_band_set == General_or_add_band_set.general_band_set) asymmetry_coefficient_in_general_band_set = skewnessness; else asymmetry_coefficient_in_add_band_set = skewnessness;
 
 

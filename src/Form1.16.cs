@@ -120,10 +120,10 @@ namespace Big_and_useful_program_Windows_6
                             // culmination_number minus half the fragment length minus one.
                             double[] signal_fragment = new double[lenght_of_signal_fragment_for_power_spectrum_count_point];
 
-                            // This guard rejects starts that would be negative. For a fragment of
-                            // 1000 points the culmination must be at index 499 or later, which
-                            // gives a copy start of 0 or more.
-                            if (culmination_number < signal_fragment.Length / 2 - 1)
+                            // This guard rejects fragments that would reach past either end of
+                            // the signal. For a fragment of 1000 points the culmination must be
+                            // at index 501 or later, which gives a copy start of 0 or more.
+                            if (culmination_number < signal_fragment.Length / 2 + 1 || culmination_number + signal_fragment.Length / 2 - 1 > dirty_signal.Length)
                             {
                                 input_is_correct = false;
                                 mistake_information = "В качестве сигнала источника передан массив длиной " + dirty_signal.Length
@@ -180,15 +180,16 @@ namespace Big_and_useful_program_Windows_6
                             complex_array_real = null;
 
 
-                            // Moving_averaging and Averaging share the same out parameters, so
-                            // only the second call's status is checked. A failure in the first
-                            // call is overwritten.
+                            // Moving_averaging and Averaging share the same out parameters. A
+                            // failure in the first call skips the second, so the check below
+                            // reports it.
                             double[] smoothed_power_spectrum = Data_processing.Moving_averaging(
                                 complex_array_short, moving_averaging_power_spectrum_point_quantity, out input_is_correct, out mistake_information);
                             
                             complex_array_short = null;
 
-                            double[] power_spectrum = Data_processing.Averaging(smoothed_power_spectrum,
+                            double[] power_spectrum = null;
+                            if (input_is_correct) power_spectrum = Data_processing.Averaging(smoothed_power_spectrum,
                                 point_quantity_for_averaging_power_spectrum, out input_is_correct, out mistake_information);
 
                             if (!input_is_correct)
@@ -676,22 +677,20 @@ namespace Big_and_useful_program_Windows_6
                 {
                     completed = scint_index_from_spectrum_in_general_band_set_is_sucessfully_counted.Value;
                     if (!completed)
-                        log.Add("Попытка вычисления уже предпринималась ранее и закончилась неудачей.");
+                        local_log.Add("Попытка вычисления уже предпринималась ранее и закончилась неудачей.");
                 }
                 else if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set && scint_index_from_spectrum_in_add_band_set_is_sucessfully_counted != null)
                 {
                     completed = scint_index_from_spectrum_in_add_band_set_is_sucessfully_counted.Value;
                     if (!completed)
-                        log.Add("Попытка вычисления уже предпринималась ранее и закончилась неудачей.");
+                        local_log.Add("Попытка вычисления уже предпринималась ранее и закончилась неудачей.");
                 }
                 else
                 {
-                    // Count_flux_ADC_and_sigma writes into the class log field, not local_log, so
-                    // its messages and the cached-failure message go to that field.
-                    Count_flux_ADC_and_sigma(general_or_add_band_set, out completed, out log);
+                    Count_flux_ADC_and_sigma(general_or_add_band_set, out completed, out local_log);
                     if (!completed)
                     {
-                        log.Insert(0, "Индекс мерцаний не может быть вычислен, т.к. произошла ошибка в вычислении его потока в АЦП.");
+                        local_log.Insert(0, "Индекс мерцаний не может быть вычислен, т.к. произошла ошибка в вычислении его потока в АЦП.");
                         if (general_or_add_band_set == Source.General_or_add_band_set.general_band_set)
                             scint_index_from_spectrum_in_general_band_set_is_sucessfully_counted = false;
                         else

@@ -80,6 +80,7 @@ namespace Big_and_useful_program_Windows_6 {
           // The file name is Name_DD_MM_YYYY, so rerunning the same day overwrites that source's
           // earlier picture.
           using (System.IO.FileStream picture_file = new System.IO.FileStream(pictures_directory + Src.Name_B1950 + "_" + Day.Day.ToString("d2") + "_" + Day.Month.ToString("d2") + "_" + Day.Year + ".JPG", System.IO.FileMode.Create)) b.Save(picture_file, System.Drawing.Imaging.ImageFormat.Jpeg);
+          g.Dispose(); p.Dispose(); New_font.Dispose(); small_font.Dispose(); b.Dispose();
         }
         System.IO.StreamWriter Catalog_file = new System.IO.StreamWriter("catalogue.txt");
         Catalog_file.WriteLine("Каталог мерцающих источников, составленный по данным от " + Day.Day.ToString("d2") + " " + Day.Month.ToString("d2") + " "

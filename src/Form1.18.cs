@@ -344,7 +344,7 @@ namespace Big_and_useful_program_Windows_6
                         {
                             kind_of_index = "по частичным фрагментам";
                             source.Count_scint_index_from_partial_fragment(general_or_add_band_set, out completed, out method_log);
-                            // An earlier failed attempt returns completed as true, so the flag decides.
+                            // The flag is true only when the index was counted.
                             completed = completed && (general ? source.partial_scint_index_in_general_band_set_is_sucessfully_counted : source.partial_scint_index_in_add_band_set_is_sucessfully_counted) == true;
                             scint_index = general ? source.scint_index_from_partial_fragment_in_general_band_set : source.scint_index_from_partial_fragment_in_add_band_set;
                         }
@@ -641,7 +641,7 @@ namespace Big_and_useful_program_Windows_6
                 // This block compares the chosen record with the first record of the next group,
                 // or the last record of the previous group, and switches to whichever is nearer.
                 // The range checks keep j+1 and j-1 inside All_corrections.
-                if (current_degrees + 1 - d_current_year_sec < step_d_sec && current_degrees < max_degree_quantity && All_corrections[j + 1].Length != 0)
+                if ((current_degrees + 1) * 3600 - d_current_year_sec < step_d_sec && current_degrees < max_degree_quantity && All_corrections[j + 1].Length != 0)
                 {
                     double diff3 = Math.Abs(All_corrections[j][k].declination_current_yer_sec - d_current_year_sec);
                     double diff4 = Math.Abs(All_corrections[j + 1][0].declination_current_yer_sec - d_current_year_sec);
@@ -653,7 +653,7 @@ namespace Big_and_useful_program_Windows_6
                 }
 
                 else
-                    if (d_current_year_sec - current_degrees < step_d_sec && current_degrees > min_degree_quantity && All_corrections[j - 1].Length != 0)
+                    if (d_current_year_sec - current_degrees * 3600 < step_d_sec && current_degrees > min_degree_quantity && All_corrections[j - 1].Length != 0)
                     {
                         double diff3 = Math.Abs(All_corrections[j][k].declination_current_yer_sec - d_current_year_sec);
                         double diff4 = Math.Abs(All_corrections[j - 1][All_corrections[j - 1].Length - 1].declination_current_yer_sec - d_current_year_sec);
@@ -718,6 +718,7 @@ namespace Big_and_useful_program_Windows_6
                 if (!input_is_correct)
                 {
                     mistake_information = "Ошибка чтения поправок: " + mistake_information;
+                    result_file.Close();
                     return;
                 }
                 foreach (var e in d)

@@ -243,8 +243,8 @@ namespace Big_and_useful_program_Windows_6
                         #region
                         else
                         {
-                            // A non-positive zone is logged, but this check does not end the run.
-                            // The upper-bound check and the later ones still follow.
+                            // A non-positive zone is logged here and ends the run below, where
+                            // only a positive zone goes on to the later checks.
                             if (zone_number <= 0)
                             {
                                 this.source_is_sucesfully_formed = false;
@@ -269,7 +269,7 @@ namespace Big_and_useful_program_Windows_6
                                 log.Add("Попытка обратиться к зоне номер " + zone_number);
                                 log.Add("При заданной длине зоны " + max_acceptable_source_lenght_exceeding_sec.ToString("f2") + " мин. с перекрытием на " + 5d.ToString("f2") + " мин и реальной длине записи " + (current_day.Real_point_quantity_in_file * Hz_for_spectrum_moving_averaging / 3600).ToString("f2") + "ч. количество зон составляет " + zone_count_in_record);
                             }
-                            else
+                            else if (zone_number > 0)
                             {
                                 // Negative points are rejected. Zero is allowed.
                                 if (culmination_point_in_R < 0)

@@ -83,6 +83,14 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.True(there_are_problems);
             Assert.Contains(log, line => line.Contains("не вырезан"));
             Assert.Equal(1300, picture.Width);
+
+            // Its index by partial fragments fails, and asked again it still fails.
+            for (int call = 1; call <= 2; call++)
+            {
+                source.Count_scint_index_from_partial_fragment(Form1.Source.General_or_add_band_set.general_band_set, out bool counted, out List<string> index_log);
+                Assert.False(counted, "call " + call);
+                Assert.NotEmpty(index_log);
+            }
         }
 
         [Fact]

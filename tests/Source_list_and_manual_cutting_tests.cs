@@ -216,5 +216,38 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.DoesNotContain("error", source_line);
             Assert.Contains("Значение изменено на 1024 точек.", File.ReadAllLines(Path.Combine(result, "log.txt")));
         }
+
+        [Fact]
+        public void Ready_array_whose_centre_leaves_no_room_for_the_spectrum_fragment_gives_error_in_its_break_frequency()
+        {
+            string folder = Working_folder.Create("");
+            string result = Path.Combine(folder, "result");
+            Records.Write_RK16_beam_declinations(folder);
+            Form1 form = Form_access.Shown_form_for_RK16(result);
+            Form_access.Check(form, "Cutting_and_processing_sourse_radioButton", true);
+            Form_access.Check(form, "cutting_from_ready_array_radioButton", true);
+            Form_access.Check(form, "Search_of_source_in_all_files_radioButton", true);
+            Form_access.Check(form, "median_filter_checkBox", false);
+            Form_access.Only_processing_option(form, "Break_frequency_checkBox");
+            Form_access.Control<ListBox>(form, "Svertka_regime_listBox").SelectedIndex = 2;
+
+            // The spectrum takes 2048 points about the centre of the cut. A centre at point 1023
+            // of a 6000-point array (cut from its start) leaves 1023 points before it; a centre at
+            // 1300 of a 2000-point array leaves 700 after it.
+            using (Message_boxes boxes = new Message_boxes())
+            using (Dialog_user(new[] { "400", "2000", "1023", "" }, new[] { "400", "1900", "1300", "" }))
+                foreach (int length in new[] { 6000, 2000 })
+                {
+                    string array_file = Path.Combine(folder, "array" + length + ".txt");
+                    File.WriteAllLines(array_file, Power_spectrum_tests.Synthetic_record(length, 0.7, 1).Select(value => value.ToString("F3", CultureInfo.InvariantCulture)));
+                    Settings.way_to_initial_file_mass = new[] { array_file };
+                    boxes.Texts.Clear();
+                    Form_access.Click(form, "Start_button");
+                    Assert.Equal(new[] { "Программа выполнена, но с некоторыми данными возникли проблемы. Для более подробной информации смотрите лог." }, boxes.Texts);
+                    Assert.StartsWith("source_array" + length + " ", File.ReadAllLines(Path.Combine(result, "error_file.txt")).Last());
+                    Assert.Contains(File.ReadAllLines(Path.Combine(result, "log.txt")), line => line.EndsWith("Центр не может находиться так близко к краю записи. Вероятно, источник вырезан неправильно"));
+                }
+            form.Close();
+        }
     }
 }

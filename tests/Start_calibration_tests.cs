@@ -100,6 +100,17 @@ namespace Big_and_useful_program_Windows_6.Tests
                 Form_access.Check(form, "Rectangle_drowing_checkBox", false);
             });
             Assert.Equal(report, File.ReadAllLines(way));
+
+            // Hour 18 has no step at 3093, so no band is calibrated by the two steps, and the run
+            // says so.
+            File.WriteAllLines(Path.Combine(folder, "Rectangles.txt"), new[] { "13,18:3093" });
+            Assert.Equal(new[] { "Программа выполнена, но с некоторыми данными возникли проблемы. Для более подробной информации смотрите лог." }, Start_messages(form =>
+            {
+                Form_access.Check(form, "Calibration_by_rectancle_checkBox", true);
+                Form_access.Check(form, "Calibration_by_sources_checkBox", false);
+                Form_access.Check(form, "Rectangle_by_file_radioButton", true);
+            }));
+            Assert.Contains("Не удалось откалибровать источник в полосе со следующими характеристиками:", File.ReadAllLines(Path.Combine(folder, "result", "log.txt")));
         }
 
         // The effective flux of a source in a band is its catalogue flux times the band's
@@ -152,8 +163,8 @@ namespace Big_and_useful_program_Windows_6.Tests
             }
             Assert.Contains("CALSRC   00 30 00    -05 04 30   35", report);
             Assert.True(File.Exists(Path.Combine(directory, "CALSRC_05_03_2021.jpg")));
-            // The calibration source's file (of the last band) holds its counted flux: 100 high.
-            string[] calibration_source = File.ReadAllLines(Path.Combine(directory, "B0027-052_05_03_2021.txt"));
+            // The calibration source's file of band 6 holds its counted flux: 100 high.
+            string[] calibration_source = File.ReadAllLines(Path.Combine(directory, "B0027-052_05_03_2021_1_1_01_06.txt"));
             Assert.Contains("The general file: 050321_16_N1_00.pnt", calibration_source);
             string flux_line = calibration_source.Single(line => line.StartsWith("So the flux density (ADC): "));
             Assert.InRange(double.Parse(flux_line.Substring("So the flux density (ADC): ".Length), CultureInfo.CurrentCulture), 90, 102);
