@@ -374,10 +374,10 @@ namespace Big_and_useful_program_Windows_6
                     if (match.Success)
                     {
                         string[] separator = { "band", ":" };// разделить выражения типа "band 7: 37.9687533507534" на полосу ("7") и склонение 
-                        // Splitting on "band" and ":" leaves the band number in num[0] and the
-                        // declination in degrees in num[1]. The 3600 below converts degrees to
-                        // arcseconds.
-                        string[] num = str.Split(separator, StringSplitOptions.RemoveEmptyEntries);// получается массив с одним или двуми элементами
+                        // Splitting from the match on "band" and ":" leaves the band number in
+                        // num[0] and the declination in degrees in num[1], whatever stands before
+                        // "band". The 3600 below converts degrees to arcseconds.
+                        string[] num = str.Substring(match.Index).Split(separator, StringSplitOptions.RemoveEmptyEntries);// получается массив с одним или двуми элементами
                         string[] band = num[0].Split(row, StringSplitOptions.RemoveEmptyEntries);// получается массив с одним элементами. Устал придумывать нормальные названия 
                         int band_number = int.Parse(band[0]); // получился номер полосы
                         if (band_number < 1 || band_number > band_quantity_in_one_beam)

@@ -360,6 +360,7 @@ namespace Big_and_useful_program_Windows_6
                                 // registrator, so a range spanning two cannot use it.
                                 if (registrator_number != registrator_number2)
                                 {
+                                    input_is_correct = false;
                                     varname1 = "Ближайшие регистраторы для склонений " +
                                                Form1.Astrometry.Coordinate_for_print(delta_begin_sec);
                                     varname1 += " и " + Form1.Astrometry.Coordinate_for_print(delta_end_sec) +
@@ -479,7 +480,7 @@ namespace Big_and_useful_program_Windows_6
                                         {
                                             input_is_correct = false;
                                             log.Add("Найдена строка");
-                                            log.Add(columns7[j - index_shift1]);
+                                            log.Add(beam_columns[j - index_shift1]);
                                             log.Add($"Луч должен иметь номер от 1 до {8}");
                                             return;
                                         }

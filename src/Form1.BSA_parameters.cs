@@ -199,11 +199,10 @@ namespace Big_and_useful_program_Windows_6
                     {
                         this.delta_end_sec = delta_end_sec_in;
                     }
-                    // Equal ends log a message and return with input_is_correct still true, so the
-                    // caller cannot tell this from success by the flag alone.
+                    // Equal ends are refused.
                     if (this.delta_begin_sec == this.delta_end_sec)
                     {
-                        input_is_correct = true;
+                        input_is_correct = false;
                         log.Add("Начало диапазона склонений не может быть равно его концу.");
                         return;
                     }
@@ -629,7 +628,6 @@ namespace Big_and_useful_program_Windows_6
 
                     List<string> diapason_log;
                     Declination_diapason_and_bands diapason = new Declination_diapason_and_bands(delta_begin_sec, delta_end_sec, instruction, out input_is_correct, out diapason_log);
-                    // Equal ends leave the flag true with only a log line, and no instruction is read then.
                     if (!input_is_correct || diapason.General_band_set_variant == Declination_diapason_and_bands.Band_set_variants.none)
                     {
                         input_is_correct = false;
@@ -728,10 +726,11 @@ namespace Big_and_useful_program_Windows_6
                 mistake_information = "";
 
                 // Splitting on "\\" with RemoveEmptyEntries drops doubled and trailing
-                // backslashes. A leading "\\\\" of a network path is dropped as well.
+                // backslashes. A leading "\\\\" of a network path is put back in front of the
+                // constant part.
                 string[] folders = standart_way.Split(new string[] { "\\" }, StringSplitOptions.RemoveEmptyEntries);
                 int folder_index = 0;
-                string constant_part = "";
+                string constant_part = standart_way.StartsWith("\\\\") ? "\\\\" : "";
                 // Only the leading segments without '*' count as the constant part. It ends with a
                 // backslash, and Subway adds another one when it appends a segment.
                 for (; folder_index < folders.Length; folder_index++)
@@ -755,7 +754,8 @@ namespace Big_and_useful_program_Windows_6
                 List<string> ways = new List<string> { };
                 // Each template segment expands the paths found for the previous segment and keeps
                 // only folders that exist. If a segment matches nothing, every later segment
-                // starts from an empty list and the result is empty.
+                // starts from an empty list and the result is empty. A path without templates
+                // gives its constant part alone.
                 for (; folder_index < folders.Length; folder_index++)
                 {
                     ways = Subway(previous_ways, folders[folder_index]);
@@ -763,7 +763,7 @@ namespace Big_and_useful_program_Windows_6
                     foreach (string way in ways)
                         previous_ways.Add(way);
                 }
-                return ways;
+                return previous_ways;
             }
 
             //путь к папке с записями за дату date: в шаблоне standart_way заполняются *year, *month, *registrator, *dd, *mm

@@ -70,9 +70,9 @@ namespace Big_and_useful_program_Windows_6
         internal static int? manual_source_lenght_point = null;
 
         /// <summary>
-        /// Replaces the value on the first line that matches setting_name. setting_name is used as
-        /// a regular expression, so any regex characters in it take effect, and it can match inside
-        /// other names. If the settings file cannot be read, nothing is written.
+        /// Replaces the value on the first line that begins with setting_name as a whole word, so a
+        /// name does not match inside another name or a value. If the settings file cannot be read,
+        /// nothing is written.
         /// </summary>
         internal static void Setting_change(string setting_name, string new_setting_value)
         {
@@ -82,7 +82,7 @@ namespace Big_and_useful_program_Windows_6
             Servis.Reading_of_files(settings_file_name, out settings_file, out complited, out mistake_information);
             if (!complited) { return; }
             bool match = false;
-            Regex regex = new Regex(setting_name);
+            Regex regex = new Regex("^" + setting_name + @"\b");
             for (int ins = 0; ins < settings_file.Length; ins++)
             {
                 if (regex.IsMatch(settings_file[ins]))
@@ -101,8 +101,8 @@ namespace Big_and_useful_program_Windows_6
             }
             if (!match)
             {
-                // A setting not found is appended with a space as the separator, not a tab.
-                sw.WriteLine(setting_name + " " + new_setting_value);
+                // A setting not found is appended with a tab as the separator.
+                sw.WriteLine(setting_name + "\t" + new_setting_value);
             }
             sw.Close();
         }
@@ -127,9 +127,9 @@ namespace Big_and_useful_program_Windows_6
                 bool param_exists = false; //==true, если параметр будет найден впоследствие
                 string param_name = setting_names_and_values[ins, 0]; //имя параметра, которое будет найдено или присоединено
                 string param_new_value = setting_names_and_values[ins, 1]; //значение параметра, которое будет присоединено в случае невхождения в подготовленный файл и/или изменено в локальном файле
-                // The name is again treated as a regular expression, and only its first matching
-                // line is changed.
-                Regex regex = new Regex(param_name);
+                // The name again matches only at the start of a line as a whole word, and only its
+                // first matching line is changed.
+                Regex regex = new Regex("^" + param_name + @"\b");
                 //Процесс поиска
                 for (int index = 0; index < settings_file.Length; index++)
                 {

@@ -104,6 +104,14 @@ namespace Big_and_useful_program_Windows_6.Tests
             Bands_from_declination(3600, 10 * 3600, 2021, out general, out add, out correct, out log);
             Assert.False(correct);
             Assert.Equal("В файле не найден диапазон, содержащий склонение в 36000 секунд.", log.Last());
+
+            // Beams given by number cannot serve a range whose ends lie by different registrators
+            // (10° by registrator 1, 20° by registrator 2): the file is refused for that reason.
+            declination_diapason_and_bands_array = null;
+            File.WriteAllText(Path.Combine(folder, "declination_and_bands"), "declination: 10 20\ngeneral_band_set\nmodul: 1\nbeam: 1\ngeneral_band_set_sum_as_set: all\n");
+            Bands_from_declination(3600, 15 * 3600, 2021, out general, out add, out correct, out log);
+            Assert.False(correct);
+            Assert.Equal("Ограничьте этот диапазон, а для всех остальных склонений задайте другие способы вырезания.", log.Last());
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -67,6 +69,28 @@ namespace Big_and_useful_program_Windows_6.Tests
             {
                 form.Close();
                 form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void Start_writes_each_choice_on_the_line_of_its_own_key()
+        {
+            // Marking's line comes after that of a key that begins with Marking; no dates yet.
+            string folder = Working_folder.Create("Data_type_groupBox\tRK16\nMarking_spectrum_fragment_checkBox\tno\nMarking\tyes\n");
+            Records.Write_RK16_beam_declinations(folder);
+            using (Form1 form = Form_access.Shown_form())
+            {
+                Settings.way_to_result_directory = folder + "\\result";
+                Form_access.Check(form, "Marking_checkBox", false);
+                Form_access.Type_dates(form, new DateTime(2021, 3, 5), new DateTime(2021, 3, 6));
+                using (new Message_boxes()) Form_access.Click(form, "Start_button");
+            }
+            // The dates are added as key, tab, value.
+            Assert.Contains("first_observation_date\t05\t03\t2021", File.ReadAllLines(Path.Combine(folder, "settings")));
+            using (Form1 again = Form_access.Shown_form())
+            {
+                Assert.False(C<CheckBox>(again, "Marking_checkBox").Checked);
+                Assert.Equal("06", C<TextBox>(again, "end_day_textBox").Text);
             }
         }
 

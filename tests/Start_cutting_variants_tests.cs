@@ -72,6 +72,12 @@ namespace Big_and_useful_program_Windows_6.Tests
                 source_line = Assert.Single(Start_cutting_tests.Source_lines(result));
                 Assert.StartsWith("05_03_2021 B0803+302 ", source_line);
                 Assert.InRange(Start_cutting_tests.Flux_in(source_line), 45, 51);
+
+                // A path template without * parts is the folder of the files itself.
+                Form_access.Check(form, "Standart_way_radioButton", true);
+                Settings.standart_way = folder + "\\RK16";
+                Assert.StartsWith("Программа успешно выполнена\n", Start(form, boxes, result));
+                Assert.StartsWith("05_03_2021 B0803+302 ", Assert.Single(Start_cutting_tests.Source_lines(result)));
             }
             Assert.Equal(0, new FileInfo(Path.Combine(result, "error_file.txt")).Length);
         }
