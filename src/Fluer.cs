@@ -43,9 +43,9 @@ namespace Big_and_useful_program_Windows_6
                     if (fluer_class[0] == 'с' || fluer_class[0] == 'С') { string str = fluer_class.Substring(1); fluer_class = "C" + str; }
                 int day = int.Parse(string_mass[1]);
                 int month = int.Parse(string_mass[2]);
-                // Two-digit years are taken as 20xx, so 15 becomes 2015. Any year below 2000 gets
-                // the shift, so 1999 becomes 3999.
-                int year = int.Parse(string_mass[3]); if (year < 2000) year = year + 2000;
+                // Two-digit years are taken as 20xx, so 15 becomes 2015. A year written in four
+                // digits is kept as it is.
+                int year = int.Parse(string_mass[3]); if (year < 100) year = year + 2000;
                 int hour = int.Parse(string_mass[5]);
                 int min = int.Parse(string_mass[6]);
                 int sec = int.Parse(string_mass[7]);

@@ -228,13 +228,15 @@ namespace Big_and_useful_program_Windows_6
 							char[] data_delimeter = null;
 							string[] data_strings = null;
 
-							// Unknown keys are skipped. A key that repeats overwrites its earlier
-							// value, and every parse failure ends construction.
+							// Unknown keys and lines without a value are skipped. A key that repeats
+							// overwrites its earlier value, and every parse failure ends construction.
 							for (int i = 1; i < title_length; i++)//цикл по строкам заголовка
 							{
 								s = sr.ReadLine();
 								byte_quantity_in_title = byte_quantity_in_title + s.Length + 1;
 								parameters = s.Split(delimeters, StringSplitOptions.RemoveEmptyEntries);
+								if (parameters.Length < 2)
+									continue;
 								switch (parameters[0])
 								{
 									case "fcentral":
@@ -638,6 +640,7 @@ namespace Big_and_useful_program_Windows_6
 							}
 						}
 					}
+					sr.Close();
 				}
 			}
 			#endregion
@@ -697,6 +700,13 @@ namespace Big_and_useful_program_Windows_6
 				{
 					input_is_correct = false;
 					mistake_information = mistake_information + "максимальное допустимое значение индекса равно " + (cadence - 1) + ", т.к. длин записи составляет " + real_lenght_sec + " секунд.";
+					signal = null;
+					return signal;
+				}
+				if (start_index > end_index)
+				{
+					input_is_correct = false;
+					mistake_information = mistake_information + "Начальный индекс не может быть больше конечного.";
 					signal = null;
 					return signal;
 				}
@@ -764,14 +774,9 @@ namespace Big_and_useful_program_Windows_6
 				int cadence = (int)(real_lenght_sec / sec_in_one_point);
 				if ((start_index < 0) || (start_index >= cadence))
 					start_index = 0;
-				// An end index out of range collapses cadence to 1, so end_index becomes 1 and
-				// Signal_clone is asked for a two-point window (or rejects it when start_index is
-				// above 1).
+				// An end index out of range is moved to the last point of the record.
 				if ((end_index <= 0) || (end_index >= cadence))
-				{
-					cadence = 1;
-					end_index = cadence;
-				}
+					end_index = cadence - 1;
 
 				double[] corrected_zoomed_signal=Signal_clone(start_index, end_index, modul_number, beam_number, band_number, out input_is_correct, out mistake_information);
 				if (input_is_correct == false)

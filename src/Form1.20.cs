@@ -114,10 +114,11 @@ namespace Big_and_useful_program_Windows_6
                         }
 
                         // The magnitude is built from absolute parts, and the sign comes from
-                        // whichever part is negative. This keeps a declination like -0 30 00 at
-                        // -0.5 instead of +0.5, since the degrees part alone carries no sign.
+                        // whichever part is negative. The minus of the degrees is read from the
+                        // text, which keeps a declination like -0 30 00 at -0.5 instead of +0.5,
+                        // since -0 parses to a zero that is not below 0.
                         positiveCoordinate = Math.Abs(A) + Math.Abs(B) / 60 + Math.Abs(C) / 3600;
-                        if (A < 0 || B < 0 || C < 0) { positiveCoordinate = -positiveCoordinate; }
+                        if (subStrings[6].StartsWith("-") || B < 0 || C < 0) { positiveCoordinate = -positiveCoordinate; }
 
                         // Year 2000 is used so that 29 February is a valid date. Matching is meant
                         // to use only month and day, but DrawSun and Map_draw compare the whole
@@ -508,11 +509,12 @@ namespace Big_and_useful_program_Windows_6
                                 char[] separators = { '_', '.' };
                                 string[] name_parts = month_file.Name.Split(separators, StringSplitOptions.RemoveEmptyEntries);
                                 // A name like sources_mm_yyyy.txt gives the month and year for the
-                                // chart date. A non-numeric part throws here.
+                                // chart date. A name without them is passed over.
                                 if (name_parts[0] == "sources")
                                 {
                                     sources_file_name = month_file.Name;
-                                    monthNumber = int.Parse(name_parts[1]); yearNumber = int.Parse(name_parts[2]);
+                                    try { monthNumber = int.Parse(name_parts[1]); yearNumber = int.Parse(name_parts[2]); }
+                                    catch { sources_file_name = ""; continue; }
                                     break;
                                 }
                             }
@@ -624,6 +626,7 @@ namespace Big_and_useful_program_Windows_6
                                 there_are_problems = true;
                                 mistakes.Add("В файлах Sun не найдена дата " + date.ToLongDateString());
                                 mistakes.Add("");
+                                graphics.Dispose(); picture.Dispose(); pen.Dispose(); font.Dispose();
                                 continue;
                             }
 
@@ -702,6 +705,7 @@ namespace Big_and_useful_program_Windows_6
                             // One JPEG per day goes into the Dst folder, named after the long
                             // date.
                             using (System.IO.FileStream picture_file = new System.IO.FileStream(dst_directory_path + @"\" + date.ToLongDateString() + "_elong_to_80_degrees.JPG", System.IO.FileMode.Create)) picture.Save(picture_file, ImageFormat.Jpeg);
+                            graphics.Dispose(); picture.Dispose(); pen.Dispose(); font.Dispose();
                         }
                         if (stop)
                         {

@@ -869,9 +869,10 @@ namespace Big_and_useful_program_Windows_6
                 decimal sum_of_other_star_values_decimal = first_star_time_part_decimal + second_star_time_part_decimal + third_star_time_part_decimal + fourth_star_time_part_decimal;
                 double sum_of_other_star_values_double = (double)sum_of_other_star_values_decimal;
 
-                // 9031.8 s is added as a fixed sidereal offset, and the sum is not reduced to one
-                // day before the hours are split off.
+                // 9031.8 s is added as a fixed sidereal offset, and the sum is reduced to one day
+                // before the hours are split off, so that dates before 2000 give no negative parts.
                 double Greenwich_sidereal_time_in_sec = sum_of_other_star_values_double + 9031.8;
+                Greenwich_sidereal_time_in_sec = (Greenwich_sidereal_time_in_sec % 86400 + 86400) % 86400;
 
                 Coordinate_reduction(
                     Greenwich_sidereal_time_in_sec,
@@ -879,7 +880,7 @@ namespace Big_and_useful_program_Windows_6
                     out star_m,
                     out star_s);
                 // DivRem returns the quotient, so hou is set by its out argument to the remainder.
-                // Exactly 24 is left as 24.
+                // After the reduction above hou is already below 24.
                 int hou = (int)h_to_hou;
                 if (hou > 24)
                     Math.DivRem(hou, 24, out hou);
@@ -1074,14 +1075,16 @@ namespace Big_and_useful_program_Windows_6
                 
                 
                 bool ambiguously_perihelion_bool = false;
-                // This call replaces both completed and log, so messages and the status from
-                // earlier checks are lost. Its completed result is not checked before the loop.
+                // This call replaces both completed and log; without solar coordinates no
+                // elongation file is written.
                 Sun_djuring_year sun_djuring_year
                    = new Sun_djuring_year(
                        fi,
                        out completed,
                        out ambiguously_perihelion_bool,
                        out log);
+                if (completed == false)
+                    return;
 
 
                 foreach (Source.Source_workpiece the_source in collection)

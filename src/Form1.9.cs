@@ -133,13 +133,16 @@ namespace Big_and_useful_program_Windows_6
                 start_index = center - (lenght_in_point - 1) / 2;
 
                 // At the left edge the start is clamped to point 1. The fragment keeps its right
-                // half and ends at center + half. For example, center 3 and length 11 give
-                // start_index 1 and length 8, which covers points 1 to 8.
+                // half and ends at center + half, or at the last point of the record when that
+                // lies beyond it. For example, center 3 and length 11 give start_index 1 and
+                // length 8, which covers points 1 to 8.
                 if (start_index <= 0)
                 {
                     source_is_on_the_edge = true;
                     start_index = 1;
                     lenght_in_point = center + (lenght_in_point - 1) / 2;                    
+                    if (lenght_in_point > real_point_quantity_in_file)
+                        lenght_in_point = real_point_quantity_in_file;
                 }
                 else
                 {
@@ -379,7 +382,7 @@ namespace Big_and_useful_program_Windows_6
             internal readonly double real_lenght_sec_minus_declared;
 
             /// <summary>
-            /// Номер регистратора: 0, 1 или 2
+            /// Номер регистратора: 1 или 2
             /// </summary>
             internal readonly int registrator_number;
 
@@ -415,11 +418,11 @@ namespace Big_and_useful_program_Windows_6
 
                 string name = split[split.Length - 1];
 
-                Regex long_new_format = new Regex(@"\d{6}_\d{2}_N[1,2]_00\.pnthr");
+                Regex long_new_format = new Regex(@"\d{6}_\d{2}_N[12]_00\.pnthr");
 
                 Regex long_old_format = new Regex(@"\d{6}_\d{2}_00\.pnthr");
 
-                Regex short_new_format = new Regex(@"\d{6}_\d{2}_N[1,2]_00\.pnt");
+                Regex short_new_format = new Regex(@"\d{6}_\d{2}_N[12]_00\.pnt");
 
                 Regex short_old_format = new Regex(@"\d{6}_\d{2}_00\.pnt");
 
@@ -522,7 +525,7 @@ namespace Big_and_useful_program_Windows_6
             /// Метод создает имя файла по времени окончания наблюдения, номеру регистратора и выбранному формату; в случае некорректности входных данных input_is_correct ложь
             /// </summary>
             /// <param name="observation_end_datetime">Время окончания наблюдения (используются дата и час)</param>
-            /// <param name="registrator_number">Номер регистратора от 0 до 2, нужен только для новых форматов</param>
+            /// <param name="registrator_number">Номер регистратора от 1 до 2, нужен только для новых форматов</param>
             /// <param name="final_type">Формат имени файла</param>
             /// <param name="input_is_correct">Если истина и mistake_information это пустая строка, то все в порядке, иначе возникла проблема</param>
             /// <param name="mistake_information">В случае ложной входной информации, в нем содержится информация, почему имя не создано</param>
@@ -552,11 +555,11 @@ namespace Big_and_useful_program_Windows_6
 
                 registration = "";
 
-                // The registrator part "N0_" to "N2_" is added only for the new formats. For old
+                // The registrator part "N1_" or "N2_" is added only for the new formats. For old
                 // formats, registrator_number is ignored and may be null.
                 if (final_type == File_name_type.long_date_new_format || final_type == File_name_type.short_date_new_format)
                 {
-                    if (registrator_number == null || registrator_number < 0 || registrator_number  > 2)
+                    if (registrator_number == null || registrator_number < 1 || registrator_number  > 2)
                     {
                         input_is_correct = false;
                         mistake_information = "Неверное значение номера регистратора.";
@@ -624,6 +627,12 @@ namespace Big_and_useful_program_Windows_6
                 // "050321_14_N1_00" becomes "050321_14_00".
                 if (pntOrPnthr == true && dayOrDN_finish_of_siye == true)
                     new_way_or_name_without_full_way = new_way_or_name_without_full_way.Substring(0, 9) + "_00";
+
+                // From an old format to a new one, "N1_" is put before "00", as a name without the
+                // registrator part is read as registrator 1. For example, "050321_14_00" becomes
+                // "050321_14_N1_00".
+                if (pntOrPnthr == false && dayOrDN_finish_of_siye == false)
+                    new_way_or_name_without_full_way = new_way_or_name_without_full_way.Substring(0, 10) + "N1_00";
 
                 string second_add = ".pnt";
 

@@ -141,6 +141,7 @@ namespace Big_and_useful_program_Windows_6
                                     log.Add("Не удалось считать дату наблюдений из паспорта файла " + file_name + ". Вероятно, дата не находится на своем месте - в " + (parasite_line + 6 - 1) + "-ой строке от начала файла");
                                     log.Add("Эта строка в данном файле имеет вид: ");
                                     log.Add(line);
+                                    reading_file.Close();
                                     return;
                                 }
                                 // Only rough ranges are checked. The day is not checked against
@@ -150,6 +151,7 @@ namespace Big_and_useful_program_Windows_6
                                     day_is_successfully_read = false;
                                     log.Add("Не удалось корректно считать дату наблюдений из паспорта файла " + file_name + ". Возможно, дата не находится на своем месте - в " + (parasite_line + 6 - 1) + "-ой строке от начала файла");
                                     log.Add("Считано: день: " + day + ", месяц: " + month + ", год: " + year);
+                                    reading_file.Close();
                                     return;
                                 }
                             }
@@ -159,6 +161,7 @@ namespace Big_and_useful_program_Windows_6
                                 log.Add("Не удалось считать дату наблюдений из паспорта файла " + file_name + ". Вероятно, дата не находится на своем месте - в " + (parasite_line + 6 - 1) + "-ой строке от начала файла");
                                 log.Add("Эта строка в данном файле имеет вид: ");
                                 log.Add(line);
+                                reading_file.Close();
                                 return;
                             }
                         }
@@ -184,6 +187,7 @@ namespace Big_and_useful_program_Windows_6
                                     log.Add("Не удалось считать момент начала наблюдений по звездному времени из паспорта файла " + file_name + ". Вероятно, он не находится на своем месте - в " + (parasite_line + 7 - 1) + "-ой строке от начала файла");
                                     log.Add("Эта строка в данном файле имеет вид: ");
                                     log.Add(line);
+                                    reading_file.Close();
                                     return;
                                 }
                                 if (begin_in_star_time_hour > 23 || begin_in_star_time_minute > 59 || begin_in_star_time_second > 59)
@@ -191,6 +195,7 @@ namespace Big_and_useful_program_Windows_6
                                     day_is_successfully_read = false;
                                     log.Add("Не удалось корректно считать момент начала наблюдений по звездному времени из паспорта файла " + file_name + ". Возможно, он не находится на своем месте - в " + (parasite_line + 7 - 1) + "-ой строке от начала файла");
                                     log.Add("Считано: число часов: " + begin_in_star_time_hour + ", минут: " + begin_in_star_time_minute + ", секунд: " + begin_in_star_time_second);
+                                    reading_file.Close();
                                     return;
                                 }
                                 // A start outside hours 7, 8, 20 or 21 with minute 0 or 59 is only
@@ -210,6 +215,7 @@ namespace Big_and_useful_program_Windows_6
                                 log.Add("Не удалось считать момент начала наблюдений по звездному времени из паспорта файла " + file_name + ". Вероятно, он не находится на своем месте - в " + (parasite_line + 7 - 1) + "-ой строке от начала файла");
                                 log.Add("Эта строка в данном файле имеет вид: ");
                                 log.Add(line);
+                                reading_file.Close();
                                 return;
                             }
                         }
@@ -264,6 +270,7 @@ namespace Big_and_useful_program_Windows_6
             /// </summary>
             internal Current_day(string file_name, string source_name)
             {
+                this.file_name = file_name;
                 initial_signal = new double[16][];
                 for (int i = 0; i < 16; i++)
                 { 
@@ -347,6 +354,7 @@ namespace Big_and_useful_program_Windows_6
                                     log.Add("Не удалось считать дату наблюдений из паспорта файла " + file_name + ". Вероятно, дата не находится на своем месте - в " + (parasite_line + 6 - 1) + "-ой строке от начала файла");
                                     log.Add("Эта строка в данном файле имеет вид: ");
                                     log.Add(line);
+                                    reading_file.Close();
                                     return;
                                 }
                                 if (day > 31 || day < 1 || month < 1 || month > 12 || year < 2006)
@@ -354,6 +362,7 @@ namespace Big_and_useful_program_Windows_6
                                     day_is_successfully_read = false;
                                     log.Add("Не удалось корректно считать дату наблюдений из паспорта файла " + file_name + ". Возможно, дата не находится на своем месте - в " + (parasite_line + 6 - 1) + "-ой строке от начала файла");
                                     log.Add("Считано: день: " + day + ", месяц: " + month + ", год: " + year);
+                                    reading_file.Close();
                                     return;
                                 }
                             }
@@ -363,6 +372,7 @@ namespace Big_and_useful_program_Windows_6
                                 log.Add("Не удалось считать дату наблюдений из паспорта файла " + file_name + ". Вероятно, дата не находится на своем месте - в " + (parasite_line + 6 - 1) + "-ой строке от начала файла");
                                 log.Add("Эта строка в данном файле имеет вид: ");
                                 log.Add(line);
+                                reading_file.Close();
                                 return;
                             }
                         }
@@ -388,6 +398,7 @@ namespace Big_and_useful_program_Windows_6
                                     log.Add("Не удалось считать момент начала наблюдений по звездному времени из паспорта файла " + file_name + ". Вероятно, он не находится на своем месте - в " + (parasite_line + 7 - 1) + "-ой строке от начала файла");
                                     log.Add("Эта строка в данном файле имеет вид: ");
                                     log.Add(line);
+                                    reading_file.Close();
                                     return;
                                 }
                                 if (begin_in_star_time_hour > 23 || begin_in_star_time_minute > 59 || begin_in_star_time_second > 59)
@@ -395,6 +406,7 @@ namespace Big_and_useful_program_Windows_6
                                     day_is_successfully_read = false;
                                     log.Add("Не удалось корректно считать момент начала наблюдений по звездному времени из паспорта файла " + file_name + ". Возможно, он не находится на своем месте - в " + (parasite_line + 7 - 1) + "-ой строке от начала файла");
                                     log.Add("Считано: число часов: " + begin_in_star_time_hour + ", минут: " + begin_in_star_time_minute + ", секунд: " + begin_in_star_time_second);
+                                    reading_file.Close();
                                     return;
                                 }
                                 if (!((begin_in_star_time_hour == 8 || begin_in_star_time_hour == 7 || begin_in_star_time_hour == 20 || begin_in_star_time_hour == 21) && (begin_in_star_time_minute == 0 || begin_in_star_time_minute == 59)))
@@ -411,6 +423,7 @@ namespace Big_and_useful_program_Windows_6
                                 log.Add("Не удалось считать момент начала наблюдений по звездному времени из паспорта файла " + file_name + ". Вероятно, он не находится на своем месте - в " + (parasite_line + 7 - 1) + "-ой строке от начала файла");
                                 log.Add("Эта строка в данном файле имеет вид: ");
                                 log.Add(line);
+                                reading_file.Close();
                                 return;
                             }
                         }

@@ -123,9 +123,10 @@ namespace Big_and_useful_program_Windows_6
                         double declinationSun = ds_deg + ds_min / 60 + ds_sec / 3600;
 
                         // The sum of absolute values is negated if any part is negative, so -1 30
-                        // 0 gives -1.5.
+                        // 0 gives -1.5. The minus of the degrees is read from the text, as -0 30 0
+                        // parses to a zero that is not below 0 and must give -0.5.
                         double rightAscensionSun = System.Math.Abs(date_day) + System.Math.Abs(date_month) / 60 + System.Math.Abs(date_year) / 3600;
-                        if (date_day < 0 || date_month < 0 || date_year < 0) rightAscensionSun = -rightAscensionSun;
+                        if (helio_string[6].StartsWith("-") || date_month < 0 || date_year < 0) rightAscensionSun = -rightAscensionSun;
 
                         // An invalid date throws here, outside the try, so it is not caught by the
                         // per-line skip.

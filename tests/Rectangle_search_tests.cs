@@ -62,9 +62,13 @@ namespace Big_and_useful_program_Windows_6.Tests
             Form1.Source.Rectangle_workpiece workpiece = new Form1.Source.Rectangle_workpiece(way, 1500, out bool workpiece_is_correct, out string mistake);
             Assert.True(workpiece_is_correct, mistake);
             Assert.Equal(12, workpiece.hour_from_file_name);
-            List<Form1.Scintillating_source> found = new Form1.Current_hour(way).Rectangle_search(1400, 1600, 1, 1, 1, out bool search_is_correct, out mistake);
+            // A window reaching past the end of the record ends at its last point.
+            Form1.Current_hour hour = new Form1.Current_hour(way);
+            List<Form1.Scintillating_source> found = hour.Rectangle_search(1400, 2600, 1, 1, 1, out bool search_is_correct, out mistake);
             Assert.True(search_is_correct, mistake);
             Assert.Equal(1500, Assert.Single(found).Culmination_number_in_full_record);
+            Assert.Null(hour.Signal_clone(200, 100, 1, 1, 1, out search_is_correct, out mistake));
+            Assert.False(search_is_correct);
         }
 
         [Fact]
@@ -124,6 +128,8 @@ namespace Big_and_useful_program_Windows_6.Tests
                 foreach (KeyValuePair<int, int[]> hour in steps.Where(hour => hour.Key != (registrator == 1 ? 20 : 9)))
                     Records.Write_step_hour(Path.Combine(month, "BSA" + registrator, date.ToString("ddMMyy") + "_" + hour.Key.ToString("d2") + "_N" + registrator + "_00.pnt"), date.AddHours(hour.Key - 1), 3300, 1000, hour.Value);
             }
+            // A file whose name has a comma for the registrator is no hourly file.
+            Records.Write_step_hour(Path.Combine(month, "BSA1", Start_cutting_tests.day.ToString("ddMMyy") + "_19_N,_00.pnt"), Start_cutting_tests.day.AddHours(18), 3300, 1000, new[] { 2700 });
             string pictures = Path.Combine(folder, "result", "Rectangles");
 
             // With no sources.txt in the folder, Start stops at the source list after it has read

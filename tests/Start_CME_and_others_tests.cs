@@ -228,12 +228,7 @@ namespace Big_and_useful_program_Windows_6.Tests
                 double nearer = double.Parse(lines[6].Split(' ')[2], CultureInfo.InvariantCulture);
                 Assert.Equal((36 * 3600 - d_out) / (d_out - 33 * 3600), nearer, 0.06);
 
-                // Culmination: the local sidereal time at Pushchino (37°38' E) equals the apparent right ascension; Moscow time is UT + 4 h.
-                double a_apparent_degrees = a_apparent / 240.0;
-                DateTime utc = date.AddHours(-4);
-                utc = utc.AddDays(((a_apparent_degrees - Gmst_degrees(utc) - 37.63) % 360 + 360) % 360 / 360.98564736629);
-                DateTime culmination = DateTime.Parse(lines[3].Substring("Кульминация мск: ".Length));
-                Assert.InRange((culmination.TimeOfDay - utc.AddHours(4).TimeOfDay).TotalMinutes, -1.5, 1.5);
+                Assert_culmination(date, a_apparent, lines[3]);
             }
 
             // By sources, the window started again with the saved choices: a file per source.
@@ -245,6 +240,38 @@ namespace Big_and_useful_program_Windows_6.Tests
             string[] source_file = File.ReadAllLines(Path.Combine(result, coordinates + ".txt"));
             Assert.Equal(new[] { "Данные по " + coordinates, "", new DateTime(2012, 3, 14).ToLongDateString() }, source_file.Take(3));
             Assert.Equal("Основной луч: 07", source_file[4]);
+
+            // A date before 2000 and a source at 12h, with the Sun 11' south of the equator: its culmination
+            // and elongation.
+            File.WriteAllLines(Path.Combine(folder, "sources.txt"), new[] { "12 00 00 33 09 35" });
+            Directory.CreateDirectory(Path.Combine(folder, "Sun"));
+            File.WriteAllLines(Path.Combine(folder, "Sun", "Sun_03_1998.txt"), new[] { "20 03 1998 23 57 00 -0 11 00" });
+            DateTime early = new DateTime(1998, 3, 20);
+            form = Shown_form_for_RK16(result);
+            Form_access.Check(form, "cutting_from_ready_array_radioButton", true);
+            Form_access.Check(form, "source_name_checkBox", false);
+            Form_access.Check(form, "Others_by_dates_radioButton", true);
+            Form_access.Check(form, "Others_elongation_count_checkBox", true);
+            Form_access.Type_dates(form, early, early);
+            Assert.Equal("Программа успешно выполнена", Click_start(form).Last());
+            Form1.Astrometry.Precess_and_antenna_slope(12 * 3600, 2000, 1998, 33 * 3600 + 9 * 60 + 35, out _, out double a_apparent_1998, out _);
+            Assert_culmination(early, a_apparent_1998, File.ReadAllLines(Path.Combine(result, "20_03_1998.txt"))[3]);
+            Form1.Astrometry.Precess(12 * 3600, 33 * 3600 + 9 * 60 + 35, 2000, 1998, out double a_1998, out double d_1998, out _, out _);
+            double radian = Math.PI / 180, d = d_1998 / 3600 * radian, d_sun = -11 / 60.0 * radian;
+            double elongation = Math.Acos(Math.Sin(d) * Math.Sin(d_sun) + Math.Cos(d) * Math.Cos(d_sun) * Math.Cos((a_1998 / 240 - (23 + 57 / 60.0) * 15) * radian)) / radian;
+            string[] elongation_line = File.ReadAllLines(Path.Combine(result, "12 00 00    33 09 35_elongations.txt")).Single().Split('\t');
+            Assert.Equal(new[] { "20_03_1998" }, elongation_line.Take(1));
+            Assert.Equal(elongation, double.Parse(elongation_line[1], CultureInfo.CurrentCulture), 0.02);
+        }
+
+        // Culmination: the local sidereal time at Pushchino (37°38' E) equals the apparent right ascension; Moscow time
+        // is UT + 4 h.
+        private static void Assert_culmination(DateTime date, double a_apparent, string line)
+        {
+            DateTime utc = date.AddHours(-4);
+            utc = utc.AddDays(((a_apparent / 240.0 - Gmst_degrees(utc) - 37.63) % 360 + 360) % 360 / 360.98564736629);
+            DateTime culmination = DateTime.Parse(line.Substring("Кульминация мск: ".Length));
+            Assert.InRange((culmination.TimeOfDay - utc.AddHours(4).TimeOfDay).TotalMinutes, -1.5, 1.5);
         }
     }
 }

@@ -102,7 +102,8 @@ namespace Big_and_useful_program_Windows_6.Tests
             string result = Path.Combine(folder, "result");
             // With the day starting at 8h sidereal, 8h06m30s (2000) culminates in 2021 at point
             // 3459; the source (4904 points at 30 degrees) and its 60 s reserves fit in 7000 points.
-            Records.Write_RK16_source_day(Path.Combine(folder, "RK16", "2021", "March", "surve050.321"), day, 7000, 8, 3459, 50);
+            string way = Path.Combine(folder, "RK16", "2021", "March", "surve050.321");
+            Records.Write_RK16_source_day(way, day, 7000, 8, 3459, 50);
 
             using (Message_boxes boxes = new Message_boxes())
             using (Form1 form = Form_access.Shown_form())
@@ -126,6 +127,11 @@ namespace Big_and_useful_program_Windows_6.Tests
             Assert.Equal(0, new FileInfo(Path.Combine(result, "error_file.txt")).Length);
             byte[] picture = File.ReadAllBytes(Path.Combine(result, "March_2021", "normal", "TESTSRC___05_03_2021.jpg"));
             Assert.Equal(new byte[] { 0xFF, 0xD8 }, picture.Take(2));
+
+            // A fragment that passes both edges of the day is the whole record.
+            new Form1.Current_day(way).Copy_fragment_of_beam_by_center_and_lenght_of_fragment(8, 3459, 20001, out double[] copy, out bool copied, out bool on_the_edge, out string mistake, out int start);
+            Assert.True(copied && on_the_edge, mistake);
+            Assert.Equal(7000, copy.Length);
         }
 
         [Fact]
