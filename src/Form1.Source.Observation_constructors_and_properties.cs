@@ -690,16 +690,16 @@ namespace Big_and_useful_program_Windows_6
       List<DateTime> dates_like_file_and_according_to_file_needed_for_cutting_sourse_with_mistake_information = new List<DateTime>();
       foreach (DateTime dt in dates)
       {
-        double long_Dec_of_beam_in_observation;
-        double long_RA_of_beam_in_observation;
+        double a_corrected_by_antenna_slope_sec;
+        double a_current_year_sec;
 
-        double difference_between_longantenna_and_delta_sec;
+        double d_current_year_sec;
 
         //смещаем координаты по редукции, учитывая столетнее смещение и высчитывая прецессию от информации, зашитой в класс
-        Astrometry.Precess_and_antenna_slope(a_sec, coordinate_year, dt.Year, d_sec, out long_RA_of_beam_in_observation, out long_Dec_of_beam_in_observation, out difference_between_longantenna_and_delta_sec);
+        Astrometry.Precess_and_antenna_slope(a_sec, coordinate_year, dt.Year, d_sec, out a_current_year_sec, out a_corrected_by_antenna_slope_sec, out d_current_year_sec);
 
-        double long_Dec_of_beam_in_hours, long_Dec_of_beam_in_mins, long_Dec_of_beam_in_sec;
-        Form1.Astrometry.Coordinate_reduction(long_Dec_of_beam_in_observation, out long_Dec_of_beam_in_hours, out long_Dec_of_beam_in_mins, out long_Dec_of_beam_in_sec);
+        double a_corrected_h, a_corrected_m, a_corrected_s;
+        Form1.Astrometry.Coordinate_reduction(a_corrected_by_antenna_slope_sec, out a_corrected_h, out a_corrected_m, out a_corrected_s);
 
 
         //получаем московское время, а значит, и имя файла
@@ -707,7 +707,7 @@ namespace Big_and_useful_program_Windows_6
         bool second_culmination_exists;
         double? second_Moscow_Solar_Time_hourdegree, second_Moscow_Solar_Time_minutes, second_Moscow_Solar_Time_sec;
 
-        Form1.Astrometry.Moscow_Solar_Time_From_Star_Time(dt, long_Dec_of_beam_in_hours, long_Dec_of_beam_in_mins, long_Dec_of_beam_in_sec,
+        Form1.Astrometry.Moscow_Solar_Time_From_Star_Time(dt, a_corrected_h, a_corrected_m, a_corrected_s,
           out Moscow_Solar_Time_hourdegree, out Moscow_Solar_Time_minutes, out Moscow_Solar_Time_sec,
           out second_culmination_exists, out second_Moscow_Solar_Time_hourdegree, out second_Moscow_Solar_Time_minutes, out second_Moscow_Solar_Time_sec,
           out input_is_correct, out mistake_information);
@@ -719,7 +719,7 @@ namespace Big_and_useful_program_Windows_6
           return dates_like_file_and_according_to_file_needed_for_cutting_sourse_with_mistake_information.ToArray();
         }
 
-        int Registrator_number_value = Form1.BSA_parameters.Registrator_number(difference_between_longantenna_and_delta_sec, out input_is_correct, out mistake_information);
+        int Registrator_number_value = Form1.BSA_parameters.Registrator_number(d_current_year_sec, out input_is_correct, out mistake_information);
         // If the registrator cannot be found, the method returns null, unlike the culmination
         // failure above. Callers must handle both null and a partial array.
         if (!input_is_correct)
@@ -789,23 +789,23 @@ namespace Big_and_useful_program_Windows_6
       // The time of day is dropped so the culmination hour added later counts from midnight.
       DateTime date_local = new DateTime(date.Year, date.Month, date.Day);
 
-      double long_Dec_of_beam_in_observation;
-      double long_RA_of_beam_in_observation;
+      double a_corrected_by_antenna_slope_sec;
+      double a_current_year_sec;
 
-      double difference_between_longantenna_and_delta_sec;
+      double d_current_year_sec;
 
-      Astrometry.Precess_and_antenna_slope(a_sec, coordinate_year, date_local.Year, d_sec, out long_RA_of_beam_in_observation, out long_Dec_of_beam_in_observation,
-        out difference_between_longantenna_and_delta_sec);
+      Astrometry.Precess_and_antenna_slope(a_sec, coordinate_year, date_local.Year, d_sec, out a_current_year_sec, out a_corrected_by_antenna_slope_sec,
+        out d_current_year_sec);
 
-      double long_Dec_of_beam_in_hours, long_Dec_of_beam_in_mins, long_Dec_of_beam_in_sec;
-      Form1.Astrometry.Coordinate_reduction(long_Dec_of_beam_in_observation, out long_Dec_of_beam_in_hours, out long_Dec_of_beam_in_mins, out long_Dec_of_beam_in_sec);
+      double a_corrected_h, a_corrected_m, a_corrected_s;
+      Form1.Astrometry.Coordinate_reduction(a_corrected_by_antenna_slope_sec, out a_corrected_h, out a_corrected_m, out a_corrected_s);
 
 
       double Moscow_Solar_Time_hourdegree, Moscow_Solar_Time_minutes, Moscow_Solar_Time_sec;
       bool second_culmination_exists;
       double? second_Moscow_Solar_Time_hourdegree, second_Moscow_Solar_Time_minutes, second_Moscow_Solar_Time_sec;
 
-      Form1.Astrometry.Moscow_Solar_Time_From_Star_Time(date_local, long_Dec_of_beam_in_hours, long_Dec_of_beam_in_mins, long_Dec_of_beam_in_sec,
+      Form1.Astrometry.Moscow_Solar_Time_From_Star_Time(date_local, a_corrected_h, a_corrected_m, a_corrected_s,
         out Moscow_Solar_Time_hourdegree, out Moscow_Solar_Time_minutes, out Moscow_Solar_Time_sec,
         out second_culmination_exists, out second_Moscow_Solar_Time_hourdegree, out second_Moscow_Solar_Time_minutes, out second_Moscow_Solar_Time_sec,
         out input_is_correct, out mistake_information);
@@ -815,7 +815,7 @@ namespace Big_and_useful_program_Windows_6
         return;
       }
 
-      int Registrator_number_value = Form1.BSA_parameters.Registrator_number(difference_between_longantenna_and_delta_sec, out input_is_correct, out mistake_information);
+      int Registrator_number_value = Form1.BSA_parameters.Registrator_number(d_current_year_sec, out input_is_correct, out mistake_information);
       if (!input_is_correct)
         return;
 
