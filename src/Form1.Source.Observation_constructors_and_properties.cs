@@ -611,13 +611,10 @@ namespace Big_and_useful_program_Windows_6
     /// <summary>
     /// дата, если она есть, - анализируются записи в файлах, посвященных одной дате, "совместимой" с записями источника
     /// </summary>
-    internal static DateTime[] Dates_for_cutting_source(FileInfo[] files, double a_sec_1950, double d_sec_1950, int coordinate_year, out bool input_is_correct, out string mistake_information)
+    internal static DateTime[] Dates_for_cutting_source(FileInfo[] files, double a_sec, double d_sec, int coordinate_year, out bool input_is_correct, out string mistake_information)
     {
       input_is_correct = true;
       mistake_information = "";
-
-      double a_sec = a_sec_1950;
-      double d_sec = d_sec_1950;
 
       // Out-of-range coordinates are rejected before any astrometry runs. In that case the method
       // returns null with input_is_correct false.
@@ -757,7 +754,7 @@ namespace Big_and_useful_program_Windows_6
       return dates_like_file_and_according_to_file_needed_for_cutting_sourse_with_mistake_information.ToArray();
 
     }
-    internal static void File_name_for_this_source(DateTime date, double a_sec_1950, double d_sec_1950, int coordinate_year, out string filename_short_date_new_format,
+    internal static void File_name_for_this_source(DateTime date, double a_sec, double d_sec, int coordinate_year, out string filename_short_date_new_format,
       out string filename_short_date_old_format, out string filename_long_date_new_format, out string filename_long_date_old_format,
       out bool input_is_correct, out string mistake_information)//список из 4х строк - длинные и короткие имена файлов
     {
@@ -769,9 +766,6 @@ namespace Big_and_useful_program_Windows_6
       filename_short_date_old_format = "";
       filename_long_date_new_format = "";
       filename_long_date_old_format = "";
-
-      double a_sec = a_sec_1950;
-      double d_sec = d_sec_1950;
 
       if (a_sec > 24 * max_distance_from_nearest_beam_that_source_might_be_obderved_sec || a_sec < 0)
       {
