@@ -237,8 +237,7 @@ namespace Big_and_useful_program_Windows_6
                         // Every module used by either beam set must be active in the neighbouring
                         // file, otherwise its summed signal would not match.
                         int[] numbers = current_hour_in_question.Modul_numbers_clone();
-                        var list = new List<int>(numbers.Length);
-                        list = numbers.ToList();
+                        var list = numbers.ToList();
 
 
                         for (int i = 0; i < general_band_set.Count; i++)

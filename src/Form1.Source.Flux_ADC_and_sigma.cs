@@ -75,8 +75,8 @@ namespace Big_and_useful_program_Windows_6
                         // later call retries once the source has been cut. The object's own log is
                         // appended to explain the reason.
                         log.Add("Источник не вырезан из основного луча");
-                        completed = false; var log_clone = Log_clone;
-                        foreach (string str in log_clone) log.Add(str);
+                        completed = false;
+                        foreach (string str in Log_clone) log.Add(str);
                         return;
                     }
                     else
@@ -92,8 +92,8 @@ namespace Big_and_useful_program_Windows_6
                     if (!source_is_cutted_from_add_band_set)
                     {
                         log.Add("Источник не вырезан из дополнительного луча");
-                        completed = false; var log_clone = Log_clone;
-                        foreach (string str in log_clone) log.Add(str);
+                        completed = false;
+                        foreach (string str in Log_clone) log.Add(str);
                         return;
                     }
                     else
@@ -336,8 +336,7 @@ namespace Big_and_useful_program_Windows_6
                 {
                     log.Add("Ступенька не сформирована");
                     completed = false;
-                    var log_clone = Log_clone;
-                    foreach (string str in log_clone) { log.Add(str); } return;
+                    foreach (string str in Log_clone) { log.Add(str); } return;
                 }
                 // если флюенс уже был посчитан, возвращаем прежнее значение
                 if (flux_ADC_in_general_band_set_is_sucessfully_counted != null)

@@ -218,10 +218,9 @@ namespace Big_and_useful_program_Windows_6
       // check can only add to it.
       this.there_are_problems_in_general_band_set = scintillating_source_for_catalogue.There_are_problems_with_source;
 
-      double delta_current_year_sec;
       // The ideal beam declination is used because a catalogue entry carries no measured beam
       // declination.
-      this.delta_current_year_sec = delta_current_year_sec = Form1.BSA_parameters.Ideal_beam_declinations_BSA2[general_beam_number_BSA2];
+      this.delta_current_year_sec = Form1.BSA_parameters.Ideal_beam_declinations_BSA2[general_beam_number_BSA2];
 
       double delta_rad = delta_current_year_sec * Math.PI / (180.0 * 3600.0);
 
@@ -353,8 +352,7 @@ namespace Big_and_useful_program_Windows_6
     }
     internal double[] Initial_signal_in_add_band_set_clone()
     {
-      double[] addition_broad_band = (double[])this.initial_signal_in_add_band_set.Clone();
-      return addition_broad_band;
+      return (double[])this.initial_signal_in_add_band_set.Clone();
     }
     /// <summary>
     /// Reads the internal array directly. An index outside the signal throws
@@ -648,9 +646,7 @@ namespace Big_and_useful_program_Windows_6
       и если она уже содержится в контором массиве, не добавляем
       если нет - добавляем */
       {
-        var current_file_name = current_file;
-
-        var current_regex_six_digit_match = regex_six_digit.Match(current_file_name.Name);
+        var current_regex_six_digit_match = regex_six_digit.Match(current_file.Name);
         string current_regex_six_digit_value = current_regex_six_digit_match.ToString();
         if(current_regex_six_digit_value == "")
           continue;
@@ -738,9 +734,8 @@ namespace Big_and_useful_program_Windows_6
         string filename_short_date_old_format = file_datetime.Day.ToString("d2") + file_datetime.Month.ToString("d2") + (file_datetime.Year - 2000).ToString("d2") + "_" + file_datetime.Hour.ToString("d2") + "_00" + data_type;
 
         //сверка с именами файлов
-        foreach (FileInfo file in files)
+        foreach (FileInfo current_file in files)
         {
-          var current_file = file;
           // A date is accepted when either naming format is present. The break makes sure each
           // date is added at most once.
           if ((current_file.Name == filename_short_date_new_format) || (current_file.Name == filename_short_date_old_format))
