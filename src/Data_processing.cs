@@ -482,7 +482,7 @@ namespace Big_and_useful_program_Windows_6
                     center = (int)(-interval_usredneniya * my_x_in_alpha / (2 * my_x_in_beta) + interval_usredneniya / 2);// вершина параболы, пересчитанная в точки входного массива
                     // 8 blocks is half of the 17-point pattern, which shifts the position from the
                     // convolution start to the pattern centre.
-                    center = (int)(center + 8 * interval_usredneniya);// смещение на половину диаграммы направленности
+                    center = center + 8 * interval_usredneniya;// смещение на половину диаграммы направленности
                 }
                 if (maximum_point == 0 || maximum_point == fists_len - 1)
                 {

@@ -362,13 +362,13 @@ namespace Big_and_useful_program_Windows_6
                             {
                                 source_is_cutted_from_general_band_set = false; source_is_cutted_from_add_band_set = false;
                                 there_are_problems_in_general_band_set = true; there_are_problems_in_add_band_set = true;
-                                log.Add("Попытка присвоить источнику прямое восхождение, равное " + ((double)(a_from_catalogues_sec / max_distance_from_nearest_beam_that_source_might_be_obderved_sec)).ToString() + " часов. Прямое восхождение должно быть больше нуля и меньше 24 ч.");
+                                log.Add("Попытка присвоить источнику прямое восхождение, равное " + (a_from_catalogues_sec / max_distance_from_nearest_beam_that_source_might_be_obderved_sec).ToString() + " часов. Прямое восхождение должно быть больше нуля и меньше 24 ч.");
                             }
                             else if (Math.Abs(d_from_catalogues_sec) > 324000)
                             {
                                 source_is_cutted_from_general_band_set = false; source_is_cutted_from_add_band_set = false;
                                 there_are_problems_in_general_band_set = true; there_are_problems_in_add_band_set = true;
-                                log.Add("Попытка присвоить источнику склонение, равное " + ((double)(d_from_catalogues_sec / max_distance_from_nearest_beam_that_source_might_be_obderved_sec)).ToString() + " градусов. Склонение не может превышать по модулю 90 градусов");
+                                log.Add("Попытка присвоить источнику склонение, равное " + (d_from_catalogues_sec / max_distance_from_nearest_beam_that_source_might_be_obderved_sec).ToString() + " градусов. Склонение не может превышать по модулю 90 градусов");
                             }
                             else
                             {

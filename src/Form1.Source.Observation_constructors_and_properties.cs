@@ -130,8 +130,8 @@ namespace Big_and_useful_program_Windows_6
       culmination_number_in_cutting_record = culmination_moment_number_in_full_record - fragment_begin_number_in_full_record;
       // The zeros sit half the source width either side of culmination. Math.Round rounds halves
       // to even, so a width of 301 points gives round(150.5) = 150 on each side.
-      left_zero_number_in_cutting_record = culmination_number_in_cutting_record - (int)Math.Round((double)purely_source_lenght_point / 2.0);
-      right_zero_number_in_cutting_record = culmination_number_in_cutting_record + (int)Math.Round((double)purely_source_lenght_point / 2.0);
+      left_zero_number_in_cutting_record = culmination_number_in_cutting_record - (int)Math.Round(purely_source_lenght_point / 2.0);
+      right_zero_number_in_cutting_record = culmination_number_in_cutting_record + (int)Math.Round(purely_source_lenght_point / 2.0);
 
       #region Расчет названия источника по 1950
       double a_from_observation_sec_precessed_to_1950 = a_from_observation_sec, d_from_observation_sec_precessed_to_1950 = d_from_observation_sec;
@@ -270,8 +270,8 @@ namespace Big_and_useful_program_Windows_6
       }
 
       culmination_number_in_cutting_record = culmination_moment_number_in_full_record - fragment_begin_number_in_full_record;
-      left_zero_number_in_cutting_record = culmination_number_in_cutting_record - (int)Math.Round((double)purely_source_lenght_point / 2.0);
-      right_zero_number_in_cutting_record = culmination_number_in_cutting_record + (int)Math.Round((double)purely_source_lenght_point / 2.0);
+      left_zero_number_in_cutting_record = culmination_number_in_cutting_record - (int)Math.Round(purely_source_lenght_point / 2.0);
+      right_zero_number_in_cutting_record = culmination_number_in_cutting_record + (int)Math.Round(purely_source_lenght_point / 2.0);
 
       this.general_band_set_inscription = general_beam_number_BSA2 + "-th beam";
       // The additional inscription is set only when an additional band set exists.
@@ -368,7 +368,7 @@ namespace Big_and_useful_program_Windows_6
     }
     internal double Initial_signal_in_add_band_set(int index)
     {
-      return (double)initial_signal_in_add_band_set[index];
+      return initial_signal_in_add_band_set[index];
     }
     internal int Culmination_number_in_full_record
     {

@@ -499,7 +499,7 @@ namespace Big_and_useful_program_Windows_6
                     }
 
 
-                this.culmination_number_in_cutting_record = this.culmination_moment_number_in_full_record - (int)time_shift;
+                this.culmination_number_in_cutting_record = this.culmination_moment_number_in_full_record - time_shift;
                 // The source's zero points lie half the clean length on either side of
                 // culmination. For example, with a length of 301 and a culmination at 600 in the
                 // fragment, they fall at 449 and 751, because Math.Round(150.5) rounds to even,
@@ -762,7 +762,7 @@ namespace Big_and_useful_program_Windows_6
                         }
                     }
 
-                this.culmination_number_in_cutting_record = this.culmination_moment_number_in_full_record - (int)time_shift;
+                this.culmination_number_in_cutting_record = this.culmination_moment_number_in_full_record - time_shift;
                 this.left_zero_number_in_cutting_record = this.culmination_number_in_cutting_record - (int)Math.Round(this.purely_source_lenght_point / 2d);
                 this.right_zero_number_in_cutting_record = this.culmination_number_in_cutting_record + (int)Math.Round(this.purely_source_lenght_point / 2d);
 

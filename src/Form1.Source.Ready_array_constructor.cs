@@ -199,7 +199,7 @@ namespace Big_and_useful_program_Windows_6
                             msg = "Конструктору передано склонение источника, равное " +
                             deg.ToString("d2") + " " + min.ToString("d2") + " " + sec.ToString("d2") + ", что при " + (sec_in_one_point).ToString() + " секунд в точке означает длину источника в " + purely_source_lenght_point + " точек.";
                         }
-                        else purely_source_lenght_point = (int)(input_array.Length - (int)(30 / sec_in_one_point));
+                        else purely_source_lenght_point = input_array.Length - (int)(30 / sec_in_one_point);
                     }
 
 
@@ -387,7 +387,7 @@ namespace Big_and_useful_program_Windows_6
                     // Default half-length of the beam window is twice 30 s in points; at 0.1 s per
                     // point, 600. The window size equals the source length.
                     int half_lenght_of_svertka_function_points = (int)(2 * Math.Round(30 / sec_in_one_point)),
-                    size_of_svertka_function_points = (int)(purely_source_lenght_point * 1.0);
+                    size_of_svertka_function_points = purely_source_lenght_point;
 
                     if (svertka_regime == Svertka_regime.initial_signal)
                     {
