@@ -32,7 +32,7 @@ namespace Big_and_useful_program_Windows_6
 
       observation_datetime_msk = new DateTime(current_day.Year, current_day.Month, current_day.Day);
 
-      sec_in_one_point = 0.100;
+      sec_in_one_point = BSA_parameters.sec_in_one_point_RK16;
 
       string mistake_information;
 
@@ -194,7 +194,7 @@ namespace Big_and_useful_program_Windows_6
       this.observation_datetime_msk = new DateTime(current_day.Year, current_day.Month, current_day.Day);
       this.coordinates_from_catalogue_or_observation = Form1.Source.Coordinates_from_catalogue_or_observation.from_observation;
 
-      sec_in_one_point = 0.100;
+      sec_in_one_point = BSA_parameters.sec_in_one_point_RK16;
 
       string mistake_information;
 

@@ -180,7 +180,7 @@ namespace Big_and_useful_program_Windows_6
 
                 // The RK16 data in both constructors uses a fixed 0.1 s sampling step. Every point
                 // count below is derived from this value.
-                this.sec_in_one_point = 0.1;
+                this.sec_in_one_point = BSA_parameters.sec_in_one_point_RK16;
                 this.date_type = BSA_parameters.Date_type.RK16;
 
                 this.d_from_catalogues_sec = d_sec;
@@ -570,7 +570,7 @@ namespace Big_and_useful_program_Windows_6
                 bool cutting_from_beam_is_correct;
                 string error_report;
 
-                this.sec_in_one_point = 0.1;
+                this.sec_in_one_point = BSA_parameters.sec_in_one_point_RK16;
                 this.date_type = BSA_parameters.Date_type.RK16;
 
                 this.delta_current_year_sec = current_day.real_beam_declinations[beam_number];

@@ -61,7 +61,7 @@ namespace Big_and_useful_program_Windows_6
 
 
                 if (sec_in_one_point_in.HasValue) sec_in_one_point = sec_in_one_point_in.Value;
-                else sec_in_one_point = 0.1;
+                else sec_in_one_point = BSA_parameters.sec_in_one_point_RK16;
 
                 date_type = BSA_parameters.Date_type.RK16;
 

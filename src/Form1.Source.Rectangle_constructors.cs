@@ -15,10 +15,10 @@ namespace Big_and_useful_program_Windows_6
             {
                 //Записываем значение секунд, заключенных в одной точке
                 if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.short_data)
-                    sec_in_one_point = 0.0999424;
+                    sec_in_one_point = BSA_parameters.sec_in_one_point_typical_0_1s;
                 else
                     if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.long_data)
-                    sec_in_one_point = 0.0124928;
+                    sec_in_one_point = BSA_parameters.sec_in_one_point_typical_0_01s;
                 else
                 {
                     // Any other data type leaves sec_in_one_point unset. The constructor therefore
