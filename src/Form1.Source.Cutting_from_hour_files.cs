@@ -656,7 +656,7 @@ namespace Big_and_useful_program_Windows_6
 
 
                 // обработка сигнала
-                int median_filter_size = (int)(1.5 / sec_in_one_point);
+                int median_filter_size = (int)(median_filter_window_sec / sec_in_one_point);
                 int remainder;
                 int number_lower;
                 int number_upper;
@@ -709,7 +709,7 @@ namespace Big_and_useful_program_Windows_6
                         // In initial_signal mode the signal is first averaged over 1 s blocks.
                         // From then on one point equals 1 s, so the filter and source lengths
                         // below are recomputed for a 1.0 s step.
-                        ampl_source_full_set_after_svertka1 = Data_processing.Averaging(ampl_source_full_set_after_svertka, (int)Math.Round(1 / sec_in_one_point), out success, out message);
+                        ampl_source_full_set_after_svertka1 = Data_processing.Averaging(ampl_source_full_set_after_svertka, (int)Math.Round(averaging_interval_before_svertka_sec / sec_in_one_point), out success, out message);
                         if (success == false)
                         {
                             source_is_cutted_from_general_band_set = false;
@@ -730,7 +730,7 @@ namespace Big_and_useful_program_Windows_6
                     {
                         // In scintillations mode the absolute difference over about 1.5 s is
                         // convolved, which emphasises fast variation rather than the level.
-                        ampl_source_full_set_after_svertka1 = Data_processing.Difference_filter(ampl_source_full_set_after_svertka, (int)(Math.Round(1.5 / sec_in_one_point)));
+                        ampl_source_full_set_after_svertka1 = Data_processing.Difference_filter(ampl_source_full_set_after_svertka, (int)(Math.Round(difference_filter_step_before_svertka_sec / sec_in_one_point)));
                         for (int i = 0; i < ampl_source_full_set_after_svertka1.Length; i++) ampl_source_full_set_after_svertka1[i] = Math.Abs(ampl_source_full_set_after_svertka1[i]);
                     }
                     ampl_source_full_set_after_svertka = null;
@@ -753,7 +753,7 @@ namespace Big_and_useful_program_Windows_6
                     // Maps the convolution result back to the original sampling. In initial_signal
                     // mode each averaged point stands for Round(1 / sec_in_one_point) original
                     // points, e.g. index 50 × 10 = 500.
-                    if (svertka_regime == Svertka_regime.initial_signal) culmination_number_in_whole_record_in_general_set = culmination_number_after_svertka * (int)Math.Round(1 / sec_in_one_point);
+                    if (svertka_regime == Svertka_regime.initial_signal) culmination_number_in_whole_record_in_general_set = culmination_number_after_svertka * (int)Math.Round(averaging_interval_before_svertka_sec / sec_in_one_point);
                     if (svertka_regime == Svertka_regime.scintillations) culmination_number_in_whole_record_in_general_set = culmination_number_after_svertka;
 
                     // The final cut uses the final cutting reserve instead of the convolution
@@ -837,7 +837,7 @@ namespace Big_and_useful_program_Windows_6
 
                 if (ampl_use_add_band_set_full_set != null)
                 {
-                    median_filter_size = (int)(1.5 / sec_in_one_point);
+                    median_filter_size = (int)(median_filter_window_sec / sec_in_one_point);
                     Math.DivRem(median_filter_size, 2, out remainder);
                     if (remainder == 0) median_filter_size++;
 
@@ -872,7 +872,7 @@ namespace Big_and_useful_program_Windows_6
 
                         if (svertka_regime == Svertka_regime.initial_signal)
                         {
-                            ampl_source_full_set_after_svertka1 = Data_processing.Averaging(ampl_use_add_band_set_full_set_after_svertka, (int)Math.Round(1 / sec_in_one_point), out success, out message);
+                            ampl_source_full_set_after_svertka1 = Data_processing.Averaging(ampl_use_add_band_set_full_set_after_svertka, (int)Math.Round(averaging_interval_before_svertka_sec / sec_in_one_point), out success, out message);
                             if (success == false)
                             {
                                 source_is_cutted_from_add_band_set = false;
@@ -890,7 +890,7 @@ namespace Big_and_useful_program_Windows_6
 
                         if (svertka_regime == Svertka_regime.scintillations)
                         {
-                            ampl_source_full_set_after_svertka1 = Data_processing.Difference_filter(ampl_use_add_band_set_full_set_after_svertka, (int)(Math.Round(1.5 / sec_in_one_point)));
+                            ampl_source_full_set_after_svertka1 = Data_processing.Difference_filter(ampl_use_add_band_set_full_set_after_svertka, (int)(Math.Round(difference_filter_step_before_svertka_sec / sec_in_one_point)));
                             for (int i = 0; i < ampl_source_full_set_after_svertka1.Length; i++) ampl_source_full_set_after_svertka1[i] = Math.Abs(ampl_source_full_set_after_svertka1[i]);
                         }
                         ampl_use_add_band_set_full_set_after_svertka = null;
@@ -910,7 +910,7 @@ namespace Big_and_useful_program_Windows_6
                             return;
                         }
 
-                        if (svertka_regime == Svertka_regime.initial_signal) culmination_number_in_whole_record_in_add_band_set = culmination_number_after_svertka * (int)Math.Round(1 / sec_in_one_point);
+                        if (svertka_regime == Svertka_regime.initial_signal) culmination_number_in_whole_record_in_add_band_set = culmination_number_after_svertka * (int)Math.Round(averaging_interval_before_svertka_sec / sec_in_one_point);
                         if (svertka_regime == Svertka_regime.scintillations) culmination_number_in_whole_record_in_add_band_set = culmination_number_after_svertka;
 
                         full_lenght_source_point = (int)(purely_source_lenght_point / 2 + lenght_reserve_for_final_cutting_sec / sec_in_one_point);

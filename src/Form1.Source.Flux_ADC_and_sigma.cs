@@ -110,7 +110,7 @@ namespace Big_and_useful_program_Windows_6
                 // many as the loops read and divide by. For example, 0.1 s per point gives 300
                 // points at each zero. If sec_in_one_point exceeds the interval, the count
                 // becomes 0.
-                int averaging_interval_zeros = (int)(30 / sec_in_one_point) / 2 * 2; // интервал усреднения нолей
+                int averaging_interval_zeros = (int)(interval_for_average_and_sigma_count_in_zero_sec / sec_in_one_point) / 2 * 2; // интервал усреднения нолей
                 int averaging_interval_culmination = (int)(lenght_reserve_for_final_cutting_sec / sec_in_one_point) / 2 * 2; // интервал усреднения максимума
 
                 // The window is [centre - n/2, centre + n/2), so a start below 0 would read before
@@ -349,7 +349,7 @@ namespace Big_and_useful_program_Windows_6
                 // All three points, the centre and both zeros, share one fixed 1.5-second window
                 // of an even number of points, as many as the loops read and divide by. For
                 // example, 0.1 s per point gives 14 points. No sigmas are computed here.
-                int averaging_interval_zeros = (int)(1.5 / sec_in_one_point) / 2 * 2;
+                int averaging_interval_zeros = (int)(interval_for_rectancle_average_sec / sec_in_one_point) / 2 * 2;
 
                 // вычисляем значение сигнала в середине ступеньки
                 if (culmination_number_in_cutting_record - averaging_interval_zeros / 2 < 0)

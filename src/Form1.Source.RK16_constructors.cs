@@ -319,7 +319,7 @@ namespace Big_and_useful_program_Windows_6
                 bool cutting_from_beam_is_correct;
                 // The median window is 1.5 s, which is 15 points at 0.1 s. An even result would be
                 // raised by one to keep the window odd, so that it has a central point.
-                int median_window_in_point = (int)(1.5 / this.sec_in_one_point);
+                int median_window_in_point = (int)(median_filter_window_sec / this.sec_in_one_point);
                 int a = 0;
                 Math.DivRem(median_window_in_point, 2, out a);
                 if (a == 0)
@@ -384,7 +384,7 @@ namespace Big_and_useful_program_Windows_6
                         // In initial_signal mode the data is averaged over 10 points, which is 1
                         // s. The delta then becomes 60 and the length is counted in seconds,
                         // because the averaged array has one value per second.
-                        five_seconds_beam = Data_processing.Averaging(three_seconds_beam, (int)Math.Round(1 / this.sec_in_one_point), out cutting_from_beam_is_correct, out error_report);
+                        five_seconds_beam = Data_processing.Averaging(three_seconds_beam, (int)Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point), out cutting_from_beam_is_correct, out error_report);
                         if (!cutting_from_beam_is_correct)
                             {
                             this.source_is_cutted_from_general_band_set = false;
@@ -403,7 +403,7 @@ namespace Big_and_useful_program_Windows_6
                         // Scintillation mode uses the absolute value of a difference filter over
                         // 15 points, which is 1.5 s. The convolution therefore looks for the peak
                         // of the fluctuation amplitude rather than the peak of the signal level.
-                        five_seconds_beam = Data_processing.Difference_filter(three_seconds_beam, (int)Math.Round(1.5 / this.sec_in_one_point));
+                        five_seconds_beam = Data_processing.Difference_filter(three_seconds_beam, (int)Math.Round(difference_filter_step_before_svertka_sec / this.sec_in_one_point));
                         for (int i = 0; i < five_seconds_beam.Length; i++)
                             five_seconds_beam[i] = Math.Abs(five_seconds_beam[i]);
                         }
@@ -426,7 +426,7 @@ namespace Big_and_useful_program_Windows_6
                     // multiplied by 10 to get back to points, and the fragment's start offset is
                     // added. For example, a peak at 37 with an offset of 5000 gives 5370.
                     if (svertka_regime == Svertka_regime.initial_signal)
-                        this.culmination_moment_number_in_full_record = (int)(culmination_moment_number_in_filtred_record * Math.Round(1 / this.sec_in_one_point)) + three_seconds_beam_number;//так как взяли и сделали среднее по 1 сек интервалу, то уменьшили исходный массив данных в количество раз кратное 1 секунде
+                        this.culmination_moment_number_in_full_record = (int)(culmination_moment_number_in_filtred_record * Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point)) + three_seconds_beam_number;//так как взяли и сделали среднее по 1 сек интервалу, то уменьшили исходный массив данных в количество раз кратное 1 секунде
                     if (svertka_regime == Svertka_regime.scintillations)
                         this.culmination_moment_number_in_full_record = culmination_moment_number_in_filtred_record + three_seconds_beam_number;
 
@@ -607,7 +607,7 @@ namespace Big_and_useful_program_Windows_6
                 int three_seconds_beam_number = 0;//нужен, чтобы сделать правильную коррекцию времененных точек 
                 double[] three_seconds_beam = new double[0];
                 bool edge_of_cutting_signal_is_sharpened;
-                int median_window_in_point = (int)(1.5 / this.sec_in_one_point);
+                int median_window_in_point = (int)(median_filter_window_sec / this.sec_in_one_point);
                 int a = 0;
                 Math.DivRem(median_window_in_point, 2, out a);
                 if (a == 0)
@@ -661,7 +661,7 @@ namespace Big_and_useful_program_Windows_6
                     int cutting_lenght_for_source_and_signal_svertka2 = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * this.sec_in_one_point));
                     if (svertka_regime == Svertka_regime.initial_signal)
                         {
-                        five_seconds_beam = Data_processing.Averaging(three_seconds_beam, (int)Math.Round(1 / this.sec_in_one_point), out cutting_from_beam_is_correct, out error_report);
+                        five_seconds_beam = Data_processing.Averaging(three_seconds_beam, (int)Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point), out cutting_from_beam_is_correct, out error_report);
                         if (!cutting_from_beam_is_correct)
                             {
                             this.source_is_cutted_from_general_band_set = false;
@@ -676,7 +676,7 @@ namespace Big_and_useful_program_Windows_6
 
                     if (svertka_regime == Svertka_regime.scintillations)
                         {
-                        five_seconds_beam = Data_processing.Difference_filter(three_seconds_beam, (int)Math.Round(1.5 / this.sec_in_one_point));
+                        five_seconds_beam = Data_processing.Difference_filter(three_seconds_beam, (int)Math.Round(difference_filter_step_before_svertka_sec / this.sec_in_one_point));
                         for (int i = 0; i < five_seconds_beam.Length; i++)
                             five_seconds_beam[i] = Math.Abs(five_seconds_beam[i]);
                         }
@@ -697,7 +697,7 @@ namespace Big_and_useful_program_Windows_6
                         }
 
                     if (svertka_regime == Svertka_regime.initial_signal)
-                        this.culmination_moment_number_in_full_record = (int)(culmination_moment_number_in_filtred_record * Math.Round(1 / this.sec_in_one_point)) + three_seconds_beam_number;//так как взяли и сделали среднее по 1 сек интервалу, то уменьшили исходный массив данных в количество раз кратное 1 секунде
+                        this.culmination_moment_number_in_full_record = (int)(culmination_moment_number_in_filtred_record * Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point)) + three_seconds_beam_number;//так как взяли и сделали среднее по 1 сек интервалу, то уменьшили исходный массив данных в количество раз кратное 1 секунде
 
                     if (svertka_regime == Svertka_regime.scintillations)
                         this.culmination_moment_number_in_full_record = culmination_moment_number_in_filtred_record + three_seconds_beam_number;

@@ -349,7 +349,7 @@ namespace Big_and_useful_program_Windows_6
                 bool check_bool = true;
                 // Median window of about 1.5 s in points, forced odd so the window has a middle
                 // point. At 0.1 s per point, 15 stays 15; at 0.05 s per point, 30 becomes 31.
-                int step_1_25_sec = (int)((1.5) / sec_in_one_point);
+                int step_1_25_sec = (int)(median_filter_window_sec / sec_in_one_point);
                 int remainder;
                 Math.DivRem(step_1_25_sec, 2, out remainder);
                 if (remainder == 0) step_1_25_sec++;
@@ -391,7 +391,7 @@ namespace Big_and_useful_program_Windows_6
 
                     if (svertka_regime == Svertka_regime.initial_signal)
                     {
-                        array_for_svertka = Data_processing.Averaging(array_for_median_filter_1_5_s, (int)Math.Round(1 / sec_in_one_point), out check_bool, out msg);
+                        array_for_svertka = Data_processing.Averaging(array_for_median_filter_1_5_s, (int)Math.Round(averaging_interval_before_svertka_sec / sec_in_one_point), out check_bool, out msg);
                         if (check_bool == false)
                         {
                             source_is_cutted_from_general_band_set = false;
@@ -403,14 +403,14 @@ namespace Big_and_useful_program_Windows_6
                         // Here the window constants are in averaged 1 s blocks rather than points:
                         // 60 blocks is 2 × 30 s, and the size is the source length in blocks.
                         half_lenght_of_svertka_function_points = (int)(2 * Math.Round(30.0));
-                        size_of_svertka_function_points = (int)(Math.Round(purely_source_lenght_point / Math.Round(1 / sec_in_one_point)));
+                        size_of_svertka_function_points = (int)(Math.Round(purely_source_lenght_point / Math.Round(averaging_interval_before_svertka_sec / sec_in_one_point)));
                     }
                     if (svertka_regime == Svertka_regime.scintillations)
                     {
                         // Scintillations mode convolves the absolute difference over 1.5 s, so the
                         // peak follows the variability of the signal rather than its level. No
                         // rescaling is applied afterwards.
-                        array_for_svertka = Data_processing.Difference_filter(array_for_median_filter_1_5_s, (int)Math.Round(1.5 / sec_in_one_point));
+                        array_for_svertka = Data_processing.Difference_filter(array_for_median_filter_1_5_s, (int)Math.Round(difference_filter_step_before_svertka_sec / sec_in_one_point));
                         for (int i = 0; i < array_for_svertka.Length; i++) array_for_svertka[i] = Math.Abs(array_for_svertka[i]);
                     }
 
@@ -436,7 +436,7 @@ namespace Big_and_useful_program_Windows_6
                     // In initial_signal mode the convolution ran on a signal averaged over 1 s
                     // blocks, so its result is in blocks and is scaled back to points. Example at
                     // 0.1 s per point: block 450 maps to point 4500.
-                    if (svertka_regime == Svertka_regime.initial_signal) culmination_moment_number_in_full_record = culmination_moment_number_for_info_drift * (int)Math.Round(1 / sec_in_one_point);
+                    if (svertka_regime == Svertka_regime.initial_signal) culmination_moment_number_in_full_record = culmination_moment_number_for_info_drift * (int)Math.Round(averaging_interval_before_svertka_sec / sec_in_one_point);
                     if (svertka_regime == Svertka_regime.scintillations) culmination_moment_number_in_full_record = culmination_moment_number_for_info_drift;
                 }
                 else
