@@ -63,14 +63,13 @@ namespace Big_and_useful_program_Windows_6
                 FileStream fs_um = new FileStream(general_hour.way, FileMode.Open, FileAccess.Read);
                 BinaryReader br_um = new BinaryReader(fs_um);
 
-                int bytes_in_point_return = 8;
                 // Each record holds band_quantity + 1 four-byte values per beam, which is why one
                 // is added here.
                 int band_quantity_in_record = general_hour.band_quantity + 1;
                 // Bytes in one time point across all modules, beams and bands: modul_quantity * 8
                 // beams * (bands + 1) * 4 bytes. This is the stride between consecutive samples of
                 // the same channel.
-                int bytes_in_one_band_set = general_hour.modul_quantity * bytes_in_point_return * band_quantity_in_record * 4;
+                int bytes_in_one_band_set = general_hour.modul_quantity * BSA_parameters.beam_quantity_in_one_modul * band_quantity_in_record * 4;
 
 
                 // One element per point in the clamped window, inclusive at both ends. All
@@ -86,7 +85,7 @@ namespace Big_and_useful_program_Windows_6
                     int beam_number_use = general_band_set[band_set_number].beam_number;
 
                     //позиция первой точки
-                    long byte_quantity_number_in_title_one_point_to_read = general_hour.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (beam_number_use - 1) * band_quantity_in_record + band_number_use - 1) * 4;
+                    long byte_quantity_number_in_title_one_point_to_read = general_hour.byte_quantity_in_title + ((modul_number_use - 1) * BSA_parameters.beam_quantity_in_one_modul * band_quantity_in_record + (beam_number_use - 1) * band_quantity_in_record + band_number_use - 1) * 4;
                     // переходим на необходимую start_point
                     long byte_quantity_for_hour_cut_one_point_to_read = byte_quantity_number_in_title_one_point_to_read + (lower_point_number - 1) * bytes_in_one_band_set;
                     br_um.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
@@ -112,7 +111,7 @@ namespace Big_and_useful_program_Windows_6
                         int modul_number_use = add_band_set[i].modul_number;
 
                         //позиция первой точки
-                        long byte_quantity_number_in_title_one_point_to_read = general_hour.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (add_band_set[i].beam_number - 1) * band_quantity_in_record + band_number_use - 1) * 4;
+                        long byte_quantity_number_in_title_one_point_to_read = general_hour.byte_quantity_in_title + ((modul_number_use - 1) * BSA_parameters.beam_quantity_in_one_modul * band_quantity_in_record + (add_band_set[i].beam_number - 1) * band_quantity_in_record + band_number_use - 1) * 4;
                         // переходим на необходимую start_point
                         long byte_quantity_for_hour_cut_one_point_to_read = byte_quantity_number_in_title_one_point_to_read + (lower_point_number - 1) * bytes_in_one_band_set;
                         br_um.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
@@ -318,7 +317,7 @@ namespace Big_and_useful_program_Windows_6
                             int beam_number_use = general_band_set[i].beam_number;
 
                             //позиция первой точки
-                            long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (beam_number_use - 1) * band_quantity_in_record + band_number_use - 1) * 4;
+                            long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question.byte_quantity_in_title + ((modul_number_use - 1) * BSA_parameters.beam_quantity_in_one_modul * band_quantity_in_record + (beam_number_use - 1) * band_quantity_in_record + band_number_use - 1) * 4;
                             // переходим на необходимую start_point
                             long byte_quantity_for_hour_cut_one_point_to_read = byte_quantity_number_in_title_one_point_to_read + (current_hour_in_question.point_quantity - deficit_of_reserve_lower - 1) * bytes_in_one_band_set;
                             br_telescope_number_down.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
@@ -349,7 +348,7 @@ namespace Big_and_useful_program_Windows_6
                                 int band_number_use = add_band_set[i].band_number;
 
                                 //позиция первой точки
-                                long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (add_band_set[i].beam_number - 1) * band_quantity_in_record + band_number_use - 1) * 4;
+                                long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question.byte_quantity_in_title + ((modul_number_use - 1) * BSA_parameters.beam_quantity_in_one_modul * band_quantity_in_record + (add_band_set[i].beam_number - 1) * band_quantity_in_record + band_number_use - 1) * 4;
                                 // переходим на необходимую start_point
                                 long byte_quantity_for_hour_cut_one_point_to_read = byte_quantity_number_in_title_one_point_to_read + (current_hour_in_question.point_quantity - deficit_of_reserve_lower - 1) * bytes_in_one_band_set;
                                 br_telescope_number_down.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
@@ -565,7 +564,7 @@ namespace Big_and_useful_program_Windows_6
                             int beam_number_use = general_band_set[band_set_number].beam_number;
 
                             //позиция первой точки
-                            long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question_up.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (beam_number_use - 1) * band_quantity_in_record + band_number_use - 1) * 4;
+                            long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question_up.byte_quantity_in_title + ((modul_number_use - 1) * BSA_parameters.beam_quantity_in_one_modul * band_quantity_in_record + (beam_number_use - 1) * band_quantity_in_record + band_number_use - 1) * 4;
                             // переходим на необходимую start_point
                             long byte_quantity_for_hour_cut_one_point_to_read = byte_quantity_number_in_title_one_point_to_read;
                             br_telescope_number_down.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
@@ -598,7 +597,7 @@ namespace Big_and_useful_program_Windows_6
                                 int band_number_use = add_band_set[i].band_number;
 
                                 //позиция первой точки
-                                long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question_up.byte_quantity_in_title + ((modul_number_use - 1) * bytes_in_point_return * band_quantity_in_record + (add_band_set[i].beam_number - 1) * band_quantity_in_record + band_number_use - 1) * 4;
+                                long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question_up.byte_quantity_in_title + ((modul_number_use - 1) * BSA_parameters.beam_quantity_in_one_modul * band_quantity_in_record + (add_band_set[i].beam_number - 1) * band_quantity_in_record + band_number_use - 1) * 4;
                                 // переходим на необходимую start_point
                                 long byte_quantity_for_hour_cut_one_point_to_read = byte_quantity_number_in_title_one_point_to_read;
                                 br_telescope_number_down.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);

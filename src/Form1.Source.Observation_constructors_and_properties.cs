@@ -37,13 +37,13 @@ namespace Big_and_useful_program_Windows_6
       string mistake_information;
 
       // Beam numbers are 1-based, running from 1 to
-      // part_quantity_for_source_split_and_averaging_in_zero inclusive. Zero and negative numbers
+      // BSA_parameters.beam_quantity_RK16 inclusive. Zero and negative numbers
       // are rejected.
-      if (beam_number <= 0 || beam_number > part_quantity_for_source_split_and_averaging_in_zero)
+      if (beam_number <= 0 || beam_number > BSA_parameters.beam_quantity_RK16)
       {
         source_is_cutted_from_general_band_set = false;
         there_are_problems_in_general_band_set = true;
-        log.Add("Попытка вырезать источник из луча номер " + beam_number + ". Лучи нумеруются с 1 по " + part_quantity_for_source_split_and_averaging_in_zero + ".");
+        log.Add("Попытка вырезать источник из луча номер " + beam_number + ". Лучи нумеруются с 1 по " + BSA_parameters.beam_quantity_RK16 + ".");
         return;
       }
       general_beam_number_BSA2 = beam_number;

@@ -548,13 +548,13 @@ namespace Big_and_useful_program_Windows_6
                     return;
                     }
 
-                // Beam numbers run from 1 to part_quantity_for_source_split_and_averaging_in_zero.
+                // Beam numbers run from 1 to BSA_parameters.beam_quantity_RK16.
                 // The same number then indexes real_beam_declinations.
-                if (beam_number <= 0 || beam_number > Source.part_quantity_for_source_split_and_averaging_in_zero)
+                if (beam_number <= 0 || beam_number > BSA_parameters.beam_quantity_RK16)
                     {
                     this.source_is_cutted_from_general_band_set = false;
                     this.there_are_problems_in_general_band_set = true;
-                    this.log.Add("Попытка обратиться к лучу номер " + beam_number + "Диаграмма, использованная с приемником RK16, имеет " + Source.part_quantity_for_source_split_and_averaging_in_zero + " лучей.");
+                    this.log.Add("Попытка обратиться к лучу номер " + beam_number + "Диаграмма, использованная с приемником RK16, имеет " + BSA_parameters.beam_quantity_RK16 + " лучей.");
                     return;
                     }
 
