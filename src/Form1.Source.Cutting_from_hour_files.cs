@@ -800,14 +800,13 @@ namespace Big_and_useful_program_Windows_6
                 right_zero_number_in_cutting_record = culmination_number_in_cutting_record + (int)Math.Round(purely_source_lenght_point / 2.0);
 
                 //Это условная квадратурная поправка, которая требует задания диапазона времени
-                Astrometry.Star_Time(start_hour, out double ast_time_grad1, out double ast_time_grad2, out double ast_time_grad3);
-                // A combined time term built from the three sidereal-time coefficients of the
-                // start hour, weighted by the beam distance and the final cutting reserve. It is
-                // passed on to the coordinate conversion.
-                double full_masrshrut_time = ast_time_grad1 * max_distance_from_nearest_beam_that_source_might_be_obderved_sec + ast_time_grad2 * lenght_reserve_for_final_cutting_sec + ast_time_grad3;
+                Astrometry.Star_Time(start_hour, out double star_time_hour, out double star_time_minute, out double star_time_second);
+                // Sidereal time of the start hour in seconds of time: hours times 3600 plus
+                // minutes times 60 plus seconds. It is passed on to the coordinate conversion.
+                double star_time_sec = star_time_hour * max_distance_from_nearest_beam_that_source_might_be_obderved_sec + star_time_minute * lenght_reserve_for_final_cutting_sec + star_time_second;
 
                 //пересчет к прямому восхождению наблюдения в секундах от 0."0
-                Astrometry.Coordinates_from_apparent_culmination_moment(culmination_moment_number_in_full_record, sec_in_one_point, general_hour.begin_of_observation_DateTime.Year, Settings.coordinate_year, delta_current_year_sec, full_masrshrut_time,
+                Astrometry.Coordinates_from_apparent_culmination_moment(culmination_moment_number_in_full_record, sec_in_one_point, general_hour.begin_of_observation_DateTime.Year, Settings.coordinate_year, delta_current_year_sec, star_time_sec,
                                                                         out a_from_observation_sec, out d_from_observation_sec, out success, out message);
                 if (success == false)
                 {
@@ -950,11 +949,11 @@ namespace Big_and_useful_program_Windows_6
                     right_zero_number_in_cutting_record_in_add_band_set = culmination_number_in_cutting_record_in_add_band_set + (int)Math.Round(purely_source_lenght_point / 2.0);
 
                     //Это условная квадратурная поправка, которая требует задания диапазона времени
-                    Astrometry.Star_Time(start_hour, out ast_time_grad1, out ast_time_grad2, out ast_time_grad3);
-                    full_masrshrut_time = ast_time_grad1 * max_distance_from_nearest_beam_that_source_might_be_obderved_sec + ast_time_grad2 * lenght_reserve_for_final_cutting_sec + ast_time_grad3;
+                    Astrometry.Star_Time(start_hour, out star_time_hour, out star_time_minute, out star_time_second);
+                    star_time_sec = star_time_hour * max_distance_from_nearest_beam_that_source_might_be_obderved_sec + star_time_minute * lenght_reserve_for_final_cutting_sec + star_time_second;
 
                     //пересчет к прямому восхождению наблюдения в секундах от 0."0
-                    Astrometry.Coordinates_from_apparent_culmination_moment(culmination_moment_number_in_full_record_in_add_band_set, sec_in_one_point, general_hour.begin_of_observation_DateTime.Year, Settings.coordinate_year, delta_current_year_sec, full_masrshrut_time,
+                    Astrometry.Coordinates_from_apparent_culmination_moment(culmination_moment_number_in_full_record_in_add_band_set, sec_in_one_point, general_hour.begin_of_observation_DateTime.Year, Settings.coordinate_year, delta_current_year_sec, star_time_sec,
                                                                             out a_from_observation_in_add_band_set_sec, out double d_from_observation_in_add_band_set, out success, out message);
                     if (success == false)
                     {
