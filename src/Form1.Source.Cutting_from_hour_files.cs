@@ -550,11 +550,11 @@ namespace Big_and_useful_program_Windows_6
 
                         current_hours.Add(current_hour_in_question_up);
 
-                        FileStream fs_telescope_number_down = new FileStream(current_hour_in_question_up.way, FileMode.Open, FileAccess.Read);
-                        BinaryReader br_telescope_number_down = new BinaryReader(fs_telescope_number_down);
+                        FileStream fs_telescope_number_up = new FileStream(current_hour_in_question_up.way, FileMode.Open, FileAccess.Read);
+                        BinaryReader br_telescope_number_up = new BinaryReader(fs_telescope_number_up);
 
-                        double[] ampl_source_from_previous_hour = new double[deficit_of_reserve_upper];
-                        double[] ampl_source_from_previous_hour_add_band_set = null;
+                        double[] ampl_source_from_next_hour = new double[deficit_of_reserve_upper];
+                        double[] ampl_source_from_next_hour_add_band_set = null;
 
                         //чтение из основного набора лучей
                         for (int band_set_number = 0; band_set_number < general_band_set.Count; band_set_number++)
@@ -567,29 +567,29 @@ namespace Big_and_useful_program_Windows_6
                             long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question_up.byte_quantity_in_title + ((modul_number_use - 1) * BSA_parameters.beam_quantity_in_one_modul * band_quantity_in_record + (beam_number_use - 1) * band_quantity_in_record + band_number_use - 1) * 4;
                             // переходим на необходимую start_point
                             long byte_quantity_for_hour_cut_one_point_to_read = byte_quantity_number_in_title_one_point_to_read;
-                            br_telescope_number_down.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
+                            br_telescope_number_up.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
 
                             for (int point_number = 0; point_number < deficit_of_reserve_upper; point_number++)
                             {
-                                ampl_source_from_previous_hour[point_number] = ampl_source_from_previous_hour[point_number] + br_telescope_number_down.ReadSingle();
-                                br_telescope_number_down.BaseStream.Seek(bytes_in_one_band_set - 4, SeekOrigin.Current);
+                                ampl_source_from_next_hour[point_number] = ampl_source_from_next_hour[point_number] + br_telescope_number_up.ReadSingle();
+                                br_telescope_number_up.BaseStream.Seek(bytes_in_one_band_set - 4, SeekOrigin.Current);
                             }
                         }
 
                         // The current-hour samples come first and the next-hour samples are
                         // appended after them.
-                        ampl_source_full_set = new double[ampl_source.Length + ampl_source_from_previous_hour.Length];
+                        ampl_source_full_set = new double[ampl_source.Length + ampl_source_from_next_hour.Length];
                         Array.Copy(ampl_source, ampl_source_full_set, ampl_source.Length);
-                        Array.Copy(ampl_source_from_previous_hour, 0, ampl_source_full_set, ampl_source.Length, ampl_source_from_previous_hour.Length);
+                        Array.Copy(ampl_source_from_next_hour, 0, ampl_source_full_set, ampl_source.Length, ampl_source_from_next_hour.Length);
 
-                        ampl_source_from_previous_hour = null;
+                        ampl_source_from_next_hour = null;
                         ampl_source = null;
 
 
                         // чтение из дополнительного луча
                         if (add_band_set != null && add_band_set.Count > 0)
                         {
-                            ampl_source_from_previous_hour_add_band_set = new double[deficit_of_reserve_upper];
+                            ampl_source_from_next_hour_add_band_set = new double[deficit_of_reserve_upper];
 
                             for (int i = 0; i < add_band_set.Count; i++)
                             {
@@ -600,27 +600,27 @@ namespace Big_and_useful_program_Windows_6
                                 long byte_quantity_number_in_title_one_point_to_read = current_hour_in_question_up.byte_quantity_in_title + ((modul_number_use - 1) * BSA_parameters.beam_quantity_in_one_modul * band_quantity_in_record + (add_band_set[i].beam_number - 1) * band_quantity_in_record + band_number_use - 1) * 4;
                                 // переходим на необходимую start_point
                                 long byte_quantity_for_hour_cut_one_point_to_read = byte_quantity_number_in_title_one_point_to_read;
-                                br_telescope_number_down.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
+                                br_telescope_number_up.BaseStream.Seek(byte_quantity_for_hour_cut_one_point_to_read, SeekOrigin.Begin);
                                 for (int point_number = 0; point_number < deficit_of_reserve_upper; point_number++)
                                 {
-                                    ampl_source_from_previous_hour_add_band_set[point_number] = ampl_source_from_previous_hour_add_band_set[point_number] + br_telescope_number_down.ReadSingle();
-                                    br_telescope_number_down.BaseStream.Seek(bytes_in_one_band_set - 4, SeekOrigin.Current);
+                                    ampl_source_from_next_hour_add_band_set[point_number] = ampl_source_from_next_hour_add_band_set[point_number] + br_telescope_number_up.ReadSingle();
+                                    br_telescope_number_up.BaseStream.Seek(bytes_in_one_band_set - 4, SeekOrigin.Current);
                                 }
                             }
 
-                            ampl_use_add_band_set_full_set = new double[ampl_source_add_band_set.Length + ampl_source_from_previous_hour_add_band_set.Length];
+                            ampl_use_add_band_set_full_set = new double[ampl_source_add_band_set.Length + ampl_source_from_next_hour_add_band_set.Length];
                             Array.Copy(ampl_source_add_band_set, ampl_use_add_band_set_full_set, ampl_source_add_band_set.Length);
-                            Array.Copy(ampl_source_from_previous_hour_add_band_set, 0, ampl_use_add_band_set_full_set, ampl_source_add_band_set.Length, ampl_source_from_previous_hour_add_band_set.Length);
+                            Array.Copy(ampl_source_from_next_hour_add_band_set, 0, ampl_use_add_band_set_full_set, ampl_source_add_band_set.Length, ampl_source_from_next_hour_add_band_set.Length);
 
-                            ampl_source_from_previous_hour_add_band_set = null;
+                            ampl_source_from_next_hour_add_band_set = null;
                             ampl_source_add_band_set = null;
 
                         }
 
                         deficit_of_reserve_upper = 0;
 
-                        br_telescope_number_down.Close();
-                        fs_telescope_number_down.Close();
+                        br_telescope_number_up.Close();
+                        fs_telescope_number_up.Close();
 
                         if (current_hour_in_question_up.there_is_disparity_of_real_and_declared_lenght)
                         {
