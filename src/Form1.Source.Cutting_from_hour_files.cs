@@ -235,17 +235,17 @@ namespace Big_and_useful_program_Windows_6
 
                         // Every module used by either beam set must be active in the neighbouring
                         // file, otherwise its summed signal would not match.
-                        int[] numbers = current_hour_in_question.Modul_numbers_clone();
-                        var list = numbers.ToList();
+                        int[] modul_numbers = current_hour_in_question.Modul_numbers_clone();
+                        var modul_number_list = modul_numbers.ToList();
 
 
                         for (int i = 0; i < general_band_set.Count; i++)
-                            if (list.Contains(general_band_set[i].modul_number) == false) module_numbers_absent.Add(general_band_set[i].modul_number);
+                            if (modul_number_list.Contains(general_band_set[i].modul_number) == false) module_numbers_absent.Add(general_band_set[i].modul_number);
 
                         if (add_band_set != null && add_band_set.Count > 0)
                         {
                             for (int i = 0; i < add_band_set.Count; i++)
-                                if (list.Contains(add_band_set[i].modul_number) == false) module_numbers_absent.Add(add_band_set[i].modul_number);
+                                if (modul_number_list.Contains(add_band_set[i].modul_number) == false) module_numbers_absent.Add(add_band_set[i].modul_number);
                         }
 
                         // The record layout only matches when the band count is the same, since
@@ -486,16 +486,16 @@ namespace Big_and_useful_program_Windows_6
                         if (sec_in_one_point_differ_between_current_and_additional_hour_sec / Math.Min(general_hour.sec_in_one_point, current_hour_in_question_up.sec_in_one_point) > multiplier_allowable_differ_within_sec_in_one_point_for_current_and_additional_hour_sec)
                             sec_in_one_point_the_same_for_current_and_additional_hour = false;
 
-                        int[] numbers = current_hour_in_question_up.Modul_numbers_clone();
-                        var list = numbers.ToList();
+                        int[] modul_numbers = current_hour_in_question_up.Modul_numbers_clone();
+                        var modul_number_list = modul_numbers.ToList();
 
                         for (int i = 0; i < general_band_set.Count; i++)
-                            if (list.Contains(general_band_set[i].modul_number) == false) module_numbers_absent.Add(general_band_set[i].modul_number);
+                            if (modul_number_list.Contains(general_band_set[i].modul_number) == false) module_numbers_absent.Add(general_band_set[i].modul_number);
 
                         if (add_band_set != null)
                         {
                             for (int i = 0; i < add_band_set.Count; i++)
-                                if (list.Contains(add_band_set[i].modul_number) == false) module_numbers_absent.Add(add_band_set[i].modul_number);
+                                if (modul_number_list.Contains(add_band_set[i].modul_number) == false) module_numbers_absent.Add(add_band_set[i].modul_number);
                         }
 
                         if (current_hour_in_question_up.band_quantity == general_hour.band_quantity)
