@@ -320,9 +320,9 @@ namespace Big_and_useful_program_Windows_6
                 // The median window is 1.5 s, which is 15 points at 0.1 s. An even result would be
                 // raised by one to keep the window odd, so that it has a central point.
                 int median_window_in_point = (int)(median_filter_window_sec / this.sec_in_one_point);
-                int a = 0;
-                Math.DivRem(median_window_in_point, 2, out a);
-                if (a == 0)
+                int remainder = 0;
+                Math.DivRem(median_window_in_point, 2, out remainder);
+                if (remainder == 0)
                     median_window_in_point = median_window_in_point + 1;
                 int culmination_moment_number_in_filtred_record = 0;
                 // The final cut is the clean length plus 120 s, which is 1200 points at 0.1 s.
@@ -608,9 +608,9 @@ namespace Big_and_useful_program_Windows_6
                 double[] three_seconds_beam = new double[0];
                 bool edge_of_cutting_signal_is_sharpened;
                 int median_window_in_point = (int)(median_filter_window_sec / this.sec_in_one_point);
-                int a = 0;
-                Math.DivRem(median_window_in_point, 2, out a);
-                if (a == 0)
+                int remainder = 0;
+                Math.DivRem(median_window_in_point, 2, out remainder);
+                if (remainder == 0)
                     median_window_in_point = median_window_in_point + 1;
                 int culmination_moment_number_in_filtred_record = 0;
                 double[] five_seconds_beam = new double[0];

@@ -349,10 +349,10 @@ namespace Big_and_useful_program_Windows_6
                 bool check_bool = true;
                 // Median window of about 1.5 s in points, forced odd so the window has a middle
                 // point. At 0.1 s per point, 15 stays 15; at 0.05 s per point, 30 becomes 31.
-                int step_1_25_sec = (int)(median_filter_window_sec / sec_in_one_point);
+                int median_window_in_point = (int)(median_filter_window_sec / sec_in_one_point);
                 int remainder;
-                Math.DivRem(step_1_25_sec, 2, out remainder);
-                if (remainder == 0) step_1_25_sec++;
+                Math.DivRem(median_window_in_point, 2, out remainder);
+                if (remainder == 0) median_window_in_point++;
                 int culmination_moment_number_for_info_drift = 0;
                 double min_value = 0;
                 // Shifts the whole signal so its minimum is zero; this changes the caller's array
@@ -369,7 +369,7 @@ namespace Big_and_useful_program_Windows_6
                 {
                     // The median-filtered copy is used only for locating the culmination by
                     // convolution; the cut signal is taken from input_array.
-                    array_for_median_filter_1_5_s = Data_processing.Median_filter(input_array, step_1_25_sec, 1, out check_bool, out msg);
+                    array_for_median_filter_1_5_s = Data_processing.Median_filter(input_array, median_window_in_point, 1, out check_bool, out msg);
                     if (check_bool == false)
                     {
                         there_are_problems_in_general_band_set = true;
@@ -549,7 +549,7 @@ namespace Big_and_useful_program_Windows_6
                 // failure it is only logged, and no problem flag is set.
                 if (median_filter_1_5_s_is_need)
                 {
-                    initial_signal_in_general_band_set = Data_processing.Median_filter(initial_signal_in_general_band_set, step_1_25_sec, 1, out check_bool, out msg);
+                    initial_signal_in_general_band_set = Data_processing.Median_filter(initial_signal_in_general_band_set, median_window_in_point, 1, out check_bool, out msg);
                     if (check_bool == false)
                     {
                         log.Add("При попытке медианной фильтрации вырезанного сигнала произошла ошибка:");
