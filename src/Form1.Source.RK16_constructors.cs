@@ -313,9 +313,9 @@ namespace Big_and_useful_program_Windows_6
                 //которого берутся заборные участки, то по декумпенсированной исходной записи впоследствии надо будет 
                 //вычислить небольшое число переменных
                 double[] cutted_signal_for_median_filter = new double[0];
-                int three_seconds_beam_number = 0;//нужен, чтобы сделать правильную коррекцию времененных точек 
-                double[] three_seconds_beam = new double[0];
-                double[] five_seconds_beam = new double[0];
+                int fragment_begin_number_in_full_record = 0;//нужен, чтобы сделать правильную коррекцию времененных точек 
+                double[] median_filtered_signal = new double[0];
+                double[] signal_for_svertka = new double[0];
                 bool cutting_from_beam_is_correct;
                 // The median window is 1.5 s, which is 15 points at 0.1 s. An even result would be
                 // raised by one to keep the window odd, so that it has a central point.
@@ -332,9 +332,9 @@ namespace Big_and_useful_program_Windows_6
                 if (svertka_regime != Svertka_regime.none)
                     {
                     // The first cut is centred on the catalogue culmination point.
-                    // three_seconds_beam_number receives the start of the fragment in the full
+                    // fragment_begin_number_in_full_record receives the start of the fragment in the full
                     // record, which is used later to map the found peak back to the full record.
-                    current_day.Copy_fragment_of_beam_by_center_and_lenght_of_fragment(this.general_beam_number_BSA2, this.culmination_moment_number_from_a, source_lenght_with_cutting_delta_for_median_filter, out cutted_signal_for_median_filter, out this.source_is_cutted_from_general_band_set, out this.source_is_on_the_edge_in_general_band_set, out error_report, out three_seconds_beam_number);
+                    current_day.Copy_fragment_of_beam_by_center_and_lenght_of_fragment(this.general_beam_number_BSA2, this.culmination_moment_number_from_a, source_lenght_with_cutting_delta_for_median_filter, out cutted_signal_for_median_filter, out this.source_is_cutted_from_general_band_set, out this.source_is_on_the_edge_in_general_band_set, out error_report, out fragment_begin_number_in_full_record);
 
                     if (!this.source_is_cutted_from_general_band_set)
                         {
@@ -362,7 +362,7 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                    three_seconds_beam = Data_processing.Median_filter(cutted_signal_for_median_filter, median_window_in_point, 1, out cutting_from_beam_is_correct, out error_report);
+                    median_filtered_signal = Data_processing.Median_filter(cutted_signal_for_median_filter, median_window_in_point, 1, out cutting_from_beam_is_correct, out error_report);
                     if (!cutting_from_beam_is_correct)
                         {
                         this.there_are_problems_in_general_band_set = true;
@@ -371,7 +371,7 @@ namespace Big_and_useful_program_Windows_6
                         this.log.Add("Медианная фильтрация не произведена");
                         // If the median filter fails, processing continues on the unfiltered
                         // fragment and is not abandoned.
-                        three_seconds_beam = cutted_signal_for_median_filter;
+                        median_filtered_signal = cutted_signal_for_median_filter;
                         }
 
                     cutted_signal_for_median_filter = null;//экономим память
@@ -384,7 +384,7 @@ namespace Big_and_useful_program_Windows_6
                         // In initial_signal mode the data is averaged over 10 points, which is 1
                         // s. The delta then becomes 60 and the length is counted in seconds,
                         // because the averaged array has one value per second.
-                        five_seconds_beam = Data_processing.Averaging(three_seconds_beam, (int)Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point), out cutting_from_beam_is_correct, out error_report);
+                        signal_for_svertka = Data_processing.Averaging(median_filtered_signal, (int)Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point), out cutting_from_beam_is_correct, out error_report);
                         if (!cutting_from_beam_is_correct)
                             {
                             this.source_is_cutted_from_general_band_set = false;
@@ -403,14 +403,14 @@ namespace Big_and_useful_program_Windows_6
                         // Scintillation mode uses the absolute value of a difference filter over
                         // 15 points, which is 1.5 s. The convolution therefore looks for the peak
                         // of the fluctuation amplitude rather than the peak of the signal level.
-                        five_seconds_beam = Data_processing.Difference_filter(three_seconds_beam, (int)Math.Round(difference_filter_step_before_svertka_sec / this.sec_in_one_point));
-                        for (int i = 0; i < five_seconds_beam.Length; i++)
-                            five_seconds_beam[i] = Math.Abs(five_seconds_beam[i]);
+                        signal_for_svertka = Data_processing.Difference_filter(median_filtered_signal, (int)Math.Round(difference_filter_step_before_svertka_sec / this.sec_in_one_point));
+                        for (int i = 0; i < signal_for_svertka.Length; i++)
+                            signal_for_svertka[i] = Math.Abs(signal_for_svertka[i]);
                         }
 
-                    three_seconds_beam = null;//экономим память
-                    culmination_moment_number_in_filtred_record = Data_processing.Svertka(five_seconds_beam, cutting_delta_for_median_filter, cutting_lenght_for_source_and_signal_svertka2, out cutting_from_beam_is_correct, out error_report);
-                    five_seconds_beam = null;//экономим память
+                    median_filtered_signal = null;//экономим память
+                    culmination_moment_number_in_filtred_record = Data_processing.Svertka(signal_for_svertka, cutting_delta_for_median_filter, cutting_lenght_for_source_and_signal_svertka2, out cutting_from_beam_is_correct, out error_report);
+                    signal_for_svertka = null;//экономим память
                     
                     if (!cutting_from_beam_is_correct)
                         {
@@ -426,9 +426,9 @@ namespace Big_and_useful_program_Windows_6
                     // multiplied by 10 to get back to points, and the fragment's start offset is
                     // added. For example, a peak at 37 with an offset of 5000 gives 5370.
                     if (svertka_regime == Svertka_regime.initial_signal)
-                        this.culmination_moment_number_in_full_record = (int)(culmination_moment_number_in_filtred_record * Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point)) + three_seconds_beam_number;//так как взяли и сделали среднее по 1 сек интервалу, то уменьшили исходный массив данных в количество раз кратное 1 секунде
+                        this.culmination_moment_number_in_full_record = (int)(culmination_moment_number_in_filtred_record * Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point)) + fragment_begin_number_in_full_record;//так как взяли и сделали среднее по 1 сек интервалу, то уменьшили исходный массив данных в количество раз кратное 1 секунде
                     if (svertka_regime == Svertka_regime.scintillations)
-                        this.culmination_moment_number_in_full_record = culmination_moment_number_in_filtred_record + three_seconds_beam_number;
+                        this.culmination_moment_number_in_full_record = culmination_moment_number_in_filtred_record + fragment_begin_number_in_full_record;
 
                     cutted_signal_for_median_filter = null;//экономим память
                     // The observed coordinates are computed for Settings.coordinate_year, not for
@@ -604,8 +604,8 @@ namespace Big_and_useful_program_Windows_6
                 //которого берутся заборные участки, то по декумпенсированной исходной записи впоследствии надо будет 
                 //вычислить небольшое число переменных
                 double[] cutted_signal_for_median_filter = new double[0];
-                int three_seconds_beam_number = 0;//нужен, чтобы сделать правильную коррекцию времененных точек 
-                double[] three_seconds_beam = new double[0];
+                int fragment_begin_number_in_full_record = 0;//нужен, чтобы сделать правильную коррекцию времененных точек 
+                double[] median_filtered_signal = new double[0];
                 bool edge_of_cutting_signal_is_sharpened;
                 int median_window_in_point = (int)(median_filter_window_sec / this.sec_in_one_point);
                 int remainder = 0;
@@ -613,7 +613,7 @@ namespace Big_and_useful_program_Windows_6
                 if (remainder == 0)
                     median_window_in_point = median_window_in_point + 1;
                 int culmination_moment_number_in_filtred_record = 0;
-                double[] five_seconds_beam = new double[0];
+                double[] signal_for_svertka = new double[0];
                 int cutting_lenght_for_source_and_signal_svertka = this.purely_source_lenght_point + (int)Math.Round(120 / this.sec_in_one_point);
 
                 int time_shift = 0;
@@ -621,7 +621,7 @@ namespace Big_and_useful_program_Windows_6
                     {
                     current_day.Copy_fragment_of_beam_by_center_and_lenght_of_fragment(this.general_beam_number_BSA2, this.culmination_moment_number_from_a,
                         source_lenght_with_cutting_delta_for_median_filter, out cutted_signal_for_median_filter, out this.source_is_cutted_from_general_band_set,
-                        out this.source_is_on_the_edge_in_general_band_set, out error_report, out three_seconds_beam_number);
+                        out this.source_is_on_the_edge_in_general_band_set, out error_report, out fragment_begin_number_in_full_record);
 
                     if (!this.source_is_cutted_from_general_band_set)
                         {
@@ -646,14 +646,14 @@ namespace Big_and_useful_program_Windows_6
                         }
 
 
-                    three_seconds_beam = Data_processing.Median_filter(cutted_signal_for_median_filter, median_window_in_point, 1, out cutting_from_beam_is_correct, out error_report);
+                    median_filtered_signal = Data_processing.Median_filter(cutted_signal_for_median_filter, median_window_in_point, 1, out cutting_from_beam_is_correct, out error_report);
                     if (!cutting_from_beam_is_correct)
                         {
                         this.there_are_problems_in_general_band_set = true;
                         this.log.Add("При попытке медианной фильтрации в основном луче произошла ошибка: ");
                         this.log.Add(error_report);
                         this.log.Add("Медианная фильтрация не произведена");
-                        three_seconds_beam = cutted_signal_for_median_filter;
+                        median_filtered_signal = cutted_signal_for_median_filter;
                         }
 
                     cutted_signal_for_median_filter = null;//экономим память
@@ -661,7 +661,7 @@ namespace Big_and_useful_program_Windows_6
                     int cutting_lenght_for_source_and_signal_svertka2 = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * this.sec_in_one_point));
                     if (svertka_regime == Svertka_regime.initial_signal)
                         {
-                        five_seconds_beam = Data_processing.Averaging(three_seconds_beam, (int)Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point), out cutting_from_beam_is_correct, out error_report);
+                        signal_for_svertka = Data_processing.Averaging(median_filtered_signal, (int)Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point), out cutting_from_beam_is_correct, out error_report);
                         if (!cutting_from_beam_is_correct)
                             {
                             this.source_is_cutted_from_general_band_set = false;
@@ -676,15 +676,15 @@ namespace Big_and_useful_program_Windows_6
 
                     if (svertka_regime == Svertka_regime.scintillations)
                         {
-                        five_seconds_beam = Data_processing.Difference_filter(three_seconds_beam, (int)Math.Round(difference_filter_step_before_svertka_sec / this.sec_in_one_point));
-                        for (int i = 0; i < five_seconds_beam.Length; i++)
-                            five_seconds_beam[i] = Math.Abs(five_seconds_beam[i]);
+                        signal_for_svertka = Data_processing.Difference_filter(median_filtered_signal, (int)Math.Round(difference_filter_step_before_svertka_sec / this.sec_in_one_point));
+                        for (int i = 0; i < signal_for_svertka.Length; i++)
+                            signal_for_svertka[i] = Math.Abs(signal_for_svertka[i]);
                         }
 
-                    three_seconds_beam = null;//экономим память
-                    culmination_moment_number_in_filtred_record = Data_processing.Svertka(five_seconds_beam, cutting_delta_for_median_filter
+                    median_filtered_signal = null;//экономим память
+                    culmination_moment_number_in_filtred_record = Data_processing.Svertka(signal_for_svertka, cutting_delta_for_median_filter
                         , cutting_lenght_for_source_and_signal_svertka2, out cutting_from_beam_is_correct, out error_report);
-                    five_seconds_beam = null;//экономим память
+                    signal_for_svertka = null;//экономим память
 
                     if (!cutting_from_beam_is_correct)
                         {
@@ -697,10 +697,10 @@ namespace Big_and_useful_program_Windows_6
                         }
 
                     if (svertka_regime == Svertka_regime.initial_signal)
-                        this.culmination_moment_number_in_full_record = (int)(culmination_moment_number_in_filtred_record * Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point)) + three_seconds_beam_number;//так как взяли и сделали среднее по 1 сек интервалу, то уменьшили исходный массив данных в количество раз кратное 1 секунде
+                        this.culmination_moment_number_in_full_record = (int)(culmination_moment_number_in_filtred_record * Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point)) + fragment_begin_number_in_full_record;//так как взяли и сделали среднее по 1 сек интервалу, то уменьшили исходный массив данных в количество раз кратное 1 секунде
 
                     if (svertka_regime == Svertka_regime.scintillations)
-                        this.culmination_moment_number_in_full_record = culmination_moment_number_in_filtred_record + three_seconds_beam_number;
+                        this.culmination_moment_number_in_full_record = culmination_moment_number_in_filtred_record + fragment_begin_number_in_full_record;
 
                     cutted_signal_for_median_filter = null;//экономим память
 
