@@ -390,36 +390,35 @@ namespace Big_and_useful_program_Windows_6
                                 Astrometry.Coordinate_reduction(a_sec_1950, out h, out m, out s);
                                 // Example: 3 h 25 m of right ascension gives "B0325".
                                 name_B1950 = "B" + ((int)h).ToString("d2") + ((int)m).ToString("d2");
-                                string div = "+";
+                                string sign = "+";
                                 // The small negative threshold keeps a declination that is zero up
                                 // to rounding from getting a "-" sign.
                                 if (d_sec_1950 < -0.00000001)
                                 {
-                                    div = "-"; d_sec_1950 = Math.Abs(d_sec_1950);
+                                    sign = "-"; d_sec_1950 = Math.Abs(d_sec_1950);
                                 }
                                 Astrometry.Coordinate_reduction(d_sec_1950, out h, out m, out s);
                                 // Minutes divided by 6 give tenths of a degree; for example,
                                 // 12°45' gives "12" and then "7".
-                                name_B1950 = name_B1950 + div + ((int)h).ToString("d2") + ((int)(m / 6)).ToString("d1");
+                                name_B1950 = name_B1950 + sign + ((int)h).ToString("d2") + ((int)(m / 6)).ToString("d1");
 
                                 int day = observation_date_in.Day, month = observation_date_in.Month, year = observation_date_in.Year;
                                 DateTime transit_date = new DateTime(year, month, day);
-                                int coordinates_intersect = Settings.coordinate_year;
                                 double a_current_year_sec, a_corrected_by_antenna_slope_sec;
                                 // The right ascension is corrected for the current year and for
                                 // antenna slope before the transit time is computed;
                                 // delta_current_year_sec, which is set here, is used later for the
                                 // source length.
-                                Astrometry.Precess_and_antenna_slope(a_from_catalogues_sec, coordinates_intersect, transit_date.Year, d_from_catalogues_sec, out a_current_year_sec, out a_corrected_by_antenna_slope_sec, out delta_current_year_sec);
-                                double ha, ga, sda;
-                                Astrometry.Coordinate_reduction(a_corrected_by_antenna_slope_sec, out ha, out ga, out sda);
+                                Astrometry.Precess_and_antenna_slope(a_from_catalogues_sec, Settings.coordinate_year, transit_date.Year, d_from_catalogues_sec, out a_current_year_sec, out a_corrected_by_antenna_slope_sec, out delta_current_year_sec);
+                                double a_corrected_h, a_corrected_m, a_corrected_s;
+                                Astrometry.Coordinate_reduction(a_corrected_by_antenna_slope_sec, out a_corrected_h, out a_corrected_m, out a_corrected_s);
 
                                 double source_culmination_time_hour, source_culmination_time_minute, source_culmination_time_sec;
                                 bool above_horizont;
                                 double? h_horiz, ak65, az;
                                 // The success flag of this call is written straight into
                                 // source_is_cutted_from_general_band_set.
-                                Astrometry.Moscow_Solar_Time_From_Star_Time(transit_date, ha, ga, sda, out source_culmination_time_hour, out source_culmination_time_minute, out source_culmination_time_sec,
+                                Astrometry.Moscow_Solar_Time_From_Star_Time(transit_date, a_corrected_h, a_corrected_m, a_corrected_s, out source_culmination_time_hour, out source_culmination_time_minute, out source_culmination_time_sec,
                                     out above_horizont, out h_horiz, out ak65, out az, out source_is_cutted_from_general_band_set, out answer);
 
                                 #region Проверки, что результат разбирается законно  //мск не локального времени
@@ -436,10 +435,10 @@ namespace Big_and_useful_program_Windows_6
                                     // The hourly file is named after the hour that follows the
                                     // culmination hour. At hour 23, AddHours moves into the next
                                     // day, so the date in the name changes too.
-                                    DateTime ddcheck = transit_date.AddHours((int)source_culmination_time_hour + 1);
+                                    DateTime file_datetime = transit_date.AddHours((int)source_culmination_time_hour + 1);
                                     // The name has the form ddMMyy_HH_N<registrator>_00.pnt. The
                                     // two-digit year is the year minus 2000.
-                                    this.general_file_name = ddcheck.Day.ToString("d2") + ddcheck.Month.ToString("d2") + (ddcheck.Year - 2000).ToString("d2") + "_" + ddcheck.Hour.ToString("d2") + "_N" +  registrator_number + "_00.pnt";
+                                    this.general_file_name = file_datetime.Day.ToString("d2") + file_datetime.Month.ToString("d2") + (file_datetime.Year - 2000).ToString("d2") + "_" + file_datetime.Hour.ToString("d2") + "_N" +  registrator_number + "_00.pnt";
 
                                     Current_hour current_hour = null;
                                     // An hour already read from the list is reused only if it was
@@ -504,11 +503,11 @@ namespace Big_and_useful_program_Windows_6
                                         // min 30 s with 0.1 s per point gives 7505.
                                         culmination_moment_number_from_a = (int)Math.Round((source_culmination_time_minute * lenght_reserve_for_final_cutting_sec + source_culmination_time_sec) / sec_in_one_point);
                                         // This converts arcseconds to radians: π / (180·3600).
-                                        double direct_constant = delta_current_year_sec * Math.PI / 648000;
+                                        double delta_current_year_rad = delta_current_year_sec * Math.PI / 648000;
                                         // The source length grows as 1/cos(declination). Example:
                                         // 425 s at 0.1 s per point and 60° declination gives 8500
                                         // points; near the pole the length grows very large.
-                                        purely_source_lenght_point = (int)Math.Round((lenght_source_coefficient_sec / (sec_in_one_point*Math.Cos(direct_constant))));
+                                        purely_source_lenght_point = (int)Math.Round((lenght_source_coefficient_sec / (sec_in_one_point*Math.Cos(delta_current_year_rad))));
 
 
                                         // Service_contructor must run before the next line,
@@ -537,7 +536,6 @@ namespace Big_and_useful_program_Windows_6
             string answer = "";
 
             coordinates_from_catalogue_or_observation = Coordinates_from_catalogue_or_observation.from_observation;
-            int coordinates_intersect = Settings.coordinate_year;
 
             string dir_name; 
             dir_name = observation_file.DirectoryName; 
@@ -621,9 +619,9 @@ namespace Big_and_useful_program_Windows_6
                         // Here the declination comes from the first band's ideal declination, not
                         // from precession as in the catalogue constructor.
                         delta_current_year_sec = general_band_set[0].ideal_declination;
-                        double direct_constant = delta_current_year_sec * Math.PI / 648000;
+                        double delta_current_year_rad = delta_current_year_sec * Math.PI / 648000;
 
-                        purely_source_lenght_point = (int)Math.Round((lenght_source_coefficient_sec / (sec_in_one_point * Math.Cos(direct_constant))));
+                        purely_source_lenght_point = (int)Math.Round((lenght_source_coefficient_sec / (sec_in_one_point * Math.Cos(delta_current_year_rad))));
 
                         // This provisional value stays in place if the constructor returns early
                         // below.
@@ -664,10 +662,10 @@ namespace Big_and_useful_program_Windows_6
                         }
 
 
-                        double a_from_ABC_time_corrected_by_current_epoch, d_from_ABC_time_corrected_by_current_epoch;
+                        double a_sec_1950, d_sec_1950;
                         Astrometry.Coordinates_from_apparent_culmination_moment(
                             point_number_in, current_hour.sec_in_one_point, time.Year, 1950, declination_sec, star_time_sec,
-                            out a_from_ABC_time_corrected_by_current_epoch, out d_from_ABC_time_corrected_by_current_epoch,
+                            out a_sec_1950, out d_sec_1950,
                             out no_problems_succeeded, out answer);
                         // A coordinate failure only leaves name_B1950 empty; cutting still goes
                         // ahead below.
@@ -680,19 +678,19 @@ namespace Big_and_useful_program_Windows_6
                         }
                         else
                         {
-                            double hog, hm, hs;
-                            Astrometry.Coordinate_reduction(a_from_ABC_time_corrected_by_current_epoch, out hog, out hm, out hs);
+                            double h, m, s;
+                            Astrometry.Coordinate_reduction(a_sec_1950, out h, out m, out s);
                             // The name is built the same way as in the catalogue constructor, with
                             // hours and minutes of right ascension, then the sign, degrees and
                             // tenths of declination.
-                            name_B1950 = "B" + ((int)hog).ToString("d2") + ((int)hm).ToString("d2");
-                            string dek = "+";
-                            if (d_from_ABC_time_corrected_by_current_epoch < -0.00000001)
+                            name_B1950 = "B" + ((int)h).ToString("d2") + ((int)m).ToString("d2");
+                            string sign = "+";
+                            if (d_sec_1950 < -0.00000001)
                             {
-                                dek = "-"; d_from_ABC_time_corrected_by_current_epoch = Math.Abs(d_from_ABC_time_corrected_by_current_epoch);
+                                sign = "-"; d_sec_1950 = Math.Abs(d_sec_1950);
                             }
-                            Astrometry.Coordinate_reduction(d_from_ABC_time_corrected_by_current_epoch, out hog, out hm, out hs);
-                            name_B1950 = name_B1950 + dek + ((int)hog).ToString("d2") + ((int)(hm / 6)).ToString("d1");
+                            Astrometry.Coordinate_reduction(d_sec_1950, out h, out m, out s);
+                            name_B1950 = name_B1950 + sign + ((int)h).ToString("d2") + ((int)(m / 6)).ToString("d1");
                         }
 
 
