@@ -153,7 +153,7 @@ namespace Big_and_useful_program_Windows_6
       }
 
       double RA_hours, RA_minutes, RA_sec;
-      double Dec_mins, Dec_mins_sec;
+      double Dec_degrees, Dec_mins, Dec_mins_sec;
 
       Astrometry.Coordinate_reduction(a_from_observation_sec_precessed_to_1950, out RA_hours, out RA_minutes, out RA_sec);
       // Hours and minutes are truncated, not rounded, so 12h 34m 59s gives "B1234".
@@ -168,10 +168,10 @@ namespace Big_and_useful_program_Windows_6
         dec_sign = "-";
         d_from_observation_sec_precessed_to_1950 = Math.Abs(d_from_observation_sec_precessed_to_1950);
       }
-      Astrometry.Coordinate_reduction(d_from_observation_sec_precessed_to_1950, out RA_hours, out Dec_mins, out Dec_mins_sec);
+      Astrometry.Coordinate_reduction(d_from_observation_sec_precessed_to_1950, out Dec_degrees, out Dec_mins, out Dec_mins_sec);
       // Integer degrees come first, then arc minutes divided by 6 and truncated, which gives
       // tenths of a degree as one digit. For example, 47 arc minutes gives 7.
-      name_B1950 += dec_sign + ((int)RA_hours).ToString("d2") + ((int)(Dec_mins / 6.0)).ToString("d1");
+      name_B1950 += dec_sign + ((int)Dec_degrees).ToString("d2") + ((int)(Dec_mins / 6.0)).ToString("d1");
       #endregion
 
       // The inscription carries only the beam number, for example "5-th beam".
