@@ -108,19 +108,19 @@ namespace Big_and_useful_program_Windows_6
                                 // The lower bound is clamped to 0 because the reserve may reach
                                 // before the start of the array. In that case the copied window is
                                 // shorter on the left.
-                                int every_less_index = Math.Max(0, point_center_rectangle_cutting_record
+                                int window_begin_index = Math.Max(0, point_center_rectangle_cutting_record
                                                                                 - half_lenght_control_record_in_points);
                                 // The upper bound is clamped to the last index, the inclusive end
                                 // of the window, for the same reason on the right.
-                                int every_more_index = Math.Min(
+                                int window_end_index = Math.Min(
                                                          point_center_rectangle_cutting_record
                                                          + half_lenght_control_record_in_points,
                                                          input_array_rectangle.Length - 1);
 
                                 // Both bounds are inclusive, hence the +1.
-                                initial_signal_in_general_band_set = new double[every_more_index - every_less_index + 1];
+                                initial_signal_in_general_band_set = new double[window_end_index - window_begin_index + 1];
 
-                                Array.Copy(input_array_rectangle, every_less_index, initial_signal_in_general_band_set, 0,
+                                Array.Copy(input_array_rectangle, window_begin_index, initial_signal_in_general_band_set, 0,
                                                                   initial_signal_in_general_band_set.Length);
 
                                 // The culmination index is kept in the indexing of the input
