@@ -680,7 +680,7 @@ namespace Big_and_useful_program_Windows_6
                 {
                     //сначала вычищаем от всего лишнего
                     int culmination_number_after_svertka = 0;
-                    double[] ampl_source_full_set_after_svertka = Data_processing.Median_filter(ampl_source_full_set, median_filter_size, 1, out success, out message);
+                    double[] ampl_source_full_set_after_median_filter = Data_processing.Median_filter(ampl_source_full_set, median_filter_size, 1, out success, out message);
                     if (success == false)
                     {
                         there_are_problems_in_general_band_set = true;
@@ -689,7 +689,7 @@ namespace Big_and_useful_program_Windows_6
                         log.Add(message);
                         log.Add("Свертка будет произведена без медианной фильтрации");
 
-                        ampl_source_full_set_after_svertka = (double[])ampl_source_full_set.Clone();
+                        ampl_source_full_set_after_median_filter = (double[])ampl_source_full_set.Clone();
                     }
 
                     // The superposition filter spans 2 × 30 s worth of points, e.g. 0.1 s per
@@ -700,7 +700,7 @@ namespace Big_and_useful_program_Windows_6
                     // time lengthens, e.g. cos = 0.5 doubles it.
                     int lenght_of_source_point = (int)Math.Round(lenght_source_coefficient_sec / (Math.Cos(delta_current_year_rad) * sec_in_one_point));
 
-                    double[] ampl_source_full_set_after_svertka1 = null;
+                    double[] ampl_for_svertka = null;
 
 
                     if (svertka_regime == Svertka_regime.initial_signal)
@@ -708,7 +708,7 @@ namespace Big_and_useful_program_Windows_6
                         // In initial_signal mode the signal is first averaged over 1 s blocks.
                         // From then on one point equals 1 s, so the filter and source lengths
                         // below are recomputed for a 1.0 s step.
-                        ampl_source_full_set_after_svertka1 = Data_processing.Averaging(ampl_source_full_set_after_svertka, (int)Math.Round(averaging_interval_before_svertka_sec / sec_in_one_point), out success, out message);
+                        ampl_for_svertka = Data_processing.Averaging(ampl_source_full_set_after_median_filter, (int)Math.Round(averaging_interval_before_svertka_sec / sec_in_one_point), out success, out message);
                         if (success == false)
                         {
                             source_is_cutted_from_general_band_set = false;
@@ -729,13 +729,13 @@ namespace Big_and_useful_program_Windows_6
                     {
                         // In scintillations mode the absolute difference over about 1.5 s is
                         // convolved, which emphasises fast variation rather than the level.
-                        ampl_source_full_set_after_svertka1 = Data_processing.Difference_filter(ampl_source_full_set_after_svertka, (int)(Math.Round(difference_filter_step_before_svertka_sec / sec_in_one_point)));
-                        for (int i = 0; i < ampl_source_full_set_after_svertka1.Length; i++) ampl_source_full_set_after_svertka1[i] = Math.Abs(ampl_source_full_set_after_svertka1[i]);
+                        ampl_for_svertka = Data_processing.Difference_filter(ampl_source_full_set_after_median_filter, (int)(Math.Round(difference_filter_step_before_svertka_sec / sec_in_one_point)));
+                        for (int i = 0; i < ampl_for_svertka.Length; i++) ampl_for_svertka[i] = Math.Abs(ampl_for_svertka[i]);
                     }
-                    ampl_source_full_set_after_svertka = null;
+                    ampl_source_full_set_after_median_filter = null;
 
-                    culmination_number_after_svertka = Data_processing.Svertka(ampl_source_full_set_after_svertka1, lenght_of_superposition_filter_point, lenght_of_source_point, out success, out message);
-                    ampl_source_full_set_after_svertka1 = null;
+                    culmination_number_after_svertka = Data_processing.Svertka(ampl_for_svertka, lenght_of_superposition_filter_point, lenght_of_source_point, out success, out message);
+                    ampl_for_svertka = null;
 
                     if (success == false)
                     {
@@ -852,7 +852,7 @@ namespace Big_and_useful_program_Windows_6
                     {
                         //сначала вычищаем от всего лишнего
                         int culmination_number_after_svertka = 0;
-                        double[] ampl_use_add_band_set_full_set_after_svertka = Data_processing.Median_filter(ampl_use_add_band_set_full_set, median_filter_size, 1, out success, out message);
+                        double[] ampl_use_add_band_set_full_set_after_median_filter = Data_processing.Median_filter(ampl_use_add_band_set_full_set, median_filter_size, 1, out success, out message);
                         if (success == false)
                         {
                             there_are_problems_in_add_band_set = true;
@@ -860,17 +860,17 @@ namespace Big_and_useful_program_Windows_6
                             log.Add("При попытке медианной фильтрации в дополнительном луче перед сверткой произошла ошибка: ");
                             log.Add(message);
                             log.Add("Свертка будет произведена без медианной фильтрации");
-                            ampl_use_add_band_set_full_set_after_svertka = (double[])ampl_use_add_band_set_full_set.Clone();
+                            ampl_use_add_band_set_full_set_after_median_filter = (double[])ampl_use_add_band_set_full_set.Clone();
                         }
 
                         int lenght_of_superposition_filter_point = (int)(2 * Math.Round(30 / sec_in_one_point));
                         int lenght_of_source_point = (int)Math.Round(lenght_source_coefficient_sec / (Math.Cos(delta_current_year_rad) * sec_in_one_point));
 
-                        double[] ampl_source_full_set_after_svertka1 =null;
+                        double[] ampl_for_svertka =null;
 
                         if (svertka_regime == Svertka_regime.initial_signal)
                         {
-                            ampl_source_full_set_after_svertka1 = Data_processing.Averaging(ampl_use_add_band_set_full_set_after_svertka, (int)Math.Round(averaging_interval_before_svertka_sec / sec_in_one_point), out success, out message);
+                            ampl_for_svertka = Data_processing.Averaging(ampl_use_add_band_set_full_set_after_median_filter, (int)Math.Round(averaging_interval_before_svertka_sec / sec_in_one_point), out success, out message);
                             if (success == false)
                             {
                                 source_is_cutted_from_add_band_set = false;
@@ -888,13 +888,13 @@ namespace Big_and_useful_program_Windows_6
 
                         if (svertka_regime == Svertka_regime.scintillations)
                         {
-                            ampl_source_full_set_after_svertka1 = Data_processing.Difference_filter(ampl_use_add_band_set_full_set_after_svertka, (int)(Math.Round(difference_filter_step_before_svertka_sec / sec_in_one_point)));
-                            for (int i = 0; i < ampl_source_full_set_after_svertka1.Length; i++) ampl_source_full_set_after_svertka1[i] = Math.Abs(ampl_source_full_set_after_svertka1[i]);
+                            ampl_for_svertka = Data_processing.Difference_filter(ampl_use_add_band_set_full_set_after_median_filter, (int)(Math.Round(difference_filter_step_before_svertka_sec / sec_in_one_point)));
+                            for (int i = 0; i < ampl_for_svertka.Length; i++) ampl_for_svertka[i] = Math.Abs(ampl_for_svertka[i]);
                         }
-                        ampl_use_add_band_set_full_set_after_svertka = null;
+                        ampl_use_add_band_set_full_set_after_median_filter = null;
 
-                        culmination_number_after_svertka = Data_processing.Svertka(ampl_source_full_set_after_svertka1, lenght_of_superposition_filter_point, lenght_of_source_point, out success, out message);
-                        ampl_source_full_set_after_svertka1 = null;
+                        culmination_number_after_svertka = Data_processing.Svertka(ampl_for_svertka, lenght_of_superposition_filter_point, lenght_of_source_point, out success, out message);
+                        ampl_for_svertka = null;
 
                         if (success == false)
                         {
