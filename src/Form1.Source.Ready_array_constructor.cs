@@ -446,7 +446,7 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                int reserve_is_for_cutting_at_right_side = 0;
+                int excess_points_at_left_side = 0;
                 // Zeros are built around the refined (or, without convolution, the given)
                 // culmination only when the caller gave neither zero. Given zeros are kept even
                 // if the convolution moves the culmination.
@@ -512,7 +512,7 @@ namespace Big_and_useful_program_Windows_6
                 if (invalid_source_points_at_left_side > lenght_reserve_for_final_cutting_sec / sec_in_one_point)
                 {
                     // Был запас "Вырезаемих сигналов". Он учитывается здесь
-                    reserve_is_for_cutting_at_right_side = invalid_source_points_at_left_side - (int)(lenght_reserve_for_final_cutting_sec / sec_in_one_point);
+                    excess_points_at_left_side = invalid_source_points_at_left_side - (int)(lenght_reserve_for_final_cutting_sec / sec_in_one_point);
                     invalid_source_points_at_left_side = (int)(lenght_reserve_for_final_cutting_sec / sec_in_one_point);
                 }
 
@@ -523,15 +523,15 @@ namespace Big_and_useful_program_Windows_6
 
                 initial_signal_in_general_band_set = new double[invalid_source_points_at_left_side + purely_source_lenght_point + invalid_source_points_at_right_side];
 
-                // Copies from reserve_is_for_cutting_at_right_side, i.e. the excess left margin
+                // Copies from excess_points_at_left_side, i.e. the excess left margin
                 // beyond 60 s, so the cut keeps at most 60 s before the left zero, and fills the
                 // target (left margin, source and right margin) as far as the record reaches.
-                Array.Copy(input_array, reserve_is_for_cutting_at_right_side, initial_signal_in_general_band_set, 0, Math.Min(initial_signal_in_general_band_set.Length, input_array.Length - reserve_is_for_cutting_at_right_side));
+                Array.Copy(input_array, excess_points_at_left_side, initial_signal_in_general_band_set, 0, Math.Min(initial_signal_in_general_band_set.Length, input_array.Length - excess_points_at_left_side));
 
                 // Recomputes the left margin as it really lies in the cut: the left zero minus the
                 // points skipped at the start. Example at 0.1 s per point: left zero 900, skipped
                 // 300, margin 600.
-                invalid_source_points_at_left_side = left_zero_number.Value - reserve_is_for_cutting_at_right_side;
+                invalid_source_points_at_left_side = left_zero_number.Value - excess_points_at_left_side;
 
                 left_zero_number_in_cutting_record = invalid_source_points_at_left_side;
                 // Cut indices are full-record indices shifted by the same skip, so offsets from
