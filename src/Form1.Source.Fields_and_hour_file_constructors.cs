@@ -70,9 +70,9 @@ namespace Big_and_useful_program_Windows_6
                     }
                     // The Rectangles folder is created on demand, and an old image with the same
                     // name is deleted before the new one is saved.
-                    string s0 = Settings.way_to_result_directory + "\\Rectangles"; if (!System.IO.Directory.Exists(s0)) System.IO.Directory.CreateDirectory(s0);
-                    s0 = s0 + "\\" + way_to_save + ".jpg"; System.IO.File.Delete(s0);
-                    using (System.IO.FileStream picture_file = new System.IO.FileStream(s0, System.IO.FileMode.Create)) portret_debug.Save(picture_file, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    string picture_way = Settings.way_to_result_directory + "\\Rectangles"; if (!System.IO.Directory.Exists(picture_way)) System.IO.Directory.CreateDirectory(picture_way);
+                    picture_way = picture_way + "\\" + way_to_save + ".jpg"; System.IO.File.Delete(picture_way);
+                    using (System.IO.FileStream picture_file = new System.IO.FileStream(picture_way, System.IO.FileMode.Create)) portret_debug.Save(picture_file, System.Drawing.Imaging.ImageFormat.Jpeg);
 
                     // On failure the accumulated log is printed at once; an empty result is only
                     // reported, with no log printed.
@@ -105,9 +105,9 @@ namespace Big_and_useful_program_Windows_6
                                 log.AddRange(debug_strings);
                                 log.Add("");
                             }
-                            s0 = Settings.way_to_result_directory + "\\Rectangles"; if (!System.IO.Directory.Exists(s0)) System.IO.Directory.CreateDirectory(s0);
-                            s0 = s0 + "\\" + way_to_save + ".jpg"; System.IO.File.Delete(s0);                                 
-                            using (System.IO.FileStream picture_file = new System.IO.FileStream(s0, System.IO.FileMode.Create)) portret_debug.Save(picture_file, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            picture_way = Settings.way_to_result_directory + "\\Rectangles"; if (!System.IO.Directory.Exists(picture_way)) System.IO.Directory.CreateDirectory(picture_way);
+                            picture_way = picture_way + "\\" + way_to_save + ".jpg"; System.IO.File.Delete(picture_way);                                 
+                            using (System.IO.FileStream picture_file = new System.IO.FileStream(picture_way, System.IO.FileMode.Create)) portret_debug.Save(picture_file, System.Drawing.Imaging.ImageFormat.Jpeg);
                         }
                         
                         answer = "Программа успешно выполнена.";
