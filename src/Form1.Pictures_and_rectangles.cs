@@ -273,7 +273,7 @@ namespace Big_and_useful_program_Windows_6
              if (there_can_be_used_angle_hyperbola == false) the_rectangles_were_used_from_these_files += ", " + right_rectangle.file_name + " center " + right_rectangle.center_point_in_file;
            }
 
-          int linear_used_counter0 = 0;
+          int used_band_quantity = 0;
 
           fout.WriteLine("Source: " + name);
           fout.WriteLine("Date: " + Servis.Date_for_print(source.observation_datetime_msk));
@@ -295,13 +295,13 @@ namespace Big_and_useful_program_Windows_6
            { if (Flux[i].HasValue == false || Flux[i] < -1) continue;
              av_flux_ADC += Flux[i]; av_central_sigma_ADC += In_x0_sigma[i]; av_left_zero_sigma_ADC += In_left_zero_sigma[i]; av_right_zero_sigma_ADC += In_right_zero_sigma[i];
              av_flux_Kelvin += Flux_Kelvin[i]; av_central_sigma_Kelvin += In_x0_sigma_Kelvin[i]; av_left_zero_sigma_Kelvin += In_left_zero_sigma_Kelvin[i]; av_right_zero_sigma_Kelvin += In_right_zero_sigma_Kelvin[i];
-             linear_used_counter0++;
+             used_band_quantity++;
            }
 
           // The averages are sums over the counted bands divided by their number. For example,
           // fluxes 2.0 and 4.0 in two usable bands give 3.0.
-          av_flux_ADC /= linear_used_counter0; av_central_sigma_ADC /= linear_used_counter0; av_left_zero_sigma_ADC /= linear_used_counter0; av_right_zero_sigma_ADC /= linear_used_counter0;
-          av_flux_Kelvin /= linear_used_counter0; av_central_sigma_Kelvin /= linear_used_counter0; av_left_zero_sigma_Kelvin /= linear_used_counter0; av_right_zero_sigma_Kelvin /= linear_used_counter0;
+          av_flux_ADC /= used_band_quantity; av_central_sigma_ADC /= used_band_quantity; av_left_zero_sigma_ADC /= used_band_quantity; av_right_zero_sigma_ADC /= used_band_quantity;
+          av_flux_Kelvin /= used_band_quantity; av_central_sigma_Kelvin /= used_band_quantity; av_left_zero_sigma_Kelvin /= used_band_quantity; av_right_zero_sigma_Kelvin /= used_band_quantity;
 
           // These paddings separate the four value columns so they line up under the header row
           // written above.
@@ -338,7 +338,7 @@ namespace Big_and_useful_program_Windows_6
           // even when no band was calibrated.
           fout.Close();
 
-          if (linear_used_counter0 == 0)
+          if (used_band_quantity == 0)
            { there_are_problems = true;
              log.Add("Не откалибровано ни одной полосы.");
              return;
