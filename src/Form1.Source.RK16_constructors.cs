@@ -378,7 +378,7 @@ namespace Big_and_useful_program_Windows_6
                     // In scintillation mode, Svertka is given a delta of 2 × 300 = 600 points and
                     // a length in raw points.
                     cutting_delta_for_median_filter = (int)(2 * Math.Round(30 / this.sec_in_one_point));
-                    int cutting_lenght_for_source_and_signal_svertka2 = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * this.sec_in_one_point));
+                    int size_of_svertka_function_points = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * this.sec_in_one_point));
                     if (svertka_regime == Svertka_regime.initial_signal)
                         {
                         // In initial_signal mode the data is averaged over 10 points, which is 1
@@ -394,7 +394,7 @@ namespace Big_and_useful_program_Windows_6
                             return;
                             }
                         cutting_delta_for_median_filter = (int)(2 * Math.Round(30d));
-                        cutting_lenght_for_source_and_signal_svertka2 = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * 1));
+                        size_of_svertka_function_points = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * 1));
 
                         }
 
@@ -409,7 +409,7 @@ namespace Big_and_useful_program_Windows_6
                         }
 
                     median_filtered_signal = null;//экономим память
-                    culmination_moment_number_in_filtred_record = Data_processing.Svertka(signal_for_svertka, cutting_delta_for_median_filter, cutting_lenght_for_source_and_signal_svertka2, out cutting_from_beam_is_correct, out error_report);
+                    culmination_moment_number_in_filtred_record = Data_processing.Svertka(signal_for_svertka, cutting_delta_for_median_filter, size_of_svertka_function_points, out cutting_from_beam_is_correct, out error_report);
                     signal_for_svertka = null;//экономим память
                     
                     if (!cutting_from_beam_is_correct)
@@ -658,7 +658,7 @@ namespace Big_and_useful_program_Windows_6
 
                     cutted_signal_for_median_filter = null;//экономим память
                     cutting_delta_for_median_filter = (int)(2 * Math.Round(30 / this.sec_in_one_point));
-                    int cutting_lenght_for_source_and_signal_svertka2 = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * this.sec_in_one_point));
+                    int size_of_svertka_function_points = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * this.sec_in_one_point));
                     if (svertka_regime == Svertka_regime.initial_signal)
                         {
                         signal_for_svertka = Data_processing.Averaging(median_filtered_signal, (int)Math.Round(averaging_interval_before_svertka_sec / this.sec_in_one_point), out cutting_from_beam_is_correct, out error_report);
@@ -671,7 +671,7 @@ namespace Big_and_useful_program_Windows_6
                             return;
                             }
                         cutting_delta_for_median_filter = (int)(2 * Math.Round(30d));
-                        cutting_lenght_for_source_and_signal_svertka2 = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * 1));
+                        size_of_svertka_function_points = (int)Math.Round(Source.lenght_source_coefficient_sec / (Math.Cos(delta_year_in_radian) * 1));
                         }
 
                     if (svertka_regime == Svertka_regime.scintillations)
@@ -683,7 +683,7 @@ namespace Big_and_useful_program_Windows_6
 
                     median_filtered_signal = null;//экономим память
                     culmination_moment_number_in_filtred_record = Data_processing.Svertka(signal_for_svertka, cutting_delta_for_median_filter
-                        , cutting_lenght_for_source_and_signal_svertka2, out cutting_from_beam_is_correct, out error_report);
+                        , size_of_svertka_function_points, out cutting_from_beam_is_correct, out error_report);
                     signal_for_svertka = null;//экономим память
 
                     if (!cutting_from_beam_is_correct)
