@@ -139,13 +139,13 @@ namespace Big_and_useful_program_Windows_6
           Scintillating_source.DrawPicture DrawPicture = new Scintillating_source.DrawPicture();
           // The observation date is appended so pictures of one calibration source on different
           // days are kept apart.
-          string source_name2 = source_name + "_" + Servis.Date_for_print(source.observation_datetime_msk);     
+          string picture_name = source_name + "_" + Servis.Date_for_print(source.observation_datetime_msk);     
 
           // Calibration sources are drawn with marking on but without spectrum, averaging or
           // index.
-          Bitmap bitmap = DrawPicture.Draw_Source_Picture(Scintillating_source.DrawPicture.Picture_height_regime.from_signal, Source.General_or_add_band_set.general_band_set, source_name2, true, false, false, false, null, null, source.observation_datetime_msk, source, null, Scintillating_source.DrawPicture.Scint_index_in_picture.none, out there_are_problems, out log);
+          Bitmap bitmap = DrawPicture.Draw_Source_Picture(Scintillating_source.DrawPicture.Picture_height_regime.from_signal, Source.General_or_add_band_set.general_band_set, picture_name, true, false, false, false, null, null, source.observation_datetime_msk, source, null, Scintillating_source.DrawPicture.Scint_index_in_picture.none, out there_are_problems, out log);
 
-          string way_to_picture = way_to_directory + "\\" + source_name2 + ".jpg";
+          string way_to_picture = way_to_directory + "\\" + picture_name + ".jpg";
           File.Delete(way_to_picture);
           using (FileStream picture_file = File.Create(way_to_picture)) bitmap.Save(picture_file, ImageFormat.Jpeg);
           bitmap.Dispose();
