@@ -1,18 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System.Security.Principal;
-using System.Resources;
-using System.Runtime.ExceptionServices;
-using System.Diagnostics.Eventing.Reader;
-using System.Drawing.Printing;
-
-using Year = System.Int32;
-using Month = System.Int32;
-using Day = System.Int32;
-using Hour = System.Int32;
-using Minute = System.Int32;
-using Second = System.Int32;
 
 // в этом файле - описание класса Form1
 
