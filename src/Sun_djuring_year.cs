@@ -85,8 +85,8 @@ namespace Big_and_useful_program_Windows_6
 
                     char[] chars2 = { ' ', '\t' };
 
-                    // Each line holds day, month, year, declination in deg/min/sec, then right
-                    // ascension in three parts. Lines that do not parse are skipped with no log
+                    // Each line holds day, month, year, right ascension in h/min/sec, then
+                    // declination in three parts. Lines that do not parse are skipped with no log
                     // entry.
                     foreach (string file_string in file_strings)
                     {
@@ -94,12 +94,12 @@ namespace Big_and_useful_program_Windows_6
 
                         string[] helio_string = file_string.Split(chars2, System.StringSplitOptions.RemoveEmptyEntries);
 
-                        double date_day = 0;
-                        double date_month = 0;
-                        double date_year = 0;
-                        double ds_deg = 0;
-                        double ds_min = 0;
-                        double ds_sec = 0;
+                        double d_deg = 0;
+                        double d_min = 0;
+                        double d_sec = 0;
+                        double a_h = 0;
+                        double a_m = 0;
+                        double a_s = 0;
                         try
                         {
                             day = int.Parse(helio_string[0]);
@@ -107,12 +107,12 @@ namespace Big_and_useful_program_Windows_6
                             // The year parameter is reused for each line's year from here on, so a
                             // later message shows the year_2000 field and not this parameter.
                             year = int.Parse(helio_string[2]);
-                            ds_deg = double.Parse(helio_string[3]);
-                            ds_min = double.Parse(helio_string[4]);
-                            ds_sec = double.Parse(helio_string[5]);
-                            date_day = double.Parse(helio_string[6]);
-                            date_month = double.Parse(helio_string[7]);
-                            date_year = double.Parse(helio_string[8]);
+                            a_h = double.Parse(helio_string[3]);
+                            a_m = double.Parse(helio_string[4]);
+                            a_s = double.Parse(helio_string[5]);
+                            d_deg = double.Parse(helio_string[6]);
+                            d_min = double.Parse(helio_string[7]);
+                            d_sec = double.Parse(helio_string[8]);
 
                         }
                         catch { continue; }
@@ -120,20 +120,20 @@ namespace Big_and_useful_program_Windows_6
 
 
                         //коорд.солнца
-                        double declinationSun = ds_deg + ds_min / 60 + ds_sec / 3600;
+                        double rightAscensionSun = a_h + a_m / 60 + a_s / 3600;
 
                         // The sum of absolute values is negated if any part is negative, so -1 30
                         // 0 gives -1.5. The minus of the degrees is read from the text, as -0 30 0
                         // parses to a zero that is not below 0 and must give -0.5.
-                        double rightAscensionSun = System.Math.Abs(date_day) + System.Math.Abs(date_month) / 60 + System.Math.Abs(date_year) / 3600;
-                        if (helio_string[6].StartsWith("-") || date_month < 0 || date_year < 0) rightAscensionSun = -rightAscensionSun;
+                        double declinationSun = System.Math.Abs(d_deg) + System.Math.Abs(d_min) / 60 + System.Math.Abs(d_sec) / 3600;
+                        if (helio_string[6].StartsWith("-") || d_min < 0 || d_sec < 0) declinationSun = -declinationSun;
 
                         // An invalid date throws here, outside the try, so it is not caught by the
                         // per-line skip.
                         System.DateTime date = new System.DateTime(year, month, day);
 
 
-                            Solar_coordinates_in_this_day point = new Solar_coordinates_in_this_day(date, declinationSun, rightAscensionSun);
+                            Solar_coordinates_in_this_day point = new Solar_coordinates_in_this_day(date, rightAscensionSun, declinationSun);
                             Solar_coordinates_in_this_day_collection.Add(point);
                             exists_in_this_year = true;
                     }
