@@ -40,8 +40,8 @@ namespace Big_and_useful_program_Windows_6
 
                 Solar_coordinates_in_this_day_collection = new System.Collections.Generic.List<Solar_coordinates_in_this_day>();
 
-                bool wers = false;
-                bool wers2 = false;
+                bool file_name_was_read = false;
+                bool file_of_this_year_found = false;
 
                 Solar_coordinates_in_this_day_collection = new System.Collections.Generic.List<Solar_coordinates_in_this_day>();
 
@@ -64,11 +64,12 @@ namespace Big_and_useful_program_Windows_6
                         catch { there_are_problems = true; log.Add("имя файла " + file_name + " невозможно интерпретировать как содержащее месяц и год. Поддерживаются имена вида 01_2011.txt, Sun_01_2011.txt или с пробелами вместо знаков подчеркивания"); continue; }
                     }
 
-                    // wers means some file name had a readable month and year. wers2 means one of
-                    // them matched the requested year. Together they choose the final log message.
-                    wers = true;
+                    // file_name_was_read means some file name had a readable month and year.
+                    // file_of_this_year_found means one of them matched the requested year.
+                    // Together they choose the final log message.
+                    file_name_was_read = true;
                     if (file_year != year_00 && file_year != year_2000) continue;
-                    wers2 = true;
+                    file_of_this_year_found = true;
 
 
                     string[] file_strings;
@@ -145,14 +146,14 @@ namespace Big_and_useful_program_Windows_6
                 }
                 // The checks run in order, so only the first failure is logged: no readable file
                 // names, then no file for this year, then no usable lines.
-                if (wers == false)
+                if (file_name_was_read == false)
                 {
                     completed = false;
                     there_are_problems = true;
                     log.Add("Не найдено ни одного файла Sun");
                     
                 }
-                else if (wers2 == false)
+                else if (file_of_this_year_found == false)
                 {
                     completed = false;
                     there_are_problems = true;
