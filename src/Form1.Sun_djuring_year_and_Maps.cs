@@ -46,7 +46,6 @@ namespace Big_and_useful_program_Windows_6
                 
                 bool one_at_least_was_finded = false;
 
-                Solar_coordinates_in_this_day_collection = new List<Solar_coordinates_in_this_day>();
                 foreach(FileInfo file in files)
                 {
                     if(file.Extension != ".txt")

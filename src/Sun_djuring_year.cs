@@ -43,8 +43,6 @@ namespace Big_and_useful_program_Windows_6
                 bool file_name_was_read = false;
                 bool file_of_this_year_found = false;
 
-                Solar_coordinates_in_this_day_collection = new System.Collections.Generic.List<Solar_coordinates_in_this_day>();
-
                 foreach (System.IO.FileInfo file in files)
                 {
                     if (file.Extension != ".txt") continue;
