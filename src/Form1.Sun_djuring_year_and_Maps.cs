@@ -83,10 +83,10 @@ namespace Big_and_useful_program_Windows_6
                     }
                     foreach (string dataString in dataStrings)
                     {
-                        double Sun_alpha_degrees = 0;
-                        double A = 0; double B = 0;
-                        double C = 0;
-                        double positiveCoordinate;
+                        double Sun_alpha_hours = 0;
+                        double d_deg = 0; double d_min = 0;
+                        double d_sec = 0;
+                        double Sun_delta_degrees;
                         DateTime date;
 
                         subStrings = dataString.Split(new char[] { ' ', '\t' },
@@ -101,11 +101,11 @@ namespace Big_and_useful_program_Windows_6
                             monthNumber = int.Parse(subStrings[1]);
                             // Right ascension in hours is h + m/60 + s/3600. For example, 18 30 36
                             // gives 18.51.
-                            Sun_alpha_degrees = double.Parse(subStrings[3]) + double.Parse(subStrings[4]) / 60
+                            Sun_alpha_hours = double.Parse(subStrings[3]) + double.Parse(subStrings[4]) / 60
                                 + double.Parse(subStrings[5]) / 3600;
-                            A = double.Parse(subStrings[6]);
-                            B = double.Parse(subStrings[7]);
-                            C = double.Parse(subStrings[8]);
+                            d_deg = double.Parse(subStrings[6]);
+                            d_min = double.Parse(subStrings[7]);
+                            d_sec = double.Parse(subStrings[8]);
                         }
                         catch (Exception)
                         {
@@ -116,8 +116,8 @@ namespace Big_and_useful_program_Windows_6
                         // whichever part is negative. The minus of the degrees is read from the
                         // text, which keeps a declination like -0 30 00 at -0.5 instead of +0.5,
                         // since -0 parses to a zero that is not below 0.
-                        positiveCoordinate = Math.Abs(A) + Math.Abs(B) / 60 + Math.Abs(C) / 3600;
-                        if (subStrings[6].StartsWith("-") || B < 0 || C < 0) { positiveCoordinate = -positiveCoordinate; }
+                        Sun_delta_degrees = Math.Abs(d_deg) + Math.Abs(d_min) / 60 + Math.Abs(d_sec) / 3600;
+                        if (subStrings[6].StartsWith("-") || d_min < 0 || d_sec < 0) { Sun_delta_degrees = -Sun_delta_degrees; }
 
                         // Year 2000 is used so that 29 February is a valid date. Matching is meant
                         // to use only month and day, but DrawSun and Map_draw compare the whole
@@ -130,8 +130,8 @@ namespace Big_and_useful_program_Windows_6
                             = new Solar_coordinates_in_this_day
                             (
                             date,
-                            Sun_alpha_degrees,
-                            positiveCoordinate
+                            Sun_alpha_hours,
+                            Sun_delta_degrees
                             );
                         this.Solar_coordinates_in_this_day_collection.Add(solar_coordinate_in_this_day);
 
