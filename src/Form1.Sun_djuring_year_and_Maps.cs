@@ -283,15 +283,13 @@ namespace Big_and_useful_program_Windows_6
 
                 foreach (Sun_djuring_year.Solar_coordinates_in_this_day solar_coordinate_in_this_day in Sun_collection.Solar_coordinates_in_this_day_collection)
                 {
-                    Sun_djuring_year.Solar_coordinates_in_this_day solar_coordinate_in_this_day_local
-                        = solar_coordinate_in_this_day;
                     // This compares the full DateTime, so date must carry the table year, 2000, to
                     // match. Map_draw passes the observation year.
-                    if (solar_coordinate_in_this_day_local.date == date)
+                    if (solar_coordinate_in_this_day.date == date)
                     {
                         day_had_been_finded = true;
-                        a_Sun_h = solar_coordinate_in_this_day_local.a_Sun_h;
-                        d_Sun_g = solar_coordinate_in_this_day_local.d_Sun_g;
+                        a_Sun_h = solar_coordinate_in_this_day.a_Sun_h;
+                        d_Sun_g = solar_coordinate_in_this_day.d_Sun_g;
                         AlfaCenter = (float)(a_Sun_h);
                         int j = 50 + (int)(Y_Screen*deltaMax/deltaSize);
                         Y1 = j - (int)((d_Sun_g * Y_Screen / deltaSize));
