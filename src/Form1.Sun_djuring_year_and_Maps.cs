@@ -310,8 +310,8 @@ namespace Big_and_useful_program_Windows_6
                 // The visible window is [A, B] in hours. Points are also tested shifted by ±24 h
                 // so that the yearly path wraps across 0h/24h.
                 double A = a_Sun_h - alphaSize / 2; double B = a_Sun_h + alphaSize / 2;
-                System.Collections.ArrayList d2 = new System.Collections.ArrayList();
-                System.Collections.ArrayList d3 = new System.Collections.ArrayList();
+                System.Collections.ArrayList sun_path_x = new System.Collections.ArrayList();
+                System.Collections.ArrayList sun_path_y = new System.Collections.ArrayList();
                 int j_2 = 50 + (int)(Y_Screen*deltaMax/deltaSize);
                 foreach (Sun_djuring_year.Solar_coordinates_in_this_day solar_coordinate_in_this_day_local
                     in Sun_collection.Solar_coordinates_in_this_day_collection)
@@ -321,46 +321,46 @@ namespace Big_and_useful_program_Windows_6
                     // + 2.7 - 24)*150 + 50 = 155.
                     if (A + 24 <= solar_coordinate_in_this_day_local.a_Sun_h)
                     {
-                        d2.Add((int)((solar_coordinate_in_this_day_local.a_Sun_h - A - 24) * X_Screen / alphaSize + 50));
-                        d3.Add((int)(j_2 - solar_coordinate_in_this_day_local.d_Sun_g*Y_Screen/deltaSize));
+                        sun_path_x.Add((int)((solar_coordinate_in_this_day_local.a_Sun_h - A - 24) * X_Screen / alphaSize + 50));
+                        sun_path_y.Add((int)(j_2 - solar_coordinate_in_this_day_local.d_Sun_g*Y_Screen/deltaSize));
                     }
                     if (A <= solar_coordinate_in_this_day_local.a_Sun_h && solar_coordinate_in_this_day_local.a_Sun_h <= B)
                     {
-                        d2.Add((int)((solar_coordinate_in_this_day_local.a_Sun_h - A) * X_Screen / alphaSize + 50));
-                        d3.Add((int)(j_2 - solar_coordinate_in_this_day_local.d_Sun_g * Y_Screen / deltaSize));
+                        sun_path_x.Add((int)((solar_coordinate_in_this_day_local.a_Sun_h - A) * X_Screen / alphaSize + 50));
+                        sun_path_y.Add((int)(j_2 - solar_coordinate_in_this_day_local.d_Sun_g * Y_Screen / deltaSize));
                     }
                     // This is the mirror case, for a window ending past 24h: small right
                     // ascensions are placed after 24.
                     if (solar_coordinate_in_this_day_local.a_Sun_h <= B - 24)
                     {
-                        d2.Add((int)((solar_coordinate_in_this_day_local.a_Sun_h - A + 24) * X_Screen / alphaSize + 50));
-                        d3.Add((int)(j_2 - solar_coordinate_in_this_day_local.d_Sun_g * Y_Screen / deltaSize));
+                        sun_path_x.Add((int)((solar_coordinate_in_this_day_local.a_Sun_h - A + 24) * X_Screen / alphaSize + 50));
+                        sun_path_y.Add((int)(j_2 - solar_coordinate_in_this_day_local.d_Sun_g * Y_Screen / deltaSize));
                     }
                 }
                 p = new Pen(Color.Orange);
                 p.Width = 2;
-                PointF[] d = new PointF[d2.Count];
-                for (int I = 0; I < d2.Count; I++)
+                PointF[] sun_path = new PointF[sun_path_x.Count];
+                for (int I = 0; I < sun_path_x.Count; I++)
                 {
-                    d[I].X = (int)d2[I];
-                    d[I].Y = (int)d3[I];
+                    sun_path[I].X = (int)sun_path_x[I];
+                    sun_path[I].Y = (int)sun_path_y[I];
                 }
                 float W;
                 // A bubble sort by X swaps X and Y together, so DrawCurve joins points left to
                 // right. Without it, points gathered from the three wrap cases would zig-zag.
-                for (int i = 1; i < d2.Count; i++)
-                    for (int I = 0; I < d2.Count - i; I++)
-                        if (d[I].X > d[I + 1].X)
+                for (int i = 1; i < sun_path_x.Count; i++)
+                    for (int I = 0; I < sun_path_x.Count - i; I++)
+                        if (sun_path[I].X > sun_path[I + 1].X)
                         {
-                            W = d[I + 1].X;
-                            d[I + 1].X = d[I].X;
-                            d[I].X = W;
-                            W = d[I + 1].Y;
-                            d[I + 1].Y = d[I].Y;
-                            d[I].Y = W;
+                            W = sun_path[I + 1].X;
+                            sun_path[I + 1].X = sun_path[I].X;
+                            sun_path[I].X = W;
+                            W = sun_path[I + 1].Y;
+                            sun_path[I + 1].Y = sun_path[I].Y;
+                            sun_path[I].Y = W;
                         }
                 // DrawCurve throws when given fewer than two points.
-                g.DrawCurve(p, d);
+                g.DrawCurve(p, sun_path);
             }
             private static void DrawSources(Bitmap bmp, Graphics g, Font boldTimesFont, int X_Screen, int Y_Screen, float AlphaCenter,
         Source.Source_workpiece sourse, DateTime date,
