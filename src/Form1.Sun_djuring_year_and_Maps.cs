@@ -459,7 +459,7 @@ namespace Big_and_useful_program_Windows_6
 
                 // The elongation limit is 288000 arcseconds, which is 80 degrees. This matches the
                 // "_elong_to_80_degrees" in the file name.
-                double dstd = 288000;
+                double max_elongation_sec = 288000;
                 string velocities_path = @"C:\velocities";
 
                 System.IO.DirectoryInfo sun_directory = new DirectoryInfo(Directory.GetCurrentDirectory() + @"\Sun 2011-2012");
@@ -545,8 +545,8 @@ namespace Big_and_useful_program_Windows_6
                                 }
                             }
 
-                            string[] previous_file;
-                            Servis.Reading_of_files(sources_path, out previous_file, out sucessfull, out error);
+                            string[] sources_lines;
+                            Servis.Reading_of_files(sources_path, out sources_lines, out sucessfull, out error);
                             if (sucessfull == false)
                             {
                                 there_are_problems = true;
@@ -639,7 +639,7 @@ namespace Big_and_useful_program_Windows_6
                                 if (sourceName[0] != 'B') { continue; }
                                 bool sourceName_was_finded = false;
                                 Source.Source_workpiece Sorse = new Source.Source_workpiece();
-                                foreach (string s2 in previous_file)
+                                foreach (string s2 in sources_lines)
                                 {
                                     // The catalogue is scanned for each listed source. When
                                     // there's no match, Sorse holds the last line tried, but the
@@ -692,7 +692,7 @@ namespace Big_and_useful_program_Windows_6
                                     mistakes.Add("");
                                 }
                                 else
-                                if (elongationPlus < dstd)
+                                if (elongationPlus < max_elongation_sec)
                                 {
                                     DrawSources(picture, graphics, font, X_Screen, Y_Screen, alpha_center, Sorse, date,
                                         16, -10, 30, alphaSize, out error);
