@@ -38,9 +38,9 @@ namespace Big_and_useful_program_Windows_6
                     // A Cyrillic first letter of the class is swapped for its Latin look-alike, so
                     // "М2.1" becomes "M2.1". An empty class token throws here and marks the input
                     // incorrect.
-                    if (fluer_class[0] == 'х' || fluer_class[0] == 'Х') { string str = fluer_class.Substring(1); fluer_class = "X" + str; }
-                    if (fluer_class[0] == 'м' || fluer_class[0] == 'М') { string str = fluer_class.Substring(1); fluer_class = "M" + str; }
-                    if (fluer_class[0] == 'с' || fluer_class[0] == 'С') { string str = fluer_class.Substring(1); fluer_class = "C" + str; }
+                    if (fluer_class[0] == 'х' || fluer_class[0] == 'Х') { fluer_class = "X" + fluer_class.Substring(1); }
+                    if (fluer_class[0] == 'м' || fluer_class[0] == 'М') { fluer_class = "M" + fluer_class.Substring(1); }
+                    if (fluer_class[0] == 'с' || fluer_class[0] == 'С') { fluer_class = "C" + fluer_class.Substring(1); }
                 int day = int.Parse(string_mass[1]);
                 int month = int.Parse(string_mass[2]);
                 // Two-digit years are taken as 20xx, so 15 becomes 2015. A year written in four
