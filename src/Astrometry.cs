@@ -145,8 +145,8 @@ public partial class Form1 : System.Windows.Forms.Form
 
                         // Converts d_0 from arc seconds to radians, with 648000″ equal to π. For
                         // example, 30° is 108000″, which gives cos 0.866.
-                        double d_in_grad = d_0 * Math.PI / (180 * 3600);
-                        double cos_d = Math.Cos(d_in_grad);
+                        double d_in_rad = d_0 * Math.PI / (180 * 3600);
+                        double cos_d = Math.Cos(d_in_rad);
                         // The width grows as 1/cos(d). At 30° it is about 490.7, so the window is
                         // about 1226.8 s and the half window is 613 s. At 0° the half window is
                         // 531 s.
