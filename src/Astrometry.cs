@@ -120,8 +120,8 @@ public partial class Form1 : System.Windows.Forms.Form
                     // Hours and minutes are rounded separately into one DateTime on the same
                     // calendar day; the rounded seconds are added, so 59.5 s and more carry over.
                     observation_time_msk = new DateTime(moscow_Csar_time_from_date.Year, moscow_Csar_time_from_date.Month, moscow_Csar_time_from_date.Day,
-                        (int)Math.Round((double)hour_from_midnight_to_passing_zero_meridian_under_source), (int)Math.Round((double)min_from_midnight_to_passing_zero_meridian_under_source),
-                        0).AddSeconds(Math.Round((double)sec_from_midnight_to_passing_zero_meridian_under_source));
+                        (int)Math.Round(hour_from_midnight_to_passing_zero_meridian_under_source), (int)Math.Round(min_from_midnight_to_passing_zero_meridian_under_source),
+                        0).AddSeconds(Math.Round(sec_from_midnight_to_passing_zero_meridian_under_source));
 
                     if (choosed_data_type == Date_type.RK16)
                     { 
