@@ -150,9 +150,9 @@ public partial class Form1 : System.Windows.Forms.Form
                         // The width grows as 1/cos(d). At 30° it is about 490.7, so the window is
                         // about 1226.8 s and the half window is 613 s. At 0° the half window is
                         // 531 s.
-                        double diagram_width = (425 / cos_d);
+                        double diagram_width = (Source.lenght_source_coefficient_sec / cos_d);
                         double observation_interval_in_time_measure = 0;
-                        observation_interval_in_time_measure = diagram_width * 2.5;
+                        observation_interval_in_time_measure = diagram_width * Source.multiplier_for_lenght_reserve_for_svertka;
                         DateTime fisrt_cut_range_point_in_moscow_time = observation_time_msk.AddSeconds(-(int)(observation_interval_in_time_measure / 2));
                         // If the half window before culmination reaches into the previous hour,
                         // the previous hourly file is also needed.
