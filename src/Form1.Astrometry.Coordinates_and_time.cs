@@ -947,11 +947,11 @@ namespace Big_and_useful_program_Windows_6
                     // This is the sidereal time for 0h of the given date, passed through the same
                     // shift and offset as Star_Time.
                     Star_Time(solar_date_without_time,
-                        out double h_impossible,
-                        out double m_impossible,
-                        out double s_impossible);
+                        out double star_h_at_0h,
+                        out double star_m_at_0h,
+                        out double star_s_at_0h);
 
-                    double moscow_star_time_s_Irkutsk_date_without_time = h_impossible * 3600 + m_impossible * 60 + s_impossible;
+                    double moscow_star_time_s_Irkutsk_date_without_time = star_h_at_0h * 3600 + star_m_at_0h * 60 + star_s_at_0h;
 
                     // The sidereal interval since 0h is wrapped into one day and then converted to
                     // solar seconds.
@@ -992,10 +992,10 @@ namespace Big_and_useful_program_Windows_6
                         Coordinate_reduction(
                         moscow_solar_time_s_forward_ambiguously,
                         out double h_to_hou_amb,
-                        out double moscow_matx_amb,
+                        out double m_to_min_amb,
                         out double s_to_sec_and_microsec_amb);
                         solar_h_amb = h_to_hou_amb;
-                        solar_m_amb = moscow_matx_amb;
+                        solar_m_amb = m_to_min_amb;
                         solar_s_amb = s_to_sec_and_microsec_amb;
                     }
                 }
