@@ -394,9 +394,9 @@ namespace Big_and_useful_program_Windows_6
             {
                 // The sign is stripped and then put back on every part. Otherwise Floor on a
                 // negative value would round away from zero. Example: -3725 gives -1, -2, -5.
-                bool output = false;
+                bool negative = false;
                 if (coord_s < 0)
-                    output = true;
+                    negative = true;
                 coord_s = Math.Abs(coord_s);
 
                 // Hours and minutes are not taken modulo 24 or 60. An input of 90000 s gives 25 h.
@@ -405,7 +405,7 @@ namespace Big_and_useful_program_Windows_6
                 // The seconds part keeps its fraction here. The int overload rounds it.
                 s = coord_s - hours_or_degrees * 3600 - m * 60;
 
-                if (output)
+                if (negative)
                 {
                     hours_or_degrees = 0.0 - hours_or_degrees;
                     m = 0.0 - m;
@@ -434,9 +434,9 @@ namespace Big_and_useful_program_Windows_6
             {
                 // Negative input has its sign put back on all three parts, as in the double
                 // overload.
-                bool output = false;
+                bool negative = false;
                 if (coord_s < 0)
-                    output = true;
+                    negative = true;
                 coord_s = Math.Abs(coord_s);
 
                 hours_or_degrees = (int)Math.Floor(coord_s / 3600);
@@ -445,7 +445,7 @@ namespace Big_and_useful_program_Windows_6
                 // becomes 60, so 3599.6 prints as 00 59 60.
                 s = (int)Math.Round(coord_s - hours_or_degrees * 3600 - m * 60);
 
-                if (output)
+                if (negative)
                 {
                     hours_or_degrees = 0 - hours_or_degrees;
                     m = 0 - m;
