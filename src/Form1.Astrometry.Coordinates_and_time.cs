@@ -262,13 +262,13 @@ namespace Big_and_useful_program_Windows_6
                 // sidereal s ≈ 499.1 solar s, which is about 998 points of 0.5 s.
                 delta_error_rad_1
                     = delta_error_rad_1 / star_second_quantity_in_1_solar_second;
-                double sec_from_moscow_day_to_culmination
+                double points_from_begin_to_culmination
                     = delta_error_rad_1 / (7.2722052E-05 * secondes_quantity_in_one_point);
                 // The point count is rounded to the nearest whole number, so the moment is
                 // accurate only to half a point.
-                sec_from_moscow_day_to_culmination = Math.Round(sec_from_moscow_day_to_culmination);
+                points_from_begin_to_culmination = Math.Round(points_from_begin_to_culmination);
 
-                moment_of_culmination_in_points = (int)sec_from_moscow_day_to_culmination;
+                moment_of_culmination_in_points = (int)points_from_begin_to_culmination;
             }
 
             /// <summary>
