@@ -1074,14 +1074,14 @@ namespace Big_and_useful_program_Windows_6
                 FileInfo[] fi = di.GetFiles();
                 
                 
-                bool ambiguously_perihelion_bool = false;
+                bool there_are_problems = false;
                 // This call replaces both completed and log; without solar coordinates no
                 // elongation file is written.
                 Sun_djuring_year sun_djuring_year
                    = new Sun_djuring_year(
                        fi,
                        out completed,
-                       out ambiguously_perihelion_bool,
+                       out there_are_problems,
                        out log);
                 if (completed == false)
                     return;
@@ -1147,9 +1147,9 @@ namespace Big_and_useful_program_Windows_6
                             log.Add(mistake_information_internal);
                             continue;
                         }
-                        // Arcseconds divided by 3600 give degrees, despite the variable name.
-                        double elongation_min = elongation / 3600;
-                        sw.WriteLine(Servis.Date_for_print(check_date_full) + "\t" + elongation_min.ToString("f2"));
+                        // Arcseconds divided by 3600 give degrees.
+                        double elongation_degrees = elongation / 3600;
+                        sw.WriteLine(Servis.Date_for_print(check_date_full) + "\t" + elongation_degrees.ToString("f2"));
                     }
                     
                     sw.Close();
