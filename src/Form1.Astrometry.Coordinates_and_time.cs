@@ -524,11 +524,11 @@ namespace Big_and_useful_program_Windows_6
                     return 0;
                 }
 
-                double microsec_in_rad = 4.8481368E-06;
-                double a_source_rad = a_source_sec*microsec_in_rad * 15.0;
-                double d_source_rad = d_source_sec *microsec_in_rad;
-                double a_Sun_rad = a_Sun_sec * microsec_in_rad * 15.0;
-                double d_Sun_rad = d_Sun_sec * microsec_in_rad;
+                double arcsec_in_rad = 4.8481368E-06;
+                double a_source_rad = a_source_sec*arcsec_in_rad * 15.0;
+                double d_source_rad = d_source_sec *arcsec_in_rad;
+                double a_Sun_rad = a_Sun_sec * arcsec_in_rad * 15.0;
+                double d_Sun_rad = d_Sun_sec * arcsec_in_rad;
 
                 // This is the spherical law of cosines for the angle between the two directions.
                 // Rounding can push cosZ just past ±1, and Acos would then return NaN.
@@ -579,11 +579,11 @@ namespace Big_and_useful_program_Windows_6
                     return 0;
                 }
 
-                double microsec_in_rad = 4.8481368E-06;
-                double a_source_rad = a_source_sec * microsec_in_rad * 15.0;
-                double d_source_rad = d_source_sec * microsec_in_rad;
-                double a_Sun_rad = a_Sun_sec * microsec_in_rad * 15.0;
-                double d_Sun_rad = d_Sun_sec * microsec_in_rad;
+                double arcsec_in_rad = 4.8481368E-06;
+                double a_source_rad = a_source_sec * arcsec_in_rad * 15.0;
+                double d_source_rad = d_source_sec * arcsec_in_rad;
+                double a_Sun_rad = a_Sun_sec * arcsec_in_rad * 15.0;
+                double d_Sun_rad = d_Sun_sec * arcsec_in_rad;
 
                 double cosZ
                     = Math.Sin(d_source_rad) * Math.Sin(d_Sun_rad)
@@ -596,7 +596,7 @@ namespace Big_and_useful_program_Windows_6
                 double R_rad = Math.Atan(tgZ);
 
                 // Radians become arcseconds.
-                double R_sec = R_rad / microsec_in_rad;
+                double R_sec = R_rad / arcsec_in_rad;
                 return R_sec; //arcsecond = to sec
             }
 
@@ -648,13 +648,13 @@ namespace Big_and_useful_program_Windows_6
                     return 0;
                 }
 
-                double microsec_in_rad = 4.8481368E-06;
-                double a_source_rad = a_source_sec * microsec_in_rad * 15;
-                double d_source_rad = d_source_sec * microsec_in_rad;
+                double arcsec_in_rad = 4.8481368E-06;
+                double a_source_rad = a_source_sec * arcsec_in_rad * 15;
+                double d_source_rad = d_source_sec * arcsec_in_rad;
 
                 // 84360″ is 23°26′, the tilt of the ecliptic.
                 double Ecliptic_Optical_plane_Angle_rad
-                    = 84360 * microsec_in_rad; // наклон эклиптики 23°26'
+                    = 84360 * arcsec_in_rad; // наклон эклиптики 23°26'
 
                 // This gives the ecliptic latitude of the source from its equatorial coordinates.
                 double heliolatitude_aiming_point_rad
@@ -665,9 +665,9 @@ namespace Big_and_useful_program_Windows_6
                 // do not catch NaN. Elongation 0 or 90° makes tan zero or unbounded.
                 double heliolatitude_aiming_point_longtitude_rad
                     = Math.Asin(Math.Sin(heliolatitude_aiming_point_rad)
-                    / Math.Tan(elongation*microsec_in_rad));
+                    / Math.Tan(elongation*arcsec_in_rad));
 
-                double heliolatitude_aiming_point_longtitude_sec = heliolatitude_aiming_point_longtitude_rad / microsec_in_rad;
+                double heliolatitude_aiming_point_longtitude_sec = heliolatitude_aiming_point_longtitude_rad / arcsec_in_rad;
                 if (heliolatitude_aiming_point_longtitude_sec < -324000)
                 {
                     input_is_correct = false;
