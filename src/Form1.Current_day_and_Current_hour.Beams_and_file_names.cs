@@ -611,11 +611,11 @@ namespace Big_and_useful_program_Windows_6
 
                 // This flag is true when the source name contains the "_Nx" registrator part, that
                 // is, when it is in one of the new formats.
-                bool pntOrPnthr = ft == File_name_type.short_date_new_format || ft == File_name_type.long_date_new_format;
+                bool initial_is_new_format = ft == File_name_type.short_date_new_format || ft == File_name_type.long_date_new_format;
 
-                bool LongOrShort = final_type == File_name_type.long_date_new_format || final_type == File_name_type.long_date_old_format;
+                bool final_is_long = final_type == File_name_type.long_date_new_format || final_type == File_name_type.long_date_old_format;
 
-                bool dayOrDN_finish_of_siye = final_type == File_name_type.long_date_old_format || final_type == File_name_type.short_date_old_format;
+                bool final_is_old_format = final_type == File_name_type.long_date_old_format || final_type == File_name_type.short_date_old_format;
 
                 // Only the text before the first dot is kept. For example, "050321_14_N1_00.pnthr"
                 // gives "050321_14_N1_00".
@@ -625,23 +625,23 @@ namespace Big_and_useful_program_Windows_6
                 // When going from a new format to an old one, the first 9 characters "ddmmyy_hh"
                 // are kept and "_00" is appended, which drops the registrator part. For example,
                 // "050321_14_N1_00" becomes "050321_14_00".
-                if (pntOrPnthr == true && dayOrDN_finish_of_siye == true)
+                if (initial_is_new_format == true && final_is_old_format == true)
                     new_way_or_name_without_full_way = new_way_or_name_without_full_way.Substring(0, 9) + "_00";
 
                 // From an old format to a new one, "N1_" is put before "00", as a name without the
                 // registrator part is read as registrator 1. For example, "050321_14_00" becomes
                 // "050321_14_N1_00".
-                if (pntOrPnthr == false && dayOrDN_finish_of_siye == false)
+                if (initial_is_new_format == false && final_is_old_format == false)
                     new_way_or_name_without_full_way = new_way_or_name_without_full_way.Substring(0, 10) + "N1_00";
 
-                string second_add = ".pnt";
+                string extension = ".pnt";
 
                 // The extension depends only on the target format: long formats use ".pnthr" and
                 // short ones use ".pnt".
-                if (LongOrShort == true)
-                    second_add = ".pnthr";
+                if (final_is_long == true)
+                    extension = ".pnthr";
 
-                name = new_way_or_name_without_full_way + second_add;
+                name = new_way_or_name_without_full_way + extension;
 
                 string new_way = "";
 
