@@ -507,9 +507,9 @@ namespace Big_and_useful_program_Windows_6
 
                 // The second underscore-separated part is the hour. The regex has already
                 // guaranteed that it is two digits, so int.Parse cannot fail here.
-                string[] two = name.Split('_');
+                string[] name_parts = name.Split('_');
 
-                int hour = int.Parse(two[1]);
+                int hour = int.Parse(name_parts[1]);
 
                 // Hours run from 00 to 23, so a two-digit value such as 24 or 99 is rejected even
                 // though it matches the pattern.
@@ -547,9 +547,9 @@ namespace Big_and_useful_program_Windows_6
                 // gives "050321".
                 string start_of_name_string = observation_end_datetime.Day.ToString("d2") + observation_end_datetime.Month.ToString("d2") + (observation_end_datetime.Year - 2000);
 
-                string middle_this;
+                string middle_of_name_string;
 
-                middle_this = "_" + observation_end_datetime.Hour.ToString("d2") + "_";
+                middle_of_name_string = "_" + observation_end_datetime.Hour.ToString("d2") + "_";
 
                 string registration;
 
@@ -577,7 +577,7 @@ namespace Big_and_useful_program_Windows_6
                 // For example, an end time of 5 March 2021 at 14 h with registrator 1 and the long
                 // new format gives "050321_14_N1_00.pnthr". The short old format gives
                 // "050321_14_00.pnt".
-                return start_of_name_string + middle_this + registration + end_of_name_string;
+                return start_of_name_string + middle_of_name_string + registration + end_of_name_string;
 
 
             } //Create_file_name(DateTime observation_end_datetime, Nullable<int> registrator_number, File_name_type final_type, out bool input_is_correct, out string mistake_information)
