@@ -47,8 +47,8 @@ namespace Big_and_useful_program_Windows_6
             internal Current_day(string file_name_in)
             {
                 file_name = file_name_in;
-                initial_signal = new double[16][];
-                for (int i = 0; i < 16; i++)
+                initial_signal = new double[BSA_parameters.beam_quantity_RK16][];
+                for (int i = 0; i < BSA_parameters.beam_quantity_RK16; i++)
                 { 
                     initial_signal[i] = new double[864001];
                 }
@@ -242,7 +242,7 @@ namespace Big_and_useful_program_Windows_6
                             // Column 0 holds the point number and is skipped. Columns 1 to 16 are
                             // the beams.
                             string[] fragments = line.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
-                            for (int i = 1; i <= 16; i++)
+                            for (int i = 1; i <= BSA_parameters.beam_quantity_RK16; i++)
                             {
                                 // A line that fails to parse or has fewer than 17 fields is
                                 // skipped by the empty catch and not counted. Values it wrote
@@ -257,7 +257,7 @@ namespace Big_and_useful_program_Windows_6
                     if (real_point_quantity_in_file == 0)
                     {
                         day_is_successfully_read = false;
-                        log.Add("В файле " + file_name + " не найдено ни одной строки, которую можно интетрпретировать как содержащую номер точки и данные в " + 16 + " каналах. Вероятно, файл имеет неверный формат.");
+                        log.Add("В файле " + file_name + " не найдено ни одной строки, которую можно интетрпретировать как содержащую номер точки и данные в " + BSA_parameters.beam_quantity_RK16 + " каналах. Вероятно, файл имеет неверный формат.");
 
                     }
                     reading_file.Close();
@@ -271,8 +271,8 @@ namespace Big_and_useful_program_Windows_6
             internal Current_day(string file_name, string source_name)
             {
                 this.file_name = file_name;
-                initial_signal = new double[16][];
-                for (int i = 0; i < 16; i++)
+                initial_signal = new double[BSA_parameters.beam_quantity_RK16][];
+                for (int i = 0; i < BSA_parameters.beam_quantity_RK16; i++)
                 { 
                     initial_signal[i] = new double[864001];
                 }
@@ -444,7 +444,7 @@ namespace Big_and_useful_program_Windows_6
                         {
                             char[] delimiters = { ' ', '\t' };
                             string[] fragments = line.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
-                            for (int i = 1; i <= 16; i++)
+                            for (int i = 1; i <= BSA_parameters.beam_quantity_RK16; i++)
                             {
                                 initial_signal[i - 1][real_point_quantity_in_file + 1] = double.Parse(fragments[i], provider);
                             }
@@ -457,7 +457,7 @@ namespace Big_and_useful_program_Windows_6
                     if (real_point_quantity_in_file == 0)
                     {
                         day_is_successfully_read = false;
-                        log.Add("В файле " + file_name + " не найдено ни одной строки, которую можно интетрпретировать как содержащую номер точки и данные в " + 16 + " каналах. Вероятно, файл имеет неверный формат.");
+                        log.Add("В файле " + file_name + " не найдено ни одной строки, которую можно интетрпретировать как содержащую номер точки и данные в " + BSA_parameters.beam_quantity_RK16 + " каналах. Вероятно, файл имеет неверный формат.");
                         log.Add("Возможно, имя источника " + source_name + "содержит метасимволы, и потому не распознается при поиске посредством регулярных выражений");
 
                     }
@@ -697,10 +697,10 @@ namespace Big_and_useful_program_Windows_6
                     return 0;
                 }
                 else
-                if (beam_number < 1 || beam_number > 16)
+                if (beam_number < 1 || beam_number > BSA_parameters.beam_quantity_RK16)
                 {
                     input_is_correct = false;
-                    mistake_information = "Попытка обратиться к лучу номер " + beam_number + ". Нумерация лучей - с 1 по " + 16;
+                    mistake_information = "Попытка обратиться к лучу номер " + beam_number + ". Нумерация лучей - с 1 по " + BSA_parameters.beam_quantity_RK16;
                     return 0;
                 }
                 else

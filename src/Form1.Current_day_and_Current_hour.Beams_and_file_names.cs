@@ -33,10 +33,10 @@ namespace Big_and_useful_program_Windows_6
 
                 // The valid range is 1 to 16. Outside it the method returns null and sets the
                 // error flags instead of throwing.
-                if(beam_number < 1 || beam_number > 16)
+                if(beam_number < 1 || beam_number > BSA_parameters.beam_quantity_RK16)
                 {
                     input_is_correct = false;
-                    mistake_information = "Попытка обратиться к лучу номер " + beam_number + ". Лучи нумеруются от 1 до " + 16;
+                    mistake_information = "Попытка обратиться к лучу номер " + beam_number + ". Лучи нумеруются от 1 до " + BSA_parameters.beam_quantity_RK16;
                     return null;
                 }
 
@@ -86,10 +86,10 @@ namespace Big_and_useful_program_Windows_6
                 copy = null;
                 start_index = 0;
 
-                if (beam_number < 1 || beam_number > 16)
+                if (beam_number < 1 || beam_number > BSA_parameters.beam_quantity_RK16)
                 {
                     input_is_correct = false;
-                    mistake_information = "Попытка обратиться к лучу номер " + beam_number + ". Лучи нумеруются от 1 до " + 16;
+                    mistake_information = "Попытка обратиться к лучу номер " + beam_number + ". Лучи нумеруются от 1 до " + BSA_parameters.beam_quantity_RK16;
                     return;
                 }
 
@@ -180,10 +180,10 @@ namespace Big_and_useful_program_Windows_6
                 source_is_on_the_edge = false;
                 copy = null;
 
-                if (beam_number < 1 || beam_number > 16)
+                if (beam_number < 1 || beam_number > BSA_parameters.beam_quantity_RK16)
                 {
                     input_is_correct = false;
-                    mistake_information = "Попытка обратиться к лучу номер " + beam_number + ". Лучи нумеруются от 1 до " + 16;
+                    mistake_information = "Попытка обратиться к лучу номер " + beam_number + ". Лучи нумеруются от 1 до " + BSA_parameters.beam_quantity_RK16;
                     return;
                 }
                 
