@@ -388,16 +388,16 @@ namespace Big_and_useful_program_Windows_6
 											log.Add("tresolution 12.4928");
 											return;
 										}
-										double eps = Math.Abs(sec_in_one_point - 0.0999424);
+										double eps = Math.Abs(sec_in_one_point - BSA_parameters.sec_in_one_point_typical_0_1s);
 										// A resolution within 1% of one of the two known values
 										// selects the data type; any other value is logged but
 										// does not block reading.
-										if (eps / Math.Min(sec_in_one_point, 0.0999424) < 0.01)
+										if (eps / Math.Min(sec_in_one_point, BSA_parameters.sec_in_one_point_typical_0_1s) < 0.01)
 											date_type = BSA_parameters.Date_type.short_data;
 										else
 										{
-											eps = Math.Abs(sec_in_one_point - 0.0124928);
-											if (eps / Math.Min(sec_in_one_point, 0.0124928) < 0.01)
+											eps = Math.Abs(sec_in_one_point - BSA_parameters.sec_in_one_point_typical_0_01s);
+											if (eps / Math.Min(sec_in_one_point, BSA_parameters.sec_in_one_point_typical_0_01s) < 0.01)
 												date_type = BSA_parameters.Date_type.long_data;
 											else
 											{
@@ -615,7 +615,7 @@ namespace Big_and_useful_program_Windows_6
 															// A mismatch of more than 3 s between the point
 															// count and the header times is logged but does not
 															// make the input invalid.
-															if (Math.Abs(real_lenght_sec_minus_declared) > 3)
+															if (Math.Abs(real_lenght_sec_minus_declared) > allowable_difference_of_declared_and_real_lenght_sec)
 															{
 																there_are_problems = true;
 																there_is_disparity_of_real_and_declared_lenght = true;
