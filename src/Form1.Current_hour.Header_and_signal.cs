@@ -714,17 +714,17 @@ namespace Big_and_useful_program_Windows_6
 				mistake_information = "";
 				// The limits are fixed at 6 modules and 8 beams whatever the header lists;
 				// band_number is not range-checked.
-				if (modul_number < 1 || modul_number > 6)
+				if (modul_number < 1 || modul_number > BSA_parameters.modul_quantity_in_one_registrator)
 				{
 					input_is_correct = false;
-					mistake_information = "Попытка присвоить модулю номер " + modul_number + ". Номер модуля должен быть от 1 до " + 6;
+					mistake_information = "Попытка присвоить модулю номер " + modul_number + ". Номер модуля должен быть от 1 до " + BSA_parameters.modul_quantity_in_one_registrator;
 					signal = null;
 					return signal;
 				}
-				if (beam_number < 1 || beam_number > 8)
+				if (beam_number < 1 || beam_number > BSA_parameters.beam_quantity_in_one_modul)
 				{
 					input_is_correct = false;
-					mistake_information = "Попытка присвоить лучу номер " + beam_number + ". Номер луча должен лежать в диапазоне от 1 до " + 8;
+					mistake_information = "Попытка присвоить лучу номер " + beam_number + ". Номер луча должен лежать в диапазоне от 1 до " + BSA_parameters.beam_quantity_in_one_modul;
 					signal = null;
 					return signal;
 				}
@@ -736,7 +736,6 @@ namespace Big_and_useful_program_Windows_6
 
 				FileStream fs = new FileStream(way, FileMode.Open, FileAccess.Read);
 				BinaryReader br = new BinaryReader(fs);
-				int modulus = 8;//количество лучей для каждого модуля
 				// Each record holds one more band than the header declares, so the stride uses
 				// band_quantity + 1.
 				int bands = band_quantity + 1;//+1 за счет ложной полосы субдиспресии
@@ -744,11 +743,11 @@ namespace Big_and_useful_program_Windows_6
 				// beam, then band, 4 bytes per float. Example with 6 bands (7 with the extra
 				// band), module 2, beam 3, band 1: (1*8*7 + 2*7 + 0)*4 = 280 bytes after the
 				// header.
-				long offset_to_data = byte_quantity_in_title + ((modul_number - 1) * modulus * bands + (beam_number - 1) * bands + band_number - 1) * 4;
+				long offset_to_data = byte_quantity_in_title + ((modul_number - 1) * BSA_parameters.beam_quantity_in_one_modul * bands + (beam_number - 1) * bands + band_number - 1) * 4;
 				// Size of one time point's full record across all modules, beams and bands; with 6
 				// modules and 7 bands that is 6*8*7*4 = 1344 bytes, so consecutive samples of one
 				// channel are this far apart.
-				int total_length_in_bites = modul_quantity * modulus * bands * 4;
+				int total_length_in_bites = modul_quantity * BSA_parameters.beam_quantity_in_one_modul * bands * 4;
 				// start_index is one-based at this point, so the first point read has a record
 				// offset of zero.
 				long total_offset = offset_to_data + (start_index-1) * total_length_in_bites;
