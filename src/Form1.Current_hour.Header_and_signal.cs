@@ -679,9 +679,9 @@ namespace Big_and_useful_program_Windows_6
 				if (start_index_in != null)
 					start_index = (int)start_index_in;
 				// Number of points implied by the header's point count and time resolution; valid
-				// indices are 0 to cadence-1.
-				int cadence = (int)(real_lenght_sec / sec_in_one_point);
-				int end_index = cadence - 1;
+				// indices are 0 to real_point_quantity-1.
+				int real_point_quantity = (int)(real_lenght_sec / sec_in_one_point);
+				int end_index = real_point_quantity - 1;
 				if (end_index_in != null)
 					end_index = (int)end_index_in;
 
@@ -696,10 +696,10 @@ namespace Big_and_useful_program_Windows_6
 					signal = null;
 					return signal;
 				}
-				if (start_index >= cadence || end_index >= cadence)
+				if (start_index >= real_point_quantity || end_index >= real_point_quantity)
 				{
 					input_is_correct = false;
-					mistake_information = mistake_information + "максимальное допустимое значение индекса равно " + (cadence - 1) + ", т.к. длин записи составляет " + real_lenght_sec + " секунд.";
+					mistake_information = mistake_information + "максимальное допустимое значение индекса равно " + (real_point_quantity - 1) + ", т.к. длин записи составляет " + real_lenght_sec + " секунд.";
 					signal = null;
 					return signal;
 				}
@@ -770,12 +770,12 @@ namespace Big_and_useful_program_Windows_6
 			//возвращает массив найденных alglib приближений по параметрам модели
 			internal List<Scintillating_source> Rectangle_search(int? start_index, int? end_index, int modul_number, int beam_number, int band_number, out bool input_is_correct, out string mistake_information)
 			{
-				int cadence = (int)(real_lenght_sec / sec_in_one_point);
-				if ((start_index < 0) || (start_index >= cadence))
+				int real_point_quantity = (int)(real_lenght_sec / sec_in_one_point);
+				if ((start_index < 0) || (start_index >= real_point_quantity))
 					start_index = 0;
 				// An end index out of range is moved to the last point of the record.
-				if ((end_index <= 0) || (end_index >= cadence))
-					end_index = cadence - 1;
+				if ((end_index <= 0) || (end_index >= real_point_quantity))
+					end_index = real_point_quantity - 1;
 
 				double[] corrected_zoomed_signal=Signal_clone(start_index, end_index, modul_number, beam_number, band_number, out input_is_correct, out mistake_information);
 				if (input_is_correct == false)
@@ -788,7 +788,7 @@ namespace Big_and_useful_program_Windows_6
 				List<Scintillating_source> alglib_models = new List<Scintillating_source>();
 				// Example: at 0.0999424 s per point, 6 s rounds to 60 points; a run longer than
 				// that is not a step.
-				int minimum_time = (int)Math.Round(6d / sec_in_one_point);//максимальное время просвечивания источника в наблюдениях
+				int maximum_time = (int)Math.Round(6d / sec_in_one_point);//максимальное время просвечивания источника в наблюдениях
 				for (int i = 1; i < shifted_signal.Length; i++)
 				{
 					// A rise is taken as ignition only when a point is at least 100 times its
@@ -806,7 +806,7 @@ namespace Big_and_useful_program_Windows_6
 					while (shifted_signal[time] / a > 100)//источник есть
 					{
 						presence_of_signal.Add(shifted_signal[time]);
-						if (presence_of_signal.Count > minimum_time)
+						if (presence_of_signal.Count > maximum_time)
 						{
 							correct_source = false;
 							break;//источник просуществует долго
