@@ -1,5 +1,6 @@
 // Stand-in for the ALGLIB library, which no package registry here serves: only the members that
-// the program calls (Form1.16.cs). The transform itself is handed on to MathNet.Numerics.
+// the program calls (Form1.Scintillating_source.Power_spectrum.cs). The transform itself is
+// handed on to MathNet.Numerics.
 using System.Linq;
 using MathNet.Numerics.IntegralTransforms;
 
