@@ -39,7 +39,7 @@ namespace Big_and_useful_program_Windows_6 {
         // below go into the list it returns.
         Search_of_sources_by_VS_and_SA_method(
         Mode_of_sigma_count.after_filtration
-        ,true, Day, 1, 16, out Catalogue_structure, out Catalogue, out Quasars_and_scint_sources, out during_analysis_mistakes_exist, out Log);
+        ,true, Day, 1, BSA_parameters.beam_quantity_RK16, out Catalogue_structure, out Catalogue, out Quasars_and_scint_sources, out during_analysis_mistakes_exist, out Log);
         Log.Add("Вырезание источников: ");
         for (int i = 0; i < Catalogue_structure.Length; i++) {
           Scintillating_source Src = new Scintillating_source(Day, Catalogue_structure[ i ]);
@@ -85,7 +85,7 @@ namespace Big_and_useful_program_Windows_6 {
         System.IO.StreamWriter Catalog_file = new System.IO.StreamWriter("catalogue.txt");
         Catalog_file.WriteLine("Каталог мерцающих источников, составленный по данным от " + Day.Day.ToString("d2") + " " + Day.Month.ToString("d2") + " "
          + Day.Year.ToString() + " по методике Ивана Петровича и Петра Ивановича.");
-        Catalog_file.WriteLine("Уровень отсечения составлял " + 0.5.ToString("f3") + " сигма шумов");
+        Catalog_file.WriteLine("Уровень отсечения составлял " + coefficient_within_sigma_and_R0.ToString("f3") + " сигма шумов");
         Catalog_file.WriteLine("№   B1950          a1950        d1950     луч кульминация в массиве R № зоны кульминация в исходной записи R/local_dispersia");
 
         foreach (string message in Catalogue) Catalog_file.WriteLine(message);

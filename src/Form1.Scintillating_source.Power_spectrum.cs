@@ -68,7 +68,7 @@ namespace Big_and_useful_program_Windows_6
                             input_is_correct = false;
                             mistake_information = "При заданной длине спектра в " + Hz_in_spectrum.ToString("f2")
                                 + " Гц и заданном числе точек в нем " + point_quantity_in_power_spectrum
-                                + " на плато, равное " + (0.2).ToString("f2")
+                                + " на плато, равное " + Hz_for_average_signal_power_density.ToString("f2")
                                + " Гц, приходится всего " + point_quantity_for_average_signal_power_density
                                + " точек, а нужно как минимум " + min_point_quantity_for_average_signal_power_density
                                + ". Нужно уменьшить длину спектра или увеличить число точек в нем.";

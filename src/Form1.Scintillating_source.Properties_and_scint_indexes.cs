@@ -54,13 +54,13 @@ namespace Big_and_useful_program_Windows_6
                 ionosphere_point_quantity_in_power_spectrum = (int)Math.Round(Hz_for_ionosphere / hz_in_averaging_spectrum_for_1e_4_casif);
 
                 // A 0.2 Hz band expressed in points, used to average the signal power density.
-                point_quantity_for_average_signal_power_density = (int)Math.Round(0.2 / hz_in_averaging_spectrum_for_1e_4_casif);
+                point_quantity_for_average_signal_power_density = (int)Math.Round(Hz_for_average_signal_power_density / hz_in_averaging_spectrum_for_1e_4_casif);
                 // Width of the intermediate zone, converted from hertz into points with the same
                 // step.
                 point_quantity_in_intermediate_zone = (int)Math.Round(Hz_intermediate_zone / hz_in_averaging_spectrum_for_1e_4_casif);
 
                 // The slope fragment must span at least 0.2 Hz, expressed here in points.
-                min_point_quantity_in_slope_fragment = (int)Math.Round(0.2 / hz_in_averaging_spectrum_for_1e_4_casif);
+                min_point_quantity_in_slope_fragment = (int)Math.Round(Hz_min_in_slope_fragment / hz_in_averaging_spectrum_for_1e_4_casif);
 
                 // Width of the band used to average the noise power density, expressed in points.
                 point_quantity_for_average_noise_power_density = (int)Math.Round(Hz_for_average_noise_power_density / hz_in_averaging_spectrum_for_1e_4_casif);
@@ -645,7 +645,7 @@ namespace Big_and_useful_program_Windows_6
                 //Вычисление интервала, размер которого всегда (60/sec_in_one_point) - нечетное число
                 //Всегда будем считать метод по сдвинутым интервалам длиной 3 с
            
-                int count_interval = (int)(60 / sec_in_one_point);
+                int count_interval = (int)(interval_for_scint_index_count_sec / sec_in_one_point);
                 
                 int count_interval_bunsho; //контрольное галочное число
                 System.Math.DivRem(count_interval, 2, out count_interval_bunsho);
@@ -657,7 +657,7 @@ namespace Big_and_useful_program_Windows_6
                 double average_local_value_sum = 0;
                 int count_bunsho = 0;
                 // Points in one 3 s block. For example, 0.1 s per point gives 30.
-                int dx_qount = (int)(3 / sec_in_one_point);
+                int dx_qount = (int)(partial_interval_for_scint_index_count_on_separate_fragment_sec / sec_in_one_point);
 
                 //На всякий случай еще раз проверяем, что вычисления не вылезли за границы массива - на случай если из-за ошибки не был определен положение источника или его границ.
                 if (culmination_number_in_cutting_record - delta_j_int_count_interval_bunsho < 0)
@@ -826,7 +826,7 @@ namespace Big_and_useful_program_Windows_6
 
                 // The window is built the same way as in the partial-fragment index: odd length,
                 // half-width (count_interval - 1) / 2 points around culmination.
-                int count_interval = (int)(60 / sec_in_one_point);
+                int count_interval = (int)(interval_for_scint_index_count_sec / sec_in_one_point);
                 int count_interval_bunsho;
                 System.Math.DivRem(count_interval, 2, out count_interval_bunsho);
                 if (count_interval_bunsho == 0) count_interval = count_interval + 1;

@@ -234,11 +234,11 @@ namespace Big_and_useful_program_Windows_6
                     {
                         // Beams are valid from 1 to 16. The number is then used directly as the
                         // index into real_beam_declinations.
-                        if ((beam_number <= 0) || (beam_number > 16))
+                        if ((beam_number <= 0) || (beam_number > BSA_parameters.beam_quantity_RK16))
                         {
                             this.source_is_sucesfully_formed = false;
                             this.there_are_problems_with_source = true;
-                            log.Add("Попытка обратиться к лучу номер " + beam_number + ". Лучи нумеруются от 1 до " + 16);
+                            log.Add("Попытка обратиться к лучу номер " + beam_number + ". Лучи нумеруются от 1 до " + BSA_parameters.beam_quantity_RK16);
                         }
                         #region
                         else

@@ -274,7 +274,7 @@ namespace Big_and_useful_program_Windows_6
                             // The per-ADC factor is 2100 divided by the step height in ADC. A
                             // height of 700 ADC gives 3. The second factor starts equal to the
                             // first, so the one-step case can use rectangle_flux_1 unchanged.
-                            double rectangle_flux_1 = 2100 / source.Flux_ADC_in_general_band_set.Value,
+                            double rectangle_flux_1 = BSA_parameters.T_rectangle / source.Flux_ADC_in_general_band_set.Value,
                                 rectangle_flux_2 = rectangle_flux_1; //Нужно, если single_rectangle рано скажет true.
                             /* Теперь нужно: 
                              * Вырезать собственно источник
@@ -388,7 +388,7 @@ namespace Big_and_useful_program_Windows_6
                                 // (height 600), a second step 3600 s after the first and the
                                 // source 1800 s after the first give a coefficient of 0.5 and a
                                 // factor of 3.25.
-                                rectangle_flux_2 = 2100 / rectangle2.Flux_ADC_in_general_band_set.Value;
+                                rectangle_flux_2 = BSA_parameters.T_rectangle / rectangle2.Flux_ADC_in_general_band_set.Value;
                                 double delta_datetime_1 = (rectangle2.observation_datetime_msk
                                     - source.observation_datetime_msk).TotalSeconds,
                                     delta_datetime_2 = (observation_datetime_msk - source.observation_datetime_msk).TotalSeconds,
