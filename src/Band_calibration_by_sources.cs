@@ -243,10 +243,8 @@ namespace Big_and_useful_program_Windows_6
                 { 
                     System.Collections.Generic.List<BSA_parameters.BSA3_band> band_list = new System.Collections.Generic.List<BSA_parameters.BSA3_band>(); band_list.Add(band);
                     System.Collections.Generic.List<BSA_parameters.BSA3_band> lag_bands_list = null;
-                    // Right ascension and declination are turned into seconds. The minutes are
-                    // multiplied by step_d_sec, so this matches the usual h*3600 + m*60 + s only
-                    // when step_d_sec is 60.
-                    Scintillating_source source = new Scintillating_source(way_to_obserwation_file_directory, observation_date, current_hours, sources[k].A_h * 3600 + sources[k].A_m * step_d_sec + sources[k].A_s, sources[k].D_degrees * 3600 + sources[k].D_min * step_d_sec + sources[k].D_s, band_list, lag_bands_list, Source.Svertka_regime.initial_signal, Settings.median_filter_is_needed);
+                    // Right ascension and declination are turned into seconds.
+                    Scintillating_source source = new Scintillating_source(way_to_obserwation_file_directory, observation_date, current_hours, sources[k].A_h * 3600 + sources[k].A_m * 60 + sources[k].A_s, sources[k].D_degrees * 3600 + sources[k].D_min * 60 + sources[k].D_s, band_list, lag_bands_list, Source.Svertka_regime.initial_signal, Settings.median_filter_is_needed);
 
                     if (source.Source_is_cutted_from_general_band_set == false) { there_are_problems = true; log.Add("Калибровочный источник " + sources[k].Name + " не удалось вырезать из полосы с параметрами "); log.Add(band.inscription); log.Add("Из файла " + source.general_file_name + " за " + source.observation_datetime_msk.ToLongDateString()); log.AddRange(source.Log_clone); }
                     else if (source.There_are_problems_in_general_band_set == true) { there_are_problems = true; log.Add("При вырезании калибровочного источника " + sources[k].Name + " из полосы с параметрами "); log.Add(band.inscription); log.Add("Из файла " + source.general_file_name + " за " + source.observation_datetime_msk.ToLongDateString()); log.Add("возникли проблемы:"); log.AddRange(source.Log_clone); }

@@ -418,11 +418,10 @@ namespace Big_and_useful_program_Windows_6
 
                         double a_current_year, d_current_year;
                         // Coordinates are passed in seconds (time for RA, arc for declination).
-                        // step_d_sec here is the 60 seconds per minute. For example, 5h 34m 32s
-                        // gives 5*3600 + 34*60 + 32 = 20072.
+                        // For example, 5h 34m 32s gives 5*3600 + 34*60 + 32 = 20072.
                         Astrometry.Precess(
-                            current_source.A_h * 3600 + current_source.A_m * step_d_sec + current_source.A_s,
-                            current_source.D_degrees * 3600 + current_source.D_min * step_d_sec + current_source.D_s,
+                            current_source.A_h * 3600 + current_source.A_m * 60 + current_source.A_s,
+                            current_source.D_degrees * 3600 + current_source.D_min * 60 + current_source.D_s,
                             Settings.coordinate_year, current_year, out a_current_year, out d_current_year, out input_is_correct, out log2);
 
                         if (!input_is_correct)

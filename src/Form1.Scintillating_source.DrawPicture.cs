@@ -93,14 +93,14 @@ namespace Big_and_useful_program_Windows_6
                         string str = "";
                         if (i == 0) str = "1";
                         g.DrawString(str, boldTimesFont10, Brushes.Black, k - 5, Y_Screen + 25);
-                        for (int j = 1; j <= min_point_quantity_for_average_signal_power_density; j++)
+                        for (int j = 1; j <= 10; j++)
                         {
                             // In the top decade, ticks stop at j = 5.
                             if (i != 0 || j <= 5)
                             {
                                 k = X_Screen / 2 + 75 + (int)((i + Math.Log10(j) - Math.Log10(Hz_in_spectrum / point_quantity_in_spectrum)) * (X_Screen / 2) / (Math.Log10(Hz_in_spectrum) - Math.Log10(Hz_in_spectrum / point_quantity_in_spectrum)));
                                 g.DrawLine(p, k, Y_Screen + 20, k, Y_Screen + 30);
-                                if (i == -1 && j < min_point_quantity_for_average_signal_power_density)
+                                if (i == -1 && j < 10)
                                 {
                                     str = "0." + j;
                                     g.DrawString(str, boldTimesFont10, Brushes.Black, k - 5, Y_Screen + 25);
@@ -114,8 +114,8 @@ namespace Big_and_useful_program_Windows_6
                     for (int i = (int)degree_spectr_min; i < (int)degree_spectr_max; i++)
                     {
                         k = Y_Screen + 25 - 5 - (int)(((double)i - degree_spectr_min) * Y_Screen / (degree_spectr_max - degree_spectr_min));
-                        g.DrawString("10^" + i, boldTimesFont10, Brushes.Black, X_Screen / 2 + min_point_quantity_for_average_signal_power_density, k);
-                        for (int j = 1; j <= min_point_quantity_for_average_signal_power_density; j++)
+                        g.DrawString("10^" + i, boldTimesFont10, Brushes.Black, X_Screen / 2 + 10, k);
+                        for (int j = 1; j <= 10; j++)
                         {
                             k = Y_Screen + 25 - (int)((i + Math.Log10(j) - degree_spectr_min) * Y_Screen / (degree_spectr_max - degree_spectr_min));
                             g.DrawLine(p, X_Screen / 2 + 48, k, X_Screen / 2 + 52, k);

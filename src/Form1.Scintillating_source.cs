@@ -252,7 +252,7 @@ namespace Big_and_useful_program_Windows_6
                                 log.Add("Попытка обратиться к зоне номер " + zone_number + ". Зоны нумеруются от 1.");
                             }
                             //количество точек после первого сглаживания 
-                            double number_of_points_in_record_moved_average = current_day.Real_point_quantity_in_file * Hz_for_spectrum_moving_averaging;
+                            double number_of_points_in_record_moved_average = current_day.Real_point_quantity_in_file * BSA_parameters.sec_in_one_point_RK16;
                             //количество зон по lenght_of_zone_which_use_same_sigma_noise_value_sec
                             double zone_count_in_record_T_length = number_of_points_in_record_moved_average / lenght_of_zone_which_use_same_sigma_noise_value_sec;
                             // Zone count: the nominal count of 1800 s zones, plus the 300 s
@@ -267,7 +267,7 @@ namespace Big_and_useful_program_Windows_6
                                 this.source_is_sucesfully_formed = false;
                                 this.there_are_problems_with_source = true;
                                 log.Add("Попытка обратиться к зоне номер " + zone_number);
-                                log.Add("При заданной длине зоны " + max_acceptable_source_lenght_exceeding_sec.ToString("f2") + " мин. с перекрытием на " + 5d.ToString("f2") + " мин и реальной длине записи " + (current_day.Real_point_quantity_in_file * Hz_for_spectrum_moving_averaging / 3600).ToString("f2") + "ч. количество зон составляет " + zone_count_in_record);
+                                log.Add("При заданной длине зоны " + 30d.ToString("f2") + " мин. с перекрытием на " + 5d.ToString("f2") + " мин и реальной длине записи " + (current_day.Real_point_quantity_in_file * BSA_parameters.sec_in_one_point_RK16 / 3600).ToString("f2") + "ч. количество зон составляет " + zone_count_in_record);
                             }
                             else if (zone_number > 0)
                             {
@@ -314,13 +314,13 @@ namespace Big_and_useful_program_Windows_6
                                             //переход к количеству точек в исходном файле
                                             double x_in_initial_file = x_in_R * coefficient_of_final_averaging_by_VS_SA_sec + (zone_number - 1) * coefficient_of_final_averaging_by_VS_SA_sec / 2;
                                             //пересчет в секунды
-                                            this.culmination_point_in_initial_record = (int)(x_in_initial_file / ((Hz_for_spectrum_moving_averaging)*Math.Cos(declination_sec)));
+                                            this.culmination_point_in_initial_record = (int)(x_in_initial_file / ((BSA_parameters.sec_in_one_point_RK16)*Math.Cos(declination_sec)));
 
                                             #region расчет и пересчет 
                                             // This call writes source_is_sucesfully_formed through
                                             // its out parameter. Its result replaces the value set
                                             // so far, and the next check reads it.
-                                            Astrometry.Coordinates_from_apparent_culmination_moment(this.culmination_point_in_initial_record, Hz_for_spectrum_moving_averaging, current_day.Year, Settings.coordinate_year, declination_deg, current_day.Begin_in_star_time_sec, out a_from_observation_sec, out d_from_observation_sec, out this.source_is_sucesfully_formed, out string compute_and_reduce_local_log);
+                                            Astrometry.Coordinates_from_apparent_culmination_moment(this.culmination_point_in_initial_record, BSA_parameters.sec_in_one_point_RK16, current_day.Year, Settings.coordinate_year, declination_deg, current_day.Begin_in_star_time_sec, out a_from_observation_sec, out d_from_observation_sec, out this.source_is_sucesfully_formed, out string compute_and_reduce_local_log);
                                             if (!source_is_sucesfully_formed)
                                             {
                                                 there_are_problems_with_source = true;
@@ -440,7 +440,7 @@ namespace Big_and_useful_program_Windows_6
                     }
 
                     // В записи RK16 0.1 с в точке; конструктор считает так же.
-                    double sec_in_one_point = Hz_for_spectrum_moving_averaging;
+                    double sec_in_one_point = BSA_parameters.sec_in_one_point_RK16;
                     int point_quantity = day.Real_point_quantity_in_file;
                     int difference_step_point = (int)Math.Round(difference_filter_step_by_VS_SA_sec / sec_in_one_point);
                     int averaging_step_point = (int)Math.Round(averaging_step_by_VS_SA_sec / sec_in_one_point);
