@@ -267,10 +267,9 @@ namespace Big_and_useful_program_Windows_6
                         source.Count_flux_ADC_and_sigma(Source.General_or_add_band_set.general_band_set, out key, out messages);
                         if (key == false) { there_are_problems = true; log.Add("Не удалось вычислить плотность потока в АЦП калибровочного источка " + sources[k].Name + " за " + source.observation_datetime_msk.ToLongDateString()); log.AddRange(messages); log.Add(""); }
                         else straight.Add(sources[k].flux / (double)source.Flux_ADC_in_general_band_set);
-                        Source.General_or_add_band_set general_or_add_band_set = Source.General_or_add_band_set.general_band_set;
                         // The report file is named by the catalogue name, the observation date and
                         // the band (registrator, modul, beam, band), so every band keeps its own file.
-                        if (calibration_source_print) Source_print_static(general_or_add_band_set, source, way_to_pictures_directory + "\\" + source.Name_B1950 + "_" + Servis.Date_for_print(observation_date) + "_" + band.registrator_number + "_" + band.modul_number + "_" + band.beam_number.ToString("d2") + "_" + band.band_number.ToString("d2") + ".txt", source.Name_B1950);
+                        if (calibration_source_print) Source_print_static(Source.General_or_add_band_set.general_band_set, source, way_to_pictures_directory + "\\" + source.Name_B1950 + "_" + Servis.Date_for_print(observation_date) + "_" + band.registrator_number + "_" + band.modul_number + "_" + band.beam_number.ToString("d2") + "_" + band.band_number.ToString("d2") + ".txt", source.Name_B1950);
                     }
                 }
                 if (straight.Count == 0) { input_is_correct = false; there_are_problems = true; log.Add("Ни для одного источника полосы не удалось определить отношение АЦП/Ян"); return; }

@@ -191,10 +191,8 @@ namespace Big_and_useful_program_Windows_6
                     result_file.Close();
                     return;
                 }
-                foreach (var e in d)
+                foreach (double d_current_year_sec in d)
                 {
-                    double d_current_year_sec = (double)e;
-
                     str = d_current_year_sec.ToString("f3");
                     for (int i = 1; i <= BSA_parameters.band_quantity_in_one_beam; i++) str += "  " + Correction_for_this_source(d_current_year_sec * 3600, i).ToString("f4");
 
@@ -238,11 +236,10 @@ namespace Big_and_useful_program_Windows_6
                 current_band = new BSA_parameters.BSA3_band();
                 List<Source.Source_workpiece> current_sources = new List<Source.Source_workpiece>();
 
-                string str; Match register_match, modul_match, beam_match, band_match; string str_match; Match match;
+                Match register_match, modul_match, beam_match, band_match; string str_match; Match match;
 
-                foreach (string item in calibration_list_file)
+                foreach (string str in calibration_list_file)
                 {
-                    str = item;
                     register_match = register_regex.Match(str);
                     modul_match = modul_regex.Match(str);
                     beam_match = beam_regex.Match(str);
@@ -450,8 +447,7 @@ namespace Big_and_useful_program_Windows_6
                                 log.Add(log2); input_is_correct = true;
                                 continue;
                             }
-                            int band_index = current_band.index;
-                            Calibration_list_by_bands[band_index].sources.Add(current_source);
+                            Calibration_list_by_bands[current_band.index].sources.Add(current_source);
                             some_source_can_be_calibrate = true;
                         }
                     }

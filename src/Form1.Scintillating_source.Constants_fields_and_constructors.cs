@@ -361,7 +361,7 @@ namespace Big_and_useful_program_Windows_6
                         point_quantity_in_power_spectrum = maximal_point_quantity;
                     }
                     else
-                        point_quantity_in_power_spectrum = (int)point_quantity;
+                        point_quantity_in_power_spectrum = point_quantity;
                 }
                 return point_quantity_in_power_spectrum;
             }

@@ -742,7 +742,7 @@ namespace Big_and_useful_program_Windows_6
 
                             // Example: a summed power of 2π and an ADC flux of 10 give an index of
                             // 0.1.
-                            double scint_index_from_power_spectrum = Math.Sqrt(time_signal / (2 * Math.PI)) / (double)flux_ADC.Value;
+                            double scint_index_from_power_spectrum = Math.Sqrt(time_signal / (2 * Math.PI)) / flux_ADC.Value;
 
                             if (general_or_add_band_set == Source.General_or_add_band_set.general_band_set)
                             {

@@ -29,8 +29,7 @@ namespace Big_and_useful_program_Windows_6
                         // into the minutes. Math.Round uses banker's rounding by default, so 2.5
                         // becomes 2. A negative degree value prints with its minus sign, for
                         // example "-05".
-                        string a = ((int)Math.Round(a_h)).ToString("d2") + " " + ((int)Math.Round(a_m)).ToString("d2") + " " + ((int)Math.Round(a_s)).ToString("d2") + "    " + ((int)Math.Round(d_degree)).ToString("d2") + " " + ((int)Math.Round(d_m)).ToString("d2") + " " + ((int)Math.Round(d_s)).ToString("d2");
-                        return a;
+                        return ((int)Math.Round(a_h)).ToString("d2") + " " + ((int)Math.Round(a_m)).ToString("d2") + " " + ((int)Math.Round(a_s)).ToString("d2") + "    " + ((int)Math.Round(d_degree)).ToString("d2") + " " + ((int)Math.Round(d_m)).ToString("d2") + " " + ((int)Math.Round(d_s)).ToString("d2");
                     }
                 }
                 /// <summary>
