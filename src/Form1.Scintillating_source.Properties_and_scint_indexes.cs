@@ -48,22 +48,22 @@ namespace Big_and_useful_program_Windows_6
                 // This step follows the first size correction, so it uses the chosen band
                 // Hz_in_spectrum rather than the full band. Every point count below is derived
                 // from this step, so changing it shifts all of them together.
-                double hz_in_averaging_spectrum_for_1e_4_casif = Hz_in_spectrum / point_quantity_in_power_spectrum; // hz в спектре мощности после первого этапа корректировки размера. Нужно для перерасчета количества точек для сглаживания
+                double hz_in_one_point_of_averaged_spectrum = Hz_in_spectrum / point_quantity_in_power_spectrum; // hz в спектре мощности после первого этапа корректировки размера. Нужно для перерасчета количества точек для сглаживания
 
                 //Ближайшее число, кратное 0,08 Гц, для нового расчета ионосферы
-                ionosphere_point_quantity_in_power_spectrum = (int)Math.Round(Hz_for_ionosphere / hz_in_averaging_spectrum_for_1e_4_casif);
+                ionosphere_point_quantity_in_power_spectrum = (int)Math.Round(Hz_for_ionosphere / hz_in_one_point_of_averaged_spectrum);
 
                 // A 0.2 Hz band expressed in points, used to average the signal power density.
-                point_quantity_for_average_signal_power_density = (int)Math.Round(Hz_for_average_signal_power_density / hz_in_averaging_spectrum_for_1e_4_casif);
+                point_quantity_for_average_signal_power_density = (int)Math.Round(Hz_for_average_signal_power_density / hz_in_one_point_of_averaged_spectrum);
                 // Width of the intermediate zone, converted from hertz into points with the same
                 // step.
-                point_quantity_in_intermediate_zone = (int)Math.Round(Hz_intermediate_zone / hz_in_averaging_spectrum_for_1e_4_casif);
+                point_quantity_in_intermediate_zone = (int)Math.Round(Hz_intermediate_zone / hz_in_one_point_of_averaged_spectrum);
 
                 // The slope fragment must span at least 0.2 Hz, expressed here in points.
-                min_point_quantity_in_slope_fragment = (int)Math.Round(Hz_min_in_slope_fragment / hz_in_averaging_spectrum_for_1e_4_casif);
+                min_point_quantity_in_slope_fragment = (int)Math.Round(Hz_min_in_slope_fragment / hz_in_one_point_of_averaged_spectrum);
 
                 // Width of the band used to average the noise power density, expressed in points.
-                point_quantity_for_average_noise_power_density = (int)Math.Round(Hz_for_average_noise_power_density / hz_in_averaging_spectrum_for_1e_4_casif);
+                point_quantity_for_average_noise_power_density = (int)Math.Round(Hz_for_average_noise_power_density / hz_in_one_point_of_averaged_spectrum);
 
             }
 
@@ -647,33 +647,33 @@ namespace Big_and_useful_program_Windows_6
            
                 int count_interval = (int)(interval_for_scint_index_count_sec / sec_in_one_point);
                 
-                int count_interval_bunsho; //контрольное галочное число
-                System.Math.DivRem(count_interval, 2, out count_interval_bunsho);
+                int count_interval_remainder; //контрольное галочное число
+                System.Math.DivRem(count_interval, 2, out count_interval_remainder);
                 // The window is forced to an odd length so it can be centred on culmination with
                 // equal halves. For example, 0.1 s per point gives 600 points, which becomes 601,
                 // so the half-width is 300.
-                if (count_interval_bunsho == 0) count_interval = count_interval + 1;
-                int delta_j_int_count_interval_bunsho = (count_interval - 1) / 2;
+                if (count_interval_remainder == 0) count_interval = count_interval + 1;
+                int half_count_interval = (count_interval - 1) / 2;
                 double average_local_value_sum = 0;
-                int count_bunsho = 0;
+                int point_count = 0;
                 // Points in one 3 s block. For example, 0.1 s per point gives 30.
-                int dx_qount = (int)(partial_interval_for_scint_index_count_on_separate_fragment_sec / sec_in_one_point);
+                int block_point_quantity = (int)(partial_interval_for_scint_index_count_on_separate_fragment_sec / sec_in_one_point);
 
                 //На всякий случай еще раз проверяем, что вычисления не вылезли за границы массива - на случай если из-за ошибки не был определен положение источника или его границ.
-                if (culmination_number_in_cutting_record - delta_j_int_count_interval_bunsho < 0)
+                if (culmination_number_in_cutting_record - half_count_interval < 0)
                 {
                     completed = false;
                     log.Add("индекс мерцаний (методика: подавление ионосферы)не вычислен, так как вычисления вышли за левую границу массива");
-                    log.Add("положение центра: " + culmination_number_in_cutting_record.ToString() + ", интервал вычисления: " + delta_j_int_count_interval_bunsho.ToString());
+                    log.Add("положение центра: " + culmination_number_in_cutting_record.ToString() + ", интервал вычисления: " + half_count_interval.ToString());
                     // Only the general band records the failure here. The add band keeps its flag
                     // null, so it will be attempted again on the next call.
                     if (general_or_add_band_set == General_or_add_band_set.general_band_set) partial_scint_index_in_general_band_set_is_sucessfully_counted = false;
                 }
-                else if (culmination_number_in_cutting_record + delta_j_int_count_interval_bunsho > initial_signal.Length)
+                else if (culmination_number_in_cutting_record + half_count_interval > initial_signal.Length)
                 {
                     completed = false;
                     log.Add("индекс мерцаний (методика: подавление ионосферы)не вычислен, так как вычисления вышли за правую границу массива");
-                    log.Add("положение центра: " + culmination_number_in_cutting_record.ToString() + ", интервал вычисления: " + delta_j_int_count_interval_bunsho.ToString());
+                    log.Add("положение центра: " + culmination_number_in_cutting_record.ToString() + ", интервал вычисления: " + half_count_interval.ToString());
                     if (general_or_add_band_set == General_or_add_band_set.general_band_set) partial_scint_index_in_general_band_set_is_sucessfully_counted = false;
                 }
                 else
@@ -681,37 +681,37 @@ namespace Big_and_useful_program_Windows_6
                     variance_sum = 0;
 
                     //Начинаем отсчет со следующего интервала после левой границы
-                    for (int i_bunshie = (culmination_number_in_cutting_record - delta_j_int_count_interval_bunsho) / dx_qount + 1; i_bunshie < ((culmination_number_in_cutting_record + delta_j_int_count_interval_bunsho) / dx_qount); i_bunshie++)
+                    for (int block_number = (culmination_number_in_cutting_record - half_count_interval) / block_point_quantity + 1; block_number < ((culmination_number_in_cutting_record + half_count_interval) / block_point_quantity); block_number++)
                     {
                         average_local_value_sum = 0;
 
-                        for (int i = 0; i < dx_qount; i++)
+                        for (int i = 0; i < block_point_quantity; i++)
                         {
-                            average_local_value_sum = average_local_value_sum + initial_signal[i_bunshie * dx_qount + i];
+                            average_local_value_sum = average_local_value_sum + initial_signal[block_number * block_point_quantity + i];
                         }
 
                         // The local mean is taken per 3 s block, so slow changes such as the
                         // ionospheric trend drop out of the variance. Only fast fluctuations
                         // inside each block remain.
-                        average_local_value = average_local_value_sum / (double)dx_qount - zero_value;
+                        average_local_value = average_local_value_sum / (double)block_point_quantity - zero_value;
 
                         variance = 0;
 
-                        for (int i = 0; i < dx_qount; i++)
+                        for (int i = 0; i < block_point_quantity; i++)
                         {
-                            level_after_culmination = initial_signal[i_bunshie * dx_qount + i] - zero_value;
+                            level_after_culmination = initial_signal[block_number * block_point_quantity + i] - zero_value;
 
                             variance = variance + Math.Pow((level_after_culmination - average_local_value), 2);
                             // Counts every point used, so the sum below becomes the mean squared
                             // deviation over all blocks.
-                            count_bunsho++;
+                            point_count++;
                         }
                         variance_sum = variance_sum + variance;
 
                     }
-                    // If no whole block fits in the window, count_bunsho stays 0 and the result is
+                    // If no whole block fits in the window, point_count stays 0 and the result is
                     // NaN.
-                    variance_sum = variance_sum / (double)count_bunsho;
+                    variance_sum = variance_sum / (double)point_count;
 
 
                     // This is the RMS fluctuation divided by the flux, the same ratio as the
@@ -795,8 +795,8 @@ namespace Big_and_useful_program_Windows_6
             double flux_ADC = 0;
             double zero_value = 0;
             double variance;
-            double skewnessness;
-            double skewnessness_sum;
+            double skewness;
+            double skewness_sum;
 
             // The log created above is replaced by the one returned here.
             Count_flux_ADC_and_sigma(general_or_add_band_set, out completed, out log);
@@ -820,51 +820,51 @@ namespace Big_and_useful_program_Windows_6
                 
 
                 variance = 0;
-                skewnessness_sum = 0;
+                skewness_sum = 0;
 
                 double level_after_culmination_flux_ADC;
 
                 // The window is built the same way as in the partial-fragment index: odd length,
                 // half-width (count_interval - 1) / 2 points around culmination.
                 int count_interval = (int)(interval_for_scint_index_count_sec / sec_in_one_point);
-                int count_interval_bunsho;
-                System.Math.DivRem(count_interval, 2, out count_interval_bunsho);
-                if (count_interval_bunsho == 0) count_interval = count_interval + 1;
-                int delta_j_int_count_interval_bunsho = (count_interval - 1) / 2;
+                int count_interval_remainder;
+                System.Math.DivRem(count_interval, 2, out count_interval_remainder);
+                if (count_interval_remainder == 0) count_interval = count_interval + 1;
+                int half_count_interval = (count_interval - 1) / 2;
 
                 //На всякий случай еще раз проверяем, что вычисления не вылезли за границы массива - на случай если из-за ошибки не был определен положение источника или его границ.
-                if (culmination_number_in_cutting_record - delta_j_int_count_interval_bunsho < 0)
+                if (culmination_number_in_cutting_record - half_count_interval < 0)
                 {
                     completed = false;
                     log.Add("коэф. асимметрии (методика: нет поправки на диаграмму направленности )не вычислен, так как вычисления вышли за левую границу массива");
-                    log.Add("положение центра: " + culmination_number_in_cutting_record.ToString() + ", интервал вычисления: " + delta_j_int_count_interval_bunsho.ToString());
+                    log.Add("положение центра: " + culmination_number_in_cutting_record.ToString() + ", интервал вычисления: " + half_count_interval.ToString());
                 }
-                else if (culmination_number_in_cutting_record + delta_j_int_count_interval_bunsho > initial_signal.Length)
+                else if (culmination_number_in_cutting_record + half_count_interval > initial_signal.Length)
                 {
                     completed = false;
                     log.Add("коэф. асимметрии (методика: нет поправки на диаграмму направленности )не вычислен, так как вычисления вышли за правую границу массива");
-                    log.Add("положение центра: " + culmination_number_in_cutting_record.ToString() + ", интервал вычисления: " + delta_j_int_count_interval_bunsho.ToString());
+                    log.Add("положение центра: " + culmination_number_in_cutting_record.ToString() + ", интервал вычисления: " + half_count_interval.ToString());
                 }
                 else
                 {
 
                     // The window runs from c - delta up to, but not including, c + delta, which is
                     // exactly 2 * delta points. That is why 2 * delta is the divisor below.
-                    for (int i = culmination_number_in_cutting_record - delta_j_int_count_interval_bunsho; i < culmination_number_in_cutting_record + delta_j_int_count_interval_bunsho; i++)
+                    for (int i = culmination_number_in_cutting_record - half_count_interval; i < culmination_number_in_cutting_record + half_count_interval; i++)
                     {
                         level_after_culmination_flux_ADC = initial_signal[i] - zero_value;
                         // Deviations are measured from the source flux, not from a mean of the
                         // window itself.
                         variance = variance + Math.Pow((level_after_culmination_flux_ADC - flux_ADC), 2);
-                        skewnessness_sum = skewnessness_sum + Math.Pow((level_after_culmination_flux_ADC - flux_ADC), 3);
+                        skewness_sum = skewness_sum + Math.Pow((level_after_culmination_flux_ADC - flux_ADC), 3);
 
                     }
-                    variance = variance / (2 * delta_j_int_count_interval_bunsho);
-                    skewnessness_sum = skewnessness_sum / (2 * delta_j_int_count_interval_bunsho);
+                    variance = variance / (2 * half_count_interval);
+                    skewness_sum = skewness_sum / (2 * half_count_interval);
 
                     // The third moment is normalised by the variance to the power 1.5.
-                    skewnessness = skewnessness_sum / Math.Pow(variance, 1.5);
-                    if (general_or_add_band_set == General_or_add_band_set.general_band_set) asymmetry_coefficient_in_general_band_set = skewnessness; else asymmetry_coefficient_in_add_band_set = skewnessness;
+                    skewness = skewness_sum / Math.Pow(variance, 1.5);
+                    if (general_or_add_band_set == General_or_add_band_set.general_band_set) asymmetry_coefficient_in_general_band_set = skewness; else asymmetry_coefficient_in_add_band_set = skewness;
 
 
 
