@@ -394,7 +394,7 @@ namespace Big_and_useful_program_Windows_6
             /// </summary>
             internal void SizeSource_from_power_spectrum(Source.General_or_add_band_set general_or_add_band_set,
                 Scintillating_source.Size_or_turbulence_parameter_count size_or_turbulence_parameter_count,
-                string text, out string fileTheorySpectr, out bool input_is_correct, out List<string> log)
+                string fixed_parameter_value, out string fileTheorySpectr, out bool input_is_correct, out List<string> log)
             {
                 // Matches observed spectrum against theoretical spectra in a directory chosen by
                 // the fixed parameter, and records theta, n and velocity of the best-fitting file.
@@ -416,9 +416,9 @@ namespace Big_and_useful_program_Windows_6
 
                 // The file name must contain all three of theta=, n= and velocity=; files missing
                 // any of them are skipped.
-                Regex Reg1 = new Regex(@"theta= *\d+\.*\d*");
-                Regex Reg2 = new Regex(@"n= *\d+\.*\d*");
-                Regex Reg3 = new Regex(@"velocity= *\d+");
+                Regex theta_regex = new Regex(@"theta= *\d+\.*\d*");
+                Regex n_regex = new Regex(@"n= *\d+\.*\d*");
+                Regex velocity_regex = new Regex(@"velocity= *\d+");
                 if (general_or_add_band_set == Source.General_or_add_band_set.general_band_set)
                 {
                     if (!source_is_cutted_from_general_band_set)
@@ -509,7 +509,7 @@ namespace Big_and_useful_program_Windows_6
                     Name_of_catalogue = "theta=";
 
                 string way_to_theoretical_spectra_catalogue = Settings.way_to_theoretical_spectra_directory +
-                    "\\" + Name_of_catalogue + text;
+                    "\\" + Name_of_catalogue + fixed_parameter_value;
                 if (!Directory.Exists(way_to_theoretical_spectra_catalogue))
                 {
                     input_is_correct = false;
@@ -535,24 +535,24 @@ namespace Big_and_useful_program_Windows_6
                 /// цикл по файлам с теоретическими спектрами
                 foreach (var theorySpectrum in list_of_files_in_directory)
                 {
-                    String Name_of_catalogue_1 = theorySpectrum.Name;
-                    Match m1c = Reg1.Match(Name_of_catalogue_1);
-                    if (!m1c.Success) continue;
-                    Match m2c = Reg2.Match(Name_of_catalogue_1);
-                    if (!m2c.Success) continue;
-                    Match m3c = Reg3.Match(Name_of_catalogue_1);
-                    if (!m3c.Success) continue;
-                    string Current_path_temp1 = "";
+                    String file_name = theorySpectrum.Name;
+                    Match theta_match = theta_regex.Match(file_name);
+                    if (!theta_match.Success) continue;
+                    Match n_match = n_regex.Match(file_name);
+                    if (!n_match.Success) continue;
+                    Match velocity_match = velocity_regex.Match(file_name);
+                    if (!velocity_match.Success) continue;
+                    string fixed_parameter_match = "";
                     if (size_or_turbulence_parameter_count == Scintillating_source.Size_or_turbulence_parameter_count.size_count)
-                        Current_path_temp1 = m2c.ToString();
+                        fixed_parameter_match = n_match.ToString();
                     else
-                        Current_path_temp1 = m1c.ToString();
+                        fixed_parameter_match = theta_match.ToString();
 
-                    // The fixed parameter's value in the file name must equal text exactly as a
-                    // string, so "1.0" does not match "1".
-                    string[] current_Name_for_size_degree = Current_path_temp1.Split('=');
+                    // The fixed parameter's value in the file name must equal fixed_parameter_value
+                    // exactly as a string, so "1.0" does not match "1".
+                    string[] fixed_parameter_parts = fixed_parameter_match.Split('=');
 
-                    if (current_Name_for_size_degree[1] == text)
+                    if (fixed_parameter_parts[1] == fixed_parameter_value)
                     {
                         double[] theory_spectr = Theoretical_spectra_reading(
                           theorySpectrum.FullName, out bool spectra_reading_is_correct, out mistake_information);
@@ -603,9 +603,9 @@ namespace Big_and_useful_program_Windows_6
                                 /// вычисление невязки
                                 for (int np = ionosphere_point_quantity_in_power_spectrum + 1; np <= last_point_of_signal_in_power_spectra; np++)
                                 {
-                                    double Rnew = Math.Abs(Math.Log10(theory_spectr[np] / average_theory_power_spectrum)-
+                                    double point_residual = Math.Abs(Math.Log10(theory_spectr[np] / average_theory_power_spectrum)-
                                         Math.Log10(power_spectrum[np] / (averaging_signal_power_density + filtered_sigma_noise_of_power_spectrum)));
-                                    current_resid_dif += Math.Pow(Rnew,2);
+                                    current_resid_dif += Math.Pow(point_residual,2);
                                 }
 
                                 /// вычисление минимума невязки
@@ -613,9 +613,9 @@ namespace Big_and_useful_program_Windows_6
                                 {
                                     smallest_resid_dif = current_resid_dif;
 
-                                    optimal_theta_string = m1c.ToString();
-                                    optimal_n_string = m2c.ToString();
-                                    optimal_velocity_string = m3c.ToString();
+                                    optimal_theta_string = theta_match.ToString();
+                                    optimal_n_string = n_match.ToString();
+                                    optimal_velocity_string = velocity_match.ToString();
                                     way_to_optimal_theoretical_spectr_file = theorySpectrum.FullName;
                                     fileTheorySpectr = theorySpectrum.Name;
                                     // Scale that maps the normalised theoretical spectrum onto the
@@ -729,20 +729,20 @@ namespace Big_and_useful_program_Windows_6
                                 flux_ADC = flux_ADC_in_add_band_set;
                             }
 
-                            double time_signal = 0;
+                            double signal_power = 0;
                             /// полная мощность из спектра
                             /// вычисление мощности от ионосферы
-                            time_signal = (averaging_signal_power_density - averaging_noise_power_density) * ionosphere_point_quantity_in_power_spectrum;
+                            signal_power = (averaging_signal_power_density - averaging_noise_power_density) * ionosphere_point_quantity_in_power_spectrum;
                             // The noise-subtracted spectrum is summed up to, but not including,
                             // the last signal point.
                             for (int i = ionosphere_point_quantity_in_power_spectrum; i < last_point_of_signal_in_power_spectra; i++)
                             {
-                                time_signal += power_spectrum[i] - averaging_noise_power_density;
+                                signal_power += power_spectrum[i] - averaging_noise_power_density;
                             }
 
                             // Example: a summed power of 2π and an ADC flux of 10 give an index of
                             // 0.1.
-                            double scint_index_from_power_spectrum = Math.Sqrt(time_signal / (2 * Math.PI)) / flux_ADC.Value;
+                            double scint_index_from_power_spectrum = Math.Sqrt(signal_power / (2 * Math.PI)) / flux_ADC.Value;
 
                             if (general_or_add_band_set == Source.General_or_add_band_set.general_band_set)
                             {
