@@ -56,22 +56,22 @@ namespace Big_and_useful_program_Windows_6
 
                 // Peak level is flux plus zero level. If either is null the sum is null and is
                 // printed as "not counted", and the detailed block below is skipped.
-                double? supery_sad = source.Flux_ADC_in_general_band_set + source.Zero_level_value_in_source_max_ADC_in_general_band_set;
-                if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set) supery_sad = source.Flux_ADC_in_add_band_set + source.Zero_level_value_in_source_max_ADC_in_add_band_set;
-                string supery_sad_string = supery_sad.ToString(); if (supery_sad == null) supery_sad_string = "not counted";
-                stream_writer.WriteLine("The processed_signal value in the culmination point: " + supery_sad_string);
-                if (supery_sad != null)
+                double? peak_level = source.Flux_ADC_in_general_band_set + source.Zero_level_value_in_source_max_ADC_in_general_band_set;
+                if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set) peak_level = source.Flux_ADC_in_add_band_set + source.Zero_level_value_in_source_max_ADC_in_add_band_set;
+                string peak_level_string = peak_level.ToString(); if (peak_level == null) peak_level_string = "not counted";
+                stream_writer.WriteLine("The processed_signal value in the culmination point: " + peak_level_string);
+                if (peak_level != null)
                 {
 
 
-                    double? void_sad = source.Zero_level_value_in_source_max_ADC_in_general_band_set;
-                    if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set) void_sad = source.Zero_level_value_in_source_max_ADC_in_add_band_set;
-                    stream_writer.WriteLine("The zero level in the culmination point: " + (void_sad));
+                    double? zero_level = source.Zero_level_value_in_source_max_ADC_in_general_band_set;
+                    if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set) zero_level = source.Zero_level_value_in_source_max_ADC_in_add_band_set;
+                    stream_writer.WriteLine("The zero level in the culmination point: " + (zero_level));
 
 
-                    double? cup_counts = source.Flux_ADC_in_general_band_set;
-                    if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set) cup_counts = source.Flux_ADC_in_add_band_set;
-                    stream_writer.WriteLine("So the flux density (ADC): " + (cup_counts));
+                    double? flux_ADC = source.Flux_ADC_in_general_band_set;
+                    if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set) flux_ADC = source.Flux_ADC_in_add_band_set;
+                    stream_writer.WriteLine("So the flux density (ADC): " + (flux_ADC));
                     double? sigma_peak = source.Sigma_ADC_in_culmination_point_in_general_band_set;
                     if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set) sigma_peak = source.Sigma_ADC_in_culmination_point_in_add_band_set;
                     stream_writer.WriteLine("The processed_signal standard deviation in the culmination point: " + (sigma_peak));
@@ -162,11 +162,11 @@ namespace Big_and_useful_program_Windows_6
 
                     try
                     {
-                        double d_sheet = double.Parse(words[0], provider);
+                        double declination_degrees = double.Parse(words[0], provider);
                         // The cast drops the fraction toward zero, so 41.7 gives 41. The
                         // declination in arcseconds keeps the full value: 41.7 gives 150120.
-                        degrees = (int)d_sheet;
-                        declination_current_yer_sec = 3600 * d_sheet;
+                        degrees = (int)declination_degrees;
+                        declination_current_yer_sec = 3600 * declination_degrees;
                         for (int f = 0; f < corrections.Length; f++) corrections[f] = double.Parse(words[f + 1], provider);
                     }
                     catch { input_is_correct = false; return; }
@@ -208,7 +208,7 @@ namespace Big_and_useful_program_Windows_6
                 System.DateTime observation_date,
                 BSA_parameters.BSA3_band band,
 
-                bool calibration_source_growing,
+                bool calibration_source_drowing,
                 bool calibration_source_print,
                 string way_to_pictures_directory,
 
@@ -238,7 +238,7 @@ namespace Big_and_useful_program_Windows_6
                 // and print flags have no effect once the band is calibrated, and the outputs
                 // describe the first call only.
                 if (Jan_in_ADC_per_band[band.index] != null) { Jan_in_ADC = (double)Jan_in_ADC_per_band[band.index]; return; }
-                System.Collections.Generic.List<double> straight = new System.Collections.Generic.List<double>();
+                System.Collections.Generic.List<double> Jan_in_ADC_ratios = new System.Collections.Generic.List<double>();
                 for (int k = 0; k < sources.Count; k++)
                 { 
                     System.Collections.Generic.List<BSA_parameters.BSA3_band> band_list = new System.Collections.Generic.List<BSA_parameters.BSA3_band>(); band_list.Add(band);
@@ -252,7 +252,7 @@ namespace Big_and_useful_program_Windows_6
                     {
                         bool key;
                         System.Collections.Generic.List<string> messages;
-                        if (calibration_source_growing)
+                        if (calibration_source_drowing)
                         {
                             Calibration_source_drowing(source, sources[k].Name, way_to_pictures_directory, out key, out messages);
                             if (key == true)
@@ -266,32 +266,32 @@ namespace Big_and_useful_program_Windows_6
                         }
                         source.Count_flux_ADC_and_sigma(Source.General_or_add_band_set.general_band_set, out key, out messages);
                         if (key == false) { there_are_problems = true; log.Add("Не удалось вычислить плотность потока в АЦП калибровочного источка " + sources[k].Name + " за " + source.observation_datetime_msk.ToLongDateString()); log.AddRange(messages); log.Add(""); }
-                        else straight.Add(sources[k].flux / (double)source.Flux_ADC_in_general_band_set);
+                        else Jan_in_ADC_ratios.Add(sources[k].flux / (double)source.Flux_ADC_in_general_band_set);
                         // The report file is named by the catalogue name, the observation date and
                         // the band (registrator, modul, beam, band), so every band keeps its own file.
                         if (calibration_source_print) Source_print_static(Source.General_or_add_band_set.general_band_set, source, way_to_pictures_directory + "\\" + source.Name_B1950 + "_" + Servis.Date_for_print(observation_date) + "_" + band.registrator_number + "_" + band.modul_number + "_" + band.beam_number.ToString("d2") + "_" + band.band_number.ToString("d2") + ".txt", source.Name_B1950);
                     }
                 }
-                if (straight.Count == 0) { input_is_correct = false; there_are_problems = true; log.Add("Ни для одного источника полосы не удалось определить отношение АЦП/Ян"); return; }
+                if (Jan_in_ADC_ratios.Count == 0) { input_is_correct = false; there_are_problems = true; log.Add("Ни для одного источника полосы не удалось определить отношение АЦП/Ян"); return; }
                 // One or two ratios are used or averaged directly, since a median of two is just
                 // their mean.
-                if (straight.Count == 1) Jan_in_ADC = straight[0];
-                else if (straight.Count == 2) Jan_in_ADC = (straight[0] + straight[1]) / 2;
+                if (Jan_in_ADC_ratios.Count == 1) Jan_in_ADC = Jan_in_ADC_ratios[0];
+                else if (Jan_in_ADC_ratios.Count == 2) Jan_in_ADC = (Jan_in_ADC_ratios[0] + Jan_in_ADC_ratios[1]) / 2;
                 else
                 {
-                    double Jan_in_ADC_median = Data_processing.Median(straight.ToArray());
+                    double Jan_in_ADC_median = Data_processing.Median(Jan_in_ADC_ratios.ToArray());
                     Jan_in_ADC = Jan_in_ADC_median;
                     // With five or more ratios, those more than 1.5 times away from the median
                     // either way are dropped and the rest are averaged. Median 2.0 keeps values
                     // from 1.33 to 3.0. With three or four ratios the median is used as it is.
-                    if (straight.Count >= 5)
+                    if (Jan_in_ADC_ratios.Count >= 5)
                     {
                         double sum = 0;
                         int count = 0;
-                        for (int k = 0; k < straight.Count; k++)
+                        for (int k = 0; k < Jan_in_ADC_ratios.Count; k++)
                         {
-                            if (straight[k] / Jan_in_ADC_median > 1.5 || Jan_in_ADC_median / straight[k] > 1.5) continue;
-                            sum += straight[k]; count++;
+                            if (Jan_in_ADC_ratios[k] / Jan_in_ADC_median > 1.5 || Jan_in_ADC_median / Jan_in_ADC_ratios[k] > 1.5) continue;
+                            sum += Jan_in_ADC_ratios[k]; count++;
                         }
                         if (count > 0) Jan_in_ADC = sum / count;
                     }

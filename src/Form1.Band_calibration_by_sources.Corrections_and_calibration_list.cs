@@ -159,7 +159,7 @@ namespace Big_and_useful_program_Windows_6
                     return;
                 }
                 string title = correction_file[0];
-                List<double> d = new List<double>();
+                List<double> declinations_degrees = new List<double>();
 
                 string str;
 
@@ -175,7 +175,7 @@ namespace Big_and_useful_program_Windows_6
                     string[] split_str = str.Split(ps, StringSplitOptions.RemoveEmptyEntries);
                     try
                     {
-                        d.Add(double.Parse(split_str[0], CultureInfo.InvariantCulture));
+                        declinations_degrees.Add(double.Parse(split_str[0], CultureInfo.InvariantCulture));
                     }
                     catch { }
                 }
@@ -191,10 +191,10 @@ namespace Big_and_useful_program_Windows_6
                     result_file.Close();
                     return;
                 }
-                foreach (double d_current_year_sec in d)
+                foreach (double declination_degrees in declinations_degrees)
                 {
-                    str = d_current_year_sec.ToString("f3");
-                    for (int i = 1; i <= BSA_parameters.band_quantity_in_one_beam; i++) str += "  " + Correction_for_this_source(d_current_year_sec * 3600, i).ToString("f4");
+                    str = declination_degrees.ToString("f3");
+                    for (int i = 1; i <= BSA_parameters.band_quantity_in_one_beam; i++) str += "  " + Correction_for_this_source(declination_degrees * 3600, i).ToString("f4");
 
                     result_file.WriteLine(str);
                 }
@@ -406,9 +406,9 @@ namespace Big_and_useful_program_Windows_6
                         // The number is parsed with "." as the decimal separator whatever the
                         // machine's culture is, so "12.5" reads as 12.5 on a machine that uses
                         // commas.
-                        var ballast = new CultureInfo("en-US", false).NumberFormat;
-                        ballast.NumberDecimalSeparator = ".";
-                        double catalog_flux_Jan = double.Parse(split[1], ballast);
+                        var provider = new CultureInfo("en-US", false).NumberFormat;
+                        provider.NumberDecimalSeparator = ".";
+                        double catalog_flux_Jan = double.Parse(split[1], provider);
 
                         Source.Source_workpiece current_source = new Source.Source_workpiece(str);
                         if (!current_source.Workpiece_is_sucesfully_maked) continue;

@@ -34,14 +34,14 @@ namespace Big_and_useful_program_Windows_6 {
             for (int i = 0; i < current_set.Length; i++) {
                 // Each band brings its own log and problem flag; they are added to those of the
                 // source, so a band that fails is reported even when the bands after it succeed.
-                Band_calibration_by_sources.Band_calibration(current_hours, source_directory, source.observation_datetime_msk, current_set[i], Calibration_source_drowing_checkBox.Checked, Calibration_sources_print_checkBox.Checked, way_to_directory, out double source_width, out List<Source.Source_workpiece> source_workpieces, out bool input_is_correct_, out bool band_has_problems, out List<string> band_log);
+                Band_calibration_by_sources.Band_calibration(current_hours, source_directory, source.observation_datetime_msk, current_set[i], Calibration_source_drowing_checkBox.Checked, Calibration_sources_print_checkBox.Checked, way_to_directory, out double Jan_in_ADC, out List<Source.Source_workpiece> source_workpieces, out bool input_is_correct_, out bool band_has_problems, out List<string> band_log);
                 if (band_has_problems == true) there_are_problems = true;
                 // A band that fails here is skipped without calling source.Calibration_by_sources,
                 // so its per-band entries keep whatever value the source already held.
                 if (input_is_correct_ == false) { band_log.Insert(0, "При попытке откалибровать полосу со следующими параметрами"); band_log.Insert(1, current_set[i].inscription); band_log.Insert(2, "произошла ошибка:"); band_log.Add(""); log.AddRange(band_log); continue; }                     
                 if (band_has_problems == true) { band_log.Insert(0, "При попытке откалибровать полосу со следующими параметрами"); band_log.Insert(1, current_set[i].inscription); band_log.Insert(2, "возникли проблемы:"); band_log.Add(""); log.AddRange(band_log); }
 
-                source.Calibration_by_sources(current_hours, current_set[i], source_width, out input_is_correct_, out List<string> log_flux);
+                source.Calibration_by_sources(current_hours, current_set[i], Jan_in_ADC, out input_is_correct_, out List<string> log_flux);
                 if (input_is_correct_ == false) { there_are_problems = true; log.Add("Не удалось откалибровать источник в полосе со следующими характеристиками:"); log.Add(current_set[i].inscription); log.AddRange(log_flux); log.Add(""); continue; }
 
                 if (Calibration_source_info_checkBox.Checked == true) {
@@ -122,21 +122,21 @@ namespace Big_and_useful_program_Windows_6 {
             W_on_delta_left_on_bands_average_JAN = W_on_delta_left_on_bands_average_JAN / good_in_average;
             W_on_delta_right_on_bands_average_JAN = W_on_delta_right_on_bands_average_JAN / good_in_average;
 
-            var string1 = "           ";
-            var string2 = "                 ";
-            var string3 = "              ";
+            var gap_after_left_sigma = "           ";
+            var gap_after_right_sigma = "                 ";
+            var gap_after_center_sigma = "              ";
             // Used in place of the four numbers for a rejected band, with the same separators so
             // the dash columns stay under the headers.
-            string string_NN = "  -  " + string1 + "  -  " + string2 + "  -  " + string3 + "  -  ";
+            string string_NN = "  -  " + gap_after_left_sigma + "  -  " + gap_after_right_sigma + "  -  " + gap_after_center_sigma + "  -  ";
 
             for (int i = 0; i < W_on_bands_ADC.Length; i++) {
                 // The row labels index current_set by the flux array's index, which assumes the
                 // flux arrays are no longer than the band set.
                 string string_ADC = current_set[i].inscription + " (ADC)        ";
                 if ((W_on_bands_ADC[i] != null) && !(W_on_bands_ADC[i] < -1)) {
-                    string_ADC = string_ADC + ((double)W_on_delta_left_on_bands_ADC[i]).ToString("f4")  + string1;
-                    string_ADC = string_ADC + ((double)W_on_delta_right_on_bands_ADC[i]).ToString("f4") + string2;
-                    string_ADC = string_ADC + ((double)W_on_delta_high_on_bands_ADC[i]).ToString("f4")  + string3;
+                    string_ADC = string_ADC + ((double)W_on_delta_left_on_bands_ADC[i]).ToString("f4")  + gap_after_left_sigma;
+                    string_ADC = string_ADC + ((double)W_on_delta_right_on_bands_ADC[i]).ToString("f4") + gap_after_right_sigma;
+                    string_ADC = string_ADC + ((double)W_on_delta_high_on_bands_ADC[i]).ToString("f4")  + gap_after_center_sigma;
                     string_ADC = string_ADC + ((double)W_on_bands_ADC[i]).ToString("f4");
                 }
                 else string_ADC = string_ADC + string_NN;
@@ -146,9 +146,9 @@ namespace Big_and_useful_program_Windows_6 {
             // The padding width differs from the JAN average row so each average lines up with its
             // own table's band rows.
             string string_average_ADC = "average (ADC)                                                            ";
-            string_average_ADC = string_average_ADC + ((double)W_on_delta_left_on_bands_average_ADC).ToString("f4") + string1; 
-            string_average_ADC = string_average_ADC + ((double)W_on_delta_right_on_bands_average_ADC).ToString("f4") + string2; 
-            string_average_ADC = string_average_ADC + ((double)W_on_delta_high_on_bands_average_ADC).ToString("f4") + string3;
+            string_average_ADC = string_average_ADC + ((double)W_on_delta_left_on_bands_average_ADC).ToString("f4") + gap_after_left_sigma; 
+            string_average_ADC = string_average_ADC + ((double)W_on_delta_right_on_bands_average_ADC).ToString("f4") + gap_after_right_sigma; 
+            string_average_ADC = string_average_ADC + ((double)W_on_delta_high_on_bands_average_ADC).ToString("f4") + gap_after_center_sigma;
             string_average_ADC = string_average_ADC + ((double)W_on_bands_average_ADC).ToString("f4");
             F_out.WriteLine(string_average_ADC);
             F_out.WriteLine();
@@ -159,9 +159,9 @@ namespace Big_and_useful_program_Windows_6 {
             for (int i = 0; i < W_on_bands_JAN.Length; i++) {
                 string string_JAN = current_set[i].inscription + " (JAN)   ";
                 if ((W_on_bands_JAN[i] != null) && !(W_on_bands_JAN[i] < -1)) {
-                    string_JAN = string_JAN + ((double)W_on_delta_left_on_bands_JAN[i]).ToString("f4")  + string1;
-                    string_JAN = string_JAN + ((double)W_on_delta_right_on_bands_JAN[i]).ToString("f4") + string2;
-                    string_JAN = string_JAN + ((double)W_on_delta_high_on_bands_JAN[i]).ToString("f4")  + string3;
+                    string_JAN = string_JAN + ((double)W_on_delta_left_on_bands_JAN[i]).ToString("f4")  + gap_after_left_sigma;
+                    string_JAN = string_JAN + ((double)W_on_delta_right_on_bands_JAN[i]).ToString("f4") + gap_after_right_sigma;
+                    string_JAN = string_JAN + ((double)W_on_delta_high_on_bands_JAN[i]).ToString("f4")  + gap_after_center_sigma;
                     string_JAN = string_JAN + ((double)W_on_bands_JAN[i]).ToString("f4");
                 }
                 else string_JAN = string_JAN + string_NN;
@@ -169,9 +169,9 @@ namespace Big_and_useful_program_Windows_6 {
             }
 
             string string_average_JAN = "average (JAN)                                                       ";
-            string_average_JAN = string_average_JAN + ((double)W_on_delta_left_on_bands_average_JAN).ToString("f4") + string1; 
-            string_average_JAN = string_average_JAN + ((double)W_on_delta_right_on_bands_average_JAN).ToString("f4") + string2; 
-            string_average_JAN = string_average_JAN + ((double)W_on_delta_high_on_bands_average_JAN).ToString("f4") + string3; 
+            string_average_JAN = string_average_JAN + ((double)W_on_delta_left_on_bands_average_JAN).ToString("f4") + gap_after_left_sigma; 
+            string_average_JAN = string_average_JAN + ((double)W_on_delta_right_on_bands_average_JAN).ToString("f4") + gap_after_right_sigma; 
+            string_average_JAN = string_average_JAN + ((double)W_on_delta_high_on_bands_average_JAN).ToString("f4") + gap_after_center_sigma; 
             string_average_JAN = string_average_JAN + ((double)W_on_bands_average_JAN).ToString("f4");
             F_out.WriteLine(string_average_JAN);
 
