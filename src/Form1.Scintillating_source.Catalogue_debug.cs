@@ -13,10 +13,10 @@ namespace Big_and_useful_program_Windows_6 {
       // log.txt is created in the working directory and overwritten on every run, and each branch
       // below closes it before showing its message box.
       System.IO.StreamWriter log_file = new System.IO.StreamWriter("log.txt");
-      string Directory = @"E:\data\2011\September\surve090.911";
-      Current_day Day = new Current_day(Directory);
+      string way_to_day_file = @"E:\data\2011\September\surve090.911";
+      Current_day Day = new Current_day(way_to_day_file);
       if (!Day.Day_is_successfully_read) {
-        Log.Add("При попытке считать день наблюдений из файла по адресу " + Directory + " произошла ошибка: ");
+        Log.Add("При попытке считать день наблюдений из файла по адресу " + way_to_day_file + " произошла ошибка: ");
         foreach (string message in Day.Log_clone) Log.Add(message);
         foreach (string message in Log) log_file.WriteLine(message);
         log_file.Close();
@@ -64,12 +64,12 @@ namespace Big_and_useful_program_Windows_6 {
           System.Drawing.Font small_font = new System.Drawing.Font("Times New Roman", 10, System.Drawing.FontStyle.Bold);
           g.FillRectangle(System.Drawing.Brushes.White, 0, 0, points_number_to_draw + 100, height + 50);
           g.DrawString(Src.Name_B1950 + "_" + Day.Day.ToString("d2") + "_" + Day.Month.ToString("d2") + "_" + Day.Year, New_font,System.Drawing.Brushes.Black, 150, 3);
-          double[] Source = Src.Initial_signal_in_general_band_set_clone;
-          drawer.AxisSource(b, g, p, small_font, points_number_to_draw, height, Source, Src.sec_in_one_point);
+          double[] signal = Src.Initial_signal_in_general_band_set_clone;
+          drawer.AxisSource(b, g, p, small_font, points_number_to_draw, height, signal, Src.sec_in_one_point);
           // The signal is averaged in groups of 5 before drawing. Max and Min are taken from the
           // averaged array so the vertical scale fits the curve that is drawn. Enumerable.Max and
           // Min throw if that array is empty.
-          double[] Collapsed = Data_processing.Averaging(Source, 5, out bool a_, out string b_);
+          double[] Collapsed = Data_processing.Averaging(signal, 5, out bool a_, out string b_);
           double Max = Collapsed.Max();
           double Min = Collapsed.Min();
           drawer.Draw_Sourse(b, g, p, New_font, points_number_to_draw, height, Max, Min, Collapsed, Src.Classic_scint_index_in_general_band_set.ToString(), Src.Scint_index_from_partial_fragment_in_general_band_set.ToString("f5"));

@@ -281,11 +281,11 @@ namespace Big_and_useful_program_Windows_6
                                 else
                                 {
                                     //инверсия отклонения в градусы
-                                    double declination_deg = current_day.real_beam_declinations[beam_number];
+                                    double beam_declination_sec = current_day.real_beam_declinations[beam_number];
                                     // The beam declination is in arc seconds. Math.Cos, used below, takes this value in radians.
-                                    double declination_sec = declination_deg * Math.PI / (180d * 3600d);
+                                    double beam_declination_rad = beam_declination_sec * Math.PI / (180d * 3600d);
                                     //длина зоны
-                                    int zone_length = (int)Math.Round(1500d * Math.Cos(declination_sec) / (coefficient_of_final_averaging_by_VS_SA_sec));//делим, ибо так выражения упрощаются
+                                    int zone_length = (int)Math.Round(1500d * Math.Cos(beam_declination_rad) / (coefficient_of_final_averaging_by_VS_SA_sec));//делим, ибо так выражения упрощаются
                                     // The point may equal the zone length. Only larger values are
                                     // rejected.
                                     if (culmination_point_in_R > zone_length)
@@ -314,13 +314,13 @@ namespace Big_and_useful_program_Windows_6
                                             //переход к количеству точек в исходном файле
                                             double x_in_initial_file = x_in_R * coefficient_of_final_averaging_by_VS_SA_sec + (zone_number - 1) * coefficient_of_final_averaging_by_VS_SA_sec / 2;
                                             //пересчет в секунды
-                                            this.culmination_point_in_initial_record = (int)(x_in_initial_file / ((BSA_parameters.sec_in_one_point_RK16)*Math.Cos(declination_sec)));
+                                            this.culmination_point_in_initial_record = (int)(x_in_initial_file / ((BSA_parameters.sec_in_one_point_RK16)*Math.Cos(beam_declination_rad)));
 
                                             #region расчет и пересчет 
                                             // This call writes source_is_sucesfully_formed through
                                             // its out parameter. Its result replaces the value set
                                             // so far, and the next check reads it.
-                                            Astrometry.Coordinates_from_apparent_culmination_moment(this.culmination_point_in_initial_record, BSA_parameters.sec_in_one_point_RK16, current_day.Year, Settings.coordinate_year, declination_deg, current_day.Begin_in_star_time_sec, out a_from_observation_sec, out d_from_observation_sec, out this.source_is_sucesfully_formed, out string compute_and_reduce_local_log);
+                                            Astrometry.Coordinates_from_apparent_culmination_moment(this.culmination_point_in_initial_record, BSA_parameters.sec_in_one_point_RK16, current_day.Year, Settings.coordinate_year, beam_declination_sec, current_day.Begin_in_star_time_sec, out a_from_observation_sec, out d_from_observation_sec, out this.source_is_sucesfully_formed, out string compute_and_reduce_local_log);
                                             if (!source_is_sucesfully_formed)
                                             {
                                                 there_are_problems_with_source = true;
