@@ -47,19 +47,19 @@ namespace Big_and_useful_program_Windows_6
                     }
                 }
 
-                internal void Draw_Sourse(Bitmap bmp, Graphics g, Pen p, Font boldTimesFont15, int X_Screen, int Y_Screen, double max, double min, double[] signal_5, string Scintillation_Index, string Scintillation_Index2)
+                internal void Draw_Sourse(Bitmap bmp, Graphics g, Pen p, Font boldTimesFont15, int X_Screen, int Y_Screen, double max, double min, double[] signal, string Scintillation_Index, string Scintillation_Index2)
                 {
                     // Рисует сигнал источника и сцинтилляционный индекс.
 
                     p = new Pen(Color.Red);
 
-                    PointF[] currentP = new PointF[signal_5.Length];
-                    for (int k = 0; k < signal_5.Length; k++)
+                    PointF[] currentP = new PointF[signal.Length];
+                    for (int k = 0; k < signal.Length; k++)
                     {
-                        currentP[k].X = (float)(k * (X_Screen / 2) / signal_5.Length + 25);
+                        currentP[k].X = (float)(k * (X_Screen / 2) / signal.Length + 25);
                         // Maps min to the bottom edge (Y_Screen+25) and max to the top (25). If
                         // max equals min, the division has a zero divisor.
-                        currentP[k].Y = (float)(int)(Y_Screen + 25 - (signal_5[k] - min) * Y_Screen / (max - min));
+                        currentP[k].Y = (float)(int)(Y_Screen + 25 - (signal[k] - min) * Y_Screen / (max - min));
                     }
                     // Any exception from DrawCurve, for example when there are too few points, is
                     // swallowed so the rest of the picture is still drawn.

@@ -635,7 +635,7 @@ namespace Big_and_useful_program_Windows_6
 
                         // The correction depends on the band number and on delta_current_year_sec
                         // of this source. Every Jansky value is divided by it.
-                        double columns_per_number_of_bad_columns = Band_calibration_by_sources
+                        double correction = Band_calibration_by_sources
                 .Correction_for_this_source(delta_current_year_sec, band.band_number);
 
                         // The Jansky value is the ADC value times Jan_in_ADC divided by the
@@ -643,16 +643,16 @@ namespace Big_and_useful_program_Windows_6
                         // scale.
                         flux_JAN_per_band[index_of_correct_band_in_General_BSA_band_max_count]
                             = flux_ADC_per_band[index_of_correct_band_in_General_BSA_band_max_count] * Jan_in_ADC
-                            / columns_per_number_of_bad_columns;
+                            / correction;
                         sigma_in_left_zero_JAN_per_band[index_of_correct_band_in_General_BSA_band_max_count]
                             = sigma_in_left_zero_ADC_per_band[index_of_correct_band_in_General_BSA_band_max_count]
-                            * Jan_in_ADC / columns_per_number_of_bad_columns;
+                            * Jan_in_ADC / correction;
                         sigma_in_right_zero_JAN_per_band[index_of_correct_band_in_General_BSA_band_max_count]
                             = sigma_in_right_zero_ADC_per_band[index_of_correct_band_in_General_BSA_band_max_count]
-                            * Jan_in_ADC / columns_per_number_of_bad_columns;
+                            * Jan_in_ADC / correction;
                         sigma_in_center_JAN_per_band[index_of_correct_band_in_General_BSA_band_max_count]
                             = sigma_in_center_ADC_per_band[index_of_correct_band_in_General_BSA_band_max_count]
-                            * Jan_in_ADC / columns_per_number_of_bad_columns;
+                            * Jan_in_ADC / correction;
                     }
                 }
             }
