@@ -43,15 +43,15 @@ namespace Big_and_useful_program_Windows_6
 
                 stream_writer.WriteLine("The coordinates for " + Settings.coordinate_year);
                 stream_writer.WriteLine("The right acsention: ");
-                int integer_part, ten_part, zero_part;
-                Astrometry.Coordinate_reduction(source.A_from_catalogues_sec, out integer_part, out ten_part, out zero_part);
-                stream_writer.WriteLine("From the file 'sources.txt': " + integer_part.ToString("d2") + " " + ten_part.ToString("d2") + " " + zero_part.ToString("d2"));
+                int hours_or_degrees, minutes, seconds;
+                Astrometry.Coordinate_reduction(source.A_from_catalogues_sec, out hours_or_degrees, out minutes, out seconds);
+                stream_writer.WriteLine("From the file 'sources.txt': " + hours_or_degrees.ToString("d2") + " " + minutes.ToString("d2") + " " + seconds.ToString("d2"));
 
-                Astrometry.Coordinate_reduction(source.A_from_observation_sec, out integer_part, out ten_part, out zero_part);
-                stream_writer.WriteLine("From an apparent culmination point (maybe it was moved by the ionosphere): " + integer_part.ToString("d2") + " " + ten_part.ToString("d2") + " " + zero_part.ToString("d2"));
+                Astrometry.Coordinate_reduction(source.A_from_observation_sec, out hours_or_degrees, out minutes, out seconds);
+                stream_writer.WriteLine("From an apparent culmination point (maybe it was moved by the ionosphere): " + hours_or_degrees.ToString("d2") + " " + minutes.ToString("d2") + " " + seconds.ToString("d2"));
 
-                Astrometry.Coordinate_reduction(source.D_from_catalogues_sec, out integer_part, out ten_part, out zero_part);
-                stream_writer.WriteLine("The declination_current_yer_sec: " + integer_part.ToString("d2") + " " + ten_part.ToString("d2") + " " + zero_part.ToString("d2"));
+                Astrometry.Coordinate_reduction(source.D_from_catalogues_sec, out hours_or_degrees, out minutes, out seconds);
+                stream_writer.WriteLine("The declination_current_yer_sec: " + hours_or_degrees.ToString("d2") + " " + minutes.ToString("d2") + " " + seconds.ToString("d2"));
 
 
                 // Peak level is flux plus zero level. If either is null the sum is null and is
@@ -242,9 +242,9 @@ namespace Big_and_useful_program_Windows_6
                 for (int k = 0; k < sources.Count; k++)
                 { 
                     System.Collections.Generic.List<BSA_parameters.BSA3_band> band_list = new System.Collections.Generic.List<BSA_parameters.BSA3_band>(); band_list.Add(band);
-                    System.Collections.Generic.List<BSA_parameters.BSA3_band> lag_bands_list = null;
+                    System.Collections.Generic.List<BSA_parameters.BSA3_band> add_bands_list = null;
                     // Right ascension and declination are turned into seconds.
-                    Scintillating_source source = new Scintillating_source(way_to_obserwation_file_directory, observation_date, current_hours, sources[k].A_h * 3600 + sources[k].A_m * 60 + sources[k].A_s, sources[k].D_degrees * 3600 + sources[k].D_min * 60 + sources[k].D_s, band_list, lag_bands_list, Source.Svertka_regime.initial_signal, Settings.median_filter_is_needed);
+                    Scintillating_source source = new Scintillating_source(way_to_obserwation_file_directory, observation_date, current_hours, sources[k].A_h * 3600 + sources[k].A_m * 60 + sources[k].A_s, sources[k].D_degrees * 3600 + sources[k].D_min * 60 + sources[k].D_s, band_list, add_bands_list, Source.Svertka_regime.initial_signal, Settings.median_filter_is_needed);
 
                     if (source.Source_is_cutted_from_general_band_set == false) { there_are_problems = true; log.Add("Калибровочный источник " + sources[k].Name + " не удалось вырезать из полосы с параметрами "); log.Add(band.inscription); log.Add("Из файла " + source.general_file_name + " за " + source.observation_datetime_msk.ToLongDateString()); log.AddRange(source.Log_clone); }
                     else if (source.There_are_problems_in_general_band_set == true) { there_are_problems = true; log.Add("При вырезании калибровочного источника " + sources[k].Name + " из полосы с параметрами "); log.Add(band.inscription); log.Add("Из файла " + source.general_file_name + " за " + source.observation_datetime_msk.ToLongDateString()); log.Add("возникли проблемы:"); log.AddRange(source.Log_clone); }

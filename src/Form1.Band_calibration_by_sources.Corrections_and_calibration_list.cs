@@ -213,13 +213,13 @@ namespace Big_and_useful_program_Windows_6
             internal static void Calibration_list_by_bands_reading(out bool input_is_correct, out List<string> log)
             {
                 input_is_correct = true;
-                log = new List<string>(); string log2 = "";
+                log = new List<string>(); string mistake_information = "";
                 string[] calibration_list_file; BSA_parameters.BSA3_band current_band;
-                Servis.Reading_of_files(Settings.way_to_exe_file_directory + "\\Calibration_list_by_bands.txt", out calibration_list_file, out input_is_correct, out log2);
+                Servis.Reading_of_files(Settings.way_to_exe_file_directory + "\\Calibration_list_by_bands.txt", out calibration_list_file, out input_is_correct, out mistake_information);
                 if (!input_is_correct)
                 {
                     log.Add("При попытке прочитать файл Calibration_list_by_bands.txt произошла ошибка:");
-                    log.Add(log2); return;
+                    log.Add(mistake_information); return;
                 }
 
                 Calibration_list_by_bands = new Calibration_list_by_bands_item[BSA_parameters.full_band_quantity];
@@ -297,12 +297,12 @@ namespace Big_and_useful_program_Windows_6
                             Calibration_list_by_bands[current_band.index] = new Calibration_list_by_bands_item(current_band, current_sources);
                         current_sources = new List<Source.Source_workpiece>();
 
-                        current_band = BSA_parameters.BSA3_band_return(register_number, modul_number, beam_number, number_in_beam, out input_is_correct, out log2);
+                        current_band = BSA_parameters.BSA3_band_return(register_number, modul_number, beam_number, number_in_beam, out input_is_correct, out mistake_information);
                         if (!input_is_correct)
                         {
                             log.Add("Не удалось сформировать полосу по следующему описанию:");
                             log.Add(str);
-                            log.Add(log2);
+                            log.Add(mistake_information);
                             return;
                         }
                         continue;
@@ -329,7 +329,7 @@ namespace Big_and_useful_program_Windows_6
                     if (Calibration_list_by_bands[i].band.modul_number == 0)
                     {
                         log.Add("В файле не удалось найти следующую полосу: ");
-                        current_band = BSA_parameters.BSA3_band_return(i, out input_is_correct, out log2);
+                        current_band = BSA_parameters.BSA3_band_return(i, out input_is_correct, out mistake_information);
                         log.Add(current_band.inscription);
                         input_is_correct = false;
                         return;
@@ -352,16 +352,16 @@ namespace Big_and_useful_program_Windows_6
                 // Создает список источников по полосам для калибровки. Записывает список источников по полосам для калибровки в файл.
                 input_is_correct = true;
                 log = new List<string>();
-                string log2;
+                string mistake_information;
 
                 // The corrections are loaded only on first use and then kept in the static field.
                 if (All_corrections == null)
                 {
-                    Correction_reading(out input_is_correct, out log2);
+                    Correction_reading(out input_is_correct, out mistake_information);
                     if (!input_is_correct)
                     {
                         log.Add("При попытке считать поправки из файла произошла ошибка:");
-                        log.Add(log2);
+                        log.Add(mistake_information);
                         return;
                     }
                 }
@@ -372,11 +372,11 @@ namespace Big_and_useful_program_Windows_6
                 // written with just their header.
                 for (int i = 0; i < BSA_parameters.full_band_quantity; i++)
                 {
-                    BSA_parameters.BSA3_band current_band = BSA_parameters.BSA3_band_return(i, out input_is_correct, out log2);
+                    BSA_parameters.BSA3_band current_band = BSA_parameters.BSA3_band_return(i, out input_is_correct, out mistake_information);
 
                     if (!input_is_correct)
                     {
-                        log.Add("Не удалось найти полосу с индексом " + i); log.Add(log2);
+                        log.Add("Не удалось найти полосу с индексом " + i); log.Add(mistake_information);
                         return;
                     }
 
@@ -384,11 +384,11 @@ namespace Big_and_useful_program_Windows_6
                 }
 
                 string[] text;
-                Servis.Reading_of_files(Settings.way_to_exe_file_directory + "\\Calibration_list.txt", out text, out input_is_correct, out log2);
+                Servis.Reading_of_files(Settings.way_to_exe_file_directory + "\\Calibration_list.txt", out text, out input_is_correct, out mistake_information);
                 if (!input_is_correct)
                 {
                     log.Add("Не удалось прочитать файл Calibration_list.txt");
-                    log.Add(log2);
+                    log.Add(mistake_information);
                     return;
                 }
                 else
@@ -419,12 +419,12 @@ namespace Big_and_useful_program_Windows_6
                         Astrometry.Precess(
                             current_source.A_h * 3600 + current_source.A_m * 60 + current_source.A_s,
                             current_source.D_degrees * 3600 + current_source.D_min * 60 + current_source.D_s,
-                            Settings.coordinate_year, current_year, out a_current_year, out d_current_year, out input_is_correct, out log2);
+                            Settings.coordinate_year, current_year, out a_current_year, out d_current_year, out input_is_correct, out mistake_information);
 
                         if (!input_is_correct)
                         {
                             log.Add("При попытке пересчитать склонение источника " + current_source.Name + " на " + current_year + " г. произошла ошибка:");
-                            log.Add(log2);
+                            log.Add(mistake_information);
                             // input_is_correct is reset so that one bad source does not make the
                             // whole build fail.
                             input_is_correct = true;
@@ -440,11 +440,11 @@ namespace Big_and_useful_program_Windows_6
                             current_source.flux = current_flux_Jan;
 
                             BSA_parameters.Nearest_bands_had_this_number(d_current_year, i,
-                                out BSA_parameters.BSA3_band current_band, out input_is_correct, out log2);
+                                out BSA_parameters.BSA3_band current_band, out input_is_correct, out mistake_information);
                             if (!input_is_correct)
                             {
                                 log.Add("При попытке найти полосу, ближайшую к склонению " + Astrometry.Coordinate_for_print(d_current_year) + " произошла ошибка:");
-                                log.Add(log2); input_is_correct = true;
+                                log.Add(mistake_information); input_is_correct = true;
                                 continue;
                             }
                             Calibration_list_by_bands[current_band.index].sources.Add(current_source);
