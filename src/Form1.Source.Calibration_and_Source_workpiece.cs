@@ -25,12 +25,12 @@ namespace Big_and_useful_program_Windows_6
             /// Если обнаруживается текущий час, которого нет в списке, он туда добавляется.</param>
             /// <param name="band">Полоса, в ней будет происходить калибровка. Рекомендуется передавать здесь полосу из General_BSA_band_max_count,
             /// хотя возможно любая сформированная полоса (BSA3_band со значениями modul, band_in_bluck, beam и telescope отличными от 0).</param>
-            /// <param name="rectangle_growing">Будет ли отображаться график ступеньки.</param>
+            /// <param name="rectangle_drowing">Будет ли отображаться график ступеньки.</param>
             /// <param name="way_to_pictures_directory">Путь к каталогу, в который будут выводиться графики.</param>
             /// <param name="there_are_problems">Была ли ошибка, после которой из метода можно будет разве что напечатать log</param>
             /// <param name="log">Информация о процессе выполнения метода (обо всех его неочевидных с помощью результата шагах), а также ошибки.</param>
             internal void Calibration_by_rectangles(List<Rectangle_workpiece> rectangle_workpieces, List<Scintillating_source> rectangles,
-                List<Current_hour> current_hours, BSA_parameters.BSA3_band band, bool rectangle_growing,
+                List<Current_hour> current_hours, BSA_parameters.BSA3_band band, bool rectangle_drowing,
                 string way_to_pictures_directory, out bool single_rectangle, out Rectangle_workpiece First_rectangle_workpiece, out Rectangle_workpiece Second_rectangle_workpiece,
                 out bool there_are_problems, out List<string> log)
             {
@@ -280,7 +280,7 @@ namespace Big_and_useful_program_Windows_6
                              * Вырезать собственно источник
                              * Если объекта два, вырезать второй и вычислить из первой и второй высоты высоту источника через весь его диапазон.
                              * В противном случае сосчитать высоту так же, как сосчитана высота всей ступеньки. */
-                            if (rectangle_growing)
+                            if (rectangle_drowing)
                             {
                                 // A drawing failure is only logged. Calibration goes on, because
                                 // the picture does not feed into the numbers.
@@ -395,7 +395,7 @@ namespace Big_and_useful_program_Windows_6
                                     time_interpolating_coefficient = delta_datetime_2 / delta_datetime_1;
                                 rectangle_flux_1 = rectangle_flux_1 + (rectangle_flux_2
                                     - rectangle_flux_1) * time_interpolating_coefficient;
-                                if (rectangle_growing)
+                                if (rectangle_drowing)
                                 {
                                     Rectangle_drowing(rectangle2, way_to_pictures_directory, out drowing_has_problems, out method_log);
                                     if (drowing_has_problems)
