@@ -373,14 +373,12 @@ namespace Big_and_useful_program_Windows_6
                 numerator = 1;
                 foreach (int tn in num)
                 {
-                    int t = tn;
-                    numerator *= t;
+                    numerator *= tn;
                 }
                 denominator = 1;
                 foreach (int tn in den)
                 {
-                    int t = tn;
-                    denominator *= t;
+                    denominator *= tn;
                 }
             }
 
@@ -528,8 +526,7 @@ namespace Big_and_useful_program_Windows_6
                             bool there_is_the_same_variable = false;
                             foreach (int tn in factors)
                             {
-                                int t = tn;
-                                if (t == new_number)
+                                if (tn == new_number)
                                 {
                                     there_is_the_same_variable = true;
                                     break;
@@ -552,8 +549,7 @@ namespace Big_and_useful_program_Windows_6
                         bool there_is_the_same_variable = false;
                         foreach (int tn in factors)
                         {
-                            int t = tn;
-                            if (t == fpf)
+                            if (tn == fpf)
                             {
                                 there_is_the_same_variable = true;
                                 break;
