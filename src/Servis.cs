@@ -332,11 +332,11 @@ namespace Big_and_useful_program_Windows_6
                     denominator = denominator_in;
                     return;
                 }
-                int deleted;
+                int remainder;
                 // This also handles a zero numerator: 0/d becomes 0/1. Exact divisions such as 6/3
                 // become 2/1.
-                Math.DivRem(numerator_in, denominator_in, out deleted);
-                if (deleted == 0)
+                Math.DivRem(numerator_in, denominator_in, out remainder);
+                if (remainder == 0)
                 {
                     //Дроби с нулевым остатком от деления числителя на знаменатель возвращаются как целые числа
                     numerator = numerator_in / denominator_in;
@@ -438,9 +438,9 @@ namespace Big_and_useful_program_Windows_6
                         first_prime_factor = number;
                         return true;
                     }
-                    int deleted;
-                    Math.DivRem(number, simple_number_collection[ine], out deleted);
-                    if (deleted == 0)
+                    int remainder;
+                    Math.DivRem(number, simple_number_collection[ine], out remainder);
+                    if (remainder == 0)
                     {
                         //В этом случае number отнюдь не простое - оказалось, что number делится без остатка на наименьший из известных простых множителей
                         first_prime_factor = simple_number_collection[ine];
@@ -474,9 +474,9 @@ namespace Big_and_useful_program_Windows_6
                     if (Number_is_simple_only_from_collection(potential_next_prime_factor, simple_number_collection, out there_is_result, out first_prime_factor, out first_prime_factor_index))
                     {
                         simple_number_collection.Add(potential_next_prime_factor);
-                        int del;
-                        Math.DivRem(number, potential_next_prime_factor, out del);
-                        if (del == 0)
+                        int remainder;
+                        Math.DivRem(number, potential_next_prime_factor, out remainder);
+                        if (remainder == 0)
                         {
                             first_prime_factor = potential_next_prime_factor; 
                             first_prime_factor_index = simple_number_collection.Count - 1;
