@@ -22,7 +22,7 @@ namespace Big_and_useful_program_Windows_6
             mistake_information = "";
             massiv = null;
             string buf = "";
-            List<string> list = new List<string>();
+            List<string> lines = new List<string>();
             StreamReader sr = null;
             try
             {
@@ -63,9 +63,9 @@ namespace Big_and_useful_program_Windows_6
             // An empty file gives a zero-length array, not null, and completed stays true.
             while ((buf = sr.ReadLine()) != null) 
             {
-                list.Add(buf);
+                lines.Add(buf);
             }
-            massiv = list.ToArray();
+            massiv = lines.ToArray();
 
             sr.Close();
             return;
@@ -185,15 +185,15 @@ namespace Big_and_useful_program_Windows_6
         {
             //Разделяет строку регуляркой на подстроки, однако внутри выходного массива нет ни одной пустой строки
             string[] strings = regex.Split(s);
-            List<string> list = new List<string>();
+            List<string> non_empty_strings = new List<string>();
             foreach (string tn in strings)
             {
                 if (tn != "")
                 {
-                    list.Add(tn);
+                    non_empty_strings.Add(tn);
                 }
             }
-            strings = list.ToArray();
+            strings = non_empty_strings.ToArray();
             return strings;
         }
 
