@@ -141,10 +141,10 @@ namespace Big_and_useful_program_Windows_6
                 // The probe string uses a comma as the separator. If it parses, the current
                 // culture takes a comma, so the retry uses a point. If it fails, the retry uses a
                 // comma.
-                string buf_string = "3,14";
+                string probe_string = "3,14";
                 try
                 {
-                    double two = Double.Parse(buf_string, NumberStyles.Float);
+                    double probe_value = Double.Parse(probe_string, NumberStyles.Float);
                 }
                 catch
                 {
