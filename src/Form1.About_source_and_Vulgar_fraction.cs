@@ -138,9 +138,9 @@ namespace Big_and_useful_program_Windows_6
                 // Tries odd steps from the last known prime and restarts at 2 after each new
                 // prime. The list must not be empty, and its last element must be odd for the
                 // steps to stay on odd candidates.
-                for (int k_k = 2; k_k < 10000; k_k += 2)
+                for (int step = 2; step < 10000; step += 2)
                 {
-                    int candidate = simple_number_collection[simple_number_collection.Count - 1] + k_k;
+                    int candidate = simple_number_collection[simple_number_collection.Count - 1] + step;
                     if (Number_is_simple_only_from_collection(candidate, simple_number_collection, out there_is_result, out first_prime_factor, out first_prime_factor_index) == true)
                     {
                         simple_number_collection.Add(candidate);
@@ -149,7 +149,7 @@ namespace Big_and_useful_program_Windows_6
                         if (remain == 0) { first_prime_factor = candidate; first_prime_factor_index = simple_number_collection.Count - 1; return false; }
                         // candidate * candidate can overflow int for candidates above 46340.
                         if (candidate * candidate > number) return true;
-                        k_k = 0;
+                        step = 0;
                     }
                 }
                 return false;
