@@ -195,7 +195,7 @@ namespace Big_and_useful_program_Windows_6
                     else
                     {
                         bool exist = false;
-                        foreach (int factors in result) if (factors == first_prime_factor.Value) { exist = true; break; }
+                        foreach (int known_factor in result) if (known_factor == first_prime_factor.Value) { exist = true; break; }
                         if (exist == false) result.Add(first_prime_factor.Value);
                     }
                     if (first_prime_factor.Value == copy_number) return result;
