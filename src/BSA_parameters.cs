@@ -290,9 +290,8 @@ namespace Big_and_useful_program_Windows_6
                     mistake_information = "Должен быть вызван метод лля считывания склонений диаграммы БСА2.";
                     return;
                 }
-                // The factor 2 is registrator_quantity written as a literal. Short tables give
-                // 2*6*8*6 = 576 bands and long tables give 2*6*8*32 = 3072.
-                full_band_quantity = 2 * modul_quantity_in_one_registrator * beam_quantity_in_one_modul * band_quantity_in_one_beam;
+                // Short tables give 2*6*8*6 = 576 bands and long tables give 2*6*8*32 = 3072.
+                full_band_quantity = registrator_quantity * modul_quantity_in_one_registrator * beam_quantity_in_one_modul * band_quantity_in_one_beam;
                 bands_sorted_by_order = new BSA3_band[full_band_quantity];
                 // Initialize does nothing for struct arrays, so every element keeps its default
                 // value. The completeness check at the end relies on that default.

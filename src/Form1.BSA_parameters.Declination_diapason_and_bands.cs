@@ -64,7 +64,7 @@ namespace Big_and_useful_program_Windows_6
                     // Six bands per beam by default; long data uses band_quantity_in_long_data
                     // instead. Band number bcount_from_band_set + 1 stands for the whole set of
                     // bands of a beam.
-                    int bcount_from_band_set = 6;
+                    int bcount_from_band_set = band_quantity_in_short_data;
                     if (BSA_parameters.choosed_data_type == Date_type.long_data)
                         bcount_from_band_set = band_quantity_in_long_data;
                     if (input_string_collection == null || input_string_collection.Count == 0)
@@ -268,7 +268,7 @@ namespace Big_and_useful_program_Windows_6
                                 band_quantity = int.Parse(m.ToString());
                                 // The upper bound is all bands of 8 beams; with 6 bands per beam,
                                 // 1–48 is accepted.
-                                if (band_quantity == 0 || band_quantity > (double)bcount_from_band_set * 8)
+                                if (band_quantity == 0 || band_quantity > (double)bcount_from_band_set * beam_quantity_in_one_modul)
                                 {
                                     input_is_correct = false;
                                     log.Add("В предписании для " + bset_description +
@@ -284,7 +284,7 @@ namespace Big_and_useful_program_Windows_6
                                 choosed_variant = Band_set_variants.next;
                                 Match m = regex9.Match(columns5[0]);
                                 band_quantity = int.Parse(m.ToString());
-                                if (band_quantity == 0 || band_quantity > (double)bcount_from_band_set * 8)
+                                if (band_quantity == 0 || band_quantity > (double)bcount_from_band_set * beam_quantity_in_one_modul)
                                 {
                                     input_is_correct = false;
                                     log.Add("В предписании для " + bset_description +
@@ -313,7 +313,7 @@ namespace Big_and_useful_program_Windows_6
                                     }
                                     m = regex9.Match(columns3[0]);
                                     band_quantity = int.Parse(m.ToString());
-                                    if (band_quantity == 0 || band_quantity > (double)bcount_from_band_set * 8)
+                                    if (band_quantity == 0 || band_quantity > (double)bcount_from_band_set * beam_quantity_in_one_modul)
                                     {
                                         input_is_correct = false;
                                         log.Add("В предписании для " + bset_description +
@@ -446,12 +446,12 @@ namespace Big_and_useful_program_Windows_6
                                     Match m = regex9.Match(columns6[i - index_shift]);
                                     int modul_number = int.Parse(m.ToString());
                                     // Modules are numbered 1–6.
-                                    if (modul_number == 0 || modul_number > 6)
+                                    if (modul_number == 0 || modul_number > modul_quantity_in_one_registrator)
                                     {
                                         input_is_correct = false;
                                         log.Add("Найдена строка");
                                         log.Add(columns6[i - index_shift]);
-                                        log.Add($"Модуль должен иметь номер от 1 до {6}");
+                                        log.Add($"Модуль должен иметь номер от 1 до {modul_quantity_in_one_registrator}");
                                         return;
                                     }
                                     MatchCollection matches = regex7.Matches(irow);
@@ -476,12 +476,12 @@ namespace Big_and_useful_program_Windows_6
                                             beam_columns[j - index_shift1]);
                                         int beam_number = int.Parse(m.ToString());
                                         // Beams are numbered 1–8.
-                                        if (beam_number == 0 || beam_number > 8)
+                                        if (beam_number == 0 || beam_number > beam_quantity_in_one_modul)
                                         {
                                             input_is_correct = false;
                                             log.Add("Найдена строка");
                                             log.Add(beam_columns[j - index_shift1]);
-                                            log.Add($"Луч должен иметь номер от 1 до {8}");
+                                            log.Add($"Луч должен иметь номер от 1 до {beam_quantity_in_one_modul}");
                                             return;
                                         }
 

@@ -46,25 +46,25 @@ namespace Big_and_useful_program_Windows_6
                     this.inscription = "";
                     this.index = -1;
 
-                    if (registrator_number_in < 1 || registrator_number_in > 2)
+                    if (registrator_number_in < 1 || registrator_number_in > registrator_quantity)
                     {
                         input_is_correct = false;
                         mistake_information = "Попытка присвоить регистратору номер " + registrator_number_in +
-                        ". Номер регистратора должен быть от 1 до " + 2;
+                        ". Номер регистратора должен быть от 1 до " + registrator_quantity;
                     }
                     else
-                        if (modul_number_in < 1 || modul_number_in > 6)
+                        if (modul_number_in < 1 || modul_number_in > modul_quantity_in_one_registrator)
                         {
                             input_is_correct = false;
                             mistake_information = "Попытка присвоить модулю номер " + modul_number_in +
-                            ". Номер модуля должен быть от 1 до " + 6;
+                            ". Номер модуля должен быть от 1 до " + modul_quantity_in_one_registrator;
                         }
                         else
-                            if (beam_number_in < 1 || beam_number_in > 8)
+                            if (beam_number_in < 1 || beam_number_in > beam_quantity_in_one_modul)
                             {
                                 input_is_correct = false;
                                 mistake_information = "Попытка присвоить лучу номер " + beam_number_in +
-                                ". Номер луча должен лежать в диапазоне от 1 до " + 8;
+                                ". Номер луча должен лежать в диапазоне от 1 до " + beam_quantity_in_one_modul;
                             }
                             else
                                 if (band_number_in < 1 || band_number_in > BSA_parameters.band_quantity_in_one_beam + 1)
@@ -96,13 +96,13 @@ namespace Big_and_useful_program_Windows_6
                                     // assigned, so a band rejected here still keeps its
                                     // registrator, module, beam and band numbers, but its
                                     // inscription stays empty and its index stays at -1.
-                                    if (declination_sec_in < -28934 || declination_sec_in > 152167)
+                                    if (declination_sec_in < min_declination_sec || declination_sec_in > max_declination_sec)
                                     {
                                         input_is_correct = false;
                                         mistake_information = "Полоса не может иметь склонение " +
                                         Astrometry.Coordinate_for_print(declination_sec_in) +
-                                        ", т.к. минимальное склонение диаграммы БСА3 равно " + Astrometry.Coordinate_for_print(-28934) +
-                                        ", а максимальное равно " + Astrometry.Coordinate_for_print(152167);
+                                        ", т.к. минимальное склонение диаграммы БСА3 равно " + Astrometry.Coordinate_for_print(min_declination_sec) +
+                                        ", а максимальное равно " + Astrometry.Coordinate_for_print(max_declination_sec);
                                     }
                                     else
                                     {
