@@ -39,24 +39,24 @@ namespace Big_and_useful_program_Windows_6
                         // Keywords are matched anywhere in a line, not only at its start; the
                         // word boundary keeps "dist_nearest: 3" out of the "nearest" pattern. Only
                         // whole-number values are recognized.
-                        Regex regex1 = new Regex(@"\bnearest\s*:\s*\d+");
-                        List<string> columns1 = new List<string>();
-                        Regex regex2 = new Regex(@"distance\s*:\s*\d+");
-                        List<string> columns2 = new List<string>();
-                        Regex regex3 = new Regex(@"dist_nearest\s*:\s*\d+");
-                        List<string> columns3 = new List<string>();
-                        Regex regex4 = new Regex(@"location\s*:\s*\d+");
-                        List<string> columns4 = new List<string>();
-                        Regex regex5 = new Regex(@"next\s*:\s*\d+");
-                        List<string> columns5 = new List<string>();
-                        Regex regex6 = new Regex(@"modul\s*:\s*\d+");
-                        List<string> columns6 = new List<string>();
-                        Regex regex7 = new Regex(@"beam\s*:\s*\d+");
-                        List<string> columns7 = new List<string>();
+                        Regex nearest_regex = new Regex(@"\bnearest\s*:\s*\d+");
+                        List<string> nearest_commands = new List<string>();
+                        Regex distance_regex = new Regex(@"distance\s*:\s*\d+");
+                        List<string> distance_commands = new List<string>();
+                        Regex dist_nearest_regex = new Regex(@"dist_nearest\s*:\s*\d+");
+                        List<string> dist_nearest_commands = new List<string>();
+                        Regex location_regex = new Regex(@"location\s*:\s*\d+");
+                        List<string> location_commands = new List<string>();
+                        Regex next_regex = new Regex(@"next\s*:\s*\d+");
+                        List<string> next_commands = new List<string>();
+                        Regex modul_regex = new Regex(@"modul\s*:\s*\d+");
+                        List<string> modul_commands = new List<string>();
+                        Regex beam_regex = new Regex(@"beam\s*:\s*\d+");
+                        List<string> beam_commands = new List<string>();
                         // Accepts "all" or a comma list of numbers and dash ranges, e.g.
                         // "general_band_set_sum_as_set: 1-3, 5".
-                        Regex regex8 = new Regex(@"general_band_set_sum_as_set\s*:\s*(all|(\s*\d+\s*(-\s*\d+)*,*)+)");
-                        List<string> columns8 = new List<string>();
+                        Regex band_set_sum_regex = new Regex(@"general_band_set_sum_as_set\s*:\s*(all|(\s*\d+\s*(-\s*\d+)*,*)+)");
+                        List<string> band_set_sum_commands = new List<string>();
                     List<BSA3_band> result = new List<BSA3_band>();
                     string bset_description = " основного ";
                     if (general_or_add_band_set ==
@@ -104,55 +104,55 @@ namespace Big_and_useful_program_Windows_6
                             {
                                 continue;
                             }
-                            MatchCollection matches = regex1.Matches(str);
+                            MatchCollection matches = nearest_regex.Matches(str);
                             foreach (Match match in matches)
                             {
-                                columns1.Add(match.ToString());
+                                nearest_commands.Add(match.ToString());
                             }
-                            matches = regex2.Matches(str);
+                            matches = distance_regex.Matches(str);
                             foreach (Match match in matches)
                             {
-                                columns2.Add(match.ToString());
+                                distance_commands.Add(match.ToString());
                             }
-                            matches = regex3.Matches(str);
+                            matches = dist_nearest_regex.Matches(str);
                             foreach (Match match in matches)
                             {
-                                columns3.Add(match.ToString());
+                                dist_nearest_commands.Add(match.ToString());
                             }
-                            matches = regex4.Matches(str);
+                            matches = location_regex.Matches(str);
                             foreach (Match match in matches)
                             {
-                                columns4.Add(match.ToString());
+                                location_commands.Add(match.ToString());
                             }
-                            matches = regex5.Matches(str);
+                            matches = next_regex.Matches(str);
                             foreach (Match match in matches)
                             {
-                                columns5.Add(match.ToString());
+                                next_commands.Add(match.ToString());
                             }
-                            matches = regex6.Matches(str);
+                            matches = modul_regex.Matches(str);
                             foreach (Match match in matches)
                             {
-                                columns6.Add(match.ToString());
+                                modul_commands.Add(match.ToString());
                             }
-                            matches = regex7.Matches(str);
+                            matches = beam_regex.Matches(str);
                             foreach (Match match in matches)
                             {
-                                columns7.Add(match.ToString());
+                                beam_commands.Add(match.ToString());
                             }
-                            matches = regex8.Matches(str);
+                            matches = band_set_sum_regex.Matches(str);
                             foreach (Match match in matches)
                             {
-                                columns8.Add(match.ToString());
+                                band_set_sum_commands.Add(match.ToString());
                             }
                         }
                         // 'next' means bands not already in the general set, so it only makes
                         // sense for the additional set and is rejected for the general one.
                         if (general_or_add_band_set ==
-                            Form1.Source.General_or_add_band_set.general_band_set && columns5.Count > 0)
+                            Form1.Source.General_or_add_band_set.general_band_set && next_commands.Count > 0)
                         {
                             input_is_correct = false;
                             log.Add("В предписании для основного набора полос присутствуют следующие строки:");
-                            log.AddRange(columns5);
+                            log.AddRange(next_commands);
                             log.Add("Предписание для основного набора полос" +
                                     " не может содержать команды 'next', она предназначена для дополнительного.");
                             return;
@@ -161,9 +161,9 @@ namespace Big_and_useful_program_Windows_6
                         // form one kind (hence Max), and modul/beam/band lines together form one.
                         // Exactly one kind is allowed; e.g. two "nearest" lines also give 2 and
                         // are rejected.
-                        int regex_exemplare_in_band_set_variants = columns1.Count + columns5.Count + columns4.Count +
-                                                            Math.Max(columns3.Count, columns2.Count);
-                        if (columns6.Count > 0 || columns7.Count > 0 || columns8.Count > 0)
+                        int regex_exemplare_in_band_set_variants = nearest_commands.Count + next_commands.Count + location_commands.Count +
+                                                            Math.Max(dist_nearest_commands.Count, distance_commands.Count);
+                        if (modul_commands.Count > 0 || beam_commands.Count > 0 || band_set_sum_commands.Count > 0)
                             regex_exemplare_in_band_set_variants += 1;
                         if (regex_exemplare_in_band_set_variants == 0)
                         {
@@ -181,35 +181,35 @@ namespace Big_and_useful_program_Windows_6
                         {
                             input_is_correct = false;
                             log.Add("В предписании для " + bset_description + " набора полос найдены следующие строки:");
-                            log.AddRange(columns1);
-                            log.AddRange(columns3);
-                            log.AddRange(columns2);
-                            log.AddRange(columns4);
-                            log.AddRange(columns5);
-                            log.AddRange(columns6);
-                            log.AddRange(columns7);
-                            log.AddRange(columns8);
+                            log.AddRange(nearest_commands);
+                            log.AddRange(dist_nearest_commands);
+                            log.AddRange(distance_commands);
+                            log.AddRange(location_commands);
+                            log.AddRange(next_commands);
+                            log.AddRange(modul_commands);
+                            log.AddRange(beam_commands);
+                            log.AddRange(band_set_sum_commands);
                             log.Add("Предписание не может содержать несколько разнородных команд.");
                             log.Add("Выберите один способ в соответствии с описанным в файле синтаксисом");
                             return;
                         }
-                        else if (columns3.Count > 0 && columns2.Count == 0)
+                        else if (dist_nearest_commands.Count > 0 && distance_commands.Count == 0)
                         {
                             input_is_correct = false;
                             log.Add("В предписании для " + bset_description +
                                     " набора полос найдено количество полос, ближайших начиная с заданного расстояния:");
-                            log.AddRange(columns3);
+                            log.AddRange(dist_nearest_commands);
                             log.Add("Однако не найдено самого расстояния.");
                             log.Add("Задайте расстояние в угловых минутах, например 'distance: 10'");
                             log.Add("Расстояние должно быть целым числом.");
                             return;
                         }
-                        else if (columns3.Count == 0 && columns2.Count > 0)
+                        else if (dist_nearest_commands.Count == 0 && distance_commands.Count > 0)
                         {
                             input_is_correct = false;
                             log.Add("В предписании для " + bset_description +
                                     " набора полос найдено расстояние, начиная с которого, нужно вырезать несколько ближайших полос:");
-                            log.AddRange(columns2);
+                            log.AddRange(distance_commands);
                             log.Add("Однако не найдено количество полос.");
                             log.Add("Задайте количество полос, например 'dist_nearest: 3'");
                             return;
@@ -218,40 +218,40 @@ namespace Big_and_useful_program_Windows_6
                         {
                             // Explicit numbering needs at least one modul, one band list per beam,
                             // and at least one beam per modul.
-                            if (columns6.Count > 0 || columns7.Count > 0 || columns8.Count > 0)
+                            if (modul_commands.Count > 0 || beam_commands.Count > 0 || band_set_sum_commands.Count > 0)
                             {
-                                if (columns6.Count == 0)
+                                if (modul_commands.Count == 0)
                                 {
                                     input_is_correct = false;
                                     log.Add("В предписании для " + bset_description +
                                             " набора полос найдены следущие строки, описывающие номера лучей или полос:");
-                                    log.AddRange(columns7);
-                                    log.AddRange(columns8);
+                                    log.AddRange(beam_commands);
+                                    log.AddRange(band_set_sum_commands);
                                     log.Add("Однако не найдено ни одной строки, задающей номер молуля.");
                                     log.Add("Введите строку, задающую номер модуля, например 'modul: 1'");
                                     return;
                                 }
-                                if (columns7.Count != columns8.Count)
+                                if (beam_commands.Count != band_set_sum_commands.Count)
                                 {
                                     input_is_correct = false;
                                     log.Add("В предписании для " + bset_description +
                                             " набора полос найдены следущие строки, описывающие номера лучей:");
-                                    log.AddRange(columns7);
+                                    log.AddRange(beam_commands);
                                     log.Add("и следущие строки, описывающие номера полос:");
-                                    log.AddRange(columns8);
+                                    log.AddRange(band_set_sum_commands);
                                     log.Add(
                                         "Количество команд 'beam:' и  'general_band_set_sum_as_set:' должно совпадать,");
                                     log.Add(" т.к. номера полос задаются по одному разу на луч.");
                                     return;
                                 }
-                                if (columns6.Count > columns7.Count)
+                                if (modul_commands.Count > beam_commands.Count)
                                 {
                                     input_is_correct = false;
                                     log.Add("В предписании для " + bset_description +
                                             " набора полос найдены следущие строки, описывающие номера модулей:");
-                                    log.AddRange(columns6);
+                                    log.AddRange(modul_commands);
                                     log.Add("и следущие строки, описывающие номера лучей:");
-                                    log.AddRange(columns7);
+                                    log.AddRange(beam_commands);
                                     log.Add(
                                         "Для каждого указанного модуля должен быть указан хотя бы один луч.");
                                     return;
@@ -260,11 +260,11 @@ namespace Big_and_useful_program_Windows_6
                             // The description header is added before the value checks, so a failed
                             // check can still leave it in inscription.
                             inscription.Add("Предписание для" + bset_description + "набора полос:");
-                            Regex regex9 = new Regex(@"\d+");
-                            if (columns1.Count > 0)
+                            Regex number_regex = new Regex(@"\d+");
+                            if (nearest_commands.Count > 0)
                             {
                                 choosed_variant = Band_set_variants.nearest;
-                                Match m = regex9.Match(columns1[0]);
+                                Match m = number_regex.Match(nearest_commands[0]);
                                 band_quantity = int.Parse(m.ToString());
                                 // The upper bound is all bands of 8 beams; with 6 bands per beam,
                                 // 1–48 is accepted.
@@ -279,10 +279,10 @@ namespace Big_and_useful_program_Windows_6
                                 }
                                 inscription.Add($"Считать {band_quantity} ближайших к источнику попарно различных полос.");
                             }
-                            else if (columns5.Count > 0)
+                            else if (next_commands.Count > 0)
                             {
                                 choosed_variant = Band_set_variants.next;
-                                Match m = regex9.Match(columns5[0]);
+                                Match m = number_regex.Match(next_commands[0]);
                                 band_quantity = int.Parse(m.ToString());
                                 if (band_quantity == 0 || band_quantity > (double)bcount_from_band_set * beam_quantity_in_one_modul)
                                 {
@@ -295,10 +295,10 @@ namespace Big_and_useful_program_Windows_6
                                 }
                                 inscription.Add($"Считать {band_quantity}попарно различных полос, ближайших к источнику среди тех, что не вошли в основной набор.");
                             }
-                            else if (columns2.Count > 0)
+                            else if (distance_commands.Count > 0)
                             {
                                     choosed_variant = Band_set_variants.distance;
-                                    Match m = regex9.Match(columns2[0]);
+                                    Match m = number_regex.Match(distance_commands[0]);
                                     distance_sec = int.Parse(m.ToString());
                                     // Distances are entered in whole arcminutes and must be 1–600
                                     // (up to 10°).
@@ -311,7 +311,7 @@ namespace Big_and_useful_program_Windows_6
                                         log.Add($"Минимальное расстояние не может быть равно {distance_sec} угловых минут.");
                                         return;
                                     }
-                                    m = regex9.Match(columns3[0]);
+                                    m = number_regex.Match(dist_nearest_commands[0]);
                                     band_quantity = int.Parse(m.ToString());
                                     if (band_quantity == 0 || band_quantity > (double)bcount_from_band_set * beam_quantity_in_one_modul)
                                     {
@@ -326,10 +326,10 @@ namespace Big_and_useful_program_Windows_6
                                     // Stored in arcseconds: e.g. 10 arcminutes become 600.
                                     distance_sec*=60.0;
                                 }
-                                else if (columns4.Count > 0)
+                                else if (location_commands.Count > 0)
                                 {
                                     choosed_variant = Band_set_variants.location;
-                                    Match m = regex9.Match(columns4[0]);
+                                    Match m = number_regex.Match(location_commands[0]);
                                     distance_sec = int.Parse(m.ToString());
                                     if (distance_sec == 0 || distance_sec > 600)
                                     {
@@ -390,7 +390,7 @@ namespace Big_and_useful_program_Windows_6
                                         log.Add("В предписании для " + bset_description +
                                                 " набора полос слово 'beam'");
                                         log.Add("встречается раньше строки");
-                                        log.Add(columns6[0]);
+                                        log.Add(modul_commands[0]);
                                         log.Add("Луч не может быть задан раньше модуля.");
                                         return;
                                     }
@@ -401,21 +401,21 @@ namespace Big_and_useful_program_Windows_6
                                         log.Add("В предписании для " + bset_description +
                                                 " набора полос слово 'general_band_set_sum_as_set'");
                                         log.Add("встречается раньше строки");
-                                        log.Add(columns6[0]);
+                                        log.Add(modul_commands[0]);
                                         log.Add("Полосы не могут быть заданы раньше модуля.");
                                         return;
                                     }
                                 }
-                                string[] regex6_separated_rows =
-                                    Servis.Split_from_regex_without_empty_strings(regex6, integrated_string);
+                                string[] modul_separated_rows =
+                                    Servis.Split_from_regex_without_empty_strings(modul_regex, integrated_string);
                                 int index_shift = 0;
                                 // index_shift is 1 when the split yields a leading piece before
                                 // the first "modul"; that piece is skipped, and i - index_shift
-                                // maps each later piece to its modul match in columns6.
-                                if (integrated_string.Substring(columns6[0].Length) != columns6[0]) index_shift++;
-                                for (int i = index_shift; i < regex6_separated_rows.Length; i++)
+                                // maps each later piece to its modul match in modul_commands.
+                                if (integrated_string.Substring(modul_commands[0].Length) != modul_commands[0]) index_shift++;
+                                for (int i = index_shift; i < modul_separated_rows.Length; i++)
                                 {
-                                    string irow = regex6_separated_rows[i];
+                                    string irow = modul_separated_rows[i];
                                     columns = irow.Split(ddd, StringSplitOptions.RemoveEmptyEntries);
                                     foreach (string irow1 in columns)
                                     {
@@ -433,46 +433,46 @@ namespace Big_and_useful_program_Windows_6
                                             return;
                                         }
                                     }
-                                    if (!regex7.IsMatch(irow))
+                                    if (!beam_regex.IsMatch(irow))
                                     {
                                         input_is_correct = false;
                                         log.Add("В строке");
-                                        log.Add(columns6[i - index_shift] + irow);
+                                        log.Add(modul_commands[i - index_shift] + irow);
                                         log.Add("Не найдено описание луча.");
                                         log.Add("Задайте описание луча, например 'beam: 1'.");
                                         return;
                                     }
 
-                                    Match m = regex9.Match(columns6[i - index_shift]);
+                                    Match m = number_regex.Match(modul_commands[i - index_shift]);
                                     int modul_number = int.Parse(m.ToString());
                                     // Modules are numbered 1–6.
                                     if (modul_number == 0 || modul_number > modul_quantity_in_one_registrator)
                                     {
                                         input_is_correct = false;
                                         log.Add("Найдена строка");
-                                        log.Add(columns6[i - index_shift]);
+                                        log.Add(modul_commands[i - index_shift]);
                                         log.Add($"Модуль должен иметь номер от 1 до {modul_quantity_in_one_registrator}");
                                         return;
                                     }
-                                    MatchCollection matches = regex7.Matches(irow);
+                                    MatchCollection matches = beam_regex.Matches(irow);
                                     List<string> beam_columns = new List<string>(matches.Count);
                                     foreach (Match match in matches)
                                     {
                                         beam_columns.Add(match.ToString());
                                     }
 
-                                    string[] regex_7_beam_separated_rows =
-                                        Servis.Split_from_regex_without_empty_strings(regex7, irow);
+                                    string[] beam_separated_rows =
+                                        Servis.Split_from_regex_without_empty_strings(beam_regex, irow);
                                     int index_shift1 = 0;
                                     // Same shift idea as for modules: a leading piece before the
                                     // first "beam" in this row is skipped so j - index_shift1
                                     // indexes the matching beam.
-                                    if (irow.Substring(columns7[0].Length) != columns7[0]) index_shift1++;
+                                    if (irow.Substring(beam_commands[0].Length) != beam_commands[0]) index_shift1++;
                                     for (int j = index_shift1;
-                                         j < regex_7_beam_separated_rows.Length;
+                                         j < beam_separated_rows.Length;
                                          j++)
                                     {
-                                        m = regex9.Match(
+                                        m = number_regex.Match(
                                             beam_columns[j - index_shift1]);
                                         int beam_number = int.Parse(m.ToString());
                                         // Beams are numbered 1–8.
@@ -485,8 +485,8 @@ namespace Big_and_useful_program_Windows_6
                                             return;
                                         }
 
-                                        string str = regex_7_beam_separated_rows[j];
-                                        matches = regex8.Matches(str);
+                                        string str = beam_separated_rows[j];
+                                        matches = band_set_sum_regex.Matches(str);
                                         if (matches.Count == 0)
                                         {
                                             input_is_correct = false;
@@ -495,10 +495,10 @@ namespace Big_and_useful_program_Windows_6
                                             log.Add("Не найдено описание полос.");
                                             return;
                                         }
-                                        List<string> columns_8 = new List<string>();
+                                        List<string> beam_band_set_sum_commands = new List<string>();
                                         foreach (Match match in matches)
                                         {
-                                            columns_8.Add(match.ToString());
+                                            beam_band_set_sum_commands.Add(match.ToString());
                                         }
                                         // Each beam takes exactly one band list; a second one in
                                         // the same piece is an error.
@@ -508,7 +508,7 @@ namespace Big_and_useful_program_Windows_6
                                             log.Add("В строке");
                                             log.Add(beam_columns[j - index_shift1] + str);
                                             log.Add("Найдено более одного описания полос:");
-                                            log.AddRange(columns_8);
+                                            log.AddRange(beam_band_set_sum_commands);
                                             return;
                                         }
 
@@ -516,7 +516,7 @@ namespace Big_and_useful_program_Windows_6
                                         char[] band_separators = { ':', ',' };
                                         // Splitting on ':' and ',' leaves the keyword at index 0;
                                         // items from index 1 are plain numbers or "a-b" ranges.
-                                        string[] strcolumns = columns_8[0].Split(band_separators);
+                                        string[] strcolumns = beam_band_set_sum_commands[0].Split(band_separators);
                                         Regex general_band_set_exemplare_all = new Regex("all");
                                         if (general_band_set_exemplare_all.IsMatch(strcolumns[1]))
                                         {
