@@ -32,7 +32,7 @@ namespace Big_and_useful_program_Windows_6
                 {
                     input_is_correct = true;
                     log = new List<string>();
-                    string varname1;
+                    string message;
                     Band_set_variants choosed_variant = Band_set_variants.none;
                     int band_quantity = 0;
                     double distance_sec = 0;
@@ -77,11 +77,11 @@ namespace Big_and_useful_program_Windows_6
                         input_is_correct = false;
                         log.Add("Границы, в которых предлагается искать предписание для" + bset_description +
                                 " луча, выходят за рамки исходной коллекции.");
-                        varname1 = "вероятно, возникли проблемы с поиском кодового слова ";
+                        message = "вероятно, возникли проблемы с поиском кодового слова ";
                         if (general_or_add_band_set ==
-                            Form1.Source.General_or_add_band_set.general_band_set) varname1 += "general_band_set";
-                        else varname1 += "add_band_set";
-                        log.Add(varname1);
+                            Form1.Source.General_or_add_band_set.general_band_set) message += "general_band_set";
+                        else message += "add_band_set";
+                        log.Add(message);
                     }
                     else
                     {
@@ -361,11 +361,11 @@ namespace Big_and_useful_program_Windows_6
                                 if (registrator_number != registrator_number2)
                                 {
                                     input_is_correct = false;
-                                    varname1 = "Ближайшие регистраторы для склонений " +
+                                    message = "Ближайшие регистраторы для склонений " +
                                                Form1.Astrometry.Coordinate_for_print(delta_begin_sec);
-                                    varname1 += " и " + Form1.Astrometry.Coordinate_for_print(delta_end_sec) +
+                                    message += " и " + Form1.Astrometry.Coordinate_for_print(delta_end_sec) +
                                                 " имеют разные номера.";
-                                    log.Add(varname1);
+                                    log.Add(message);
                                     log.Add("Такой широкий диапазон склонений нельзя вырезать по одному и тому же явно заданному номеру луча.");
                                     log.Add("Ограничьте этот диапазон, а для всех остальных склонений задайте другие способы вырезания.");
                                     return;
@@ -375,9 +375,9 @@ namespace Big_and_useful_program_Windows_6
                                 string integrated_string = "";
                                 for (int i = start_index; i <= end_index; i++)
                                     integrated_string = integrated_string + " " + input_string_collection[i];
-                                char[] ddd = { ':', ' ' };
-                                string[] columns = integrated_string.Split(ddd, StringSplitOptions.RemoveEmptyEntries);
-                                foreach (string irow in columns)
+                                char[] word_separators = { ':', ' ' };
+                                string[] words = integrated_string.Split(word_separators, StringSplitOptions.RemoveEmptyEntries);
+                                foreach (string irow in words)
                                 {
                                     string str = irow;
                                     // Words before the first "modul" are scanned for beam or band
@@ -416,8 +416,8 @@ namespace Big_and_useful_program_Windows_6
                                 for (int i = index_shift; i < modul_separated_rows.Length; i++)
                                 {
                                     string irow = modul_separated_rows[i];
-                                    columns = irow.Split(ddd, StringSplitOptions.RemoveEmptyEntries);
-                                    foreach (string irow1 in columns)
+                                    words = irow.Split(word_separators, StringSplitOptions.RemoveEmptyEntries);
+                                    foreach (string irow1 in words)
                                     {
                                         string str = irow1;
                                         if (str.Length > 3 && str.Substring(str.Length - 4) == "beam") break;
@@ -463,24 +463,24 @@ namespace Big_and_useful_program_Windows_6
 
                                     string[] beam_separated_rows =
                                         Servis.Split_from_regex_without_empty_strings(beam_regex, irow);
-                                    int index_shift1 = 0;
+                                    int beam_index_shift = 0;
                                     // Same shift idea as for modules: a leading piece before the
-                                    // first "beam" in this row is skipped so j - index_shift1
+                                    // first "beam" in this row is skipped so j - beam_index_shift
                                     // indexes the matching beam.
-                                    if (irow.Substring(beam_commands[0].Length) != beam_commands[0]) index_shift1++;
-                                    for (int j = index_shift1;
+                                    if (irow.Substring(beam_commands[0].Length) != beam_commands[0]) beam_index_shift++;
+                                    for (int j = beam_index_shift;
                                          j < beam_separated_rows.Length;
                                          j++)
                                     {
                                         m = number_regex.Match(
-                                            beam_columns[j - index_shift1]);
+                                            beam_columns[j - beam_index_shift]);
                                         int beam_number = int.Parse(m.ToString());
                                         // Beams are numbered 1–8.
                                         if (beam_number == 0 || beam_number > beam_quantity_in_one_modul)
                                         {
                                             input_is_correct = false;
                                             log.Add("Найдена строка");
-                                            log.Add(beam_columns[j - index_shift1]);
+                                            log.Add(beam_columns[j - beam_index_shift]);
                                             log.Add($"Луч должен иметь номер от 1 до {beam_quantity_in_one_modul}");
                                             return;
                                         }
@@ -491,7 +491,7 @@ namespace Big_and_useful_program_Windows_6
                                         {
                                             input_is_correct = false;
                                             log.Add("В строке");
-                                            log.Add(beam_columns[j - index_shift1] + str);
+                                            log.Add(beam_columns[j - beam_index_shift] + str);
                                             log.Add("Не найдено описание полос.");
                                             return;
                                         }
@@ -506,7 +506,7 @@ namespace Big_and_useful_program_Windows_6
                                         {
                                             input_is_correct = false;
                                             log.Add("В строке");
-                                            log.Add(beam_columns[j - index_shift1] + str);
+                                            log.Add(beam_columns[j - beam_index_shift] + str);
                                             log.Add("Найдено более одного описания полос:");
                                             log.AddRange(beam_band_set_sum_commands);
                                             return;
@@ -566,9 +566,9 @@ namespace Big_and_useful_program_Windows_6
                                             }
 
                                             if (!all_bands_chosen)
-                                            foreach (string str1 in dashed_band_collection)
+                                            foreach (string dashed_band in dashed_band_collection)
                                             {
-                                                strcolumns = str1.Split(new char[] { '-' });
+                                                strcolumns = dashed_band.Split(new char[] { '-' });
                                                 int band_ot = 0;
                                                 int band_do = 0;
                                                 try
@@ -580,7 +580,7 @@ namespace Big_and_useful_program_Windows_6
                                                 {
                                                     input_is_correct = false;
                                                     log.Add("По каким-то причинам строка ");
-                                                    log.Add(str1);
+                                                    log.Add(dashed_band);
                                                     log.Add("была воспринята как диапазон номеров полос, но ее не удается прочитать таким образом.");
                                                     return;
                                                 }
@@ -590,7 +590,7 @@ namespace Big_and_useful_program_Windows_6
                                                     input_is_correct = false;
                                                     log.Add("В строке");
                                                     log.Add(irow);
-                                                    log.Add("Найден диапазон полос " + str1);
+                                                    log.Add("Найден диапазон полос " + dashed_band);
                                                     log.Add(
                                                         $"номер полосы должен иметь значение от 1 до {bcount_from_band_set + 1}");
                                                     return;
