@@ -377,9 +377,8 @@ namespace Big_and_useful_program_Windows_6
                                     integrated_string = integrated_string + " " + input_string_collection[i];
                                 char[] word_separators = { ':', ' ' };
                                 string[] words = integrated_string.Split(word_separators, StringSplitOptions.RemoveEmptyEntries);
-                                foreach (string irow in words)
+                                foreach (string str in words)
                                 {
-                                    string str = irow;
                                     // Words before the first "modul" are scanned for beam or band
                                     // keywords; the suffix test also catches keywords glued to
                                     // preceding text.
@@ -417,9 +416,8 @@ namespace Big_and_useful_program_Windows_6
                                 {
                                     string irow = modul_separated_rows[i];
                                     words = irow.Split(word_separators, StringSplitOptions.RemoveEmptyEntries);
-                                    foreach (string irow1 in words)
+                                    foreach (string str in words)
                                     {
-                                        string str = irow1;
                                         if (str.Length > 3 && str.Substring(str.Length - 4) == "beam") break;
                                         if (str.Length > 26 && str.Substring(str.Length - 27) ==
                                             "general_band_set_sum_as_set")
@@ -628,20 +626,19 @@ namespace Big_and_useful_program_Windows_6
                                         }
                                         foreach (int band_number in number_of_band_from_str)
                                         {
-                                            int i1 = band_number;
                                             // Registrator, module, beam and band are combined into
                                             // a BSA3_band; the first failure stops parsing and
                                             // logs the four numbers.
                                             // The whole-set number is not in the band table, so that band is built as
                                             // Bands_from_declination builds it.
-                                            if (i1 == bcount_from_band_set + 1) result.Add(new BSA3_band(registrator_number, modul_number, beam_number, i1, 0,
+                                            if (band_number == bcount_from_band_set + 1) result.Add(new BSA3_band(registrator_number, modul_number, beam_number, band_number, 0,
                                                                 out input_is_correct, out information));
-                                            else result.Add(BSA3_band_return(registrator_number, modul_number, beam_number, i1,
+                                            else result.Add(BSA3_band_return(registrator_number, modul_number, beam_number, band_number,
                                                                 out input_is_correct, out information));
                                             if (!input_is_correct)
                                             {
                                                 log.Add("При попытке сформировать следующую полосу:");
-                                                log.Add($"Регистратор: {registrator_number}, модуль: {modul_number}, луч: {beam_number}, полоса: {i1}");
+                                                log.Add($"Регистратор: {registrator_number}, модуль: {modul_number}, луч: {beam_number}, полоса: {band_number}");
                                                 log.Add("Возникли проблемы:");
                                                 log.Add(information);
                                                 return;
