@@ -34,8 +34,7 @@ namespace Big_and_useful_program_Windows_6
             {
                 // Returns a copy, so a caller that writes into the array leaves the stored
                 // reference intact.
-                int[] standart_file_name_hours_contained_rectangle1 = (int[])standart_file_name_hours_contained_rectangle.Clone();// создается копия нормальной длины файла в часах, чтобы древний человек, который по ошибке вызвал массив, не испортил эталон
-                return standart_file_name_hours_contained_rectangle1;
+                return (int[])standart_file_name_hours_contained_rectangle.Clone();// создается копия нормальной длины файла в часах, чтобы древний человек, который по ошибке вызвал массив, не испортил эталон
             }
             internal const double lambda_meter = 2.7; // длина волны в метрах, на которую настроен прибор
             internal const double max_distance_for_band_confluence_sec = 1.0; // расстояние, меньше которого считается, что одна полоса (scale) приходит куда-нибудь на другую
@@ -179,7 +178,7 @@ namespace Big_and_useful_program_Windows_6
                     string[] numbers_by_char_in_row = null;// это присваивание - изящное решение потенциальной ошибки со сообщением "использование неприсвоенной локальной переменной"
                     // Example: "3) 12 25 14" gives {"3","12","25","14"}, and a line without
                     // seconds gives 3 elements.
-                    numbers_by_char_in_row = (string[])str.Split(row, StringSplitOptions.RemoveEmptyEntries);// строка разделяется по разделителям ' ' и ')' , результат закидывается в массив strings. В итоге должен получится массив вида {3. 12, 25, 14} или {3, 12, 25}. в первом случае элементов 4, во втором - 3
+                    numbers_by_char_in_row = str.Split(row, StringSplitOptions.RemoveEmptyEntries);// строка разделяется по разделителям ' ' и ')' , результат закидывается в массив strings. В итоге должен получится массив вида {3. 12, 25, 14} или {3, 12, 25}. в первом случае элементов 4, во втором - 3
                     int beam_number = int.Parse(numbers_by_char_in_row[0]);// парсинг элементов массива, т.к. он формально имеет тип string
                     if (beam_number < 1)
                     {
