@@ -115,7 +115,7 @@ namespace Big_and_useful_program_Windows_6
                 int index = (registrator_number - 1) * modul_quantity_in_one_registrator * beam_quantity_in_one_modul * band_quantity_in_one_beam + (modul_number - 1) * beam_quantity_in_one_modul * band_quantity_in_one_beam + (beam_number - 1) * band_quantity_in_one_beam + band_number - 1;// номер индекса, по которому можно обратиться к массиву полос (scale)
                 return index;
             }
-            private static void From_i (int index, out int registrator_number, out int modul_number, out int beam_number, out int band_number)// обратный к BSA3_band_index: по индексу (с 0) восстанавливаются номера регистратора, модуля, луча и полосы (с 1)
+            private static void BSA3_band_numbers_from_index (int index, out int registrator_number, out int modul_number, out int beam_number, out int band_number)// обратный к BSA3_band_index: по индексу (с 0) восстанавливаются номера регистратора, модуля, луча и полосы (с 1)
             {
                 band_number = index % band_quantity_in_one_beam + 1;
                 beam_number = index / band_quantity_in_one_beam % beam_quantity_in_one_modul + 1;
@@ -396,7 +396,7 @@ namespace Big_and_useful_program_Windows_6
                     }
                 }
                 // Any slot left with an empty (by default null) inscription means the file missed a band. Reading
-                // stops at the first gap, and From_i turns the index back into numbers for the
+                // stops at the first gap, and BSA3_band_numbers_from_index turns the index back into numbers for the
                 // message.
                 for (int i = 0; i < bands_sorted_by_order.Length; i++)
                 {
@@ -404,7 +404,7 @@ namespace Big_and_useful_program_Windows_6
                     {
                         input_is_correct = false;
                         int current_band_number;
-                        From_i(i, out current_register_number, out current_modul_number, out current_beam_number, out current_band_number);
+                        BSA3_band_numbers_from_index(i, out current_register_number, out current_modul_number, out current_beam_number, out current_band_number);
                         mistake_information = "Не была считана следующая полоса: регистратор " + current_register_number + " модуль " + current_modul_number + " луч " + current_beam_number + ", полоса " + current_band_number;
                         return;
                     }
