@@ -22,13 +22,13 @@ namespace Big_and_useful_program_Windows_6
             // separated from its key by a tab, not a space.
             char[] razdelit_tab = { '\t' };
 
-            bool error;
-            string error_string;
+            bool completed;
+            string mistake_information;
             string[] setting;
-            Servis.Reading_of_files("settings", out setting, out error, out error_string);
+            Servis.Reading_of_files("settings", out setting, out completed, out mistake_information);
             // When the returned flag is false a message is shown, but loading carries on with
             // whatever Reading_of_files put into setting.
-            if (error == false)
+            if (completed == false)
                 MessageBox.Show("Не обнаружен файл настроек settings");
             // Matches "yes" anywhere in the line, including inside the key or a path, not only in
             // the value field.
@@ -212,12 +212,12 @@ namespace Big_and_useful_program_Windows_6
                 Regex regime_settings = new Regex("Regime_groupBox");
                 if (regime_settings.IsMatch(setting[i]))
                 {
-                    Regex cutting_and_processing_sourse_ok = new Regex("CME_tracing");
+                    Regex CME_tracing_is_ok = new Regex("CME_tracing");
                     Regex CME_speed_determination_is_ok = new Regex("CME_velocity");
                     Regex others_is_ok = new Regex("Othets_actions");
                     // First match wins: CME_tracing, then CME_velocity, then Othets_actions. Any
                     // other value selects Cutting_and_processing_sourse_radioButton.
-                    if (cutting_and_processing_sourse_ok.IsMatch(setting[i]))
+                    if (CME_tracing_is_ok.IsMatch(setting[i]))
                         CME_tracing_radioButton.Checked = true;
                     else
                     {
@@ -660,31 +660,31 @@ namespace Big_and_useful_program_Windows_6
                 Regex Others_radioButtons = new Regex("Others_radioButton");
                 if (Others_radioButtons.IsMatch(setting[i]))
                 {
-                    Regex bu = new Regex("by_sources");
+                    Regex others_mode = new Regex("by_sources");
                     // If the line names neither by_sources nor by_dates,
                     // Others_by_dates_radioButton is set to false and by_sources is left as it
                     // was. A value naming neither can therefore leave both buttons unchecked.
-                    if (bu.IsMatch(setting[i]))
+                    if (others_mode.IsMatch(setting[i]))
                         Others_by_sources_radioButton.Checked = true;
                     else
                     {
-                        bu = new Regex("by_dates");
-                        Others_by_dates_radioButton.Checked = bu.IsMatch(setting[i]);
+                        others_mode = new Regex("by_dates");
+                        Others_by_dates_radioButton.Checked = others_mode.IsMatch(setting[i]);
                     }
                 }
 
                 Regex Scint_index_in_picture_groupBox = new Regex("Scint_index_in_picture_groupBox");
                 if (Scint_index_in_picture_groupBox.IsMatch(setting[i]))
                 {
-                    Regex classic = new Regex("classic");
+                    Regex picture_index_mode = new Regex("classic");
                     // The value words are matched in lower case. "Classic" would not match and
                     // would fall through to the none option.
-                    if (classic.IsMatch(setting[i]))
+                    if (picture_index_mode.IsMatch(setting[i]))
                         Classic_scint_index_in_picture_radioButton.Checked = true;
                     else
                     {
-                        classic = new Regex("fragments");
-                        if (classic.IsMatch(setting[i]))
+                        picture_index_mode = new Regex("fragments");
+                        if (picture_index_mode.IsMatch(setting[i]))
                             Scint_index_form_fragment_in_picture_radioButton.Checked = true;
                         else if (new Regex("spectrum").IsMatch(setting[i]))
                             Scint_index_from_power_spectrum_in_picture_radioButton.Checked = true;
