@@ -290,8 +290,7 @@ namespace Big_and_useful_program_Windows_6
                     Match number = reg_num.Match(setting[i]);
                     if (number.Success)
                     {
-                        string number_of_band = number.ToString();
-                        Settings.Band_number_ListBox_SelectedIndex = int.Parse(number_of_band);
+                        Settings.Band_number_ListBox_SelectedIndex = int.Parse(number.ToString());
                     }
                 }
 
@@ -306,8 +305,7 @@ namespace Big_and_useful_program_Windows_6
                     Match number = reg_num.Match(setting[i]);
                     if (number.Success)
                     {
-                        string number_of_band = number.ToString();
-                        Svertka_regime_listBox.SelectedIndex = int.Parse(number_of_band);
+                        Svertka_regime_listBox.SelectedIndex = int.Parse(number.ToString());
                     }
                 }
 
@@ -959,7 +957,6 @@ namespace Big_and_useful_program_Windows_6
                 }
                 Regex Calibration_sources_print_checkBox_regex = new Regex("Calibration_sources_print_checkBox");
                 if (Calibration_sources_print_checkBox_regex.IsMatch(setting[i]))
-                if (new Regex("Calibration_sources_print_checkBox").IsMatch(setting[i]))
                 {
                     if (num_yes.IsMatch(setting[i]))
                         Calibration_sources_print_checkBox.Checked = true;
