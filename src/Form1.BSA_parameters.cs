@@ -216,18 +216,18 @@ namespace Big_and_useful_program_Windows_6
                         this.delta_end_sec = buffer;
                     }
 
-                    string which_hour = "";
+                    string diapason_inscription = "";
 
                     int degree, minute, second;
 
-                    which_hour = "Диапазон склонений от ";
+                    diapason_inscription = "Диапазон склонений от ";
                     Astrometry.Coordinate_reduction(delta_begin_sec, out degree, out minute, out second);
-                    which_hour = which_hour + degree + " " + minute + " " + second + " до ";
+                    diapason_inscription = diapason_inscription + degree + " " + minute + " " + second + " до ";
 
                     Astrometry.Coordinate_reduction(delta_end_sec, out degree, out minute, out second);
-                    which_hour = which_hour + degree + " " + minute + " " + second;
+                    diapason_inscription = diapason_inscription + degree + " " + minute + " " + second;
 
-                    inscription.Add(which_hour);
+                    inscription.Add(diapason_inscription);
 
                     bool beginning_of_declination_diapazon_found = false;
                     Regex is_general_band_set, is_add_band_set;
