@@ -312,7 +312,7 @@ namespace Big_and_useful_program_Windows_6
                 Match match = null;// в match будет попадать то, что уже определено шаблонами Regex и "отфильтровано" методом Match
                 NumberFormatInfo provider_neausskii = new CultureInfo("en-US", false).NumberFormat;// создается формат числа
                 provider_neausskii.NumberDecimalSeparator = ",";// по умолчанию разделителем дробной и целой части считается запятая
-                Regex regex_band1 = null;// нужно, чтобы вывести, наконец, шаблон для опознавания строки-склонения. Строка-склонение - та, которая отвечает band_regex
+                Regex band_regex = null;// нужно, чтобы вывести, наконец, шаблон для опознавания строки-склонения. Строка-склонение - та, которая отвечает band_regex
                 // The decimal separator is chosen by the first band line that matches either
                 // pattern, and the whole file is then read with it. A file that mixes commas and
                 // dots loses the lines written the other way.
@@ -320,18 +320,18 @@ namespace Big_and_useful_program_Windows_6
                 {
                     if (regex_band_2.IsMatch(str))
                     {
-                        regex_band1 = regex_band_2;
+                        band_regex = regex_band_2;
                         provider_neausskii.NumberDecimalSeparator = ",";
                         break;
                     }
                     if (regex_band_3.IsMatch(str))
                     {
-                        regex_band1 = regex_band_3;
+                        band_regex = regex_band_3;
                         provider_neausskii.NumberDecimalSeparator = ".";
                         break;
                     }
                 }
-                if (regex_band1 == null)
+                if (band_regex == null)
                 {
                     input_is_correct = false;
                     mistake_information = "В файле не найдено строк типа band 01: 42,2571115996031 ни с точкой, ни с запятой в качестве десятичного разделителя.";
@@ -368,7 +368,7 @@ namespace Big_and_useful_program_Windows_6
                         current_beam_number = int.Parse(temp[1]);
                         continue;
                     }
-                    match = regex_band1.Match(str);// повторяем для каждого шаблона 
+                    match = band_regex.Match(str);// повторяем для каждого шаблона 
                     if (match.Success)
                     {
                         string[] separator = { "band", ":" };// разделить выражения типа "band 7: 37.9687533507534" на полосу ("7") и склонение 
