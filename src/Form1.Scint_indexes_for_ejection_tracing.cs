@@ -205,9 +205,7 @@ namespace Big_and_useful_program_Windows_6
 
                         foreach (string cell in Log_clone2)
                         {
-                            string box_2rr = cell;
-
-                            log.Add(box_2rr);
+                            log.Add(cell);
                         }
 
                         log.Add("Произведен переход к следующему дню наблюдений");
@@ -347,9 +345,7 @@ namespace Big_and_useful_program_Windows_6
 
                         foreach (string cell in Log_clone2)
                         {
-                            string box_2rr = cell;
-
-                            log.Add(box_2rr);
+                            log.Add(cell);
                         }
 
                         log.Add("");
@@ -366,9 +362,7 @@ namespace Big_and_useful_program_Windows_6
 
                         foreach (string cell in Log_clone2)
                         {
-                            string box_x32 = cell;
-
-                            log.Add(box_x32);
+                            log.Add(cell);
                         }
 
                         log.Add("");
@@ -433,9 +427,7 @@ namespace Big_and_useful_program_Windows_6
 
                             foreach (string cell in Log_x_x)
                             {
-                                string box_xx = cell;
-
-                                log.Add(box_xx);
+                                log.Add(cell);
                             }
 
                             log.Add("");
@@ -709,9 +701,7 @@ namespace Big_and_useful_program_Windows_6
 
                     foreach (var cell in Scint_indexes_for_given_day)
                     {
-                        string box = cell;
-
-                        sr_23.WriteLine(box);
+                        sr_23.WriteLine(cell);
                     }
 
 
@@ -736,9 +726,7 @@ namespace Big_and_useful_program_Windows_6
 
                         foreach (var cell in About_source_data[j].information)
                         {
-                            string box = cell;
-
-                            sr22.WriteLine(box);
+                            sr22.WriteLine(cell);
                         }
 
                         sr22.Close();
