@@ -78,11 +78,11 @@ namespace Big_and_useful_program_Windows_6
 
             List<Scint_indexes_of_given_source_for_given_day> Scint_indexes_from_previous_day = new List<Scint_indexes_of_given_source_for_given_day>();
 
-            Form1.Source.Svertka_regime svertka_regime_x32 = Source.Svertka_regime.scintillations;
+            Form1.Source.Svertka_regime svertka_regime = Source.Svertka_regime.scintillations;
 
-            if (Svertka_regime_listBox.SelectedIndex == 1) svertka_regime_x32 = Source.Svertka_regime.initial_signal;
+            if (Svertka_regime_listBox.SelectedIndex == 1) svertka_regime = Source.Svertka_regime.initial_signal;
 
-            if (Svertka_regime_listBox.SelectedIndex == 2) svertka_regime_x32 = Source.Svertka_regime.none;
+            if (Svertka_regime_listBox.SelectedIndex == 2) svertka_regime = Source.Svertka_regime.none;
 
 
 
@@ -288,17 +288,17 @@ namespace Big_and_useful_program_Windows_6
 
                     if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.RK16)
                     {
-                        intermediate2 = new Form1.Scintillating_source(current_day2, workpiece_box[w].A_h * 3600 + workpiece_box[w].A_m * 60 + workpiece_box[w].A_s, workpiece_box[w].D_degrees * 3600 + workpiece_box[w].D_min * 60 + workpiece_box[w].D_s, Settings.coordinate_year, svertka_regime_x32, median_filter_checkBox.Checked);
+                        intermediate2 = new Form1.Scintillating_source(current_day2, workpiece_box[w].A_h * 3600 + workpiece_box[w].A_m * 60 + workpiece_box[w].A_s, workpiece_box[w].D_degrees * 3600 + workpiece_box[w].D_min * 60 + workpiece_box[w].D_s, Settings.coordinate_year, svertka_regime, median_filter_checkBox.Checked);
                     }
                     else
                     {
 
 
-                        Double? x2 = null;
+                        Double? way_declination = null;
 
-                        if (workpiece_box[w].general_beam_number == 0) x2 = d2000;
+                        if (workpiece_box[w].general_beam_number == 0) way_declination = d2000;
 
-                        way_from_sourse_fluxes = BSA_parameters.Way_from_standart_way(Settings.standart_way, x2, date2, out completed2, out error_message);
+                        way_from_sourse_fluxes = BSA_parameters.Way_from_standart_way(Settings.standart_way, way_declination, date2, out completed2, out error_message);
 
                         if (completed2 == false)
                         {
@@ -332,7 +332,7 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                        intermediate2 = new Form1.Scintillating_source(way_from_sourse_fluxes, date2, Hours_of_day, a_sec, d_sec, bands_of_general_band_set, bands_of_add_band_set, svertka_regime_x32, median_filter_checkBox.Checked);
+                        intermediate2 = new Form1.Scintillating_source(way_from_sourse_fluxes, date2, Hours_of_day, a_sec, d_sec, bands_of_general_band_set, bands_of_add_band_set, svertka_regime, median_filter_checkBox.Checked);
                     }
 
 
@@ -374,29 +374,29 @@ namespace Big_and_useful_program_Windows_6
 
                     bool sun_coordinates_found = true;
 
-                    double? x2_233 = null;
+                    double? sun_alpha = null;
 
-                    double? x2_234 = null;
+                    double? sun_delta = null;
 
 
 
                     if (flag3 == false)
                     {
 
-                        string name_x2;
+                        string source_name;
 
-                        name_x2 = Name;
+                        source_name = Name;
 
-                        if (source_name_checkBox.Checked == false) name_x2 = intermediate2.Name_B1950;
+                        if (source_name_checkBox.Checked == false) source_name = intermediate2.Name_B1950;
 
-                        string path2 = way_to_result_folder_for_date2 + "\\" + name_x2;
+                        string source_directory = way_to_result_folder_for_date2 + "\\" + source_name;
 
-                        if (Directory.Exists(path2) == false) Directory.CreateDirectory(path2);
+                        if (Directory.Exists(source_directory) == false) Directory.CreateDirectory(source_directory);
 
 
-                        Source_properties_string = name_x2;
+                        Source_properties_string = source_name;
 
-                        for (int j = 10 - name_x2.Length; j > 0; j--)
+                        for (int j = 10 - source_name.Length; j > 0; j--)
                         {
                             Source_properties_string += " ";
                         }
@@ -407,7 +407,7 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                        sun_djuring_year.Solar_coordinates_from_date(date2, out x2_233, out x2_234, out sun_coordinates_found);
+                        sun_djuring_year.Solar_coordinates_from_date(date2, out sun_alpha, out sun_delta, out sun_coordinates_found);
 
                         if (sun_coordinates_found == false)
                         {
@@ -417,15 +417,15 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                        Source_processing(Form1.Source.General_or_add_band_set.general_band_set, intermediate2, name_x2, x2_233, x2_234, ref Source_properties_string, path2, path2, out bool error_code_y, out List<string> Log_x_x);
+                        Source_processing(Form1.Source.General_or_add_band_set.general_band_set, intermediate2, source_name, sun_alpha, sun_delta, ref Source_properties_string, source_directory, source_directory, out bool there_are_processing_problems, out List<string> processing_log);
 
 
 
-                        if (error_code_y == true)
+                        if (there_are_processing_problems == true)
                         {
-                            log.Add("При обработке источника " + name_x2 + " за " + date2.ToLongDateString() + " возникли проблемы:");
+                            log.Add("При обработке источника " + source_name + " за " + date2.ToLongDateString() + " возникли проблемы:");
 
-                            foreach (string cell in Log_x_x)
+                            foreach (string cell in processing_log)
                             {
                                 log.Add(cell);
                             }
@@ -441,7 +441,7 @@ namespace Big_and_useful_program_Windows_6
 
                         for (int j = 0; j < About_source_data.Count; j++)
                         {
-                            if (About_source_data[j].name == name_x2)
+                            if (About_source_data[j].name == source_name)
                             {
                                 flag = true;
 
@@ -453,7 +453,7 @@ namespace Big_and_useful_program_Windows_6
 
                         if (flag == false)
                         {
-                            About_source box = new Form1.About_source(name_x2);
+                            About_source box = new Form1.About_source(source_name);
 
                             box.information.Add(Date_and_quality_string);
 
@@ -566,9 +566,9 @@ namespace Big_and_useful_program_Windows_6
                             if (elongation_in_degrees < 0) elongation_in_degrees_string = "   >90";
                         }
 
-                        if (Elongation_checkBox.Checked == false && sun_coordinates_found == true && x2_233.HasValue && x2_234.HasValue)
+                        if (Elongation_checkBox.Checked == false && sun_coordinates_found == true && sun_alpha.HasValue && sun_delta.HasValue)
                         {
-                            elongation_in_degrees = Astrometry.Elongation_sec(a2000, d2000, x2_233.Value, x2_234.Value, out completed2, out error_message);
+                            elongation_in_degrees = Astrometry.Elongation_sec(a2000, d2000, sun_alpha.Value, sun_delta.Value, out completed2, out error_message);
 
                             if (completed2 == false)
                             {
