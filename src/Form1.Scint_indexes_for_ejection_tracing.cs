@@ -453,28 +453,28 @@ namespace Big_and_useful_program_Windows_6
 
                         if (flag == false)
                         {
-                            About_source box = new Form1.About_source(source_name);
+                            About_source about_source = new Form1.About_source(source_name);
 
-                            box.information.Add(Date_and_quality_string);
+                            about_source.information.Add(Date_and_quality_string);
 
-                            box.information.Add(Source_properties_string);
+                            about_source.information.Add(Source_properties_string);
 
-                            About_source_data.Add(box);
+                            About_source_data.Add(about_source);
                         }
 
 
 
-                        Scint_indexes_of_given_source_for_given_day box_x = new Scint_indexes_of_given_source_for_given_day();
+                        Scint_indexes_of_given_source_for_given_day indexes_of_source = new Scint_indexes_of_given_source_for_given_day();
 
-                        box_x.source_name = Name;
+                        indexes_of_source.source_name = Name;
 
-                        box_x.classic_scint_index_yesterday = intermediate2.Classic_scint_index_in_general_band_set;
+                        indexes_of_source.classic_scint_index_yesterday = intermediate2.Classic_scint_index_in_general_band_set;
 
-                        box_x.scint_index_from_partial_fragment_yesterday = intermediate2.Scint_index_from_partial_fragment_in_general_band_set;
+                        indexes_of_source.scint_index_from_partial_fragment_yesterday = intermediate2.Scint_index_from_partial_fragment_in_general_band_set;
 
-                        box_x.scint_index_from_power_spectrum_yesterday = intermediate2.Scint_index_from_power_spectrum_in_general_band_set;
+                        indexes_of_source.scint_index_from_power_spectrum_yesterday = intermediate2.Scint_index_from_power_spectrum_in_general_band_set;
 
-                        Scint_indices_of_the_source_box.Add(box_x);
+                        Scint_indices_of_the_source_box.Add(indexes_of_source);
 
                     }
 
@@ -483,17 +483,17 @@ namespace Big_and_useful_program_Windows_6
                     if (previous_day_is_first2 == false)
                     {
 
-                        string box2 = "-";
+                        string fragment_ratio = "-";
 
-                        string box3 = "-";
+                        string fragment_difference = "-";
 
-                        string box4 = "-";
+                        string classic_ratio = "-";
 
-                        string box44 = "-";
+                        string classic_difference = "-";
 
-                        string box5 = "-";
+                        string spectrum_ratio = "-";
 
-                        string box6 = "-";
+                        string spectrum_difference = "-";
 
                         if (cutting_from_culmination_point_and_beam_number_radioButton.Checked == true)
                         {
@@ -600,23 +600,23 @@ namespace Big_and_useful_program_Windows_6
                                 {
                                     if (Scint_indexes_from_previous_day[j].classic_scint_index_yesterday > 0.01 && Scint_indexes_from_previous_day[j].classic_scint_index_yesterday < 1.001 && intermediate2.Classic_scint_index_in_general_band_set > 0.01 && intermediate2.Classic_scint_index_in_general_band_set < 1.001)
                                     {
-                                        box4 = (intermediate2.Classic_scint_index_in_general_band_set / Scint_indexes_from_previous_day[j].classic_scint_index_yesterday).ToString("f4");
+                                        classic_ratio = (intermediate2.Classic_scint_index_in_general_band_set / Scint_indexes_from_previous_day[j].classic_scint_index_yesterday).ToString("f4");
 
-                                        box44 = (intermediate2.Classic_scint_index_in_general_band_set - Scint_indexes_from_previous_day[j].classic_scint_index_yesterday).ToString("f4");
+                                        classic_difference = (intermediate2.Classic_scint_index_in_general_band_set - Scint_indexes_from_previous_day[j].classic_scint_index_yesterday).ToString("f4");
                                     }
 
                                     if (Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday > 0.01 && Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday < 1.001 && intermediate2.Scint_index_from_partial_fragment_in_general_band_set > 0.01 && intermediate2.Scint_index_from_partial_fragment_in_general_band_set < 1.001)
                                     {
-                                        box2 = (intermediate2.Scint_index_from_partial_fragment_in_general_band_set / Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday).ToString("f4");
+                                        fragment_ratio = (intermediate2.Scint_index_from_partial_fragment_in_general_band_set / Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday).ToString("f4");
 
-                                        box3 = (intermediate2.Scint_index_from_partial_fragment_in_general_band_set - Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday).ToString("f4");
+                                        fragment_difference = (intermediate2.Scint_index_from_partial_fragment_in_general_band_set - Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday).ToString("f4");
                                     }
 
                                     if (Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday > 0.01 && Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday < 1.001 && intermediate2.Scint_index_from_power_spectrum_in_general_band_set > 0.01 && intermediate2.Scint_index_from_power_spectrum_in_general_band_set < 1.001)
                                     {
-                                        box5 = (intermediate2.Scint_index_from_power_spectrum_in_general_band_set / Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday).ToString("f4");
+                                        spectrum_ratio = (intermediate2.Scint_index_from_power_spectrum_in_general_band_set / Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday).ToString("f4");
 
-                                        box6 = (intermediate2.Scint_index_from_power_spectrum_in_general_band_set - Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday).ToString("f4");
+                                        spectrum_difference = (intermediate2.Scint_index_from_power_spectrum_in_general_band_set - Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday).ToString("f4");
                                     }
 
                                     break;
@@ -626,24 +626,24 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                        string[] Box99 = new string[6] { box5, box2, box4, box6, box3, box44 };
+                        string[] index_columns = new string[6] { spectrum_ratio, fragment_ratio, classic_ratio, spectrum_difference, fragment_difference, classic_difference };
 
-                        for (int j = 0; j < Box99.Length; j++)
+                        for (int j = 0; j < index_columns.Length; j++)
                         {
-                            if (Box99[j] == "-") Box99[j] = "     -    ";
+                            if (index_columns[j] == "-") index_columns[j] = "     -    ";
 
                             else
                             {
-                                if (Box99[j][0] != '-') Box99[j] = " " + Box99[j];
+                                if (index_columns[j][0] != '-') index_columns[j] = " " + index_columns[j];
                             }
 
-                            Box99[j] = "          " + Box99[j] + "          ";
+                            index_columns[j] = "          " + index_columns[j] + "          ";
                         }
 
 
 
 
-                        string indication_string = Name + "\t" + coordinates_string + elongation_in_degrees_string + "      " + Box99[0] + Box99[1] + Box99[2] + Box99[3] + Box99[4] + Box99[5];
+                        string indication_string = Name + "\t" + coordinates_string + elongation_in_degrees_string + "      " + index_columns[0] + index_columns[1] + index_columns[2] + index_columns[3] + index_columns[4] + index_columns[5];
 
                         Scint_indexes_for_given_day.Add(indication_string);
                     }
