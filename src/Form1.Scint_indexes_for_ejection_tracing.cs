@@ -235,13 +235,13 @@ namespace Big_and_useful_program_Windows_6
                 {
                     bool flag3 = false;
 
-                    Scintillating_source intermediate2 = null;
+                    Scintillating_source scintillating_source = null;
 
                     string Name = workpiece_box[w].Name;
 
-                    double a2000 = 0;
+                    double a_current_year = 0;
 
-                    double d2000 = 0;
+                    double d_current_year = 0;
 
                     string coordinates_string = "";
 
@@ -249,7 +249,7 @@ namespace Big_and_useful_program_Windows_6
 
                     if (cutting_from_alpha_and_delta_radioButton.Checked == true)
                     {
-                        Astrometry.Precess(workpiece_box[w].A_h * 3600 + workpiece_box[w].A_m * 60 + workpiece_box[w].A_s, workpiece_box[w].D_degrees * 3600 + workpiece_box[w].D_min * 60 + workpiece_box[w].D_s, Settings.coordinate_year, date2.Year, out a2000, out d2000, out flag2, out error_message);
+                        Astrometry.Precess(workpiece_box[w].A_h * 3600 + workpiece_box[w].A_m * 60 + workpiece_box[w].A_s, workpiece_box[w].D_degrees * 3600 + workpiece_box[w].D_min * 60 + workpiece_box[w].D_s, Settings.coordinate_year, date2.Year, out a_current_year, out d_current_year, out flag2, out error_message);
 
                         if (flag2 == false)
                         {
@@ -272,13 +272,13 @@ namespace Big_and_useful_program_Windows_6
 
                             double second;
 
-                            Astrometry.Coordinate_reduction(a2000, out hour, out minute, out second);
+                            Astrometry.Coordinate_reduction(a_current_year, out hour, out minute, out second);
 
                             coordinates_string += ((int)hour).ToString("d2") + " " + ((int)minute).ToString("d2") + " " + ( (int)second).ToString("d2") + "  ";
 
 
 
-                            Astrometry.Coordinate_reduction(d2000, out hour, out minute, out second);
+                            Astrometry.Coordinate_reduction(d_current_year, out hour, out minute, out second);
 
                             coordinates_string += ((int)hour).ToString("d2") + " " + ((int)minute).ToString("d2") + " " + ((int)second).ToString("d2");
                         }
@@ -288,7 +288,7 @@ namespace Big_and_useful_program_Windows_6
 
                     if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.RK16)
                     {
-                        intermediate2 = new Form1.Scintillating_source(current_day2, workpiece_box[w].A_h * 3600 + workpiece_box[w].A_m * 60 + workpiece_box[w].A_s, workpiece_box[w].D_degrees * 3600 + workpiece_box[w].D_min * 60 + workpiece_box[w].D_s, Settings.coordinate_year, svertka_regime, median_filter_checkBox.Checked);
+                        scintillating_source = new Form1.Scintillating_source(current_day2, workpiece_box[w].A_h * 3600 + workpiece_box[w].A_m * 60 + workpiece_box[w].A_s, workpiece_box[w].D_degrees * 3600 + workpiece_box[w].D_min * 60 + workpiece_box[w].D_s, Settings.coordinate_year, svertka_regime, median_filter_checkBox.Checked);
                     }
                     else
                     {
@@ -296,7 +296,7 @@ namespace Big_and_useful_program_Windows_6
 
                         Double? way_declination = null;
 
-                        if (workpiece_box[w].general_beam_number == 0) way_declination = d2000;
+                        if (workpiece_box[w].general_beam_number == 0) way_declination = d_current_year;
 
                         way_from_sourse_fluxes = BSA_parameters.Way_from_standart_way(Settings.standart_way, way_declination, date2, out completed2, out error_message);
 
@@ -332,16 +332,16 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                        intermediate2 = new Form1.Scintillating_source(way_from_sourse_fluxes, date2, Hours_of_day, a_sec, d_sec, bands_of_general_band_set, bands_of_add_band_set, svertka_regime, median_filter_checkBox.Checked);
+                        scintillating_source = new Form1.Scintillating_source(way_from_sourse_fluxes, date2, Hours_of_day, a_sec, d_sec, bands_of_general_band_set, bands_of_add_band_set, svertka_regime, median_filter_checkBox.Checked);
                     }
 
 
 
-                    if (intermediate2.Source_is_cutted_from_general_band_set == false)
+                    if (scintillating_source.Source_is_cutted_from_general_band_set == false)
                     {
                         log.Add("Источник " + Name + " не удалось вырезать из файла за " + date2.ToLongDateString() + " по следующей причине:");
 
-                        Log_clone2 = intermediate2.Log_clone;
+                        Log_clone2 = scintillating_source.Log_clone;
 
                         foreach (string cell in Log_clone2)
                         {
@@ -354,11 +354,11 @@ namespace Big_and_useful_program_Windows_6
                     }
 
 
-                    else if (intermediate2.There_are_problems_in_general_band_set == true)
+                    else if (scintillating_source.There_are_problems_in_general_band_set == true)
                     {
                         log.Add("При вырезании источника " + Name + " из файла за " + date2.ToLongDateString() + " возникли следующие проблемы:");
 
-                        Log_clone2 = intermediate2.Log_clone;
+                        Log_clone2 = scintillating_source.Log_clone;
 
                         foreach (string cell in Log_clone2)
                         {
@@ -387,7 +387,7 @@ namespace Big_and_useful_program_Windows_6
 
                         source_name = Name;
 
-                        if (source_name_checkBox.Checked == false) source_name = intermediate2.Name_B1950;
+                        if (source_name_checkBox.Checked == false) source_name = scintillating_source.Name_B1950;
 
                         string source_directory = way_to_result_folder_for_date2 + "\\" + source_name;
 
@@ -417,7 +417,7 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                        Source_processing(Form1.Source.General_or_add_band_set.general_band_set, intermediate2, source_name, sun_alpha, sun_delta, ref Source_properties_string, source_directory, source_directory, out bool there_are_processing_problems, out List<string> processing_log);
+                        Source_processing(Form1.Source.General_or_add_band_set.general_band_set, scintillating_source, source_name, sun_alpha, sun_delta, ref Source_properties_string, source_directory, source_directory, out bool there_are_processing_problems, out List<string> processing_log);
 
 
 
@@ -468,11 +468,11 @@ namespace Big_and_useful_program_Windows_6
 
                         indexes_of_source.source_name = Name;
 
-                        indexes_of_source.classic_scint_index_yesterday = intermediate2.Classic_scint_index_in_general_band_set;
+                        indexes_of_source.classic_scint_index_yesterday = scintillating_source.Classic_scint_index_in_general_band_set;
 
-                        indexes_of_source.scint_index_from_partial_fragment_yesterday = intermediate2.Scint_index_from_partial_fragment_in_general_band_set;
+                        indexes_of_source.scint_index_from_partial_fragment_yesterday = scintillating_source.Scint_index_from_partial_fragment_in_general_band_set;
 
-                        indexes_of_source.scint_index_from_power_spectrum_yesterday = intermediate2.Scint_index_from_power_spectrum_in_general_band_set;
+                        indexes_of_source.scint_index_from_power_spectrum_yesterday = scintillating_source.Scint_index_from_power_spectrum_in_general_band_set;
 
                         Scint_indices_of_the_source_box.Add(indexes_of_source);
 
@@ -507,7 +507,7 @@ namespace Big_and_useful_program_Windows_6
                             else
                             {
 
-                                Astrometry.Precess(intermediate2.A_from_observation_sec, intermediate2.D_from_catalogues_sec, Settings.coordinate_year, date2.Year, out a2000, out d2000, out completed2, out error_message);
+                                Astrometry.Precess(scintillating_source.A_from_observation_sec, scintillating_source.D_from_catalogues_sec, Settings.coordinate_year, date2.Year, out a_current_year, out d_current_year, out completed2, out error_message);
 
                                 if (completed2 == false)
                                 {
@@ -534,13 +534,13 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                                    Astrometry.Coordinate_reduction(a2000, out hour, out minute, out second);
+                                    Astrometry.Coordinate_reduction(a_current_year, out hour, out minute, out second);
 
                                     coordinates_string = ((int)hour).ToString("d2") + " " + ((int)minute).ToString("d2") + " " + ((int)second).ToString("d2") + "  ";
 
 
 
-                                    Astrometry.Coordinate_reduction(d2000, out hour, out minute, out second);
+                                    Astrometry.Coordinate_reduction(d_current_year, out hour, out minute, out second);
 
                                     coordinates_string += ((int)hour).ToString("d2") + " " + ((int)minute).ToString("d2") + " " + ((int)second).ToString("d2");
                                 }
@@ -555,9 +555,9 @@ namespace Big_and_useful_program_Windows_6
 
                         double elongation_in_degrees = 0;
 
-                        if (Elongation_checkBox.Checked == true && intermediate2.elongation_sec.HasValue)
+                        if (Elongation_checkBox.Checked == true && scintillating_source.elongation_sec.HasValue)
                         {
-                            elongation_in_degrees = intermediate2.elongation_sec.Value;
+                            elongation_in_degrees = scintillating_source.elongation_sec.Value;
 
                             elongation_in_degrees /= 3600;
 
@@ -568,7 +568,7 @@ namespace Big_and_useful_program_Windows_6
 
                         if (Elongation_checkBox.Checked == false && sun_coordinates_found == true && sun_alpha.HasValue && sun_delta.HasValue)
                         {
-                            elongation_in_degrees = Astrometry.Elongation_sec(a2000, d2000, sun_alpha.Value, sun_delta.Value, out completed2, out error_message);
+                            elongation_in_degrees = Astrometry.Elongation_sec(a_current_year, d_current_year, sun_alpha.Value, sun_delta.Value, out completed2, out error_message);
 
                             if (completed2 == false)
                             {
@@ -598,25 +598,25 @@ namespace Big_and_useful_program_Windows_6
                             {
                                 if (Scint_indexes_from_previous_day[j].source_name == Name)
                                 {
-                                    if (Scint_indexes_from_previous_day[j].classic_scint_index_yesterday > 0.01 && Scint_indexes_from_previous_day[j].classic_scint_index_yesterday < 1.001 && intermediate2.Classic_scint_index_in_general_band_set > 0.01 && intermediate2.Classic_scint_index_in_general_band_set < 1.001)
+                                    if (Scint_indexes_from_previous_day[j].classic_scint_index_yesterday > 0.01 && Scint_indexes_from_previous_day[j].classic_scint_index_yesterday < 1.001 && scintillating_source.Classic_scint_index_in_general_band_set > 0.01 && scintillating_source.Classic_scint_index_in_general_band_set < 1.001)
                                     {
-                                        classic_ratio = (intermediate2.Classic_scint_index_in_general_band_set / Scint_indexes_from_previous_day[j].classic_scint_index_yesterday).ToString("f4");
+                                        classic_ratio = (scintillating_source.Classic_scint_index_in_general_band_set / Scint_indexes_from_previous_day[j].classic_scint_index_yesterday).ToString("f4");
 
-                                        classic_difference = (intermediate2.Classic_scint_index_in_general_band_set - Scint_indexes_from_previous_day[j].classic_scint_index_yesterday).ToString("f4");
+                                        classic_difference = (scintillating_source.Classic_scint_index_in_general_band_set - Scint_indexes_from_previous_day[j].classic_scint_index_yesterday).ToString("f4");
                                     }
 
-                                    if (Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday > 0.01 && Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday < 1.001 && intermediate2.Scint_index_from_partial_fragment_in_general_band_set > 0.01 && intermediate2.Scint_index_from_partial_fragment_in_general_band_set < 1.001)
+                                    if (Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday > 0.01 && Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday < 1.001 && scintillating_source.Scint_index_from_partial_fragment_in_general_band_set > 0.01 && scintillating_source.Scint_index_from_partial_fragment_in_general_band_set < 1.001)
                                     {
-                                        fragment_ratio = (intermediate2.Scint_index_from_partial_fragment_in_general_band_set / Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday).ToString("f4");
+                                        fragment_ratio = (scintillating_source.Scint_index_from_partial_fragment_in_general_band_set / Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday).ToString("f4");
 
-                                        fragment_difference = (intermediate2.Scint_index_from_partial_fragment_in_general_band_set - Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday).ToString("f4");
+                                        fragment_difference = (scintillating_source.Scint_index_from_partial_fragment_in_general_band_set - Scint_indexes_from_previous_day[j].scint_index_from_partial_fragment_yesterday).ToString("f4");
                                     }
 
-                                    if (Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday > 0.01 && Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday < 1.001 && intermediate2.Scint_index_from_power_spectrum_in_general_band_set > 0.01 && intermediate2.Scint_index_from_power_spectrum_in_general_band_set < 1.001)
+                                    if (Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday > 0.01 && Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday < 1.001 && scintillating_source.Scint_index_from_power_spectrum_in_general_band_set > 0.01 && scintillating_source.Scint_index_from_power_spectrum_in_general_band_set < 1.001)
                                     {
-                                        spectrum_ratio = (intermediate2.Scint_index_from_power_spectrum_in_general_band_set / Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday).ToString("f4");
+                                        spectrum_ratio = (scintillating_source.Scint_index_from_power_spectrum_in_general_band_set / Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday).ToString("f4");
 
-                                        spectrum_difference = (intermediate2.Scint_index_from_power_spectrum_in_general_band_set - Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday).ToString("f4");
+                                        spectrum_difference = (scintillating_source.Scint_index_from_power_spectrum_in_general_band_set - Scint_indexes_from_previous_day[j].scint_index_from_power_spectrum_yesterday).ToString("f4");
                                     }
 
                                     break;
