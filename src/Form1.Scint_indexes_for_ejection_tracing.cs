@@ -26,9 +26,9 @@ namespace Big_and_useful_program_Windows_6
                 return;
             }
 
-            string[] cell_array2;
+            string[] source_lines;
 
-            bool flag2;
+            bool it_is_ok;
 
             string error_message;
 
@@ -117,9 +117,9 @@ namespace Big_and_useful_program_Windows_6
 
                 if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.RK16)
                 {
-                    way_from_sourse_fluxes = BSA_parameters.Way_from_standart_way(Settings.standart_way, null, date2, out flag2, out error_message);
+                    way_from_sourse_fluxes = BSA_parameters.Way_from_standart_way(Settings.standart_way, null, date2, out it_is_ok, out error_message);
 
-                    if (flag2 == false)
+                    if (it_is_ok == false)
                     {
                         log.Add("Путь не cформирован по введенному шаблону");
                         log.Add(error_message);
@@ -151,9 +151,9 @@ namespace Big_and_useful_program_Windows_6
 
 
                     //пытаемся считать файл с именами источников
-                    Servis.Reading_of_files(way_to_source_lists + "\\sources_" + date2.Month.ToString("d2") + "_" + f_Year + ".txt", out cell_array2, out flag2, out error_message);
+                    Servis.Reading_of_files(way_to_source_lists + "\\sources_" + date2.Month.ToString("d2") + "_" + f_Year + ".txt", out source_lines, out it_is_ok, out error_message);
 
-                    if (flag2 == false)
+                    if (it_is_ok == false)
                     {
                         log.Add(error_message);
 
@@ -167,7 +167,7 @@ namespace Big_and_useful_program_Windows_6
                     }
 
 
-                    workpiece_box = Workpiece_collection_from_string_array(cell_array2);
+                    workpiece_box = Workpiece_collection_from_string_array(source_lines);
 
 
 
@@ -233,7 +233,7 @@ namespace Big_and_useful_program_Windows_6
                 Scint_indices_of_the_source_box = new List<Scint_indexes_of_given_source_for_given_day>();
                 for (int w = 0; w < workpiece_box.Count; w++)
                 {
-                    bool flag3 = false;
+                    bool source_failed = false;
 
                     Scintillating_source scintillating_source = null;
 
@@ -249,11 +249,11 @@ namespace Big_and_useful_program_Windows_6
 
                     if (cutting_from_alpha_and_delta_radioButton.Checked == true)
                     {
-                        Astrometry.Precess(workpiece_box[w].A_h * 3600 + workpiece_box[w].A_m * 60 + workpiece_box[w].A_s, workpiece_box[w].D_degrees * 3600 + workpiece_box[w].D_min * 60 + workpiece_box[w].D_s, Settings.coordinate_year, date2.Year, out a_current_year, out d_current_year, out flag2, out error_message);
+                        Astrometry.Precess(workpiece_box[w].A_h * 3600 + workpiece_box[w].A_m * 60 + workpiece_box[w].A_s, workpiece_box[w].D_degrees * 3600 + workpiece_box[w].D_min * 60 + workpiece_box[w].D_s, Settings.coordinate_year, date2.Year, out a_current_year, out d_current_year, out it_is_ok, out error_message);
 
-                        if (flag2 == false)
+                        if (it_is_ok == false)
                         {
-                            flag3 = true;
+                            source_failed = true;
 
                             log.Add("При попытке пересчитать координаты источника " + Name + " на " + date2.Year + "г. произошла ошибка: ");
 
@@ -350,7 +350,7 @@ namespace Big_and_useful_program_Windows_6
 
                         log.Add("");
 
-                        flag3 = true;
+                        source_failed = true;
                     }
 
 
@@ -380,7 +380,7 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                    if (flag3 == false)
+                    if (source_failed == false)
                     {
 
                         string source_name;
@@ -437,13 +437,13 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                        bool flag = false;
+                        bool source_is_listed = false;
 
                         for (int j = 0; j < About_source_data.Count; j++)
                         {
                             if (About_source_data[j].name == source_name)
                             {
-                                flag = true;
+                                source_is_listed = true;
 
                                 About_source_data[j].information.Add(Source_properties_string);
 
@@ -451,7 +451,7 @@ namespace Big_and_useful_program_Windows_6
                             }
                         }
 
-                        if (flag == false)
+                        if (source_is_listed == false)
                         {
                             About_source about_source = new Form1.About_source(source_name);
 
@@ -500,7 +500,7 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                            if (flag3 == true)
+                            if (source_failed == true)
                             {
                                 coordinates_string = "-- -- --  -- -- --";
                             }
@@ -511,7 +511,7 @@ namespace Big_and_useful_program_Windows_6
 
                                 if (completed2 == false)
                                 {
-                                    flag3 = true;
+                                    source_failed = true;
 
 
                                     log.Add("При попытке пересчитать координаты источника " + Name + " на " + date2.Year + "г. произошла ошибка: ");
@@ -592,7 +592,7 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                        if (flag3 == false)
+                        if (source_failed == false)
                         {
                             for (int j = 0; j < Scint_indexes_from_previous_day.Count; j++)
                             {
@@ -722,14 +722,14 @@ namespace Big_and_useful_program_Windows_6
 
 
 
-                        StreamWriter sr22 = new StreamWriter(path + "\\" + About_source_data[j].name + " " + Month_current_for_result_folder + " " + Year_for_result_folder + ".txt");
+                        StreamWriter source_writer = new StreamWriter(path + "\\" + About_source_data[j].name + " " + Month_current_for_result_folder + " " + Year_for_result_folder + ".txt");
 
                         foreach (var cell in About_source_data[j].information)
                         {
-                            sr22.WriteLine(cell);
+                            source_writer.WriteLine(cell);
                         }
 
-                        sr22.Close();
+                        source_writer.Close();
                     }
                 }
 
