@@ -281,11 +281,11 @@ namespace Big_and_useful_program_Windows_6
                     string result_string = "error ";
                     if (it_s_OK == true)
                     {
-                        double result_5_sec_algl = source.Break_frequency_general_band_set;
+                        double break_frequency = source.Break_frequency_general_band_set;
                         if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
-                            result_5_sec_algl = source.Break_frequency_add_band_set;
+                            break_frequency = source.Break_frequency_add_band_set;
 
-                        result_string = result_5_sec_algl.ToString("f2") + "    ";
+                        result_string = break_frequency.ToString("f2") + "    ";
                     }
                     resulted_string += result_string;
                 }
@@ -297,9 +297,9 @@ namespace Big_and_useful_program_Windows_6
                     // prints "error" in this column.
                     if (elongation_or_break_frequency_are_not_defined != true && it_s_OK == true)
                     {
-                        double result_5_sec_algl = source.Break_frequency_general_band_set;
+                        double break_frequency = source.Break_frequency_general_band_set;
                         if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
-                            result_5_sec_algl = source.Break_frequency_add_band_set;
+                            break_frequency = source.Break_frequency_add_band_set;
 
                         // elongation_sec is in arc seconds, so dividing by 3600 * 180 and
                         // multiplying by pi gives radians, for example 324000 seconds (90 degrees)
@@ -308,7 +308,7 @@ namespace Big_and_useful_program_Windows_6
                         // The constant 1.2689521046379893e+12 is used as given; the elongation
                         // enters as sqrt of its cosine, so near 90 degrees the speed goes to zero
                         // and beyond 90 degrees the cosine is negative and Math.Sqrt returns NaN.
-                        double velosity = result_5_sec_algl * Math.Sqrt(1.2689521046379893e+12 * Math.Cos(elongation_rad)) / 1.04;
+                        double velosity = break_frequency * Math.Sqrt(1.2689521046379893e+12 * Math.Cos(elongation_rad)) / 1.04;
                         velosity /= 1000;
 
                         // Rounds the speed to the nearest ten after dividing by 1000, for example
@@ -449,10 +449,10 @@ namespace Big_and_useful_program_Windows_6
 
                 //Если хоть один источник отработан с ошибкой, то папка "день" должна называться "error"
 
-                Regex delim_2 = new System.Text.RegularExpressions.Regex("error");
+                Regex error_regex = new System.Text.RegularExpressions.Regex("error");
                 // The regex matches the plain substring "error", so "err" from a failed size
                 // estimate does not count.
-                if (delim_2.IsMatch(resulted_string)) way_to_file_and_picture_subdirectory_day_normal_or_error = way_to_file_and_picture_subdirectory_year + @"error";
+                if (error_regex.IsMatch(resulted_string)) way_to_file_and_picture_subdirectory_day_normal_or_error = way_to_file_and_picture_subdirectory_year + @"error";
 
                 String way_to_file_subdirectory = "";
                 if (Picture_of_source_checkBox.Checked == true)
@@ -551,10 +551,10 @@ namespace Big_and_useful_program_Windows_6
         {
             File.Delete(way);
             System.IO.StreamWriter stream_writer_string = new System.IO.StreamWriter(way);
-            string string_1 = "";
+            string name_B1950_in_brackets = "";
             // The catalogue name is added in brackets only when the display name differs from it.
-            if (name != source.Name_B1950) string_1 = " (" + source.Name_B1950 + ")";
-            stream_writer_string.WriteLine("The source_workpiece: " + name + string_1);
+            if (name != source.Name_B1950) name_B1950_in_brackets = " (" + source.Name_B1950 + ")";
+            stream_writer_string.WriteLine("The source_workpiece: " + name + name_B1950_in_brackets);
             stream_writer_string.WriteLine("The general file: " + source.general_file_name);
             if (general_or_add_band_set == Source.General_or_add_band_set.general_band_set)
                 stream_writer_string.WriteLine(source.General_band_set_inscription);
@@ -584,46 +584,46 @@ namespace Big_and_useful_program_Windows_6
             if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
                 processed_signal_in_culmination_point = source.Flux_ADC_in_add_band_set +
                     source.Zero_level_value_in_source_max_ADC_in_add_band_set;
-            string processed_signal_in_culmination_point_1 = processed_signal_in_culmination_point.ToString();
+            string processed_signal_in_culmination_point_text = processed_signal_in_culmination_point.ToString();
             if (processed_signal_in_culmination_point == null)
-                processed_signal_in_culmination_point_1 = "not counted";
+                processed_signal_in_culmination_point_text = "not counted";
             stream_writer_string.WriteLine("The processed_signal value in the culmination point: " +
-                processed_signal_in_culmination_point_1);
+                processed_signal_in_culmination_point_text);
             if (processed_signal_in_culmination_point != null)
             {
-                double? Zero_level_value_in_source_max_ADC_in_general_band_set =
+                double? zero_level_ADC =
                     source.Zero_level_value_in_source_max_ADC_in_general_band_set;
                 if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
-                    Zero_level_value_in_source_max_ADC_in_general_band_set =
+                    zero_level_ADC =
                         source.Zero_level_value_in_source_max_ADC_in_add_band_set;
                 stream_writer_string.WriteLine("The zero level in the culmination point: " +
-                    Zero_level_value_in_source_max_ADC_in_general_band_set);
-                double? Flux_ADC_in_general_band_set = source.Flux_ADC_in_general_band_set;
+                    zero_level_ADC);
+                double? flux_ADC = source.Flux_ADC_in_general_band_set;
                 if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
-                    Flux_ADC_in_general_band_set = source.Flux_ADC_in_add_band_set;
+                    flux_ADC = source.Flux_ADC_in_add_band_set;
                 stream_writer_string.WriteLine("So the flux density (ADC): " +
-                    Flux_ADC_in_general_band_set);
-                double? Sigma_ADC_in_culmination_point_in_general_band_set =
+                    flux_ADC);
+                double? sigma_ADC =
                     source.Sigma_ADC_in_culmination_point_in_general_band_set;
                 if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
-                    Sigma_ADC_in_culmination_point_in_general_band_set =
+                    sigma_ADC =
                         source.Sigma_ADC_in_culmination_point_in_add_band_set;
                 stream_writer_string.WriteLine("The processed_signal standard deviation in the culmination point: " +
-                    Sigma_ADC_in_culmination_point_in_general_band_set);
-                Sigma_ADC_in_culmination_point_in_general_band_set =
+                    sigma_ADC);
+                sigma_ADC =
                     source.Sigma_ADC_in_left_zero_in_general_band_set;
                 if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
-                    Sigma_ADC_in_culmination_point_in_general_band_set =
+                    sigma_ADC =
                         source.Sigma_ADC_in_left_zero_in_add_band_set;
                 stream_writer_string.WriteLine("The processed_signal standard deviation in the left zero point: " +
-                    Sigma_ADC_in_culmination_point_in_general_band_set);
-                Sigma_ADC_in_culmination_point_in_general_band_set =
+                    sigma_ADC);
+                sigma_ADC =
                     source.Sigma_ADC_in_right_zero_in_general_band_set;
                 if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
-                    Sigma_ADC_in_culmination_point_in_general_band_set =
+                    sigma_ADC =
                         source.Sigma_ADC_in_right_zero_in_add_band_set;
                 stream_writer_string.WriteLine("The processed_signal standard deviation in the right zero point: " +
-                    Sigma_ADC_in_culmination_point_in_general_band_set);
+                    sigma_ADC);
             }
             stream_writer_string.WriteLine("The general point general_beam_bands_numbers in the cutting fragment: ");
             int Culmination_number_in_cutting_record = source.Culmination_number_in_cutting_record;
