@@ -144,8 +144,7 @@ namespace Big_and_useful_program_Windows_6
                     double? flux_ADC = source.Flux_ADC_in_general_band_set;
                     if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
                         flux_ADC = source.Flux_ADC_in_add_band_set;
-                    // The double assignment has the same effect as a single append.
-                    resulted_string = resulted_string = resulted_string + ((double)flux_ADC).ToString("f2") + "     ";
+                    resulted_string += ((double)flux_ADC).ToString("f2") + "     ";
                 }
 
 
@@ -664,8 +663,7 @@ namespace Big_and_useful_program_Windows_6
                 double[] Initial_signal_in_add_band_set_clone = source.Initial_signal_in_add_band_set_clone();
                 for (int j = 0; j < Initial_signal_in_add_band_set_clone.Length; j++)
                 {
-                    double num2 = Initial_signal_in_add_band_set_clone[j];
-                    stream_writer_string.WriteLine(num2);
+                    stream_writer_string.WriteLine(Initial_signal_in_add_band_set_clone[j]);
                 }
             }
             stream_writer_string.Close();
