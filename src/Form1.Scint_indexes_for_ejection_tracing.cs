@@ -40,7 +40,7 @@ namespace Big_and_useful_program_Windows_6
 
             if (Classic_scint_index_checkBox.Checked == true) Date_and_quality_string += "m_class   ";
 
-            if (Scint_index_from_partial_fragment_checkBox.Checked == true) Date_and_quality_string += "m_" + 3d + "s    ";
+            if (Scint_index_from_partial_fragment_checkBox.Checked == true) Date_and_quality_string += "m_" + Scintillating_source.partial_interval_for_scint_index_count_on_separate_fragment_sec + "s    ";
 
             if (Scint_index_from_power_spectrum_checkBox.Checked == true) Date_and_quality_string += "m_spectr   ";
 

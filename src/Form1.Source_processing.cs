@@ -631,7 +631,7 @@ namespace Big_and_useful_program_Windows_6
             stream_writer_string.WriteLine("The culmination point number: " + Culmination_number_in_cutting_record);
             // Half-width in points of a 60 second window; for example with 0.5 s per point, num =
             // 60 / 1 = 60, giving the range from 60 points before to 60 points after.
-            int num = (int)(60.0 / (source.sec_in_one_point * 2.0));
+            int num = (int)(Source.lenght_reserve_for_final_cutting_sec / (source.sec_in_one_point * 2.0));
             stream_writer_string.WriteLine("About the culmination point the averaging processed_signal for the flux density estimate and the standard deviation count were from " +
                 (Culmination_number_in_cutting_record - num) + "-th point to " +
                 (Culmination_number_in_cutting_record + num) + "-th point");
@@ -641,7 +641,7 @@ namespace Big_and_useful_program_Windows_6
             stream_writer_string.WriteLine("The left zero point number: " + Left_zero_number_in_cutting_record);
             // The zero point windows are 30 seconds wide; num is reused for both the left and
             // right zero ranges.
-            num = (int)(30.0 / (source.sec_in_one_point * 2.0));
+            num = (int)(Source.interval_for_average_and_sigma_count_in_zero_sec / (source.sec_in_one_point * 2.0));
             stream_writer_string.WriteLine("About the left zero point the averaging processed_signal for the flux density estimate and the standard deviation count were from " +
                 (Left_zero_number_in_cutting_record - num) + "-th point to " +
                 (Left_zero_number_in_cutting_record + num) + "-th point");

@@ -309,10 +309,10 @@ namespace Big_and_useful_program_Windows_6
                     // Values below 4.9 Hz are raised to 5.0 and written back into the text box.
                     // The composed message is built but never shown. For example, an input of 3
                     // becomes 5.0.
-                    if (num < 4.9)
+                    if (num < Scintillating_source.min_Hz_in_power_spectrum)
                     {
                         string str = string.Concat("Спектр не может быть обрезан до ", Hz_textBox.Text, " Гц. ");
-                        str = string.Concat(str, "Минимальное значение составляет ", 4.9.ToString("f1"), "Гц. ");
+                        str = string.Concat(str, "Минимальное значение составляет ", Scintillating_source.min_Hz_in_power_spectrum.ToString("f1"), "Гц. ");
                         num = 5.0;
                         str = string.Concat(str, "Значение изменено на ", num.ToString("f1"), " Гц.");
                         Hz_textBox.Text = num.ToString("f1");
@@ -331,18 +331,18 @@ namespace Big_and_useful_program_Windows_6
             }
             catch
             {
-                MessageBox.Show(string.Concat("Строку ", Spectrum_point_quantity_textBox.Text, "В поле ", Spectrum_point_quantity_label.Text, " не удается интерпретировать как целое число. Будет установлено стандартное значение ", 256, " точек."));
-                cut_spektr_point_quantity = 256;
-                Spectrum_point_quantity_textBox.Text = 256.ToString();
+                MessageBox.Show(string.Concat("Строку ", Spectrum_point_quantity_textBox.Text, "В поле ", Spectrum_point_quantity_label.Text, " не удается интерпретировать как целое число. Будет установлено стандартное значение ", Scintillating_source.point_quantity_in_power_spectrum_standart, " точек."));
+                cut_spektr_point_quantity = Scintillating_source.point_quantity_in_power_spectrum_standart;
+                Spectrum_point_quantity_textBox.Text = Scintillating_source.point_quantity_in_power_spectrum_standart.ToString();
             }
-            if (cut_spektr_point_quantity < 256)
+            if (cut_spektr_point_quantity < Scintillating_source.point_quantity_in_power_spectrum_standart)
             {
                 // This message text is built but not displayed. The value is only corrected
                 // silently.
                 string str2 = string.Concat("Попытка задать число точек в усредненном спектре мощности равным ", cut_spektr_point_quantity);
-                str2 = string.Concat(str2, " Это число не может быть меньше ", 256);
-                str2 = string.Concat(str2, " Значение изменено на ", 256);
-                cut_spektr_point_quantity = 256;
+                str2 = string.Concat(str2, " Это число не может быть меньше ", Scintillating_source.point_quantity_in_power_spectrum_standart);
+                str2 = string.Concat(str2, " Значение изменено на ", Scintillating_source.point_quantity_in_power_spectrum_standart);
+                cut_spektr_point_quantity = Scintillating_source.point_quantity_in_power_spectrum_standart;
                 Spectrum_point_quantity_textBox.Text = cut_spektr_point_quantity.ToString();
             }
             Settings.point_quantity_in_power_spectrum = cut_spektr_point_quantity;
@@ -807,8 +807,8 @@ namespace Big_and_useful_program_Windows_6
                 {
                     // Concatenating the double 3.0 prints "3" in the invariant-style default
                     // format, giving "m_3s".
-                    out_file_header = string.Concat(out_file_header, "m_", 3.0, "s    ");
-                    column_descriptions.Add(string.Concat("m_", 3.0, "s is the scintillation index, counted by ", 3.0, "s fragments;"));
+                    out_file_header = string.Concat(out_file_header, "m_", Scintillating_source.partial_interval_for_scint_index_count_on_separate_fragment_sec, "s    ");
+                    column_descriptions.Add(string.Concat("m_", Scintillating_source.partial_interval_for_scint_index_count_on_separate_fragment_sec, "s is the scintillation index, counted by ", Scintillating_source.partial_interval_for_scint_index_count_on_separate_fragment_sec, "s fragments;"));
                 }
                 if (Scint_index_from_power_spectrum_checkBox.Checked)
                 {
@@ -852,19 +852,19 @@ namespace Big_and_useful_program_Windows_6
                 {
                     out_file_header += "sigma_in_left_zero   ";
                     column_descriptions.Add("sigma_in_left_zero is the initial processed_signal standart devation in the source_workpiece left zero (ADS units).");
-                    column_descriptions.Add(string.Concat("It is counted in ", 30.0, " seconds interval (the source_workpiece left zero is this interval center).  It contains noise and interferences;"));
+                    column_descriptions.Add(string.Concat("It is counted in ", Source.interval_for_average_and_sigma_count_in_zero_sec, " seconds interval (the source_workpiece left zero is this interval center).  It contains noise and interferences;"));
                 }
                 if (Sigma_in_right_zero_checkBox.Checked)
                 {
                     out_file_header += "sigma_in_right_zero   ";
                     column_descriptions.Add("sigma_in_right_zero is the initial processed_signal standart devation in the source_workpiece right zero (ADS units).");
-                    column_descriptions.Add(string.Concat("It is counted in ", 30.0, " seconds interval (the source_workpiece right zero is this interval center).  It contains noise and interferences;"));
+                    column_descriptions.Add(string.Concat("It is counted in ", Source.interval_for_average_and_sigma_count_in_zero_sec, " seconds interval (the source_workpiece right zero is this interval center).  It contains noise and interferences;"));
                 }
                 if (Sigma_in_center_checkBox.Checked)
                 {
                     out_file_header += "sigma_in_center   ";
                     column_descriptions.Add("sigma_in_center is the initial processed_signal standart devation in the source_workpiece culmination point (ADS units).");
-                    column_descriptions.Add(string.Concat("It is counted in ", 60.0, " seconds interval (the source_workpiece culmination point is this interval center).  It contains noise, interplanetary and ionosphere scintillations and interferences."));
+                    column_descriptions.Add(string.Concat("It is counted in ", Source.lenght_reserve_for_final_cutting_sec, " seconds interval (the source_workpiece culmination point is this interval center).  It contains noise, interplanetary and ionosphere scintillations and interferences."));
                 }
                 // BSA-3 cutting by culmination point cuts from the first chosen file whatever the
                 // way selector: the line gives a point of one hour file, not its hour. A ready
@@ -891,8 +891,8 @@ namespace Big_and_useful_program_Windows_6
                     {
                         // Standard step centres are 3093 points for short data and RK16, and 24740
                         // points for long data. One step is created for each hour returned.
-                        int rectangle_center = 3093;
-                        if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.long_data) rectangle_center = 24740;
+                        int rectangle_center = BSA_parameters.standart_rectangle_center_short_date;
+                        if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.long_data) rectangle_center = BSA_parameters.standart_rectangle_center_long_date;
                         int[] hours = BSA_parameters.Standart_file_name_hours_contained_rectangle();
                         foreach (int hour in hours)
                         {
