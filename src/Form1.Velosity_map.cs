@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Text.RegularExpressions;
 using System.IO;
-using System.Linq;
 
 
 namespace Big_and_useful_program_Windows_6
@@ -390,7 +389,6 @@ namespace Big_and_useful_program_Windows_6
                     foreach (Source_characteristics source in soursestat)
                     {
                         bool there_is_change = false;
-                        string notchippyplace = velocities_path;
                         // The dates are reset for each source because bsa_date is advanced to the
                         // entry time further on.
                         DateTime bsa_date = scintillation_datetime;
@@ -591,8 +589,8 @@ namespace Big_and_useful_program_Windows_6
                             {
                             string picture_name = string.Concat(source_workpiece.Name, "_", bsa_date.Day.ToString("d2"), "_", bsa_date.Month.ToString("d2"),
                                                                 "_", (bsa_date.Year - 2000).ToString("d2"), ".JPG");
-                            string spectrum_path = string.Concat(notchippyplace, spectrum_folder, "\\", source_workpiece.Name, "_spectrum");
-                            string signal_path = string.Concat(notchippyplace, "\\Кульминировавшие до падения Dst - исходный сигнал");
+                            string spectrum_path = string.Concat(velocities_path, spectrum_folder, "\\", source_workpiece.Name, "_spectrum");
+                            string signal_path = string.Concat(velocities_path, "\\Кульминировавшие до падения Dst - исходный сигнал");
                             Directory.CreateDirectory(spectrum_path);
                             Directory.CreateDirectory(signal_path);
                             StreamWriter signal_writer = new StreamWriter(string.Concat(signal_path, "\\", source_workpiece.Name, "_",
