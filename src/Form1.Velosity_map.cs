@@ -515,9 +515,9 @@ namespace Big_and_useful_program_Windows_6
                                 continue;
                             }
 
-                        double r_asc_from_input_time_to_culmination = Astrometry.Elongation_sec(r_ascension_change_seconds, declination_change_seconds,
+                        double elongation_sec = Astrometry.Elongation_sec(r_ascension_change_seconds, declination_change_seconds,
                                                                                        sun_departure_M_H, sun_departure_M_M, out bsa_OK, out bsa_message);
-                        double r_asc_from_input_time_to_culmination_in_deg = r_asc_from_input_time_to_culmination / 3600;
+                        double elongation_deg = elongation_sec / 3600;
                         if (!bsa_OK)
                         {
                             there_are_problems = true;
@@ -527,18 +527,18 @@ namespace Big_and_useful_program_Windows_6
                             log.Add("");
                             continue;
                         }
-                        double angle_input_time_to_culmination = r_asc_from_input_time_to_culmination_in_deg * Math.PI / 180;
-                        double element_graphic_sinus_coefient = Math.Sin(angle_input_time_to_culmination);
-                        double distance_between_x_axes = 149600000;
+                        double elongation_rad = elongation_deg * Math.PI / 180;
+                        double elongation_sinus = Math.Sin(elongation_rad);
+                        double sun_earth_distance_km = 149600000;
                         // The distance credited to the Earth-side path is 1.496e8 km × (1 − sin
                         // e), where e is the elongation. Example: e = 30° gives sin e = 0.5 and
                         // 7.48e7 km.
-                        double distance_for_earth_scene = distance_between_x_axes * (1 - element_graphic_sinus_coefient);
+                        double distance_for_earth_scene = sun_earth_distance_km * (1 - elongation_sinus);
 
                         string note_for_hight_elongation = "";
                         // The "!" suffix on the rounded speed flags elongations strictly above
                         // 80°.
-                        if (r_asc_from_input_time_to_culmination_in_deg > 80) note_for_hight_elongation = "!";
+                        if (elongation_deg > 80) note_for_hight_elongation = "!";
 
                         
                         TimeSpan time_span_for_fluer_distance = dst_datetime_msk.Subtract(current_date);
@@ -671,7 +671,7 @@ namespace Big_and_useful_program_Windows_6
                             // The flare-side path is the complement of the Earth-side one: 1.496e8
                             // km × sin e. At e = 30° this is 7.48e7 km, so the two legs always add
                             // up to 1.496e8 km.
-                            double distance_for_fluer = distance_between_x_axes * element_graphic_sinus_coefient;
+                            double distance_for_fluer = sun_earth_distance_km * elongation_sinus;
                             TimeSpan time_span_fluer = current_date.Subtract(one_fluer.Fluer_datetime_msk);
                             double seconds_for_fluer = time_span_fluer.TotalSeconds;
                             double velosity_for_this_source_in_msk = distance_for_fluer / seconds_for_fluer;
@@ -684,7 +684,7 @@ namespace Big_and_useful_program_Windows_6
                                 // Elongations of 80° and above are kept out of the list used for
                                 // the per-flare statistics. Exactly 80° is excluded here, yet it
                                 // gets no "!" mark.
-                                if (r_asc_from_input_time_to_culmination_in_deg < 80)
+                                if (elongation_deg < 80)
                                     one_fluer.velocities_outrunning_less_80_degrees.Add(velosity_for_this_source_in_msk);
                             }
 
@@ -697,10 +697,10 @@ namespace Big_and_useful_program_Windows_6
                             // sqrt(0.008482300164692442 × 1.496e8 × cos e) / 1.04. It is filled in
                             // only when the spectrum step did not fail. Sources without a spectrum
                             // attempt keep spectrum_OK true, so they get a number too.
-                            double spectrum_multiplier = Math.Sqrt(0.008482300164692442 * distance_between_x_axes * Math.Cos(angle_input_time_to_culmination)) / 1.04;
+                            double spectrum_multiplier = Math.Sqrt(0.008482300164692442 * sun_earth_distance_km * Math.Cos(elongation_rad)) / 1.04;
                             spectrum_price = spectrum_multiplier.ToString("f4");
                         }
-                        string information_for_picture = string.Concat(source_workpiece.Name, "\t", r_asc_from_input_time_to_culmination_in_deg.ToString("f1"),
+                        string information_for_picture = string.Concat(source_workpiece.Name, "\t", elongation_deg.ToString("f1"),
                                "\t", spectrum_price, "\t", current_date.ToShortDateString(), " ", current_date.ToLongTimeString(), "\t", rounded_velosity_middle_for_this_source_in_msk,
                                note_for_hight_elongation, "\t", time_span_for_fluer_distance.Days, " сут. ", time_span_for_fluer_distance.Hours, " ч. ",
                                time_span_for_fluer_distance.Minutes, " м ", time_span_for_fluer_distance.Seconds, " c ", velocities_informations_for_result_picture, "\t",
