@@ -149,8 +149,8 @@ namespace Big_and_useful_program_Windows_6
                     string velocities_path = Path.GetFullPath(string.Concat("C:\\velocities\\№", event_number, "\\", current_day));
 
                     // Fixed entry time of the beam pattern: 8 h 0 m 0 s sidereal.
-                    double scintillation_input_time_thems_msk = 8;
-                    double scintillation_input_time_h = 0;
+                    double scintillation_input_time_h = 8;
+                    double scintillation_input_time_m = 0;
                     double scintillation_input_time_s = 0;
 
 
@@ -441,13 +441,13 @@ namespace Big_and_useful_program_Windows_6
                         double? additional_m_h_degrees;
                         double? additional_m_m_degrees;
                         double? additional_m_s_degrees;
-                        Astrometry.Moscow_Solar_Time_From_Star_Time(bsa_date, scintillation_input_time_thems_msk, scintillation_input_time_h, scintillation_input_time_s,
+                        Astrometry.Moscow_Solar_Time_From_Star_Time(bsa_date, scintillation_input_time_h, scintillation_input_time_m, scintillation_input_time_s,
                            out scintillation_m_h_degrees, out scintillation_m_m_degrees, out scintillation_m_s_degrees,
                           out there_is_warning, out additional_m_h_degrees, out additional_m_m_degrees, out additional_m_s_degrees, out bsa_OK, out bsa_message);
                         if (!bsa_OK)
                         {
                             there_are_problems = true;
-                            log.Add(string.Concat("При попытке вычислить московское время в ", scintillation_input_time_thems_msk, " ", scintillation_input_time_h,
+                            log.Add(string.Concat("При попытке вычислить московское время в ", scintillation_input_time_h, " ", scintillation_input_time_m,
                                              " ", scintillation_input_time_s, " звездного времени ", bsa_date.Day, " ", bsa_date.Month, " ", bsa_date.Year, " произошла ошибка:"));
                             log.Add(bsa_message);
                             log.Add("Произведен переход к следующему источнику");
@@ -458,28 +458,28 @@ namespace Big_and_useful_program_Windows_6
                         if (there_is_warning)
                         {
                             there_are_problems = true;
-                            log.Add(string.Concat("При попытке вычислить московское время в ", scintillation_input_time_thems_msk, " ", scintillation_input_time_h,
+                            log.Add(string.Concat("При попытке вычислить московское время в ", scintillation_input_time_h, " ", scintillation_input_time_m,
                                                   " ", scintillation_input_time_s, " звездного времени ", bsa_date.Day, " ", bsa_date.Month, " ", bsa_date.Year, " обнаружена неоднозначность, связанная с границей звездных суток"));
                             log.Add("Основным считается значение " + scintillation_m_h_degrees + " " + scintillation_m_m_degrees + " " + scintillation_m_s_degrees);
                             log.Add("Добавочное значение " + additional_m_h_degrees + " " + additional_m_m_degrees + " " + additional_m_s_degrees + " игнорируется");
                             log.Add("");
                         }
 
-                        double elektrobeam_input_time_degree_in_seconds = scintillation_input_time_thems_msk * 3600 + scintillation_input_time_h * 60 + scintillation_input_time_s;
+                        double scintillation_input_time_sec = scintillation_input_time_h * 3600 + scintillation_input_time_m * 60 + scintillation_input_time_s;
                         double rotation_delta_seconds = 0;
                         // A source whose right ascension lies after the 8 h input time culminates
                         // within the same sidereal day. Its name is also recorded in the changes
                         // list.
-                        if (r_ascension_change_seconds > elektrobeam_input_time_degree_in_seconds)
+                        if (r_ascension_change_seconds > scintillation_input_time_sec)
                         {
-                            rotation_delta_seconds = r_ascension_change_seconds - elektrobeam_input_time_degree_in_seconds;
+                            rotation_delta_seconds = r_ascension_change_seconds - scintillation_input_time_sec;
                             changes.Add(source_workpiece.Name);
                         }
                         // When the right ascension is before the input time, the source culminates
                         // on the next sidereal turn. Example: input 8 h (28800 s) and RA 5 h
                         // (18000 s) give 86400 − 28800 + 18000 = 75600 s. When the two are equal,
                         // neither branch runs and the delta stays 0.
-                        if (r_ascension_change_seconds < elektrobeam_input_time_degree_in_seconds) rotation_delta_seconds = 86400 - elektrobeam_input_time_degree_in_seconds + r_ascension_change_seconds;
+                        if (r_ascension_change_seconds < scintillation_input_time_sec) rotation_delta_seconds = 86400 - scintillation_input_time_sec + r_ascension_change_seconds;
                         // Converts sidereal seconds to solar seconds by dividing by 1.0027379.
                         // Example: 3600 sidereal seconds become about 3590.2 solar seconds.
                         double rotation_delta_in_solar_seconds = rotation_delta_seconds / 1.0027379; // перевожу разницу во времени между источником и точкой входа диаграммы в более крупные солнечные секунды
