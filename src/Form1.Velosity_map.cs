@@ -155,10 +155,10 @@ namespace Big_and_useful_program_Windows_6
 
 
                     // читаю файл солнца, определяю даты
-                    string sun_file_path = string.Concat(Directory.GetCurrentDirectory()
+                    string sources_file_path = string.Concat(Directory.GetCurrentDirectory()
                                      , "\\sources 2011-2012\\sources_", scintillation_datetime.Month.ToString("d2"), "_", scintillation_datetime.Year, ".txt");
-                    string[] sun_files_for_string;
-                    Servis.Reading_of_files(sun_file_path, out sun_files_for_string, out bsa_OK, out bsa_message);
+                    string[] sources_file_lines;
+                    Servis.Reading_of_files(sources_file_path, out sources_file_lines, out bsa_OK, out bsa_message);
                     if (!bsa_OK)
                     {
                         there_are_problems = true;
@@ -172,10 +172,10 @@ namespace Big_and_useful_program_Windows_6
                     double sun_previous_M_M = 0;
                     double sun_new_M_H = 0;
                     double sun_new_M_M = 0;
-                    string sun_file_path1 = string.Concat(Directory.GetCurrentDirectory()
+                    string sun_file_path = string.Concat(Directory.GetCurrentDirectory()
                                     , "\\Sun 2011-2012\\Sun_", scintillation_datetime.Month.ToString("d2"), "_", scintillation_datetime.Year, ".txt");
                     string[] file_for_sun = new string[0];
-                    Servis.Reading_of_files(sun_file_path1, out file_for_sun, out bsa_OK, out bsa_message);
+                    Servis.Reading_of_files(sun_file_path, out file_for_sun, out bsa_OK, out bsa_message);
                     if (!bsa_OK)
                     {
                         there_are_problems = true;
@@ -398,7 +398,7 @@ namespace Big_and_useful_program_Windows_6
                         bool first = false;
                         // The first parsable line with the matching name is used, and its raw text
                         // goes to choosed_sources.txt.
-                        foreach (string s in sun_files_for_string)
+                        foreach (string s in sources_file_lines)
                         {
                             source_workpiece = new Source.Source_workpiece(s);
                             if (!source_workpiece.Workpiece_is_sucesfully_maked) continue;
