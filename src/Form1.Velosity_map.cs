@@ -986,30 +986,30 @@ namespace Big_and_useful_program_Windows_6
 
                 if (!aborted)
                 {
-                    StreamWriter stat_array_for_picture_for_population_of_cult_for_ = new StreamWriter("sources_for_prove.txt");
+                    StreamWriter prove_writer = new StreamWriter("sources_for_prove.txt");
                     Random rnd = new Random();
-                    if (forprove.Count == 0) stat_array_for_picture_for_population_of_cult_for_.Close();
+                    if (forprove.Count == 0) prove_writer.Close();
                     else
                     {
                         // Ten draws with replacement, so one line may appear more than once.
                         for (int i = 0; i < 10; i++)
                         {
                             int f = rnd.Next(forprove.Count);
-                            stat_array_for_picture_for_population_of_cult_for_.WriteLine(forprove[f]);
+                            prove_writer.WriteLine(forprove[f]);
                         }
-                        stat_array_for_picture_for_population_of_cult_for_.Close();
+                        prove_writer.Close();
 
                         // The changes file is written only when some source was outrunning.
-                        StreamWriter see = new StreamWriter("changes.txt");
-                        foreach (string s in changes) see.WriteLine(s);
-                        see.Close();
+                        StreamWriter changes_writer = new StreamWriter("changes.txt");
+                        foreach (string s in changes) changes_writer.WriteLine(s);
+                        changes_writer.Close();
                     }
                 }
             }
             // The log is written whether or not processing was aborted.
-            StreamWriter buddie = new StreamWriter("log.txt");
-            foreach (string s in log) buddie.WriteLine(s);
-            buddie.Close();
+            StreamWriter log_writer = new StreamWriter("log.txt");
+            foreach (string s in log) log_writer.WriteLine(s);
+            log_writer.Close();
         } // конец метода
     }
 }
