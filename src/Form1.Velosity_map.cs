@@ -813,34 +813,34 @@ namespace Big_and_useful_program_Windows_6
                         std_d1 = "";
                         for (int i = 0; i < 2; i++) std_d1 += "\t";
                         some_string += std_d1;
-                        string str_empty1 = "";
-                        string str_empty_intencity = "";
-                        string deviation = "";
+                        string deviations_row = "";
+                        string deviations_list = "";
+                        string percents_from_mean_list = "";
                         string differences_for_std_percents = "";
-                        string maximzs = "";
-                        string differences_for_max_percents = "";
+                        string maximums_row = "";
+                        string maximums_list = "";
                         string velocities_list_in_event = "";
-                        string velocities_differences_for_std_percents_list_in_event = "";
-                        string velocities_deviations_std_list_in_event = "";
-                        string s12 = "";
+                        string mean_velocities_list = "";
+                        string fluer_velocities_list = "";
+                        string fluer_classes = "";
                         string velocities_differences_for_max_percents_list_in_event = "";
-                        string s14 = "";
+                        string percents_from_maximum_list = "";
                         for (int i = 0; i < fluer.Length; i++)
                         {
-                            s12 += fluer[i].fluer_class;
-                            velocities_deviations_std_list_in_event = string.Concat(velocities_deviations_std_list_in_event, 10 * Math.Round(fluer[i].average_velosity / 10));
+                            fluer_classes += fluer[i].fluer_class;
+                            fluer_velocities_list = string.Concat(fluer_velocities_list, 10 * Math.Round(fluer[i].average_velosity / 10));
                             // Flare lists read "a, b и c": the last pair is joined by "и" and
                             // there is no trailing separator.
                             if (i == fluer.Length - 2)
                             {
-                                s12 += " и ";
-                                velocities_deviations_std_list_in_event = string.Concat(velocities_deviations_std_list_in_event, " и ");
+                                fluer_classes += " и ";
+                                fluer_velocities_list = string.Concat(fluer_velocities_list, " и ");
                             }
                             else
                                 if (i != fluer.Length - 1)
                                 {
-                                    s12 += ", ";
-                                    velocities_deviations_std_list_in_event = string.Concat(velocities_deviations_std_list_in_event, ", ");
+                                    fluer_classes += ", ";
+                                    fluer_velocities_list = string.Concat(fluer_velocities_list, ", ");
                                 }
 
                             double[] deviation_one_fluer_velocities_array = fluer[i].velocities_outrunning_less_80_degrees.ToArray();
@@ -861,18 +861,18 @@ namespace Big_and_useful_program_Windows_6
                             if (i == fluer.Length - 2) separator_in_string = " и ";
                             if (i == fluer.Length - 1) separator_in_string = "";
 
-                            str_empty1 += 10 * Math.Round(velocity_deviation_for_this_fluer_separate / 10) + " км/с (" +
+                            deviations_row += 10 * Math.Round(velocity_deviation_for_this_fluer_separate / 10) + " км/с (" +
                                      Math.Round(100 * velocity_deviation_for_this_fluer_separate / deviation_mean) + "%)\t";
-                            str_empty_intencity += 10 * Math.Round(velocity_deviation_for_this_fluer_separate / 10) + " км/с (" +
+                            deviations_list += 10 * Math.Round(velocity_deviation_for_this_fluer_separate / 10) + " км/с (" +
                                      Math.Round(100 * velocity_deviation_for_this_fluer_separate / deviation_mean) + "%)" + separator_in_string;
                             velocities_list_in_event += 10 * Math.Round(deviation_mean / 10) + "\t";
-                            velocities_differences_for_std_percents_list_in_event += 10 * Math.Round(deviation_mean / 10) + separator_in_string;
+                            mean_velocities_list += 10 * Math.Round(deviation_mean / 10) + separator_in_string;
                             differences_for_std_percents += Math.Round(percent_fluer_average_velocity_private_from_this_fluer_average_velocity_private) + "%\t";
-                            deviation += Math.Round(percent_fluer_average_velocity_private_from_this_fluer_average_velocity_private) + "%" + separator_in_string;
-                            maximzs += 10 * Math.Round(deviation_maximum / 10) + "\t";
-                            differences_for_max_percents += 10 * Math.Round(deviation_maximum / 10) + separator_in_string;
+                            percents_from_mean_list += Math.Round(percent_fluer_average_velocity_private_from_this_fluer_average_velocity_private) + "%" + separator_in_string;
+                            maximums_row += 10 * Math.Round(deviation_maximum / 10) + "\t";
+                            maximums_list += 10 * Math.Round(deviation_maximum / 10) + separator_in_string;
                             velocities_differences_for_max_percents_list_in_event += Math.Round(percent_fluer_average_velocity_private_from_maxi) + "%\t";
-                            s14 += Math.Round(percent_fluer_average_velocity_private_from_maxi) + "%" + separator_in_string;
+                            percents_from_maximum_list += Math.Round(percent_fluer_average_velocity_private_from_maxi) + "%" + separator_in_string;
                         }
 
                         some_string += velocities_list_in_event + "\t";
@@ -880,12 +880,12 @@ namespace Big_and_useful_program_Windows_6
 
                         std_d1 = "";
                         for (int i = 0; i < 6; i++) std_d1 += "\t";
-                        some_string = "Стандартное отклонение" + std_d1 + str_empty1;
+                        some_string = "Стандартное отклонение" + std_d1 + deviations_row;
                         сsparkingstatistic.WriteLine(some_string);
                         some_string = "Разница со скоростю 'рентген-Dst' в процентах от последней:";
                         some_string = string.Concat(some_string, std_d1, differences_for_std_percents);
                         сsparkingstatistic.WriteLine(some_string);
-                        some_string = "Максимум:" + std_d1 + maximzs;
+                        some_string = "Максимум:" + std_d1 + maximums_row;
                         сsparkingstatistic.WriteLine(some_string);
                         some_string = "Разница со скоростю 'рентген-Dst' в процентах от последней:" + std_d1 + velocities_differences_for_max_percents_list_in_event;
                         сsparkingstatistic.WriteLine(some_string);
@@ -904,15 +904,15 @@ namespace Big_and_useful_program_Windows_6
                         TimeSpan min = time_of_outrunning_for_array.Min();
                         string some_strings = string.Concat(min.Days, " сут. ", min.Hours, " ч. ", min.Minutes, " м.");
                         stat_array_for_picture_for_population_of_cult.Add("Упреждения составляют от " + some_string + " до " + some_strings);
-                        stat_array_for_picture_for_population_of_cult.Add("Средние ('рентген-Dst') скорости по вспышкам " + s12 + " составляют "
-                                   + velocities_deviations_std_list_in_event + " км/с, соответственно.");
-                        stat_array_for_picture_for_population_of_cult.Add("Скорости 'Рентген-мерцания' составляют в среднем " + velocities_differences_for_std_percents_list_in_event + " км/с, соответственно.");
-                        stat_array_for_picture_for_population_of_cult.Add("Стандартные отклонения " + str_empty_intencity + ", соответственно.");
+                        stat_array_for_picture_for_population_of_cult.Add("Средние ('рентген-Dst') скорости по вспышкам " + fluer_classes + " составляют "
+                                   + fluer_velocities_list + " км/с, соответственно.");
+                        stat_array_for_picture_for_population_of_cult.Add("Скорости 'Рентген-мерцания' составляют в среднем " + mean_velocities_list + " км/с, соответственно.");
+                        stat_array_for_picture_for_population_of_cult.Add("Стандартные отклонения " + deviations_list + ", соответственно.");
                         stat_array_for_picture_for_population_of_cult.Add("Разница с соответствующими скоростями 'рентген-Dst' в процентах от последних составляет "
-                                   + deviation + ", соответственно.");
-                        stat_array_for_picture_for_population_of_cult.Add("Максимальные (для элонгаций <80 градусов) скорости 'Рентген-мерцания' " + differences_for_max_percents + " км/с, соответственно.");
+                                   + percents_from_mean_list + ", соответственно.");
+                        stat_array_for_picture_for_population_of_cult.Add("Максимальные (для элонгаций <80 градусов) скорости 'Рентген-мерцания' " + maximums_list + " км/с, соответственно.");
                         stat_array_for_picture_for_population_of_cult.Add("Разница с соответствующими скоростями 'рентген-Dst' в процентах от последних "
-                                   + s14 + ", соответственно.");
+                                   + percents_from_maximum_list + ", соответственно.");
                         stat_array_for_picture_for_population_of_cult.Add("Скорость 'мерцания-Dst' (для элонгаций <80 градусов) в среднем "
                                         +  10 * Math.Round(velocities_outrunning_less_80_degrees_for_middle_from_middles_middle / 10) + " км/с.");
                         #endregion
@@ -950,8 +950,8 @@ namespace Big_and_useful_program_Windows_6
                     сsparkingstatistic.Close();
 
                     сsparkingstatistic = new StreamWriter(velocities_path + "\\csint_indexes_ration.txt");
-                    string s15 = "Имя                     координаты 2011г. элонг_гр.      m/m_вч_спектр       m/m_вч_3с       m/m_вч_класс         m-m_вч_спектр             m-m_вч_3с             m-m_вч_класс";
-                    сsparkingstatistic.WriteLine(s15);
+                    string index_table_header = "Имя                     координаты 2011г. элонг_гр.      m/m_вч_спектр       m/m_вч_3с       m/m_вч_класс         m-m_вч_спектр             m-m_вч_3с             m-m_вч_класс";
+                    сsparkingstatistic.WriteLine(index_table_header);
                     string[] stuff_arrays_outrunning_for_array = stuff_arrays_all.ToArray();
                     Array.Sort(stuff_arrays_outrunning_for_array);
                     foreach (string s in stuff_arrays_outrunning_for_array) сsparkingstatistic.WriteLine(s);
@@ -960,7 +960,7 @@ namespace Big_and_useful_program_Windows_6
                     if (stat_array_outrunning_for_picture.Count != 0)
                     {
                         сsparkingstatistic = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие до падения Dst\\csint_indexes_ration_for_outrunning.txt"));
-                        сsparkingstatistic.WriteLine(s15);
+                        сsparkingstatistic.WriteLine(index_table_header);
                         string[] stuff_arrays_outrunning_for_array11 = stuff_arrays_outrunning.ToArray();
                         Array.Sort(stuff_arrays_outrunning_for_array11);
                         foreach (string s in stuff_arrays_outrunning_for_array11) сsparkingstatistic.WriteLine(s);
@@ -970,7 +970,7 @@ namespace Big_and_useful_program_Windows_6
                     if (stat_array_lagging_for_picture.Count != 0)
                     {
                         сsparkingstatistic = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие после падения Dst\\csint_indexes_ration_for_lagging.txt"));
-                        сsparkingstatistic.WriteLine(s15);
+                        сsparkingstatistic.WriteLine(index_table_header);
                         string[] stuff_arrays_lagging_for_array = stuff_arrays_lagging.ToArray();
                         Array.Sort(stuff_arrays_lagging_for_array);
                         foreach (string s in stuff_arrays_lagging_for_array) сsparkingstatistic.WriteLine(s);
