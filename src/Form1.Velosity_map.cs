@@ -383,7 +383,7 @@ namespace Big_and_useful_program_Windows_6
                     List<string> stuff_arrays_outrunning = new List<string>();
                     List<string> stuff_arrays_lagging = new List<string>();
                     List<string> stuff_arrays_all = new List<string>();
-                    List<string> cases_for_excel = new List<string>();
+                    List<string> choosed_sources = new List<string>();
                     List<string> stuff_arrays_lagging_for_array_for_show = new List<string>();
 
                     foreach (Source_characteristics source in soursestat)
@@ -395,7 +395,7 @@ namespace Big_and_useful_program_Windows_6
                         DateTime bsa2_date = bsa_date.AddDays(1);
                         bool spectrum_OK = true;
                         Source.Source_workpiece source_workpiece = new Source.Source_workpiece();
-                        bool first = false;
+                        bool source_is_found = false;
                         // The first parsable line with the matching name is used, and its raw text
                         // goes to choosed_sources.txt.
                         foreach (string s in sources_file_lines)
@@ -404,12 +404,12 @@ namespace Big_and_useful_program_Windows_6
                             if (!source_workpiece.Workpiece_is_sucesfully_maked) continue;
                             if (source_workpiece.Name == source.name)
                             {
-                                first = true;
-                                cases_for_excel.Add(s);
+                                source_is_found = true;
+                                choosed_sources.Add(s);
                                 break;
                             }
                         }
-                        if (!first)
+                        if (!source_is_found)
                         {
                             there_are_problems = true;
                             log.Add(string.Concat("При обработке данных за ", scintillation_datetime.ToLongDateString(), " возникла проблема:"));
@@ -737,7 +737,7 @@ namespace Big_and_useful_program_Windows_6
                         
 
                         // находит строку времени мигающего с источником мигания
-                        string time_indexes_twinkles_defined_unknown_culminations = "";
+                        string scint_indexes_line = "";
                         foreach (string s in twinkles_for_split)
                         {
                             if (s == "") continue;
@@ -747,22 +747,22 @@ namespace Big_and_useful_program_Windows_6
                             // is still appended, so the table rows stay one per source.
                             if (split_item[0] == source_workpiece.Name)
                             {
-                                time_indexes_twinkles_defined_unknown_culminations = s;
+                                scint_indexes_line = s;
                                 break;
                             }
                         }
-                        if (time_indexes_twinkles_defined_unknown_culminations == "")
+                        if (scint_indexes_line == "")
                         {
                             there_are_problems = true;
                             log.Add(string.Concat("Источник ", source_workpiece.Name, " не найден в файле индексов мерцаний за ", scintillation_datetime.ToLongDateString()));
                             log.Add("");
                         }
-                        stuff_arrays_all.Add(time_indexes_twinkles_defined_unknown_culminations);
+                        stuff_arrays_all.Add(scint_indexes_line);
                         if (there_is_change)
-                            stuff_arrays_lagging.Add(time_indexes_twinkles_defined_unknown_culminations);
+                            stuff_arrays_lagging.Add(scint_indexes_line);
                         else
                         {
-                            stuff_arrays_outrunning.Add(time_indexes_twinkles_defined_unknown_culminations);
+                            stuff_arrays_outrunning.Add(scint_indexes_line);
                             forprove.Add(string.Concat(event_number, " ", current_day,
                                                       " ", source_workpiece.Name));
                         }
@@ -944,7 +944,7 @@ namespace Big_and_useful_program_Windows_6
                     сsparkingstatistic.Close(); 
 
                     сsparkingstatistic = new StreamWriter(velocities_path + "\\choosed_sources.txt");
-                    string[] choose_sources_for_save = cases_for_excel.ToArray();
+                    string[] choose_sources_for_save = choosed_sources.ToArray();
                     Array.Sort(choose_sources_for_save);
                     foreach (string s in choose_sources_for_save) сsparkingstatistic.WriteLine(s);
                     сsparkingstatistic.Close();
@@ -952,18 +952,18 @@ namespace Big_and_useful_program_Windows_6
                     сsparkingstatistic = new StreamWriter(velocities_path + "\\csint_indexes_ration.txt");
                     string index_table_header = "Имя                     координаты 2011г. элонг_гр.      m/m_вч_спектр       m/m_вч_3с       m/m_вч_класс         m-m_вч_спектр             m-m_вч_3с             m-m_вч_класс";
                     сsparkingstatistic.WriteLine(index_table_header);
-                    string[] stuff_arrays_outrunning_for_array = stuff_arrays_all.ToArray();
-                    Array.Sort(stuff_arrays_outrunning_for_array);
-                    foreach (string s in stuff_arrays_outrunning_for_array) сsparkingstatistic.WriteLine(s);
+                    string[] stuff_arrays_all_for_array = stuff_arrays_all.ToArray();
+                    Array.Sort(stuff_arrays_all_for_array);
+                    foreach (string s in stuff_arrays_all_for_array) сsparkingstatistic.WriteLine(s);
                     сsparkingstatistic.Close();
 
                     if (stat_array_outrunning_for_picture.Count != 0)
                     {
                         сsparkingstatistic = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие до падения Dst\\csint_indexes_ration_for_outrunning.txt"));
                         сsparkingstatistic.WriteLine(index_table_header);
-                        string[] stuff_arrays_outrunning_for_array11 = stuff_arrays_outrunning.ToArray();
-                        Array.Sort(stuff_arrays_outrunning_for_array11);
-                        foreach (string s in stuff_arrays_outrunning_for_array11) сsparkingstatistic.WriteLine(s);
+                        string[] stuff_arrays_outrunning_for_array = stuff_arrays_outrunning.ToArray();
+                        Array.Sort(stuff_arrays_outrunning_for_array);
+                        foreach (string s in stuff_arrays_outrunning_for_array) сsparkingstatistic.WriteLine(s);
                         сsparkingstatistic.Close();
                     }
                     // и опоздавшие
