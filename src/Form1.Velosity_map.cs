@@ -805,11 +805,10 @@ namespace Big_and_useful_program_Windows_6
                         // Tab runs pad the summary rows so that the numbers land under the
                         // matching table columns.
                         for (int i = 0; i < 4; i++) std_d1 += "\t";
-                        double[] deviation_for_mean_from_mean_many_in_one_event_source_separate = velocities_outrunning.ToArray();
                         // Despite the label, this mean covers all outrunning sources, not only
                         // those under 80°.
-                        double velocities_outrunning_less_80_degrees_for_middle_from_middles_middle = deviation_for_mean_from_mean_many_in_one_event_source_separate.Average();
-                        some_string = string.Concat("Среднее (при e<80 гр.):", std_d1, Math.Round(velocities_outrunning_less_80_degrees_for_middle_from_middles_middle));
+                        double velocities_outrunning_mean = velocities_outrunning.Average();
+                        some_string = string.Concat("Среднее (при e<80 гр.):", std_d1, Math.Round(velocities_outrunning_mean));
                         std_d1 = "";
                         for (int i = 0; i < 2; i++) std_d1 += "\t";
                         some_string += std_d1;
@@ -914,7 +913,7 @@ namespace Big_and_useful_program_Windows_6
                         stat_array_for_picture_for_population_of_cult.Add("Разница с соответствующими скоростями 'рентген-Dst' в процентах от последних "
                                    + percents_from_maximum_list + ", соответственно.");
                         stat_array_for_picture_for_population_of_cult.Add("Скорость 'мерцания-Dst' (для элонгаций <80 градусов) в среднем "
-                                        +  10 * Math.Round(velocities_outrunning_less_80_degrees_for_middle_from_middles_middle / 10) + " км/с.");
+                                        +  10 * Math.Round(velocities_outrunning_mean / 10) + " км/с.");
                         #endregion
                     }
 
