@@ -522,9 +522,9 @@ namespace Big_and_useful_program_Windows_6
                         " не удается прочесть как даты. Возможно, Вы ошиблись с количеством дней одного из месяцев (написали 31 вместо 30), или напечатали в датах посторонние символы. Отредактируйте даты на вкладке 'Вырезание источника'."));
                     return;
                 }
-                var lol9 = end_date.Subtract(begin_date);
+                var date_span = end_date.Subtract(begin_date);
                 // A range of a single day, with begin equal to end, is allowed.
-                if (lol9.TotalDays < 0)
+                if (date_span.TotalDays < 0)
                 {
                     MessageBox.Show(
                         "Наблюдения не могут закончиться раньше, чем они начались. Отредактируйте даты наблюдений на вкладке 'Вырезание источника'");
@@ -581,21 +581,21 @@ namespace Big_and_useful_program_Windows_6
                     bool any_date_was_written = false;
 
                     char[] mass_of_separator = { ' ', '\t' };
-                    foreach (string lol2 in date_array)
+                    foreach (string date_line in date_array)
                     { 
                         // Empty lines are skipped. Lines with too few fields or non-numeric fields
                         // fall into the catch below and are skipped as well.
-                        if (Equals(lol2,  ""))
+                        if (Equals(date_line,  ""))
                             continue;
 
-                        var dates_two_and_more = lol2.Split('-');
-                        var lol3 = dates_two_and_more[0].Split(mass_of_separator, StringSplitOptions.RemoveEmptyEntries);
+                        var dates_two_and_more = date_line.Split('-');
+                        var date_parts = dates_two_and_more[0].Split(mass_of_separator, StringSplitOptions.RemoveEmptyEntries);
                         int day = 0, month = 0, year = 0;
                         try
                         {
-                            day = int.Parse(lol3[0]);
-                            month = int.Parse(lol3[1]);
-                            year = int.Parse(lol3[2]);
+                            day = int.Parse(date_parts[0]);
+                            month = int.Parse(date_parts[1]);
+                            year = int.Parse(date_parts[2]);
                             // Years given in two digits are moved into the 2000s. For example, 15
                             // becomes 2015. Any year below 2000 gets the same treatment, so 1999
                             // becomes 3999.
@@ -632,11 +632,11 @@ namespace Big_and_useful_program_Windows_6
                         {
                             // Lines without a "-" throw IndexOutOfRange here. The catch then
                             // treats the line as a single date.
-                            lol3 = dates_two_and_more[1].Split(mass_of_separator,
+                            date_parts = dates_two_and_more[1].Split(mass_of_separator,
                                 StringSplitOptions.RemoveEmptyEntries);
-                            day = int.Parse(lol3[0]);
-                            month = int.Parse(lol3[1]);
-                            year = int.Parse(lol3[2]);
+                            day = int.Parse(date_parts[0]);
+                            month = int.Parse(date_parts[1]);
+                            year = int.Parse(date_parts[2]);
                             if (year < 2000)
                                 year += 2000;
                             DateTime last_date = new DateTime();
@@ -663,9 +663,9 @@ namespace Big_and_useful_program_Windows_6
                                     // Duplicates are checked with a linear scan. Overlapping
                                     // ranges and repeated lines each yield a date only once, in
                                     // the order they first appear.
-                                    foreach (DateTime lol_lol in dates)
+                                    foreach (DateTime listed_date in dates)
                                     {
-                                        if (lol_lol == temp_date)
+                                        if (listed_date == temp_date)
                                         {
                                             date_is_in_dates = true;
                                             break;
@@ -682,9 +682,9 @@ namespace Big_and_useful_program_Windows_6
                         catch
                         {
                             bool date_is_in_dates = false;
-                            foreach (DateTime lol_lol in dates)
+                            foreach (DateTime listed_date in dates)
                             {
-                                if (lol_lol == all_data_date)
+                                if (listed_date == all_data_date)
                                 {
                                     date_is_in_dates = true;
                                     break;
@@ -726,13 +726,13 @@ namespace Big_and_useful_program_Windows_6
                 if (there_are_problems)
                 {
                     technik_log.Add("При считывании файлов Sun возникли проблемы:");
-                    foreach (string lll in technik_log_2) technik_log.Add(lll);
+                    foreach (string log_line in technik_log_2) technik_log.Add(log_line);
                     technik_log.Add("");
 
                     if (there_are_any_actual_sun_files == false)
                     {
                         MessageBox.Show("Не прочитано ни одного файла Sun");
-                        foreach (string lll in technik_log_2) technik_log.Add(lll);
+                        foreach (string log_line in technik_log_2) technik_log.Add(log_line);
                         return;
                     }
                 }
