@@ -288,14 +288,14 @@ namespace Big_and_useful_program_Windows_6
                 double? nullable = 0.0;
                 try
                 {
-                    nullable = new double?(double.Parse(Hz_textBox.Text, NumberStyles.Float, provider));
+                    nullable = double.Parse(Hz_textBox.Text, NumberStyles.Float, provider);
                 }
                 catch
                 {
                     provider.NumberDecimalSeparator = ",";
                     try
                     {
-                        nullable = new double?(double.Parse(Hz_textBox.Text, provider));
+                        nullable = double.Parse(Hz_textBox.Text, provider);
                     }
                     catch
                     {
