@@ -285,39 +285,39 @@ namespace Big_and_useful_program_Windows_6
                 provider.NumberDecimalSeparator = ".";
                 // Null marks text that could not be parsed. In that case the spectrum is not cut
                 // and row 69 stays empty.
-                double? nullable = 0.0;
+                double? typed_Hz = 0.0;
                 try
                 {
-                    nullable = double.Parse(Hz_textBox.Text, NumberStyles.Float, provider);
+                    typed_Hz = double.Parse(Hz_textBox.Text, NumberStyles.Float, provider);
                 }
                 catch
                 {
                     provider.NumberDecimalSeparator = ",";
                     try
                     {
-                        nullable = double.Parse(Hz_textBox.Text, provider);
+                        typed_Hz = double.Parse(Hz_textBox.Text, provider);
                     }
                     catch
                     {
-                        nullable = null;
+                        typed_Hz = null;
                         MessageBox.Show(string.Concat("Строку ", Hz_textBox.Text, "В поле \"Обрезать спектр до\" не удается интерпретировать как число. Спектр не будет обрезан."));
                     }
                 }
-                if (nullable.HasValue)
+                if (typed_Hz.HasValue)
                 {
-                    double num = nullable.Value;
+                    double Hz = typed_Hz.Value;
                     // Values below 4.9 Hz are raised to 5.0 and written back into the text box.
                     // The composed message is built but never shown. For example, an input of 3
                     // becomes 5.0.
-                    if (num < Scintillating_source.min_Hz_in_power_spectrum)
+                    if (Hz < Scintillating_source.min_Hz_in_power_spectrum)
                     {
-                        string str = string.Concat("Спектр не может быть обрезан до ", Hz_textBox.Text, " Гц. ");
-                        str = string.Concat(str, "Минимальное значение составляет ", Scintillating_source.min_Hz_in_power_spectrum.ToString("f1"), "Гц. ");
-                        num = 5.0;
-                        str = string.Concat(str, "Значение изменено на ", num.ToString("f1"), " Гц.");
-                        Hz_textBox.Text = num.ToString("f1");
+                        string Hz_message = string.Concat("Спектр не может быть обрезан до ", Hz_textBox.Text, " Гц. ");
+                        Hz_message = string.Concat(Hz_message, "Минимальное значение составляет ", Scintillating_source.min_Hz_in_power_spectrum.ToString("f1"), "Гц. ");
+                        Hz = 5.0;
+                        Hz_message = string.Concat(Hz_message, "Значение изменено на ", Hz.ToString("f1"), " Гц.");
+                        Hz_textBox.Text = Hz.ToString("f1");
                     }
-                    Settings.Hz_in_power_spectrum = num;
+                    Settings.Hz_in_power_spectrum = Hz;
                     setting_mass[69, 1] = Hz_textBox.Text;
                 }
             }
@@ -339,9 +339,9 @@ namespace Big_and_useful_program_Windows_6
             {
                 // This message text is built but not displayed. The value is only corrected
                 // silently.
-                string str2 = string.Concat("Попытка задать число точек в усредненном спектре мощности равным ", cut_spektr_point_quantity);
-                str2 = string.Concat(str2, " Это число не может быть меньше ", Scintillating_source.point_quantity_in_power_spectrum_standart);
-                str2 = string.Concat(str2, " Значение изменено на ", Scintillating_source.point_quantity_in_power_spectrum_standart);
+                string point_quantity_message = string.Concat("Попытка задать число точек в усредненном спектре мощности равным ", cut_spektr_point_quantity);
+                point_quantity_message = string.Concat(point_quantity_message, " Это число не может быть меньше ", Scintillating_source.point_quantity_in_power_spectrum_standart);
+                point_quantity_message = string.Concat(point_quantity_message, " Значение изменено на ", Scintillating_source.point_quantity_in_power_spectrum_standart);
                 cut_spektr_point_quantity = Scintillating_source.point_quantity_in_power_spectrum_standart;
                 Spectrum_point_quantity_textBox.Text = cut_spektr_point_quantity.ToString();
             }
