@@ -629,29 +629,29 @@ namespace Big_and_useful_program_Windows_6
             if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
                 Culmination_number_in_cutting_record = source.Culmination_number_in_cutting_record_in_add_band_set;
             stream_writer_string.WriteLine("The culmination point number: " + Culmination_number_in_cutting_record);
-            // Half-width in points of a 60 second window; for example with 0.5 s per point, num =
+            // Half-width in points of a 60 second window; for example with 0.5 s per point, half_window_points =
             // 60 / 1 = 60, giving the range from 60 points before to 60 points after.
-            int num = (int)(Source.lenght_reserve_for_final_cutting_sec / (source.sec_in_one_point * 2.0));
+            int half_window_points = (int)(Source.lenght_reserve_for_final_cutting_sec / (source.sec_in_one_point * 2.0));
             stream_writer_string.WriteLine("About the culmination point the averaging processed_signal for the flux density estimate and the standard deviation count were from " +
-                (Culmination_number_in_cutting_record - num) + "-th point to " +
-                (Culmination_number_in_cutting_record + num) + "-th point");
+                (Culmination_number_in_cutting_record - half_window_points) + "-th point to " +
+                (Culmination_number_in_cutting_record + half_window_points) + "-th point");
             int Left_zero_number_in_cutting_record = source.Left_zero_number_in_cutting_record;
             if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
                 Left_zero_number_in_cutting_record = source.Left_zero_number_in_cutting_record_in_add_band_set;
             stream_writer_string.WriteLine("The left zero point number: " + Left_zero_number_in_cutting_record);
-            // The zero point windows are 30 seconds wide; num is reused for both the left and
+            // The zero point windows are 30 seconds wide; half_window_points is reused for both the left and
             // right zero ranges.
-            num = (int)(Source.interval_for_average_and_sigma_count_in_zero_sec / (source.sec_in_one_point * 2.0));
+            half_window_points = (int)(Source.interval_for_average_and_sigma_count_in_zero_sec / (source.sec_in_one_point * 2.0));
             stream_writer_string.WriteLine("About the left zero point the averaging processed_signal for the flux density estimate and the standard deviation count were from " +
-                (Left_zero_number_in_cutting_record - num) + "-th point to " +
-                (Left_zero_number_in_cutting_record + num) + "-th point");
+                (Left_zero_number_in_cutting_record - half_window_points) + "-th point to " +
+                (Left_zero_number_in_cutting_record + half_window_points) + "-th point");
             int Right_zero_number_in_cutting_record = source.Right_zero_number_in_cutting_record;
             if (general_or_add_band_set == Source.General_or_add_band_set.add_band_set)
                 Right_zero_number_in_cutting_record = source.Right_zero_number_in_cutting_record_in_add_band_set;
             stream_writer_string.WriteLine("The right zero point number: " + Right_zero_number_in_cutting_record);
             stream_writer_string.WriteLine("About the right zero point the averaging processed_signal for the flux density estimate and the standard deviation count were from " +
-                (Right_zero_number_in_cutting_record - num) + "-th point to " +
-                (Right_zero_number_in_cutting_record + num) + "-th point");
+                (Right_zero_number_in_cutting_record - half_window_points) + "-th point to " +
+                (Right_zero_number_in_cutting_record + half_window_points) + "-th point");
             if (general_or_add_band_set == Source.General_or_add_band_set.general_band_set)
             {
                 // The general beam signal is read through the source indexer, while the additional
