@@ -803,7 +803,7 @@ namespace Big_and_useful_program_Windows_6
                 Astrometry.Star_Time(start_hour, out double star_time_hour, out double star_time_minute, out double star_time_second);
                 // Sidereal time of the start hour in seconds of time: hours times 3600 plus
                 // minutes times 60 plus seconds. It is passed on to the coordinate conversion.
-                double star_time_sec = star_time_hour * max_distance_from_nearest_beam_that_source_might_be_obderved_sec + star_time_minute * lenght_reserve_for_final_cutting_sec + star_time_second;
+                double star_time_sec = star_time_hour * 3600.0 + star_time_minute * 60.0 + star_time_second;
 
                 //пересчет к прямому восхождению наблюдения в секундах от 0."0
                 Astrometry.Coordinates_from_apparent_culmination_moment(culmination_moment_number_in_full_record, sec_in_one_point, general_hour.begin_of_observation_DateTime.Year, Settings.coordinate_year, delta_current_year_sec, star_time_sec,
@@ -950,7 +950,7 @@ namespace Big_and_useful_program_Windows_6
 
                     //Это условная квадратурная поправка, которая требует задания диапазона времени
                     Astrometry.Star_Time(start_hour, out star_time_hour, out star_time_minute, out star_time_second);
-                    star_time_sec = star_time_hour * max_distance_from_nearest_beam_that_source_might_be_obderved_sec + star_time_minute * lenght_reserve_for_final_cutting_sec + star_time_second;
+                    star_time_sec = star_time_hour * 3600.0 + star_time_minute * 60.0 + star_time_second;
 
                     //пересчет к прямому восхождению наблюдения в секундах от 0."0
                     Astrometry.Coordinates_from_apparent_culmination_moment(culmination_moment_number_in_full_record_in_add_band_set, sec_in_one_point, general_hour.begin_of_observation_DateTime.Year, Settings.coordinate_year, delta_current_year_sec, star_time_sec,

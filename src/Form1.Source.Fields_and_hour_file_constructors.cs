@@ -362,13 +362,13 @@ namespace Big_and_useful_program_Windows_6
                             {
                                 source_is_cutted_from_general_band_set = false; source_is_cutted_from_add_band_set = false;
                                 there_are_problems_in_general_band_set = true; there_are_problems_in_add_band_set = true;
-                                log.Add("Попытка присвоить источнику прямое восхождение, равное " + (a_from_catalogues_sec / max_distance_from_nearest_beam_that_source_might_be_obderved_sec).ToString() + " часов. Прямое восхождение должно быть больше нуля и меньше 24 ч.");
+                                log.Add("Попытка присвоить источнику прямое восхождение, равное " + (a_from_catalogues_sec / 3600.0).ToString() + " часов. Прямое восхождение должно быть больше нуля и меньше 24 ч.");
                             }
                             else if (Math.Abs(d_from_catalogues_sec) > 324000)
                             {
                                 source_is_cutted_from_general_band_set = false; source_is_cutted_from_add_band_set = false;
                                 there_are_problems_in_general_band_set = true; there_are_problems_in_add_band_set = true;
-                                log.Add("Попытка присвоить источнику склонение, равное " + (d_from_catalogues_sec / max_distance_from_nearest_beam_that_source_might_be_obderved_sec).ToString() + " градусов. Склонение не может превышать по модулю 90 градусов");
+                                log.Add("Попытка присвоить источнику склонение, равное " + (d_from_catalogues_sec / 3600.0).ToString() + " градусов. Склонение не может превышать по модулю 90 градусов");
                             }
                             else
                             {
@@ -501,7 +501,7 @@ namespace Big_and_useful_program_Windows_6
                                         // Minutes times 60 plus seconds gives the offset within
                                         // the hour, which is then converted to points. Example: 12
                                         // min 30 s with 0.1 s per point gives 7505.
-                                        culmination_moment_number_from_a = (int)Math.Round((source_culmination_time_minute * lenght_reserve_for_final_cutting_sec + source_culmination_time_sec) / sec_in_one_point);
+                                        culmination_moment_number_from_a = (int)Math.Round((source_culmination_time_minute * 60.0 + source_culmination_time_sec) / sec_in_one_point);
                                         // This converts arcseconds to radians: π / (180·3600).
                                         double delta_current_year_rad = delta_current_year_sec * Math.PI / 648000;
                                         // The source length grows as 1/cos(declination). Example:
@@ -631,7 +631,7 @@ namespace Big_and_useful_program_Windows_6
                         Astrometry.Star_Time(time, out star_time_sec_hour, out star_time_sec_minute, out star_time_sec_second);
                         // Sidereal time is converted to seconds of time: hours times 3600 plus
                         // minutes times 60 plus seconds.
-                        double star_time_sec = star_time_sec_hour * max_distance_from_nearest_beam_that_source_might_be_obderved_sec + star_time_sec_minute * lenght_reserve_for_final_cutting_sec + star_time_sec_second; //круг в секундах
+                        double star_time_sec = star_time_sec_hour * 3600.0 + star_time_sec_minute * 60.0 + star_time_sec_second; //круг в секундах
                         
                         double declination_sec = general_band_set[0].ideal_declination;
                         // A summed band has no single declination of its own, so band 1 of the

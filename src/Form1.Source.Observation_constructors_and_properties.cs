@@ -616,17 +616,17 @@ namespace Big_and_useful_program_Windows_6
 
       // Out-of-range coordinates are rejected before any astrometry runs. In that case the method
       // returns null with input_is_correct false.
-      if (a_sec > 24 * max_distance_from_nearest_beam_that_source_might_be_obderved_sec || a_sec < 0)
+      if (a_sec > 24 * 3600.0 || a_sec < 0)
       {
         input_is_correct = false;
-        mistake_information = "Попытка присвоить источнику прямое восхождение, равное " + (a_sec / max_distance_from_nearest_beam_that_source_might_be_obderved_sec).ToString() + " часов. Прямое восхождение должно быть больше нуля и меньше 24 ч.";
+        mistake_information = "Попытка присвоить источнику прямое восхождение, равное " + (a_sec / 3600.0).ToString() + " часов. Прямое восхождение должно быть больше нуля и меньше 24 ч.";
         return null;
       }
       // The declination check uses the absolute value, so both hemispheres share one limit.
-      if (Math.Abs(d_sec) > 90 * max_distance_from_nearest_beam_that_source_might_be_obderved_sec)
+      if (Math.Abs(d_sec) > 90 * 3600.0)
       {
         input_is_correct = false;
-        mistake_information = "Попытка присвоить источнику склонение, равное " + (d_sec / max_distance_from_nearest_beam_that_source_might_be_obderved_sec).ToString() + " градусов. Склонение не может превышать по модулю 90 градусов";
+        mistake_information = "Попытка присвоить источнику склонение, равное " + (d_sec / 3600.0).ToString() + " градусов. Склонение не может превышать по модулю 90 градусов";
         return null;
       }
 
@@ -762,16 +762,16 @@ namespace Big_and_useful_program_Windows_6
       filename_long_date_new_format = "";
       filename_long_date_old_format = "";
 
-      if (a_sec > 24 * max_distance_from_nearest_beam_that_source_might_be_obderved_sec || a_sec < 0)
+      if (a_sec > 24 * 3600.0 || a_sec < 0)
       {
         input_is_correct = false;
-        mistake_information = "Попытка присвоить источнику прямое восхождение, равное " + (a_sec / max_distance_from_nearest_beam_that_source_might_be_obderved_sec).ToString() + " часов. Прямое восхождение должно быть больше нуля и меньше 24 ч.";
+        mistake_information = "Попытка присвоить источнику прямое восхождение, равное " + (a_sec / 3600.0).ToString() + " часов. Прямое восхождение должно быть больше нуля и меньше 24 ч.";
         return;
       }
-      if (Math.Abs(d_sec) > 90 * max_distance_from_nearest_beam_that_source_might_be_obderved_sec)
+      if (Math.Abs(d_sec) > 90 * 3600.0)
       {
         input_is_correct = false;
-        mistake_information = "Попытка присвоить источнику склонение, равное " + (d_sec / max_distance_from_nearest_beam_that_source_might_be_obderved_sec).ToString() + " градусов. Склонение не может превышать по модулю 90 градусов";
+        mistake_information = "Попытка присвоить источнику склонение, равное " + (d_sec / 3600.0).ToString() + " градусов. Склонение не может превышать по модулю 90 градусов";
         return;
       }
 

@@ -195,7 +195,7 @@ namespace Big_and_useful_program_Windows_6
                     this.there_are_problems_in_general_band_set = true;
                     this.there_are_problems_in_add_band_set = true;
 
-                    this.log.Add("Попытка присвоить источнику склонение, равное " + this.d_from_catalogues_sec / Source.max_distance_from_nearest_beam_that_source_might_be_obderved_sec + " градусов. Склонение не может превышать по модулю 90 градусов");
+                    this.log.Add("Попытка присвоить источнику склонение, равное " + this.d_from_catalogues_sec / 3600.0 + " градусов. Склонение не может превышать по модулю 90 градусов");
                     return;
                     }
 
@@ -209,7 +209,7 @@ namespace Big_and_useful_program_Windows_6
                     this.there_are_problems_in_general_band_set = true;
                     this.there_are_problems_in_add_band_set = true;
 
-                    this.log.Add("Попытка присвоить источнику прямое восхождение, равное " + this.a_from_catalogues_sec / Source.max_distance_from_nearest_beam_that_source_might_be_obderved_sec + " часов. Прямое восхождение должно быть больше нуля и меньше 24 ч.");
+                    this.log.Add("Попытка присвоить источнику прямое восхождение, равное " + this.a_from_catalogues_sec / 3600.0 + " часов. Прямое восхождение должно быть больше нуля и меньше 24 ч.");
                     return;
                     }
 
