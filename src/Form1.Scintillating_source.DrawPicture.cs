@@ -33,17 +33,16 @@ namespace Big_and_useful_program_Windows_6
                     g.DrawLine(p, 25, 25 + Y_Screen, X_Screen / 2 + 25, 25 + Y_Screen);
                     g.DrawLine(p, 25, 25 + Y_Screen, 25, 25);
 
-                    // The total duration of the signal, in units of
-                    // interval_for_scint_index_count_sec. One tick with a label is drawn per whole
-                    // unit.
-                    double end_time_in_hours = signal_for_processing.Length * sec_in_one_point / interval_for_scint_index_count_sec;
+                    // The total duration of the signal in minutes. One tick with a label is drawn
+                    // per whole minute.
+                    double end_time_in_minutes = signal_for_processing.Length * sec_in_one_point / 60.0;
                     // The time axis spans half the screen width. For example, with X_Screen 1200
-                    // and 4 units, ticks fall every 150 px.
-                    int delta_time_hour = (int)(X_Screen / (2 * end_time_in_hours));
-                    for (int k = 0; k <= (int)end_time_in_hours; k++)
+                    // and 4 minutes, ticks fall every 150 px.
+                    int delta_time_minute = (int)(X_Screen / (2 * end_time_in_minutes));
+                    for (int k = 0; k <= (int)end_time_in_minutes; k++)
                     {
-                        g.DrawLine(p, 25 + k * delta_time_hour, 20 + Y_Screen, 25 + k * delta_time_hour, 30 + Y_Screen);
-                        g.DrawString(k.ToString(), boldTimesFont10, Brushes.Black, 20 + k * delta_time_hour, 30 + Y_Screen);
+                        g.DrawLine(p, 25 + k * delta_time_minute, 20 + Y_Screen, 25 + k * delta_time_minute, 30 + Y_Screen);
+                        g.DrawString(k.ToString(), boldTimesFont10, Brushes.Black, 20 + k * delta_time_minute, 30 + Y_Screen);
                     }
                 }
 
