@@ -444,7 +444,7 @@ namespace Big_and_useful_program_Windows_6
 
             // These two variables are reused as the success flag and error text of almost every
             // call below. Always read them right after the call they belong to.
-            bool lol = true; string bad_result = "";
+            bool completed = true; string bad_result = "";
 
             // If the result directory cannot be created, the window closes and the run stops.
             if (!Directory.Exists(Settings.way_to_result_directory))
@@ -461,10 +461,10 @@ namespace Big_and_useful_program_Windows_6
                 }
             }
             //считывание склонений лучей и проверка их корректного считывания
-            if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.RK16) BSA_parameters.Reading_of_beam_declinations_BSA2(out lol, out bad_result);
-            else BSA_parameters.Reading_of_beam_declinations_BSA3(out lol, out bad_result);
+            if (BSA_parameters.choosed_data_type == BSA_parameters.Date_type.RK16) BSA_parameters.Reading_of_beam_declinations_BSA2(out completed, out bad_result);
+            else BSA_parameters.Reading_of_beam_declinations_BSA3(out completed, out bad_result);
             // Without the declinations the window closes and the run stops.
-            if (!lol)
+            if (!completed)
             {
                 MessageBox.Show(String.Concat("Не удалось считать склонения лучей: ", bad_result));
                 Close();
@@ -571,8 +571,8 @@ namespace Big_and_useful_program_Windows_6
                     // yyyy" or "dd mm yyyy - dd mm yyyy", with spaces or tabs inside a date.
                     Servis.Reading_of_files(
                             String.Concat(Settings.way_to_exe_file_directory,
-                                "\\dates.txt"), out date_array, out lol, out bad_result);
-                    if (!lol)
+                                "\\dates.txt"), out date_array, out completed, out bad_result);
+                    if (!completed)
                     {
                         MessageBox.Show(bad_result);
                         return;
@@ -767,8 +767,8 @@ namespace Big_and_useful_program_Windows_6
                 {
                     Settings.band_choice_regime = Settings.Band_choice_regime.by_file;
                     // A failed read is logged and reported, but processing continues.
-                    BSA_parameters.declination_diapason_and_bands_array = BSA_parameters.Declination_and_bands_file_reading(out lol, out technik_log);
-                    if (!lol)
+                    BSA_parameters.declination_diapason_and_bands_array = BSA_parameters.Declination_and_bands_file_reading(out completed, out technik_log);
+                    if (!completed)
                     {
                         Servis.Log_print(technik_log);
                         MessageBox.Show("Ошибка при чтении файла declination_current_yer_sec and general_band_set_sum_as_set. См. лог.");
@@ -896,17 +896,17 @@ namespace Big_and_useful_program_Windows_6
                         int[] hours = BSA_parameters.Standart_file_name_hours_contained_rectangle();
                         foreach (int hour in hours)
                         {
-                            rectangles.Add(new Source.Rectangle_workpiece(hour, rectangle_center, out lol, out bad_result));
-                            if (!lol)
+                            rectangles.Add(new Source.Rectangle_workpiece(hour, rectangle_center, out completed, out bad_result));
+                            if (!completed)
                                 MessageBox.Show(string.Concat("При попытке сформировать ступеньку с номером часа ", hour, " и центром ", rectangle_center, " произошла ошибка."));
                         }
                     }
                     else
                     {
                         string[] rectangle_lines;
-                        Servis.Reading_of_files(string.Concat(Settings.way_to_exe_file_directory, "\\Rectangles.txt"), out rectangle_lines, out lol, out bad_result);
+                        Servis.Reading_of_files(string.Concat(Settings.way_to_exe_file_directory, "\\Rectangles.txt"), out rectangle_lines, out completed, out bad_result);
                         string rectangles_error = "При попытке прочитать файл Rectangles.txt произошла ошибка.";
-                        if (!lol)
+                        if (!completed)
                         {
                             technik_log.Add(rectangles_error);
                             technik_log.Add(bad_result);
@@ -955,8 +955,8 @@ namespace Big_and_useful_program_Windows_6
                                 }
                                 // The step centre after the colon applies to every hour listed
                                 // before it.
-                                rectangles.Add(new Source.Rectangle_workpiece(hour_number, center, out lol, out bad_result));
-                                if (!lol)
+                                rectangles.Add(new Source.Rectangle_workpiece(hour_number, center, out completed, out bad_result));
+                                if (!completed)
                                 {
                                     technik_log.Add(rectangles_error);
                                     technik_log.Add("При попытке прочитать строку");
@@ -974,8 +974,8 @@ namespace Big_and_useful_program_Windows_6
 
                 if (Calibration_yes_radioButton.Checked && Calibration_by_sources_checkBox.Checked)
                 {
-                    Band_calibration_by_sources.Correction_reading(out lol, out bad_result);
-                    if (!lol)
+                    Band_calibration_by_sources.Correction_reading(out completed, out bad_result);
+                    if (!completed)
                     {
                         MessageBox.Show("При попытке считать поправки из файла произошла ошибка. См. лог.");
                         technik_log.Add("При попытке считать поправки из файла произошла ошибка:");
@@ -986,9 +986,9 @@ namespace Big_and_useful_program_Windows_6
                         Close();
                         return;
                     }
-                    if (Calibration_list_reading_checkBox.Checked) Band_calibration_by_sources.Calibration_list_by_bands_create(Settings.first_observation_date.Year, out lol, out technik_log);
-                    else Band_calibration_by_sources.Calibration_list_by_bands_reading(out lol, out technik_log);
-                    if (!lol)
+                    if (Calibration_list_reading_checkBox.Checked) Band_calibration_by_sources.Calibration_list_by_bands_create(Settings.first_observation_date.Year, out completed, out technik_log);
+                    else Band_calibration_by_sources.Calibration_list_by_bands_reading(out completed, out technik_log);
+                    if (!completed)
                     {
                         MessageBox.Show("При попытке загрузить информацию о калибровочных источниках произошла ошибка. См. лог.");
                         Servis.Log_print(technik_log);
@@ -1008,8 +1008,8 @@ namespace Big_and_useful_program_Windows_6
                 if (cutting_from_alpha_and_delta_radioButton.Checked || cutting_from_culmination_point_and_beam_number_radioButton.Checked)
                 {
                     string[] source_lines;
-                    Servis.Reading_of_files(string.Concat(Settings.way_to_exe_file_directory, "\\sources.txt"), out source_lines, out lol, out bad_result);
-                    if (!lol)
+                    Servis.Reading_of_files(string.Concat(Settings.way_to_exe_file_directory, "\\sources.txt"), out source_lines, out completed, out bad_result);
+                    if (!completed)
                     {
                         MessageBox.Show("Файл sources.txt, содержащий список подлежащих обработке источников, не найден. Убедитесь, что файл имеет правильное имя и находится в той же директории, что и исполняемый файл программы.");
                         return;
@@ -1035,8 +1035,8 @@ namespace Big_and_useful_program_Windows_6
                         {
                             // A path-search failure is reported. directory_ways is still iterated
                             // afterwards, which assumes it is not null.
-                            List<string> directory_ways = BSA_parameters.All_exist_ways_from_standart_way(Settings.standart_way, out lol, out bad_result);
-                            if (!lol) MessageBox.Show(string.Concat("При попытке найти на Вашем компьютере все файлы, подходящие под шаблон пути, произошла ошибка: ", bad_result));
+                            List<string> directory_ways = BSA_parameters.All_exist_ways_from_standart_way(Settings.standart_way, out completed, out bad_result);
+                            if (!completed) MessageBox.Show(string.Concat("При попытке найти на Вашем компьютере все файлы, подходящие под шаблон пути, произошла ошибка: ", bad_result));
                             foreach (string directory_way in directory_ways)
                             {
                                 FileInfo[] directory_files = new DirectoryInfo(directory_way).GetFiles();
@@ -1075,8 +1075,8 @@ namespace Big_and_useful_program_Windows_6
                                         // Solar coordinates are requested only when needed. When
                                         // they are missing, sun_alpha and sun_delta stay null and
                                         // the run continues with a logged warning.
-                                        sun_background.Solar_coordinates_from_date(date, out sun_alpha, out sun_delta, out lol);
-                                        if (!lol)
+                                        sun_background.Solar_coordinates_from_date(date, out sun_alpha, out sun_delta, out completed);
+                                        if (!completed)
                                         {
                                             there_are_problems = true;
                                             technik_log.Add(string.Concat("Координаты Солнца за ", date.ToLongDateString(), " не найдены"));
@@ -1190,8 +1190,8 @@ namespace Big_and_useful_program_Windows_6
                                     // be resolved is logged and skipped, and the rest are kept.
                                     for (int band = source_workpiece.first_band_number_general_beam; band <= source_workpiece.last_band_number_general_beam; band++)
                                     {
-                                        BSA_parameters.BSA3_band bsa3_band = BSA_parameters.BSA3_band_return(source_workpiece.registrator_number, source_workpiece.modul_number, source_workpiece.general_beam_number, band, out lol, out bad_result);
-                                        if (!lol)
+                                        BSA_parameters.BSA3_band bsa3_band = BSA_parameters.BSA3_band_return(source_workpiece.registrator_number, source_workpiece.modul_number, source_workpiece.general_beam_number, band, out completed, out bad_result);
+                                        if (!completed)
                                         {
                                             there_are_problems = true;
                                             technik_log.Add("При попытке распознать в списке источников номер регистратора, модуля, луча или полосы произошла ошибка:");
@@ -1204,8 +1204,8 @@ namespace Big_and_useful_program_Windows_6
                                     {
                                         for (int band = source_workpiece.first_band_number_add_beam.Value; band <= source_workpiece.last_band_number_add_beam.Value; band++)
                                         {
-                                            BSA_parameters.BSA3_band bsa3_band = BSA_parameters.BSA3_band_return(source_workpiece.registrator_number, source_workpiece.modul_number, source_workpiece.add_beam_number.Value, band, out lol, out bad_result);
-                                            if (!lol)
+                                            BSA_parameters.BSA3_band bsa3_band = BSA_parameters.BSA3_band_return(source_workpiece.registrator_number, source_workpiece.modul_number, source_workpiece.add_beam_number.Value, band, out completed, out bad_result);
+                                            if (!completed)
                                             {
                                                 there_are_problems = true;
                                                 technik_log.Add("При попытке распознать в списке источников номер регистратора, модуля, луча или полосы произошла ошибка:");
@@ -1219,8 +1219,8 @@ namespace Big_and_useful_program_Windows_6
                                 DateTime[] cutting_dates = null;
                                 if (cutting_from_alpha_and_delta_radioButton.Checked)
                                 {
-                                    cutting_dates = Source.Dates_for_cutting_source(files, alpha, delta, coordinate_year, out lol, out bad_result);
-                                    if (!lol) MessageBox.Show(string.Concat("при попытке прочитать имена выбранных файлов произошла ошибка: ", bad_result));
+                                    cutting_dates = Source.Dates_for_cutting_source(files, alpha, delta, coordinate_year, out completed, out bad_result);
+                                    if (!completed) MessageBox.Show(string.Concat("при попытке прочитать имена выбранных файлов произошла ошибка: ", bad_result));
                                 }
                                 // Cutting by culmination point does a single pass with the date of
                                 // the chosen hour. The first selected file is used directly.
@@ -1239,8 +1239,8 @@ namespace Big_and_useful_program_Windows_6
                                     double? sun_delta = null;
                                     if (Elongation_checkBox.Checked || Velocity_by_break_frequency_checkBox.Checked)
                                     {
-                                        sun_background.Solar_coordinates_from_date(date, out sun_alpha, out sun_delta, out lol);
-                                        if (!lol)
+                                        sun_background.Solar_coordinates_from_date(date, out sun_alpha, out sun_delta, out completed);
+                                        if (!completed)
                                         {
                                             there_are_problems = true;
                                             technik_log.Add(string.Concat("Координаты Солнца за ", date.ToLongDateString(), " не найдены"));
@@ -1252,8 +1252,8 @@ namespace Big_and_useful_program_Windows_6
                                     {
                                         // The bands depend on declination precessed to the
                                         // observation year, so they are recomputed for each date.
-                                        BSA_parameters.Bands_from_declination(alpha, delta, date.Year, out general_bands, out add_bands, out lol, out technik_log_2);
-                                        if (!lol)
+                                        BSA_parameters.Bands_from_declination(alpha, delta, date.Year, out general_bands, out add_bands, out completed, out technik_log_2);
+                                        if (!completed)
                                         {
                                             technik_log.Add(string.Concat("При попытке определить, из каких полос вырезать источник ", source_workpiece.Name, " ", source_workpiece.Coordinates_for_print, " за ", date.ToLongDateString(), " произошла ошибка:"));
                                             technik_log.AddRange(technik_log_2);
@@ -1261,7 +1261,7 @@ namespace Big_and_useful_program_Windows_6
                                             continue;
                                         }
                                         // The source is cut from the folder of the chosen file that holds it.
-                                        Source.File_name_for_this_source(date, alpha, delta, coordinate_year, out string first_file_name, out string second_file_name, out string third_file_name, out string fourth_file_name, out lol, out bad_result);
+                                        Source.File_name_for_this_source(date, alpha, delta, coordinate_year, out string first_file_name, out string second_file_name, out string third_file_name, out string fourth_file_name, out completed, out bad_result);
                                         FileInfo source_file = files.First(file => new[] { first_file_name, second_file_name, third_file_name, fourth_file_name }.Contains(file.Name));
                                         source = new Scintillating_source(source_file.DirectoryName, date, current_hours, alpha, delta, general_bands, add_bands, svertka_regime, median_filter);
                                     }
@@ -1339,8 +1339,8 @@ namespace Big_and_useful_program_Windows_6
                                             }
                                             calibration_directory = string.Concat(calibration_directory, "\\Calibration_by_sources\\", Servis.Date_for_print(source.observation_datetime_msk));
                                             if (!Directory.Exists(calibration_directory)) Directory.CreateDirectory(calibration_directory);
-                                            Calibration_by_sources(current_hours, source, source_name, calibration_directory, out lol, out there_are_problems_in_processing, out technik_log_2);
-                                            if (!lol || there_are_problems_in_processing)
+                                            Calibration_by_sources(current_hours, source, source_name, calibration_directory, out completed, out there_are_problems_in_processing, out technik_log_2);
+                                            if (!completed || there_are_problems_in_processing)
                                             {
                                                 there_are_problems = true;
                                                 technik_log.Add(string.Concat("При калибровке по источникам источника ", source_name, " за ", source.observation_datetime_msk.ToLongDateString(), " возникли проблемы:"));
@@ -1376,8 +1376,8 @@ namespace Big_and_useful_program_Windows_6
                             double? sun_delta = null;
                             if (Elongation_checkBox.Checked || Velocity_by_break_frequency_checkBox.Checked)
                             {
-                                sun_background.Solar_coordinates_from_date(date, out sun_alpha, out sun_delta, out lol);
-                                if (!lol)
+                                sun_background.Solar_coordinates_from_date(date, out sun_alpha, out sun_delta, out completed);
+                                if (!completed)
                                 {
                                     there_are_problems = true;
                                     technik_log.Add(string.Concat("Координаты Солнца за ", date.ToLongDateString(), " не найдены"));
@@ -1418,8 +1418,8 @@ namespace Big_and_useful_program_Windows_6
                                     // Passing null for the declination builds a path that does not
                                     // depend on the source. A failure is reported, but the path is
                                     // still used.
-                                    file_way = BSA_parameters.Way_from_standart_way(Settings.standart_way, null, date, out lol, out bad_result);
-                                    if (!lol) MessageBox.Show(string.Concat("Не удалось сформировать путь по выбранному шаблону: ", bad_result));
+                                    file_way = BSA_parameters.Way_from_standart_way(Settings.standart_way, null, date, out completed, out bad_result);
+                                    if (!completed) MessageBox.Show(string.Concat("Не удалось сформировать путь по выбранному шаблону: ", bad_result));
                                     file_way = string.Concat(file_way, "\\", Current_day.File_name_from_date(date));
                                 }
                                 current_day = new Current_day(file_way);
@@ -1452,8 +1452,8 @@ namespace Big_and_useful_program_Windows_6
                                 {
                                     for (int band = source_workpiece.first_band_number_general_beam; band <= source_workpiece.last_band_number_general_beam; band++)
                                     {
-                                        BSA_parameters.BSA3_band bsa3_band = BSA_parameters.BSA3_band_return(source_workpiece.registrator_number, source_workpiece.modul_number, source_workpiece.general_beam_number, band, out lol, out bad_result);
-                                        if (!lol)
+                                        BSA_parameters.BSA3_band bsa3_band = BSA_parameters.BSA3_band_return(source_workpiece.registrator_number, source_workpiece.modul_number, source_workpiece.general_beam_number, band, out completed, out bad_result);
+                                        if (!completed)
                                         {
                                             there_are_problems = true;
                                             technik_log.Add("При попытке распознать в списке источников номер регистратора, модуля, луча или полосы произошла ошибка:");
@@ -1466,8 +1466,8 @@ namespace Big_and_useful_program_Windows_6
                                     {
                                         for (int band = source_workpiece.first_band_number_add_beam.Value; band <= source_workpiece.last_band_number_add_beam.Value; band++)
                                         {
-                                            BSA_parameters.BSA3_band bsa3_band = BSA_parameters.BSA3_band_return(source_workpiece.registrator_number, source_workpiece.modul_number, source_workpiece.add_beam_number.Value, band, out lol, out bad_result);
-                                            if (!lol)
+                                            BSA_parameters.BSA3_band bsa3_band = BSA_parameters.BSA3_band_return(source_workpiece.registrator_number, source_workpiece.modul_number, source_workpiece.add_beam_number.Value, band, out completed, out bad_result);
+                                            if (!completed)
                                             {
                                                 there_are_problems = true;
                                                 technik_log.Add("При попытке распознать в списке источников номер регистратора, модуля, луча или полосы произошла ошибка:");
@@ -1499,8 +1499,8 @@ namespace Big_and_useful_program_Windows_6
                                             // A source may lie in one of four candidate files. Any
                                             // one of them being among the selected files is
                                             // enough.
-                                            Source.File_name_for_this_source(date, alpha, delta, coordinate_year, out first_file_name, out second_file_name, out third_file_name, out fourth_file_name, out lol, out bad_result);
-                                            if (!lol)
+                                            Source.File_name_for_this_source(date, alpha, delta, coordinate_year, out first_file_name, out second_file_name, out third_file_name, out fourth_file_name, out completed, out bad_result);
+                                            if (!completed)
                                             {
                                                 there_are_problems = true;
                                                 technik_log.Add(string.Concat("При попытке найти, в каком файле должен располагаться источник ", source_workpiece.Name, " ", source_workpiece.Coordinates_for_print, " ", date.ToLongDateString(), " произошла ошибка:"));
@@ -1539,8 +1539,8 @@ namespace Big_and_useful_program_Windows_6
                                         // Standard-path folders depend on declination for the
                                         // observation year, so the coordinates are precessed
                                         // first.
-                                        Astrometry.Precess(alpha, delta, coordinate_year, date.Year, out precessed_alpha, out precessed_delta, out lol, out bad_result);
-                                        if (!lol)
+                                        Astrometry.Precess(alpha, delta, coordinate_year, date.Year, out precessed_alpha, out precessed_delta, out completed, out bad_result);
+                                        if (!completed)
                                         {
                                             there_are_problems = true;
                                             technik_log.Add(string.Concat("При попытке вычислить координаты источника ", source_workpiece.Name, " ", source_workpiece.Coordinates_for_print));
@@ -1550,8 +1550,8 @@ namespace Big_and_useful_program_Windows_6
                                             technik_log.Add("");
                                             continue;
                                         }
-                                        file_way = BSA_parameters.Way_from_standart_way(Settings.standart_way, precessed_delta, date, out lol, out bad_result);
-                                        if (!lol)
+                                        file_way = BSA_parameters.Way_from_standart_way(Settings.standart_way, precessed_delta, date, out completed, out bad_result);
+                                        if (!completed)
                                         {
                                             // A template that cannot be turned into a path aborts
                                             // the run. Results gathered so far are not written.
@@ -1561,8 +1561,8 @@ namespace Big_and_useful_program_Windows_6
                                     }
                                     if (cutting_from_alpha_and_delta_radioButton.Checked)
                                     {
-                                        BSA_parameters.Bands_from_declination(alpha, delta, date.Year, out general_bands, out add_bands, out lol, out technik_log_2);
-                                        if (!lol)
+                                        BSA_parameters.Bands_from_declination(alpha, delta, date.Year, out general_bands, out add_bands, out completed, out technik_log_2);
+                                        if (!completed)
                                         {
                                             technik_log.Add(string.Concat("При попытке определить, из каких полос вырезать источник ", source_workpiece.Name, " ", source_workpiece.Coordinates_for_print, " за ", date.ToLongDateString(), " произошла ошибка:"));
                                             technik_log.AddRange(technik_log_2);
@@ -1576,8 +1576,8 @@ namespace Big_and_useful_program_Windows_6
                                         // This call only checks that the registrator, module and
                                         // beam can be recognised, using band 1. Its returned band
                                         // is discarded.
-                                        BSA_parameters.BSA3_band_return(source_workpiece.registrator_number, source_workpiece.modul_number, source_workpiece.general_beam_number, 1, out lol, out bad_result);
-                                        if (!lol)
+                                        BSA_parameters.BSA3_band_return(source_workpiece.registrator_number, source_workpiece.modul_number, source_workpiece.general_beam_number, 1, out completed, out bad_result);
+                                        if (!completed)
                                         {
                                             there_are_problems = true;
                                             technik_log.Add("При попытке распознать в списке источников номер регистратора, модуля или луча произошла ошибка:");
@@ -1656,8 +1656,8 @@ namespace Big_and_useful_program_Windows_6
                                         }
                                         calibration_directory = string.Concat(calibration_directory, "\\Calibration_by_sources\\", Servis.Date_for_print(source.observation_datetime_msk));
                                         if (!Directory.Exists(calibration_directory)) Directory.CreateDirectory(calibration_directory);
-                                        Calibration_by_sources(current_hours, source, source_name, calibration_directory, out lol, out there_are_problems_in_processing, out technik_log_2);
-                                        if (!lol || there_are_problems_in_processing)
+                                        Calibration_by_sources(current_hours, source, source_name, calibration_directory, out completed, out there_are_problems_in_processing, out technik_log_2);
+                                        if (!completed || there_are_problems_in_processing)
                                         {
                                             there_are_problems = true;
                                             technik_log.Add(string.Concat("При калибровке по источникам источника ", source_name, " за ", source.observation_datetime_msk.ToLongDateString(), " возникли проблемы:"));
@@ -1703,8 +1703,8 @@ namespace Big_and_useful_program_Windows_6
                         else source_name = file_name.Substring(0, file_name.Length - 4);
                         source_name = string.Concat("source_", source_name);
                         List<double> signal;
-                        Servis.Reading_of_files(way, out signal, out lol, out bad_result);
-                        if (!lol)
+                        Servis.Reading_of_files(way, out signal, out completed, out bad_result);
+                        if (!completed)
                         {
                             there_are_problems = true;
                             technik_log.Add(string.Concat("При попытке считать сигнал из файла ", way, " произошла ошибка: "));
@@ -1772,7 +1772,7 @@ namespace Big_and_useful_program_Windows_6
 
             // CME tracing uses sun_background, which was loaded above for this mode.
             if (CME_tracing_radioButton.Checked)
-                if (Paraneter_count_checkBox.Checked) Scint_indexes_for_ejection_tracing_3(sun_background, out lol, out technik_log);
+                if (Paraneter_count_checkBox.Checked) Scint_indexes_for_ejection_tracing_3(sun_background, out completed, out technik_log);
 
             //карта скоростей СМЕ по событиям из папки События
             if (CME_velocity_radioButton.Checked)
@@ -1791,8 +1791,8 @@ namespace Big_and_useful_program_Windows_6
             if (Others_radioButton.Checked)
             {
                 string[] source_lines;
-                Servis.Reading_of_files(string.Concat(Settings.way_to_exe_file_directory, "\\sources.txt"), out source_lines, out lol, out bad_result);
-                if (!lol)
+                Servis.Reading_of_files(string.Concat(Settings.way_to_exe_file_directory, "\\sources.txt"), out source_lines, out completed, out bad_result);
+                if (!completed)
                 {
                     MessageBox.Show("Файл sources.txt, содержащий список подлежащих обработке источников, не найден. Убедитесь, что файл имеет правильное имя и находится в той же директории, что и исполняемый файл программы.");
                     return;
@@ -1838,8 +1838,8 @@ namespace Big_and_useful_program_Windows_6
                                 BSA_parameters.BSA3_band nearest_band, next_band, next_beam_band;
                                 int main_beam, add_beam;
                                 double distance_to_nearest, distance_to_next, distance_to_next_beam;
-                                Astrometry.Culmination_time_and_beam_source(source_workpiece.A_h * 3600.0 + source_workpiece.A_m * 60.0 + source_workpiece.A_s, source_workpiece.D_degrees * 3600.0 + source_workpiece.D_min * 60.0 + source_workpiece.D_s, Settings.coordinate_year, date, out culmination_time, out main_file, out add_file, out nearest_band, out next_band, out next_beam_band, out main_beam, out add_beam, out distance_to_nearest, out distance_to_next, out distance_to_next_beam, out lol, out bad_result);
-                                if (!lol)
+                                Astrometry.Culmination_time_and_beam_source(source_workpiece.A_h * 3600.0 + source_workpiece.A_m * 60.0 + source_workpiece.A_s, source_workpiece.D_degrees * 3600.0 + source_workpiece.D_min * 60.0 + source_workpiece.D_s, Settings.coordinate_year, date, out culmination_time, out main_file, out add_file, out nearest_band, out next_band, out next_beam_band, out main_beam, out add_beam, out distance_to_nearest, out distance_to_next, out distance_to_next_beam, out completed, out bad_result);
+                                if (!completed)
                                 {
                                     technik_log_2.Add(string.Concat("При попытке определить номер луча и момент кульминации источника ", source_workpiece.Name, " на ", date.ToLongDateString(), " произошла ошибка:"));
                                     technik_log_2.Add(bad_result);
@@ -1940,8 +1940,8 @@ namespace Big_and_useful_program_Windows_6
                                 BSA_parameters.BSA3_band nearest_band, next_band, next_beam_band;
                                 int main_beam, add_beam;
                                 double distance_to_nearest, distance_to_next, distance_to_next_beam;
-                                Astrometry.Culmination_time_and_beam_source(source_workpiece.A_h * 3600.0 + source_workpiece.A_m * 60.0 + source_workpiece.A_s, source_workpiece.D_degrees * 3600.0 + source_workpiece.D_min * 60.0 + source_workpiece.D_s, Settings.coordinate_year, date, out culmination_time, out main_file, out add_file, out nearest_band, out next_band, out next_beam_band, out main_beam, out add_beam, out distance_to_nearest, out distance_to_next, out distance_to_next_beam, out lol, out bad_result);
-                                if (!lol)
+                                Astrometry.Culmination_time_and_beam_source(source_workpiece.A_h * 3600.0 + source_workpiece.A_m * 60.0 + source_workpiece.A_s, source_workpiece.D_degrees * 3600.0 + source_workpiece.D_min * 60.0 + source_workpiece.D_s, Settings.coordinate_year, date, out culmination_time, out main_file, out add_file, out nearest_band, out next_band, out next_beam_band, out main_beam, out add_beam, out distance_to_nearest, out distance_to_next, out distance_to_next_beam, out completed, out bad_result);
+                                if (!completed)
                                 {
                                     technik_log_2.Add(string.Concat("При попытке определить номер луча и момент кульминации источника ", source_workpiece.Name, " на ", date.ToLongDateString(), " произошла ошибка:"));
                                     technik_log_2.Add(bad_result);
@@ -2023,7 +2023,7 @@ namespace Big_and_useful_program_Windows_6
                     }
                 }
                 // This value is not read afterwards.
-                lol = precession_is_counted || elongation_is_counted || culmination_is_counted;
+                completed = precession_is_counted || elongation_is_counted || culmination_is_counted;
             }
 
             // The log is always printed. Any entry in it, even one that is only informational,
