@@ -779,7 +779,7 @@ namespace Big_and_useful_program_Windows_6
                         break;
                     }
 
-                    StreamWriter сsparkingstatistic = null;
+                    StreamWriter culminated_before_Dst_writer = null;
                     string some_string_for_spark_stat = "Источник\tэлонг_град\tМножитель для f\tЗамерцал по msk\tскорость 'мерцания - Dst'\tупреждение" +
                                                           velocities_informations_for_array + "\tоткуда";
                     
@@ -791,15 +791,15 @@ namespace Big_and_useful_program_Windows_6
                         // Rows are sorted as ordinal strings, so by source name first.
                         Array.Sort(stat_array_for_array);
                         Directory.CreateDirectory(string.Concat(velocities_path, "\\Кульминировавшие до падения Dst"));
-                        сsparkingstatistic = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие до падения Dst\\Кульминировавшие до падения Dst.txt"));
+                        culminated_before_Dst_writer = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие до падения Dst\\Кульминировавшие до падения Dst.txt"));
 
-                        foreach (string s in stat_array_for_file) сsparkingstatistic.WriteLine(s);
+                        foreach (string s in stat_array_for_file) culminated_before_Dst_writer.WriteLine(s);
                         string some_string = "Все источники кульминировали до достижения минимума Dst-индексом";
                         if (stat_array_lagging_for_picture.Count != 0) some_string = "Здесь приведены только источники, кульминировавшие до достижения минимума Dst-индексом";
-                        сsparkingstatistic.WriteLine(some_string);
-                        сsparkingstatistic.WriteLine();
-                        сsparkingstatistic.WriteLine(some_string_for_spark_stat);
-                        foreach (string s in stat_array_for_array) сsparkingstatistic.WriteLine(s);
+                        culminated_before_Dst_writer.WriteLine(some_string);
+                        culminated_before_Dst_writer.WriteLine();
+                        culminated_before_Dst_writer.WriteLine(some_string_for_spark_stat);
+                        foreach (string s in stat_array_for_array) culminated_before_Dst_writer.WriteLine(s);
 
                         string std_d1 = "";
                         // Tab runs pad the summary rows so that the numbers land under the
@@ -875,20 +875,20 @@ namespace Big_and_useful_program_Windows_6
                         }
 
                         some_string += velocities_list_in_event + "\t";
-                        сsparkingstatistic.WriteLine(some_string);
+                        culminated_before_Dst_writer.WriteLine(some_string);
 
                         std_d1 = "";
                         for (int i = 0; i < 6; i++) std_d1 += "\t";
                         some_string = "Стандартное отклонение" + std_d1 + deviations_row;
-                        сsparkingstatistic.WriteLine(some_string);
+                        culminated_before_Dst_writer.WriteLine(some_string);
                         some_string = "Разница со скоростю 'рентген-Dst' в процентах от последней:";
                         some_string = string.Concat(some_string, std_d1, differences_for_std_percents);
-                        сsparkingstatistic.WriteLine(some_string);
+                        culminated_before_Dst_writer.WriteLine(some_string);
                         some_string = "Максимум:" + std_d1 + maximums_row;
-                        сsparkingstatistic.WriteLine(some_string);
+                        culminated_before_Dst_writer.WriteLine(some_string);
                         some_string = "Разница со скоростю 'рентген-Dst' в процентах от последней:" + std_d1 + velocities_differences_for_max_percents_list_in_event;
-                        сsparkingstatistic.WriteLine(some_string);
-                        сsparkingstatistic.Close();
+                        culminated_before_Dst_writer.WriteLine(some_string);
+                        culminated_before_Dst_writer.Close();
 
                         some_string = scintillation_datetime.ToLongDateString() + " найдено " + stat_array_outrunning_for_picture.Count + " явно замерцавших источников";
                         if (stat_array_lagging_for_picture.Count == 0) some_string += ". Все источники кульминировали до достижения минимума Dst-индексом.";
@@ -922,64 +922,64 @@ namespace Big_and_useful_program_Windows_6
                         #region // блок с опоздавшими до картинки
                         string[] stat_array_for_array = stat_array_lagging_for_picture.ToArray();
                         Directory.CreateDirectory(string.Concat(velocities_path, "\\Кульминировавшие после падения Dst"));
-                        сsparkingstatistic = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие после падения Dst\\Кульминировавшие после падения Dst.txt"));
-                        foreach (string s in stat_array_for_file) сsparkingstatistic.WriteLine(s);
+                        culminated_before_Dst_writer = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие после падения Dst\\Кульминировавшие после падения Dst.txt"));
+                        foreach (string s in stat_array_for_file) culminated_before_Dst_writer.WriteLine(s);
                         string some_string = "Все источники кульминировали после достижения минимума Dst-индексом";
                         if (stat_array_outrunning_for_picture.Count != 0)
                             some_string = "Здесь приведены только источники, кульминировавшие после достижения минимума Dst-индексом";
-                        сsparkingstatistic.WriteLine(some_string);
-                        сsparkingstatistic.WriteLine();
-                        сsparkingstatistic.WriteLine(some_string_for_spark_stat);
-                        foreach (string s in stat_array_for_array) сsparkingstatistic.WriteLine(s);
-                        сsparkingstatistic.Close();
+                        culminated_before_Dst_writer.WriteLine(some_string);
+                        culminated_before_Dst_writer.WriteLine();
+                        culminated_before_Dst_writer.WriteLine(some_string_for_spark_stat);
+                        foreach (string s in stat_array_for_array) culminated_before_Dst_writer.WriteLine(s);
+                        culminated_before_Dst_writer.Close();
                         if (stat_array_outrunning_for_picture.Count == 0)
                             stat_array_for_picture_for_population_of_cult.Add(string.Concat(scintillation_datetime.ToLongDateString(), " найдено ",
                                                 stat_array_lagging_for_picture.Count, " явно замерцавших источников, но все они кульминировали после достижения минимума Dst-индексом."));
                         #endregion
                     }
 
-                    сsparkingstatistic = new StreamWriter(velocities_path + "\\Отчет.txt");
-                    foreach (string s in stat_array_for_picture_for_population_of_cult) сsparkingstatistic.WriteLine(s);
-                    сsparkingstatistic.Close(); 
+                    culminated_before_Dst_writer = new StreamWriter(velocities_path + "\\Отчет.txt");
+                    foreach (string s in stat_array_for_picture_for_population_of_cult) culminated_before_Dst_writer.WriteLine(s);
+                    culminated_before_Dst_writer.Close(); 
 
-                    сsparkingstatistic = new StreamWriter(velocities_path + "\\choosed_sources.txt");
+                    culminated_before_Dst_writer = new StreamWriter(velocities_path + "\\choosed_sources.txt");
                     string[] choose_sources_for_save = choosed_sources.ToArray();
                     Array.Sort(choose_sources_for_save);
-                    foreach (string s in choose_sources_for_save) сsparkingstatistic.WriteLine(s);
-                    сsparkingstatistic.Close();
+                    foreach (string s in choose_sources_for_save) culminated_before_Dst_writer.WriteLine(s);
+                    culminated_before_Dst_writer.Close();
 
-                    сsparkingstatistic = new StreamWriter(velocities_path + "\\csint_indexes_ration.txt");
+                    culminated_before_Dst_writer = new StreamWriter(velocities_path + "\\csint_indexes_ration.txt");
                     string index_table_header = "Имя                     координаты 2011г. элонг_гр.      m/m_вч_спектр       m/m_вч_3с       m/m_вч_класс         m-m_вч_спектр             m-m_вч_3с             m-m_вч_класс";
-                    сsparkingstatistic.WriteLine(index_table_header);
+                    culminated_before_Dst_writer.WriteLine(index_table_header);
                     string[] stuff_arrays_all_for_array = stuff_arrays_all.ToArray();
                     Array.Sort(stuff_arrays_all_for_array);
-                    foreach (string s in stuff_arrays_all_for_array) сsparkingstatistic.WriteLine(s);
-                    сsparkingstatistic.Close();
+                    foreach (string s in stuff_arrays_all_for_array) culminated_before_Dst_writer.WriteLine(s);
+                    culminated_before_Dst_writer.Close();
 
                     if (stat_array_outrunning_for_picture.Count != 0)
                     {
-                        сsparkingstatistic = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие до падения Dst\\csint_indexes_ration_for_outrunning.txt"));
-                        сsparkingstatistic.WriteLine(index_table_header);
+                        culminated_before_Dst_writer = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие до падения Dst\\csint_indexes_ration_for_outrunning.txt"));
+                        culminated_before_Dst_writer.WriteLine(index_table_header);
                         string[] stuff_arrays_outrunning_for_array = stuff_arrays_outrunning.ToArray();
                         Array.Sort(stuff_arrays_outrunning_for_array);
-                        foreach (string s in stuff_arrays_outrunning_for_array) сsparkingstatistic.WriteLine(s);
-                        сsparkingstatistic.Close();
+                        foreach (string s in stuff_arrays_outrunning_for_array) culminated_before_Dst_writer.WriteLine(s);
+                        culminated_before_Dst_writer.Close();
                     }
                     // и опоздавшие
                     if (stat_array_lagging_for_picture.Count != 0)
                     {
-                        сsparkingstatistic = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие после падения Dst\\csint_indexes_ration_for_lagging.txt"));
-                        сsparkingstatistic.WriteLine(index_table_header);
+                        culminated_before_Dst_writer = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие после падения Dst\\csint_indexes_ration_for_lagging.txt"));
+                        culminated_before_Dst_writer.WriteLine(index_table_header);
                         string[] stuff_arrays_lagging_for_array = stuff_arrays_lagging.ToArray();
                         Array.Sort(stuff_arrays_lagging_for_array);
-                        foreach (string s in stuff_arrays_lagging_for_array) сsparkingstatistic.WriteLine(s);
-                        сsparkingstatistic.Close();
+                        foreach (string s in stuff_arrays_lagging_for_array) culminated_before_Dst_writer.WriteLine(s);
+                        culminated_before_Dst_writer.Close();
 
                         string[] show_lagging = stuff_arrays_lagging_for_array_for_show.ToArray();
                         Array.Sort(show_lagging);
-                        сsparkingstatistic = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие после падения Dst\\Объяснительные от опоздавших.txt"));
-                        foreach (string s in show_lagging) сsparkingstatistic.WriteLine(s);
-                        сsparkingstatistic.Close();
+                        culminated_before_Dst_writer = new StreamWriter(string.Concat(velocities_path, "\\Кульминировавшие после падения Dst\\Объяснительные от опоздавших.txt"));
+                        foreach (string s in show_lagging) culminated_before_Dst_writer.WriteLine(s);
+                        culminated_before_Dst_writer.Close();
                     }
                 }
 
